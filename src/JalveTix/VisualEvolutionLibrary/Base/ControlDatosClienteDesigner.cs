@@ -1,0 +1,47 @@
+using System.ComponentModel.Design;
+using System.ComponentModel;
+using Microsoft.Win32;
+using System.Drawing.Design;
+
+using JalveTix.VisualEvolutionLibrary.I18n;
+using JalveTix.VisualEvolutionLibrary.Base;
+using JalveTix.VisualEvolutionLibrary.Properties;
+
+namespace JalveTix.VisualEvolutionLibrary.Base
+{
+	/// <summary>
+	/// Designer associated with ControlDatosCliente that supports the registration of ActionList in the designer, so that the DataCLienteControl can easily be configured
+	/// </summary>
+	public class ControlDatosClienteDesigner : ControlEtiquetadoDesigner
+	{
+
+		/// <summary>
+		/// Built once per designer and cached, so the action list's Owner stays the same component.
+		/// </summary>
+		DesignerActionListCollection m_Ct2;
+
+
+		public override DesignerActionListCollection ActionLists
+		{
+			get
+			{
+				if( m_Ct2 == null )
+				{
+					m_Ct2 = new DesignerActionListCollection();
+
+					//First add the base ones
+					m_Ct2.AddRange( base.ActionLists );
+
+					ControlDatosCliente ctlDatoCLienteParent = (ControlDatosCliente)this.Component;
+
+					m_Ct2.Add( new ControlDatosClienteActions( ctlDatoCLienteParent ) );
+
+				}
+
+				return m_Ct2;
+			}
+		}
+
+	}//class
+
+}//namespace

@@ -1,0 +1,377 @@
+#region
+using System;
+using System.Web.UI;
+using System.ComponentModel;
+using System.Web.UI.WebControls;
+using System.Web.UI.Design.WebControls;
+using System.Drawing;
+using ControlType = System.Type;
+using JalveTix.VisualEvolutionLibrary.I18n;
+using JalveTix.VisualEvolutionLibrary.Properties;
+using JalveTix.EvolutionLibrary;
+using JalveTix.EvolutionLibrary.Models;
+using System.ComponentModel.Design;
+using System.Web.UI.HtmlControls;
+using Campanya = JalveTix.EvolutionLibrary.Gestion.Campanya;
+#endregion
+
+namespace JalveTix.VisualEvolutionLibrary
+{
+    /// <summary>
+    /// Composite web control that lists the campaign's allowed call outcomes as radio buttons, with
+    /// an accept button and a required-field validator that share one validation group.
+    /// </summary>
+    [
+    ToolboxData("<{0}:CallDisposition_RadioButtonList runat=server></{0}:CallDisposition_RadioButtonList>"),
+    ToolboxBitmap(typeof(RadioButtonList))]
+    [
+    DefaultProperty("CallDispositionCodes"),
+    DisplayName("CallDisposition (RadioButtonList)"),
+    LocalizedDescription("ctlCallDisposition_RadioButtonList_Desc"),
+    DefaultEvent("BeforeClick"),
+    Designer(typeof(CallDisposition_RadioButtonListDesigner))
+    ]
+    public class CallDisposition_RadioButtonList : CompositeControl
+    {
+        /// <summary>
+        /// Child controls are created once per instance as fields, so CreateChildControls only
+        /// configures them and adds them to Controls.
+        /// </summary>
+        RadioButtonList PIPI_CDList = new RadioButtonList();
+        Button BUSH_LBtn = new Button { Text = Localizer.GetString("ctlCallDisposition_Accept_Text") };
+        RequiredFieldValidator RREV_VReq = new RequiredFieldValidator();
+
+        /// <summary>
+        /// Evento que sempre escolta la part del servidor quan succeeix un 'On_Click'.
+        /// </summary>
+        static readonly object OC_Key = new object();
+
+        /// <summary>
+        /// Hides the inherited Click event: adding or removing a handler does nothing, so page code
+        /// must subscribe to BeforeClick instead.
+        /// </summary>
+        [
+        Browsable(false)
+        ]
+        public new event EventHandler Click
+        {
+            add {}
+            remove {}
+        }
+
+        [
+        Category("Action"),
+        LocalizedDescription("ctlCallDisposition_RadioButtonList_BeforeClick")
+        ]
+        public event EventHandler BeforeClick
+        {
+            // Handlers are stored in the Events list under OC_Key, which BUSH_OC reads back when
+            // the accept button is clicked.
+            add { this.Events.AddHandler(OC_Key, value); }
+            remove { this.Events.RemoveHandler(OC_Key, value); }
+        }
+
+        /// <summary>
+        /// Escull l'etiqueta HTML que utilitzarà el control.
+        /// En aquest cas, a causa de que graficament mostra caixes de text,  s'utilitza un Div.
+        /// </summary>
+        protected override HtmlTextWriterTag TagKey { get { return HtmlTextWriterTag.Div; }}
+
+        /// <summary>
+        /// Retorna el valor del control PIPI_CDList.
+        ///
+        /// Etiquetes:
+        /// - Propietat de les anomenades "Simple". Evolution reconeix aquesta propietat i la mostra dins
+        /// el editor gràfic de controls.
+        /// - Només es pot llegir el valor.
+        /// </summary>
+        [
+        Category("Evolution"),
+        DefaultValue(""),
+        Localizable(false),
+        Bindable(true)
+        ]
+        public string SelectedValue
+        {
+            // Read-only. Yields the list's selected value, or an empty string when nothing is
+            // selected.
+            get { return this.PIPI_CDList.SelectedValue; }
+        }
+
+        /// <summary>
+        /// Declaració de les més pròpies "Complex".
+        /// </summary>
+        #region
+        [   // Tag C#
+        Category("Evolution"),
+        DefaultValue(""),
+        Bindable(true),
+        LocalizedDescription("ctlCallDisposition_RadioButtonList_Finales_Desc"),
+        Localizable(true)
+        ]
+        public string CallDispositionCodes
+        {
+            // Held in ViewState so it survives postbacks. It is null until set, and is passed
+            // unchanged to Campanya.Finales.In.
+            get { return (string)this.ViewState["CallDispositionCodes"]; }
+            set { this.ViewState["CallDispositionCodes"] = value; }
+        }
+        #endregion
+
+        /// <summary>
+        /// Text del botó
+        /// </summary>
+        [
+        Localizable(true),
+        LocalizedDefault("ctlCallDisposition_Button_Text_Value"),
+        Category("Evolution"),
+        LocalizedDescription("ctlCallDisposition_Button_Text_Desc"),
+        Bindable(true)
+        ]
+        public string Text
+        {
+            get
+            {
+                // With no stored value, the localized accept text is returned, matching the text
+                // the button starts with.
+                if (ViewState["Text"] == null)
+                    return Localizer.GetString("ctlCallDisposition_Accept_Text");
+
+                return (string)ViewState["Text"];
+            }
+            set { ViewState["Text"] = value; }
+        }
+
+        /// <summary>
+        /// Declaració de les propietats per aplicar l'estil "Fet amb una taula",
+        /// anomenades per tant: "Table auto format"
+        /// Aquestes s'han tret de StyleSheetControls.AutoFormat.
+        /// </summary>
+        #region
+        [
+        Localizable(true),
+        LocalizedDescription("ctlGen_CellPadding_Desc"),
+        Category ("Layout"),
+        DefaultValue(-1)
+        ]
+        public virtual int CellPadding
+        {
+            get
+            {
+                // Returns -1 without touching ControlStyle, because reading ControlStyle would
+                // create the style as a side effect.
+                if (PIPI_CDList.ControlStyleCreated == false)
+                    return -1;
+
+                // The cast holds because a RadioButtonList's ControlStyle is a TableStyle. The
+                // setter creates the style if it is missing.
+                return ((TableStyle)this.PIPI_CDList.ControlStyle).CellPadding;
+            }
+
+            set { ((TableStyle)this.PIPI_CDList.ControlStyle).CellPadding = value; }
+        }
+
+        [
+        Localizable(true),
+        Category ("Layout"),
+        LocalizedDescription("ctlGen_CellSpacing_Desc"),
+        DefaultValue(-1)
+        ]
+        public virtual int CellSpacing
+        {
+            get
+            {
+                if (this.PIPI_CDList.ControlStyleCreated == false)
+                    return -1;
+
+                return ((TableStyle)this.PIPI_CDList.ControlStyle).CellSpacing;
+            }
+
+            set { ((TableStyle)this.PIPI_CDList.ControlStyle).CellSpacing = value; }
+        }
+
+        [
+        Localizable(true),
+        Category ("Layout"),
+        LocalizedDescription("ctlGen_RepeatColumns_Desc"),
+        DefaultValue(0)
+        ]
+        public virtual int RepeatColumns
+        {
+            get
+            {
+                object o = this.ViewState["RepeatColumns"];
+                return o == null ? 0 : (int)o;
+            }
+            set
+            {
+                // Zero is allowed and is the default. Only negative values are rejected, and the
+                // message argument is a resource key, not text.
+                if (value < 0)
+                    throw new ArgumentOutOfRangeException("ctlCallDisposition_RadioButtonList_Repeat_Set");
+                ViewState["RepeatColumns"] = value;
+            }
+        }
+
+        [
+        Localizable(true),
+        Category ("Layout"),
+        LocalizedDescription("ctlGen_RepeatDirection_Desc"),
+        DefaultValue(RepeatDirection.Vertical)
+        ]
+        public virtual RepeatDirection RepeatDirection
+        {
+            get
+            {
+                object o = this.ViewState["RepeatDirection"];
+                return o == null ? RepeatDirection.Vertical : (RepeatDirection)o;
+            }
+            set
+            {
+                // Only the two defined RepeatDirection values pass; any other integer cast to the
+                // enum is rejected.
+                if (value < RepeatDirection.Horizontal || value > RepeatDirection.Vertical)
+                    throw new ArgumentOutOfRangeException("ctlCallDisposition_RadioButtonList_Direction_Set");
+                ViewState["RepeatDirection"] = value;
+            }
+        }
+        #endregion
+
+        [
+        Category ("Behavior"),
+        Description("PostBackControl_ValidationGroup"),
+        DefaultValue("")
+        ]
+        public virtual string ValidationGroup
+        {
+            // Stored on the inner list itself rather than in ViewState, so CreateChildControls
+            // copies the list's own value back to it and to the button and validator.
+            get { return PIPI_CDList.ValidationGroup; }
+            set { PIPI_CDList.ValidationGroup = value; }
+        }
+
+        /// <summary>
+        /// Sobreescriptura de la propietat Controls per forçar la creació dels controls fills
+        /// abans d'accedir-hi.
+        /// </summary>
+        public override ControlCollection Controls
+        {
+            get
+            {
+                // Guarantees the children exist before anyone enumerates or adds to the
+                // collection.
+                EnsureChildControls();
+                return base.Controls;
+            }
+        }
+
+        /// <summary>
+        /// Aquesta funció es cridada en el renderitzament del control i en donar-ho com ha fet,
+        /// assegura que en cap moment el botó almenys estarà creat dins del control.
+        ///
+        /// Significat del nom: CreateChild(CreateSon). Literalment: crea un fill.
+        /// </summary>
+        protected override void CreateChildControls()
+        {
+            // Set on every creation, so any CssClass assigned from markup is replaced.
+            this.CssClass = "KAKA_Finales";
+
+            if (this.DesignMode == false) // Mode disseny?
+            {
+                try
+                {
+                    // Any exception thrown while loading the outcomes, including an empty result,
+                    // falls through to the red "no data" label. The list and button are still
+                    // added afterwards.
+                    Finales finales = Campanya.Finales.In(CallDispositionCodes);
+
+                    // An empty result is turned into an exception so it reaches the same fallback
+                    // as a load failure.
+                    if (finales.Count > 0)
+                    {
+                        // The item value is the outcome id as a string. BUSH_OC converts it back
+                        // with Convert.ToInt32.
+                        finales.ForEach(e => PIPI_CDList.Items.Add(new ListItem(e.Descripcion, e.IdFinal.ToString())));
+                    }
+                    else
+                        throw new Exception();
+                }
+                catch (Exception) // No candidates dins de la campanya, etc.
+                {
+                    System.Web.UI.WebControls.Label ePepe = new System.Web.UI.WebControls.Label();
+                    ePepe.Text = Settings.Default.WC_NO_DATA;
+                    ePepe.ForeColor = Color.Red;
+                    
+                    this.Controls.Add(ePepe);
+                }
+            }
+            else
+            {
+                // At design time, placeholder items replace real data, so the designer surface
+                // shows a sample list without loading any campaign.
+                PIPI_CDList.Items.Clear();
+                PIPI_CDList.Items.Add(string.Format("Designing status example ({0})", Localizer.GetString("ctlCallDisposition_Accept_Text")));
+                PIPI_CDList.Items.Add(string.Format("Check {0}", Localizer.GetString("ctlCallDisposition_Accept_Text")));
+                PIPI_CDList.Items.Add(string.Format("Keep working after for {0}", Localizer.GetString("ctlCallDisposition_Accept_Text")));
+            }
+
+            // The list's ID is set to its ClientID so the validator can name it through
+            // ControlToValidate.
+            PIPI_CDList.ID = PIPI_CDList.ClientID;
+
+            // ***** PIPI_CDList
+            PIPI_CDList.ValidationGroup = this.ValidationGroup;
+            PIPI_CDList.RepeatColumns = RepeatColumns;
+            PIPI_CDList.RepeatDirection = RepeatDirection;
+            Controls.Add(PIPI_CDList);
+
+            // ******* Separador - HTML
+            Controls.Add(new HtmlGenericControl("br"));
+
+            // ***** Lbtn, Botó "Acceptar", creat dinàmicament pel control.
+            BUSH_LBtn.CssClass = "BUSH_Lbtn";
+            // Hooked each time the children are created. The button is a field, so repeated calls
+            // to CreateChildControls would attach the handler more than once.
+            BUSH_LBtn.Click += BUSH_OC; // Funció que es cridarà en cada Click
+            BUSH_LBtn.ValidationGroup = this.ValidationGroup;
+            BUSH_LBtn.Text = this.Text;
+            Controls.Add(BUSH_LBtn);
+            
+            // ***** RREV_VReq, Control requerit per evitar que el botó accepti la finalització si no s'ha final escollit
+            RREV_VReq.ID = "MyValidator";
+            // Must run after the list's ID is assigned, because the validator finds its target
+            // through this ID.
+            RREV_VReq.ControlToValidate = PIPI_CDList.ID;
+            RREV_VReq.EnableClientScript = true;
+            RREV_VReq.ForeColor = Color.Red;
+            RREV_VReq.Text = "*";
+            RREV_VReq.ToolTip = Settings.Default.WC_MSG_NOT_SELECTED_VALUE;
+            // The error message equals the tooltip, so a ValidationSummary shows the same text the
+            // "*" shows on hover.
+            RREV_VReq.ErrorMessage = RREV_VReq.ToolTip;
+            RREV_VReq.Style.Add(HtmlTextWriterStyle.Cursor, "help");
+            RREV_VReq.ValidationGroup = this.ValidationGroup;
+            Controls.Add(RREV_VReq);
+            
+            // Finalització de la creació afegit per mínim.
+            base.CreateChildControls();
+        }
+
+        /// <summary>
+        /// Flow: trace, raise BeforeClick, then record the outcome only if one is selected. Because
+        /// handlers run first, they can see SelectedValue before FinalGestion is called.
+        /// </summary>
+        void BUSH_OC(object sender, EventArgs e)
+        {
+            Traces.Trace(this.ID+"."+this.GetType().Name+": "+Localizer.GetString("ctlCallDisposition_RadioButtonList_InicialEvent"));
+
+            EventHandler eh = (EventHandler)(Events[OC_Key]);
+            if (eh != null) eh(this, e); // Crida al gestor d'esdeveniments
+
+            // An empty selection skips recording. A non-numeric value would make Convert.ToInt32
+            // throw.
+            if (PIPI_CDList.SelectedValue != String.Empty)
+                Gestion.FinalGestion(Convert.ToInt32(PIPI_CDList.SelectedValue), null, null, null);
+        }
+    }
+}

@@ -1,0 +1,83 @@
+using JalveTix.VisualEvolutionLibrary.I18n;
+using System;
+using System.Text;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.ComponentModel;
+using System.Drawing.Design;
+using System.ComponentModel.Design;
+
+
+namespace JalveTix.VisualEvolutionLibrary
+{
+    /// <summary>
+    /// Smart-tag panel for CustomerData_TZDropDownList that lets page authors set TimeZonesList.
+    /// </summary>
+    public class CustomerData_TZDropDownListActions : DesignerActionList
+    {
+        /// <summary>
+        /// Variables
+        /// </summary>
+        CustomerData_TZDropDownList _ctlValue;
+        CustomerData_TZDropDownListDesigner _actionListDesigner;
+
+        /// <summary>
+        /// Constructors
+        /// </summary>
+        public CustomerData_TZDropDownListActions(CustomerData_TZDropDownListDesigner controlDesigner)
+            : base(controlDesigner.Component)
+        {
+            this._ctlValue = (CustomerData_TZDropDownList)controlDesigner.Component;
+            // Creating the panel overwrites the control's CSS classes with these defaults.
+            this._ctlValue.CssClass = "Presentation_VisualEvolutionLibrary_Classes_CustomerDataControl";
+            this._ctlValue.LabelStyle.CssClass = "Presentation_VisualEvolutionLibrary_Classes_CustomerDataControl_LabelStyle";
+            this._ctlValue.ValidatorStyle.CssClass = "Presentation_VisualEvolutionLibrary_Classes_VisualEvolutionBase_BaseControl_ValidatorStyle";
+            this._ctlValue.ValueStyle.CssClass = "Presentation_VisualEvolutionLibrary_Classes_DropDown";
+
+            this._actionListDesigner = controlDesigner;
+        }
+
+        /// <summary>
+        /// Mètodos
+        /// </summary>
+        public override DesignerActionItemCollection GetSortedActionItems()
+        {
+            DesignerActionItemCollection items = new DesignerActionItemCollection();
+
+            // Un encabezado
+            items.Add(new DesignerActionHeaderItem(Localizer.GetString("CustomerData_TZDropDownList_Actions_Title"), Localizer.GetString("CustomerData_TZDropDownList_Actions_Desc")));
+
+            // The category argument must equal the header's category so the item is grouped under
+            // it. That is why both use the same _Actions_Desc string, and changing one alone
+            // separates them.
+            items.Add(new DesignerActionPropertyItem("TimeZonesList", Localizer.GetString("CustomerData_TZDropDownList_Actions_ZoneList"), Localizer.GetString("CustomerData_TZDropDownList_Actions_Desc"), Localizer.GetString("CustomerData_TZDropDownList_Actions_ZoneList_Desc")));
+            return items;
+        }
+        
+        public string TimeZonesList
+        {
+            get { return _ctlValue.TimeZonesList; }
+            set 
+            {
+                // Setting the value through the descriptor lets the designer record the change and
+                // persist it to the markup.
+                PropertyDescriptor pd = GetProperty("TimeZonesList");
+                pd.SetValue(this._ctlValue, value);
+            }
+        }
+
+        /// <summary>
+        /// Throws ArgumentException when the control has no property of that name.
+        /// </summary>
+        private PropertyDescriptor GetProperty(string propName)
+        {
+            PropertyDescriptor prop = TypeDescriptor.GetProperties(_ctlValue)[propName];
+
+            if (prop != null)
+                return prop;
+
+            throw new ArgumentException(DefaultI18n.Default_ExceptionMessageProperty, propName);
+        }
+
+    }
+}

@@ -1,0 +1,137 @@
+using System.ComponentModel;
+using System.ComponentModel.Design;
+using System.Web;
+using System.Web.Configuration;
+using System.Web.UI.Design;
+using System.Web.UI.Design.WebControls;
+using JalveTix.VisualEvolutionLibrary.HttpHandler;
+
+namespace JalveTix.VisualEvolutionLibrary
+{
+    [SupportsPreviewControl(true)]
+    public class Email_Designer : CompositeControlDesigner
+    {
+        #region public DesignerActionListCollection ActionLists
+        /// <summary>
+        /// Helper action list for designer editor.
+        /// </summary>
+        private DesignerActionListCollection wp;
+        #endregion
+
+        #region public override DesignerActionListCollection ActionLists
+        /// <summary>
+        /// Returns the list of actions that are supported by your control
+        /// in design mode.
+        /// </summary>
+        public override DesignerActionListCollection ActionLists
+        {
+            get
+            {
+                if (this.wp == null)
+                {
+                    // Create the list of action items if it does not exist.
+                    // Use the base Designer action lists plus the email viewer actions.
+                    this.wp = new DesignerActionListCollection();
+                    this.wp.AddRange(base.ActionLists);
+                    this.wp.Add(new Email_ViewerActions(this));
+                }
+
+                return this.wp;
+            }
+        }
+        #endregion
+
+        #region  public override string GetDesignTimeHtml(){
+        /// <summary>
+        /// Returns a string that represents the design-time HTML for the target control.
+        /// </summary>
+        public override string GetDesignTimeHtml(DesignerRegionCollection regions)
+        {
+            //web handler
+            DownloadHandler.RegisterHttpHandler((IWebApplication)GetService(typeof(IWebApplication)));
+
+            //request validation
+            UpdateDownloadHandlerWebConfig((IWebApplication)GetService(typeof(IWebApplication)));
+
+            return base.GetDesignTimeHtml();
+        }
+
+        /// <summary>
+        /// Disables request validation in the web config of the parent web application.
+        /// </summary>
+        /// <param name="app">the parent web application</param>
+        private void UpdateDownloadHandlerWebConfig(IWebApplication app)
+        {
+            if (app != null)
+            {
+                WebConfigurationFileMap configFileMap = new WebConfigurationFileMap();
+                string physPath = app.RootProjectItem.PhysicalPath;
+                VirtualDirectoryMapping virtualPathMapDir1 = new VirtualDirectoryMapping(physPath, true);
+                configFileMap.VirtualDirectories.Add("/", virtualPathMapDir1);
+                configFileMap.VirtualDirectories.Add("/WebService",
+                    new VirtualDirectoryMapping(physPath, true, "WebService\\web.config"));
+                System.Configuration.Configuration webConfig =
+                    WebConfigurationManager.OpenMappedWebConfiguration(configFileMap, "/");
+
+                //we found a web config file
+                if (webConfig.HasFile)
+                {
+                    //add the system group
+                    System.Configuration.ConfigurationSectionGroup sysGroup = webConfig.GetSectionGroup("system.web");
+                    if (sysGroup == null)
+                    {
+                        webConfig.SectionGroups.Add("system.web",
+                            new System.Configuration.ConfigurationSectionGroup());
+                        sysGroup = webConfig.GetSectionGroup("system.web");
+                    }
+                    if (sysGroup != null)
+                    {
+                        //set the request validation setting
+                        PagesSection paSection = (PagesSection)webConfig.GetSection("system.web/pages");
+                        if (paSection == null)
+                        {
+                            paSection = new PagesSection();
+                            sysGroup.Sections.Add("pages", paSection);
+                        }
+                        if (paSection.ValidateRequest == true)
+                        {
+                            paSection.ValidateRequest = false;
+                        }
+
+                        //set the http runtime settings
+                        HttpRuntimeSection httpSection = (HttpRuntimeSection)webConfig.GetSection("system.web/httpRuntime");
+                        if (httpSection == null)
+                        {
+                            httpSection = new HttpRuntimeSection();
+                            sysGroup.Sections.Add("httpRuntime", httpSection);
+                        }
+                        //compare the version as a string
+                        if (!httpSection.RequestValidationMode.ToString().Equals("2.0"))
+                        {
+                            httpSection.RequestValidationMode = new System.Version("2.0");
+                        }
+
+                        webConfig.Save(System.Configuration.ConfigurationSaveMode.Modified);
+                    }
+                }
+            }
+        }
+        #endregion
+
+        #region public override bool AllowResize
+        /// <summary>
+        /// Returns whether the control can be sized in the designer by dragging 
+        /// the sizing handles, or by explicitly setting height and width values 
+        /// in the Properties window.
+        /// </summary>
+        public override bool AllowResize
+        {
+            get
+            {
+                // Do not allow resize.
+                return false;
+            }
+        }
+        #endregion
+    }
+}

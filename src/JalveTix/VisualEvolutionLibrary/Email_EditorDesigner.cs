@@ -1,0 +1,107 @@
+using System;
+using System.Configuration;
+using System.ComponentModel.Design;
+using System.Web.Configuration;
+using System.Web.UI.Design;
+using System.Web.UI.Design.WebControls;
+
+namespace JalveTix.VisualEvolutionLibrary
+{
+    [SupportsPreviewControl(true)]
+    public class Email_EditorDesigner : CompositeControlDesigner
+    {
+        private DesignerActionListCollection _actionLists;
+
+        public override bool AllowResize
+        {
+            get
+            {
+                return false;
+            }
+        }
+
+        public override DesignerActionListCollection ActionLists
+        {
+            get
+            {
+                if (_actionLists == null)
+                {
+                    _actionLists = new DesignerActionListCollection();
+                    _actionLists.AddRange(base.ActionLists);
+                    _actionLists.Add(new Email_EditorActions(this));
+                }
+                return _actionLists;
+            }
+        }
+
+        public override string GetDesignTimeHtml(DesignerRegionCollection regions)
+        {
+            IWebApplication webapp = (IWebApplication)GetService(typeof(IWebApplication));
+            AddAllowUpdateBinUiConfigSetting(webapp);
+            return base.GetDesignTimeHtml();
+        }
+
+        private void AddAllowUpdateBinUiConfigSetting(IWebApplication webapp)
+        {
+            if (webapp != null)
+            {
+                WebConfigurationFileMap fileMap = new WebConfigurationFileMap();
+
+                // Modify the web configuration file's virtual directory mappings
+                string physicalpath = webapp.RootProjectItem.PhysicalPath;
+                VirtualDirectoryMapping rootMapping = new VirtualDirectoryMapping(physicalpath, true);
+                VirtualDirectoryMapping binMapping = new VirtualDirectoryMapping(physicalpath, true, "/bin");
+                fileMap.VirtualDirectories.Add("/", rootMapping);
+                fileMap.VirtualDirectories.Add("/bin", binMapping);
+
+                // Open the modified configuration
+                System.Configuration.Configuration webConfig = WebConfigurationManager.OpenMappedWebConfiguration(fileMap, "/");
+
+                // Disable the request validation so that users can inject arbitrary html into the body property
+                if (webConfig.HasFile)
+                {
+                    // Locate the system.web section group
+                    ConfigurationSectionGroup rootSystemWebSectionGroup = webConfig.GetSectionGroup("system.web");
+
+                    // If the sections are not there, create them.
+                    if (rootSystemWebSectionGroup == null)
+                    {
+                        webConfig.SectionGroups.Add("system.web", new ConfigurationSectionGroup());
+                        rootSystemWebSectionGroup = webConfig.GetSectionGroup("system.web");
+                    }
+
+                    if (rootSystemWebSectionGroup != null)
+                    {
+                        PagesSection pagesSection = (PagesSection)webConfig.GetSection("system.web/pages");
+                        if (pagesSection == null)
+                        {
+                            pagesSection = new PagesSection();
+                            rootSystemWebSectionGroup.Sections.Add("pages", pagesSection);
+                        }
+
+                        if (pagesSection.ValidateRequest == true)
+                        {
+                            pagesSection.ValidateRequest = false;
+                        }
+
+                        // Set the request validation mode to 4.5
+                        HttpRuntimeSection runtimeSection = (HttpRuntimeSection)webConfig.GetSection("system.web/httpRuntime");
+                        if (runtimeSection == null)
+                        {
+                            runtimeSection = new HttpRuntimeSection();
+                            rootSystemWebSectionGroup.Sections.Add("httpRuntime", runtimeSection);
+                        }
+
+                        if (!runtimeSection.RequestValidationMode.ToString().Equals("4.5"))
+                        {
+                            runtimeSection.RequestValidationMode = new Version("4.5");
+                        }
+
+                        // Save the configuration file
+                        webConfig.Save(ConfigurationSaveMode.Modified);
+                    }
+                }
+            }
+        }
+    }
+}

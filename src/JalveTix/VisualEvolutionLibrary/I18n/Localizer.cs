@@ -1,0 +1,31 @@
+using System.Resources;
+using System.Threading;
+
+namespace JalveTix.VisualEvolutionLibrary.I18n
+{
+    public static class Localizer
+    {
+        public static string GetString(string name)
+        {
+            if (Thread.CurrentThread.CurrentUICulture.TwoLetterISOLanguageName == "es")
+            {
+                return GetStringWithResource(Resources.I18n.SpanishResources.ResourceManager, name);
+            }
+
+            return Resources.I18n.EnglishResources.ResourceManager.GetString(name);
+        }
+
+        #region Private
+
+        private static string GetStringWithResource(ResourceManager rm, string name)
+        {
+            string localized = rm.GetString(name);
+
+            if (string.IsNullOrEmpty(localized))
+                localized = Resources.I18n.EnglishResources.ResourceManager.GetString(name);
+
+            return localized;
+        }
+        #endregion 
+    }
+}

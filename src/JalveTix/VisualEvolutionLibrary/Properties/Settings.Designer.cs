@@ -1,0 +1,42 @@
+namespace JalveTix.VisualEvolutionLibrary.Properties {
+    
+    
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.VisualStudio.Editors.SettingsDesigner.SettingsSingleFileGenerator", "16.10.0.0")]
+    internal sealed class Settings : global::System.Configuration.ApplicationSettingsBase {
+        
+        private static Settings defaultInstance = ((Settings)(global::System.Configuration.ApplicationSettingsBase.Synchronized(new Settings())));
+        
+        public static Settings Default {
+            get {
+                return defaultInstance;
+            }
+        }
+        public const string WC_CATEGORY = "Evolution";
+        
+        public const string WC_CATEGORY_ACTION = "Action";
+        
+        public const string WC_CATEGORY_LAYOUT = "Layout";
+        
+        public const string WC_CATEGORY_STYLES = "Styles";
+        
+        public readonly string WC_MSG_NUMERIC_VALUE = global::JalveTix.VisualEvolutionLibrary.I18n.Localizer.GetString("WC_MSG_NUMERIC_VALUE");
+        
+        public readonly string WC_MSG_NOT_SELECTED_VALUE = global::JalveTix.VisualEvolutionLibrary.I18n.Localizer.GetString("WC_MSG_NOT_SELECTED_VALUE");
+        
+        public readonly string WC_DB_ERROR = global::JalveTix.VisualEvolutionLibrary.I18n.Localizer.GetString("WC_DB_ERROR");
+        
+        public readonly string WC_MSG_NO_BLANK_VALUE = global::JalveTix.VisualEvolutionLibrary.I18n.Localizer.GetString("WC_MSG_NO_BLANK_VALUE");
+        
+        public readonly string WC_NO_DATA = global::JalveTix.VisualEvolutionLibrary.I18n.Localizer.GetString("WC_NO_DATA");
+        
+        public readonly string WC_MSG_NO_MAX_LEN = global::JalveTix.VisualEvolutionLibrary.I18n.Localizer.GetString("WC_MSG_NO_MAX_LEN");
+        
+        public readonly string WC_MSG_NO_MAX_LEN_KEY = global::JalveTix.VisualEvolutionLibrary.I18n.Localizer.GetString("WC_MSG_NO_MAX_LEN_KEY");
+        
+        public readonly string WC_MSG_DOC_NOT_AVAILABLE = global::JalveTix.VisualEvolutionLibrary.I18n.Localizer.GetString("WC_MSG_DOC_NOT_AVAILABLE");
+        
+        public readonly string WC_MSG_LOAD_CONTROL = global::JalveTix.VisualEvolutionLibrary.I18n.Localizer.GetString("WC_MSG_LOAD_CONTROL");
+        
+        public readonly string WC_MSG_DATE_FORMAT_ERROR = global::JalveTix.VisualEvolutionLibrary.I18n.Localizer.GetString("WC_MSG_DATE_FORMAT_ERROR");
+    }
+}

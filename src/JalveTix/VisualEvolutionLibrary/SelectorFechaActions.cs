@@ -1,0 +1,54 @@
+using System;
+using System.ComponentModel.Design;
+using System.Windows.Forms.Design;
+
+namespace JalveTix.VisualEvolutionLibrary
+{
+    /// <summary>
+    /// Smart-tag action list for SelectorFecha that exposes FormatoFecha under a "Formato" header
+    /// in the designer panel.
+    /// </summary>
+    public class SelectorFechaActions : DesignerActionList
+    {
+        private SelectorFecha ctlinner;
+        public SelectorFechaActions(SelectorFecha ctlInner)
+            :base (ctlInner)
+        {
+            ctlinner = ctlInner;
+        }
+
+        public string FormatoFecha
+        {
+            get
+            {
+                return ctlinner.FormatoFecha;
+            }
+            set
+            {
+                // The value is set through the property descriptor rather than directly, so the
+                // change goes through the designer's change notification.
+                GetProperty("FormatoFecha").SetValue(ctlinner, value);
+            }
+        }
+        public override DesignerActionItemCollection GetSortedActionItems()
+        {
+            DesignerActionItemCollection acciones = new DesignerActionItemCollection();
+            string sHeader = "Formato";
+            acciones.Add(new DesignerActionHeaderItem(sHeader));
+            // "FormatoFecha" must match the property name on this class. sHeader puts the item
+            // under the header added above.
+            acciones.Add(new DesignerActionPropertyItem("FormatoFecha", "Formato Fecha", sHeader, "Especifica el formato de presentación de la fecha"));
+            return acciones;
+        }
+        private System.ComponentModel.PropertyDescriptor GetProperty(string propertyName)
+        {
+            System.ComponentModel.PropertyDescriptor propName = System.ComponentModel.TypeDescriptor.GetProperties(ctlinner)[propertyName];
+
+            // An unknown property name throws ArgumentException instead of returning null.
+            if (propName != null)
+                return propName;
+            else
+                throw new ArgumentException("Parameter Not Found", propertyName);
+        }
+    }
+}

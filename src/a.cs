@@ -1,0 +1,254 @@
+using System;
+using System.Collections.Specialized;
+using System.ComponentModel;
+using System.Drawing;
+using System.Threading;
+using System.Web.UI;
+using System.Web.UI.HtmlControls;
+using System.Web.UI.WebControls;
+using JalveTix.VisualEvolutionLibrary;
+using JalveTix.VisualEvolutionLibrary.I18n;
+
+using CKEditor.NET;
+
+/// <summary>
+/// Wrapper around a CKEditor control
+/// </summary>
+internal sealed class CkEditorWrapper : IToolbarHost
+{
+    #region Object Members
+
+    /// <summary>
+    /// internal textbox for CKEditor
+    /// </summary>
+    private CKEditorControl _textBox;
+
+    #endregion
+
+    #region Constructor
+
+    /// <summary>
+    /// default constructor
+    /// </summary>
+    internal CkEditorWrapper()
+    {
+        // The "fonts" config section is optional; when it is absent the cast yields null and the
+        // editor keeps its own font list.
+        NameValueCollection settings = (NameValueCollection)System.Configuration.ConfigurationManager.GetSection("fonts");
+        _textBox = new CKEditorControl()
+        {
+            ID = "HtmlEditor",
+            Language = Thread.CurrentThread.CurrentCulture.Name,
+            Width = Unit.Percentage(100),
+            Height = Unit.Pixel(300),
+            EnableViewState = true,
+            ScaytAutoStartup = false,
+            ToolbarCanCollapse = false,
+            BorderWidth = new Unit(0),
+            BasePath = "/JS/CKEditor/",
+            Skin = "Moono-Lisa,/JS/CKEditor/skins/Moono-Lisa/",
+            DisableNativeSpellChecker = false
+        };
+        if (settings != null)
+        {
+            // Each key of the section becomes one entry, joined with ";" as the font list, e.g.
+            // keys Arial and Verdana give "Arial;Verdana". Values of the section are not used.
+            _textBox.FontNames = String.Join(";", settings.AllKeys);
+        }
+    }
+
+    #endregion
+
+    #region Get/Set members
+
+    /// <summary>
+    /// gets the text of the CKEditor
+    /// </summary>
+    public string GetCaption()
+    {
+        return _textBox.Text;
+    }
+
+    /// <summary>
+    /// sets the text of the CKEditor
+    /// </summary>
+    public void SetCaption(string value)
+    {
+        _textBox.Text = value;
+    }
+
+    /// <summary>
+    /// gets the height of the internal _textBox control
+    /// </summary>
+    public Unit GetWidth()
+    {
+        // Despite the method name this reads the Height, not the Width, of the editor.
+        return _textBox.Height;
+    }
+
+    /// <summary>
+    /// sets the height of the internal _textBox control
+    /// </summary>
+    public void SetWidth(Unit value)
+    {
+        // Despite the method name this sets the Height of the editor.
+        _textBox.Height = value;
+    }
+
+    /// <summary>
+    /// gets the background colour of the internal _textBox control
+    /// </summary>
+    public Color GetBackColor()
+    {
+        return _textBox.BackColor;
+    }
+
+    /// <summary>
+    /// sets the background colour of the internal _textBox control
+    /// </summary>
+    public void SetBackColor(Color value)
+    {
+        _textBox.BackColor = value;
+    }
+
+    /// <summary>
+    /// sets the toolbar set used by the editor
+    /// </summary>
+    public void SetToolbarLayout(ToolbarLayouts value)
+    {
+        // Values outside the four cases leave the current toolbar unchanged.
+        switch (value)
+        {
+            case ToolbarLayouts.None:
+                // An empty toolbar name shows no toolbar.
+                _textBox.Toolbar = string.Empty;
+                break;
+            case ToolbarLayouts.Minimal:
+                _textBox.Toolbar = "Basic";
+                break;
+            case ToolbarLayouts.Default:
+                _textBox.Toolbar = "Standard";
+                break;
+            case ToolbarLayouts.Full:
+                _textBox.Toolbar = "Full";
+                break;
+        }
+    }
+
+    /// <summary>
+    /// gets the internal editor control
+    /// </summary>
+    public Control GetHostControl()
+    {
+        return _textBox;
+    }
+
+    /// <summary>
+    /// gets the value of the CKEditor text
+    /// </summary>
+    public string GetValue()
+    {
+        return this._textBox.Text;
+    }
+
+    #endregion
+}
+
+/// <summary>
+/// Generic html control that renders only its opening tag
+/// </summary>
+internal sealed class PlainHtmlControl : HtmlGenericControl
+{
+    #region Get/Set methods
+
+    /// <summary>
+    /// return empty result this add the placeholder tags so that it doesnt overwrite them
+    /// </summary>
+    public override string InnerHtml { get { return string.Empty; } set { throw new Exception("Embed Object Controls do not support text, use openTag and closeTag property of the CKEditor"); } }
+
+    /// <summary>
+    /// return empty result this add the placeholder tags so that it doesnt overwrite them
+    /// </summary>
+    public override string InnerText { get { return string.Empty; } set { throw new Exception("Embed Object Controls do not support text, use openTag and closeTag property of the CKEditor"); } }
+
+    #endregion
+
+    #region Overload methods
+
+    /// <summary>
+    /// Overload the render method to write only the opening tag with its attributes
+    /// </summary>
+    /// <param name="_textWriter"></param>
+    protected override void Render(HtmlTextWriter _textWriter)
+    {
+        // Only the opening tag with its attributes is written; no children and no closing tag are
+        // emitted, so the caller must write the matching end tag.
+        _textWriter.Write("<" + this.TagName);
+        // Attributes render with a leading space each, so the tag name and attributes need no
+        // extra separator.
+        this.Attributes.Render(_textWriter);
+        _textWriter.Write(">");
+    }
+
+    #endregion
+}
+
+/// <summary>
+/// Custom UrlEditor class
+/// </summary>
+internal sealed class FilterUrlEditor : System.Web.UI.Design.UrlEditor
+{
+    #region Get/Set methods
+
+    /// <summary>
+    /// filter for image search
+    /// </summary>
+    protected override string Filter { get { return "Image Files(*.GIF; *.JPG; *.JPEG; *.BMP; *.PNG)|*.gif;*.jpg;*.jpeg;*.bmp;*.png|All files (*.*)|*.*"; } }
+
+    /// <summary>
+    /// caption of the dialogue
+    /// </summary>
+    protected override string Caption { get { return "Open Image"; } }
+
+    #endregion
+}
+
+/// <summary>
+/// Default value attribute whose value is localized.
+/// </summary>
+#region Attributes
+
+#region System attributes
+[
+AttributeUsage(AttributeTargets.All, AllowMultiple = false)
+]
+#endregion
+
+#endregion
+internal sealed class LocalizedDefaultAttribute : DefaultValueAttribute
+{
+    #region Constructor
+
+    /// <summary>
+    /// creates the attribute with the key of the localized value
+    /// </summary>
+    public LocalizedDefaultAttribute(string value) : base(value)
+    {
+    }
+
+    #endregion
+
+    #region Get/Set methods
+
+    /// <summary>
+    /// Localizes the default value
+    /// </summary>
+    public override object Value { get { return Localizer.GetString(Convert.ToString(base.Value)); } }
+
+    /// <summary>
+    /// identifies the attribute type
+    /// </summary>
+    public override object TypeId { get { return typeof(LocalizedDefaultAttribute); } }
+
+    #endregion
+}
