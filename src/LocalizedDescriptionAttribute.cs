@@ -5,6 +5,10 @@
 [System.AttributeUsage(System.AttributeTargets.All, AllowMultiple=false)]
 sealed class LocalizedDescriptionAttribute : System.ComponentModel.DescriptionAttribute
 {
+    public LocalizedDescriptionAttribute(string key) : base(key)
+    {
+    }
+
     public override string Description
     {
         get

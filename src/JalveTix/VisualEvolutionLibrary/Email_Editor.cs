@@ -140,7 +140,7 @@ namespace JalveTix.VisualEvolutionLibrary
             ((IStateManager)CancelButton).TrackViewState();
 
             // GESTIONAMOS LAS PROPIEDADES
-            SendButton.buttonControl.OnClientClick = StringTable.DecodeString(-507845990);
+            SendButton.buttonControl.OnClientClick = ResourceDecoder.DecodeString(-507845990);
             SendButton.buttonControl.UseSubmitBehavior = false;
             SendButton.buttonControl.CssClass = "btnprincipal";
 
@@ -620,12 +620,12 @@ namespace JalveTix.VisualEvolutionLibrary
                     Attach_Panel.Controls.Add(div);
                 }
 
-                CancelPanel.InnerHtml = StringTable.DecodeString(-507846216) + Page.ClientScript.GetWebResourceUrl(GetType(), StringTable.DecodeString(-507844163)) + StringTable.DecodeString(-507846530);
+                CancelPanel.InnerHtml = ResourceDecoder.DecodeString(-507846216) + Page.ClientScript.GetWebResourceUrl(GetType(), ResourceDecoder.DecodeString(-507844163)) + ResourceDecoder.DecodeString(-507846530);
 
                 if (this.DesignMode)
                 {
-                    AttachAdd(Localizer.GetString("CONTROL_ATT_NAME1"), StringTable.DecodeString(-507867699));
-                    AttachAdd(Localizer.GetString("CONTROL_ATT_NAME2"), StringTable.DecodeString(-507867676));
+                    AttachAdd(Localizer.GetString("CONTROL_ATT_NAME1"), ResourceDecoder.DecodeString(-507867699));
+                    AttachAdd(Localizer.GetString("CONTROL_ATT_NAME2"), ResourceDecoder.DecodeString(-507867676));
 
                     Attach_Panel.Controls.Add(CancelPanel);
                 }
@@ -973,7 +973,7 @@ namespace JalveTix.VisualEvolutionLibrary
         /// </summary>
         private void SetError(string errorMessage)
         {
-            SetLastErrorMessage(Localizer.GetString("STILL_NO_CONNECTED") + ": " + errorMessage + StringTable.DecodeString(-507838857));
+            SetLastErrorMessage(Localizer.GetString("STILL_NO_CONNECTED") + ": " + errorMessage + ResourceDecoder.DecodeString(-507838857));
 
             Traces.Error(errorMessage);
 

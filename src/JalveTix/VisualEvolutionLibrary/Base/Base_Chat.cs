@@ -102,7 +102,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content),
         PersistenceMode(PersistenceMode.Attribute),
         NotifyParentProperty(true),
-        DefaultValue(null), LocalizedDescriptionKey("ctlBase_Editor_BodyPanelStyle_Desc")]
+        DefaultValue(null), LocalizedDescription("ctlBase_Editor_BodyPanelStyle_Desc")]
         public Style BodyPanelStyle
         {
             get
@@ -124,7 +124,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content),
         PersistenceMode(PersistenceMode.Attribute),
         NotifyParentProperty(true),
-        DefaultValue(null), LocalizedDescriptionKey("ctlBase_Editor_ParametersPanelStyle_Desc")]
+        DefaultValue(null), LocalizedDescription("ctlBase_Editor_ParametersPanelStyle_Desc")]
         public Style ParametersPanelStyle
         {
             get

@@ -175,7 +175,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base
         PersistenceMode(PersistenceMode.Attribute),
         Category("Evolution"),
         NotifyParentProperty(true),
-        Browsable(true), LocalizedDescriptionKey("ctlBase_Editor_SendButton_Desc")]
+        Browsable(true), LocalizedDescription("ctlBase_Editor_SendButton_Desc")]
         public HcButton SendButton
         {
             get
@@ -198,7 +198,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base
         [Browsable(true),
         Category("Evolution"),
         DefaultValue(""),
-        LocalizedDescriptionKey("ctlBase_Editor_Text_Desc"),
+        LocalizedDescription("ctlBase_Editor_Text_Desc"),
         Localizable(true),
         NotifyParentProperty(true)]
         public string Text
@@ -229,7 +229,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base
         Category("Evolution"),
         DesignerSerializationVisibility(DesignerSerializationVisibility.Content),
         PersistenceMode(PersistenceMode.Attribute),        
-        NotifyParentProperty(true), LocalizedDescriptionKey("ctlBase_Editor_Templates_Desc")]
+        NotifyParentProperty(true), LocalizedDescription("ctlBase_Editor_Templates_Desc")]
         public ResourcesList Templates
         {
             get
@@ -281,7 +281,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content),
         PersistenceMode(PersistenceMode.Attribute),
         NotifyParentProperty(true),
-        DefaultValue(null), LocalizedDescriptionKey("ctlBase_Editor_BodyPanelStyle_Desc")]
+        DefaultValue(null), LocalizedDescription("ctlBase_Editor_BodyPanelStyle_Desc")]
         public Style BodyPanelStyle
         {
             get
@@ -304,7 +304,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content),
         PersistenceMode(PersistenceMode.Attribute),
         NotifyParentProperty(true),
-        DefaultValue(null), LocalizedDescriptionKey("ctlBase_Editor_ButtonPanelStyle_Desc")]
+        DefaultValue(null), LocalizedDescription("ctlBase_Editor_ButtonPanelStyle_Desc")]
         public Style ButtonPanelStyle
         {
             get
@@ -327,7 +327,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content),
         PersistenceMode(PersistenceMode.Attribute),
         NotifyParentProperty(true),
-        DefaultValue(null), LocalizedDescriptionKey("ctlBase_Editor_ParametersPanelStyle_Desc")]
+        DefaultValue(null), LocalizedDescription("ctlBase_Editor_ParametersPanelStyle_Desc")]
         public Style ParametersPanelStyle
         {
             get

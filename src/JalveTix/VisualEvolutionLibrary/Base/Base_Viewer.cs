@@ -18,9 +18,9 @@ namespace JalveTix.VisualEvolutionLibrary.Base
     public abstract class Base_Viewer : CompositeControl
     {
         #region Controles
-        private static readonly string WC_ORIGEN = StringTable.DecodeString(-507867497);
-        private static readonly string WC_DESTINO = StringTable.DecodeString(-507867481);
-        private static readonly string WC_ASUNTO = StringTable.DecodeString(-507867829);
+        private static readonly string WC_ORIGEN = ResourceDecoder.DecodeString(-507867497);
+        private static readonly string WC_DESTINO = ResourceDecoder.DecodeString(-507867481);
+        private static readonly string WC_ASUNTO = ResourceDecoder.DecodeString(-507867829);
 
         private Style _ButtonPanelStyle;
         protected Panel ButtonPanel = new Panel();
@@ -47,7 +47,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base
         [PersistenceMode(PersistenceMode.Attribute)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
         [NotifyParentProperty(true)]
-        [LocalizedDescriptionKey("ctlBase_Viewer_ButtonPanelStyle_Desc")]
+        [LocalizedDescription("ctlBase_Viewer_ButtonPanelStyle_Desc")]
         public Style ButtonPanelStyle
         {
             get { return _ButtonPanelStyle; }
@@ -64,7 +64,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
         [Category("Styles")]
         [DefaultValue((string)null)]
-        [LocalizedDescriptionKey("ctlBase_Viewer_Viewer_DocumentPanelStyle_Desc")]
+        [LocalizedDescription("ctlBase_Viewer_Viewer_DocumentPanelStyle_Desc")]
         public Style Viewer_DocumentPanelStyle
         {
             get { return _Viewer_DocumentPanelStyle; }
@@ -76,7 +76,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base
         /// <returns>
         /// El estilo de la etiqueta de las cabeceras de los documentos.
         /// </returns>
-        [LocalizedDescriptionKey("ctlBase_Viewer_HeadersPanelsLabelStyle_Desc")]
+        [LocalizedDescription("ctlBase_Viewer_HeadersPanelsLabelStyle_Desc")]
         [Category("Styles")]
         [DefaultValue((string)null)]
         [PersistenceMode(PersistenceMode.Attribute)]
@@ -94,7 +94,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base
         /// El estilo del valor de las cabeceras de los documentos.
         /// </returns>
         [NotifyParentProperty(true)]
-        [LocalizedDescriptionKey("ctlBase_Viewer_HeadersPanelsValueStyle_Desc")]
+        [LocalizedDescription("ctlBase_Viewer_HeadersPanelsValueStyle_Desc")]
         [DefaultValue((string)null)]
         [PersistenceMode(PersistenceMode.Attribute)]
         [Category("Styles")]
@@ -107,7 +107,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base
         /// <summary>
         /// Obtiene o establece la propiedad que indica le número de columnas del panel de las cabeceras.
         /// </summary>
-        [LocalizedDescriptionKey("ctlGen_RepeatColumns_Desc")]
+        [LocalizedDescription("ctlGen_RepeatColumns_Desc")]
         [Category("Layout")]
         [DefaultValue(0)]
         public int HeaderPanelRepeatColumns
@@ -130,7 +130,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base
         /// Obtiene o establece la propiedad que indica la dirección de las cabeceras en la que se muestran en el control.
         /// </summary>        
         [Category("Layout")]
-        [LocalizedDescriptionKey("ctlGen_RepeatDirection_Desc")]
+        [LocalizedDescription("ctlGen_RepeatDirection_Desc")]
         [DefaultValue(RepeatDirection.Vertical)]
         public RepeatDirection HeaderPanelRepeatDirection
         {
@@ -153,7 +153,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base
         /// </summary>        
         [Category("Layout")]
         [DefaultValue(RepeatLayout.Table)]
-        [LocalizedDescriptionKey("ctlGen_RepeatLayout_Desc")]
+        [LocalizedDescription("ctlGen_RepeatLayout_Desc")]
         public RepeatLayout HeaderPanelRepeatLayout
         {
             get
@@ -176,7 +176,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base
         [Category("Layout")]
         [DefaultValue(-1)]
         [Localizable(true)]
-        [LocalizedDescriptionKey("ctlGen_CellPadding_Desc")]
+        [LocalizedDescription("ctlGen_CellPadding_Desc")]
         public int HeaderPanelCellPadding
         {
             // Reading does not create the control style; -1 means the value has not been set. The
@@ -193,7 +193,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base
         /// </summary>
         [DefaultValue(-1)]
         [Category("Layout")]
-        [LocalizedDescriptionKey("ctlGen_CellSpacing_Desc")]
+        [LocalizedDescription("ctlGen_CellSpacing_Desc")]
         [Localizable(true)]
         public int HeaderPanelCellSpacing
         {

@@ -27,7 +27,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base{
             Text = text;
         }
 
-        [LocalizedDescriptionKey("ctlHcButton_Visible_Desc")]
+        [LocalizedDescription("ctlHcButton_Visible_Desc")]
         [DefaultValue(true)]
         [Localizable(true)]
         [NotifyParentProperty(true)]
@@ -46,7 +46,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base{
             }
         }
 
-        [LocalizedDescriptionKey("ctlHcButton_Text_Desc")]
+        [LocalizedDescription("ctlHcButton_Text_Desc")]
         [DefaultValue("")]
         [Localizable(true)]
         [NotifyParentProperty(true)]

@@ -94,7 +94,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base{
         [UrlProperty]
         public string NavigateUrl { get { return editor.NavigateUrl; } set { editor.NavigateUrl = value; } }
 
-        [LocalizedDescriptionKey(@"HcEmail_Editor_IsBodyHtml_Desc")]
+        [LocalizedDescription(@"HcEmail_Editor_IsBodyHtml_Desc")]
         [DefaultValue(true)]
         [Localizable(true)]
         [NotifyParentProperty(true)]

@@ -24,7 +24,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base{
             Value = text;
         }
 
-        [LocalizedDescriptionKey(@"ctlHcHiddenField_Value_Desc")]
+        [LocalizedDescription(@"ctlHcHiddenField_Value_Desc")]
         [DefaultValue(@"")]
         [Localizable(true)]
         [NotifyParentProperty(true)]

@@ -30,7 +30,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base
       [Browsable(false)]
       [DefaultValue("")]
       [NotifyParentProperty(true)]
-      [LocalizedDescriptionKey("ctlHcTreatedButton_Text_Desc")]
+      [LocalizedDescription("ctlHcTreatedButton_Text_Desc")]
       public new string Text
       {
          get
@@ -57,7 +57,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base
       [Localizable(true)]
       [Browsable(true)]
       [NotifyParentProperty(true)]
-      [LocalizedDescriptionKey("ctlHcTreatedButton_Visible_Desc")]
+      [LocalizedDescription("ctlHcTreatedButton_Visible_Desc")]
       public new bool Visible
       {
          get
@@ -97,8 +97,8 @@ namespace JalveTix.VisualEvolutionLibrary.Base
       [Localizable(true)]
       [Browsable(true)]
       [NotifyParentProperty(true)]
-      [LocalizedDescriptionKey("ctlHcTreatedButton_SetAsTreatedText_Desc")]
-      [LocalizedValueKey("ctlHcTreatedButton_SetAsTreatedText_Value")]
+      [LocalizedDescription("ctlHcTreatedButton_SetAsTreatedText_Desc")]
+      [LocalizedDefault("ctlHcTreatedButton_SetAsTreatedText_Value")]
       public string SetAsTreatedText
       {
          get
@@ -125,8 +125,8 @@ namespace JalveTix.VisualEvolutionLibrary.Base
       [Localizable(true)]
       [Browsable(true)]
       [NotifyParentProperty(true)]
-      [LocalizedDescriptionKey("ctlHcTreatedButton_SetAsNotTreatedText_Desc")]
-      [LocalizedValueKey("ctlHcTreatedButton_SetAsNotTreatedText_Value")]
+      [LocalizedDescription("ctlHcTreatedButton_SetAsNotTreatedText_Desc")]
+      [LocalizedDefault("ctlHcTreatedButton_SetAsNotTreatedText_Value")]
       public string SetAsNotTreatedText
       {
          get

@@ -28,7 +28,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base
       /// <summary>
       /// Header inputs of the message
       /// </summary>
-      [LocalizedDescriptionKey("ctlHcTwitter_Editor_Headers_Desc")]
+      [LocalizedDescription("ctlHcTwitter_Editor_Headers_Desc")]
       [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
       [PersistenceMode(PersistenceMode.Attribute)]
       [Browsable(true)]
@@ -50,7 +50,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base
       /// </summary>
       [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
       [PersistenceMode(PersistenceMode.Attribute)]
-      [LocalizedDescriptionKey("ctlHcTwitter_Editor_TwitterTokens_Desc")]
+      [LocalizedDescription("ctlHcTwitter_Editor_TwitterTokens_Desc")]
       [Browsable(true)]
       [NotifyParentProperty(true)]
       public TwitterTokens TwitterTokens
@@ -69,7 +69,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base
       [Browsable(true)]
       [NotifyParentProperty(true)]
       [Localizable(true)]
-      [LocalizedDescriptionKey("ctlHcTwitter_Editor_Text_Desc")]
+      [LocalizedDescription("ctlHcTwitter_Editor_Text_Desc")]
       public string Text
       {
          get
@@ -90,7 +90,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base
       /// </summary>
       [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
       [PersistenceMode(PersistenceMode.Attribute)]
-      [LocalizedDescriptionKey("ctlHcTwitter_Editor_SendButton_Desc")]
+      [LocalizedDescription("ctlHcTwitter_Editor_SendButton_Desc")]
       [Browsable(true)]
       [NotifyParentProperty(true)]
       public HcButton SendButton
@@ -121,7 +121,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base
       /// </summary>
       [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
       [PersistenceMode(PersistenceMode.Attribute)]
-      [LocalizedDescriptionKey("ctlHcTwitter_Editor_Templates_Desc")]
+      [LocalizedDescription("ctlHcTwitter_Editor_Templates_Desc")]
       [Browsable(true)]
       [NotifyParentProperty(true)]
       public ResourcesList Templates

@@ -53,7 +53,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base
       [Localizable(true)]
       [NotifyParentProperty(true)]
       [Browsable(true)]
-      [LocalizedDescriptionKey("ctlHeaderInput_Visible_Desc")]
+      [LocalizedDescription("ctlHeaderInput_Visible_Desc")]
       public bool Visible
       {
          get
@@ -91,7 +91,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base
       [Localizable(true)]
       [NotifyParentProperty(true)]
       [Browsable(true)]
-      [LocalizedDescriptionKey("ctlHeaderInput_Enabled_Desc")]
+      [LocalizedDescription("ctlHeaderInput_Enabled_Desc")]
       public bool Enabled
       {
          get
@@ -135,7 +135,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base
       [Localizable(true)]
       [NotifyParentProperty(true)]
       [Browsable(true)]
-      [LocalizedDescriptionKey("ctlHeaderInput_Text_Desc")]
+      [LocalizedDescription("ctlHeaderInput_Text_Desc")]
       public string Text
       {
          get
@@ -160,7 +160,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base
       [Localizable(true)]
       [NotifyParentProperty(true)]
       [Browsable(true)]
-      [LocalizedDescriptionKey("ctlHeaderInput_Label_Desc")]
+      [LocalizedDescription("ctlHeaderInput_Label_Desc")]
       public string Title
       {
          get

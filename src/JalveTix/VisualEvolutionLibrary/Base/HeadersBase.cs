@@ -22,7 +22,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base
       /// <summary>
       /// Input for the address from which the email is being sent
       /// </summary>
-      [LocalizedDescriptionKey("ctlHeaderBase_From_Desc")]
+      [LocalizedDescription("ctlHeaderBase_From_Desc")]
       [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
       [Browsable(true)]
       [NotifyParentProperty(true)]

@@ -22,7 +22,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base {
 
     #region Property Annotations
     [Category("Evolution")]
-    [LocalizedDescriptionKey("ctlLabeledControl_TextLabel_Desc")]
+    [LocalizedDescription("ctlLabeledControl_TextLabel_Desc")]
     [Localizable(true)]
     [DefaultValue("")]
     public string TextLabel {
@@ -39,7 +39,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base {
     }
 
     [DefaultValue(true)]
-    [LocalizedDescriptionKey("ctlLabeledControl_AutoLabel_Desc")]
+    [LocalizedDescription("ctlLabeledControl_AutoLabel_Desc")]
     [Localizable(true)]
     [Category("Evolution")]
     public bool AutoLabel {
@@ -57,7 +57,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base {
 
     [Category("Appearance")]
     [Localizable(true)]
-    [LocalizedDescriptionKey("ctlLabeledControl_LabelHorizontalAlign_Desc")]
+    [LocalizedDescription("ctlLabeledControl_LabelHorizontalAlign_Desc")]
     [DefaultValue(HorizontalAlign.Left)]
     public HorizontalAlign LabelHorizontalAlign {
       get {
@@ -75,7 +75,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base {
     [PersistenceMode(PersistenceMode.Attribute)]
     [DefaultValue((string)null)]
     [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
-    [LocalizedDescriptionKey("ctlLabeledControl_LabelStyle_Desc")]
+    [LocalizedDescription("ctlLabeledControl_LabelStyle_Desc")]
     [NotifyParentProperty(true)]
     public Style LabelStyle {
       get {
@@ -87,7 +87,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base {
     [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
     [PersistenceMode(PersistenceMode.Attribute)]
     [DefaultValue((string)null)]
-    [LocalizedDescriptionKey("ctlLabeledControl_ValueStyle_Desc")]
+    [LocalizedDescription("ctlLabeledControl_ValueStyle_Desc")]
     [Category("Styles")]
     public Style ValueStyle {
       get {

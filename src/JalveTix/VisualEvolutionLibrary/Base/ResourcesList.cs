@@ -69,14 +69,14 @@ namespace JalveTix.VisualEvolutionLibrary.Base
         #region Properties
 
         [Category("Action")]
-        [LocalizedDescriptionKey("ctlResourcesList_SelectedIndexChanged_Desc")]
+        [LocalizedDescription("ctlResourcesList_SelectedIndexChanged_Desc")]
         public event EventHandler SelectedIndexChanged
         {
             add { SelectedIndexChanged_InternalEvent += value; }
             remove { SelectedIndexChanged_InternalEvent -= value; }
         }
         [Browsable(true), DefaultValue(true)]
-        [LocalizedDescriptionKey("ctlResourcesList_Visible_Desc")]
+        [LocalizedDescription("ctlResourcesList_Visible_Desc")]
         [NotifyParentProperty(true)]
         public bool Visible
         {
@@ -87,7 +87,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base
         [Browsable(true), DefaultValue("")]
         [UrlProperty]
         [Editor(typeof(ResourcePathEditor), typeof(UITypeEditor))]
-        [LocalizedDescriptionKey("ctlResourcesList_Label_Desc")]
+        [LocalizedDescription("ctlResourcesList_Label_Desc")]
         [NotifyParentProperty(true)]
         public string Label
         {
@@ -104,7 +104,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base
         [Browsable(true), DefaultValue("")]
         [UrlProperty]
         [Editor(typeof(ResourcePathEditor), typeof(UITypeEditor))]
-        [LocalizedDescriptionKey("ctlResourcesList_ResourcesUrl_Desc")]
+        [LocalizedDescription("ctlResourcesList_ResourcesUrl_Desc")]
         [NotifyParentProperty(true)]
         public string ResourcesUrl
         {
@@ -120,7 +120,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base
         /// Búsqueda o no en los directorios hijos de los recursos indicados.
         /// </summary>
         [Browsable(true), DefaultValue(false)]
-        [LocalizedDescriptionKey("ctlResourcesList_SearchSubFolders_Desc")]
+        [LocalizedDescription("ctlResourcesList_SearchSubFolders_Desc")]
         [NotifyParentProperty(true)]
         public bool SearchSubFolders
         {
@@ -142,7 +142,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base
         /// </summary>
         [Browsable(true), DefaultValue("*")]
         [Localizable(true)]
-        [LocalizedDescriptionKey("ctlResourcesList_Extensions_Desc")]
+        [LocalizedDescription("ctlResourcesList_Extensions_Desc")]
         [NotifyParentProperty(true)]
         public string Extensions
         {
@@ -173,7 +173,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base
         }
 
         [Localizable(true)]
-        [LocalizedValueKey("ctlResourcesList_SelectResourceText_Value")]
+        [LocalizedDefault("ctlResourcesList_SelectResourceText_Value")]
         [NotifyParentProperty(true)]
         [Browsable(false)]
         internal string SelectResourceText
@@ -201,7 +201,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base
 
         [NotifyParentProperty(true)]
         [Localizable(true)]
-        [LocalizedValueKey("ctlResourcesList_NoResourcesAvailableText_Value")]
+        [LocalizedDefault("ctlResourcesList_NoResourcesAvailableText_Value")]
         [Browsable(false)]
         internal string NoResourcesAvailableText
         {
