@@ -19,24 +19,24 @@ namespace JalveTix.VisualEvolutionLibrary.Properties {
         
         public const string WC_CATEGORY_STYLES = "Styles";
         
-        public readonly string WC_MSG_NUMERIC_VALUE = global::JalveTix.VisualEvolutionLibrary.I18n.Localizer.GetString("WC_MSG_NUMERIC_VALUE");
+        public readonly string WC_MSG_NUMERIC_VALUE = global::JalveTix.VisualEvolutionLibrary.I18n.Localizer.GetString("exWC_MSG_NUMERIC_VALUE");
         
-        public readonly string WC_MSG_NOT_SELECTED_VALUE = global::JalveTix.VisualEvolutionLibrary.I18n.Localizer.GetString("WC_MSG_NOT_SELECTED_VALUE");
+        public readonly string WC_MSG_NOT_SELECTED_VALUE = global::JalveTix.VisualEvolutionLibrary.I18n.Localizer.GetString("exWC_MSG_NOT_SELECTED_VALUE");
         
-        public readonly string WC_DB_ERROR = global::JalveTix.VisualEvolutionLibrary.I18n.Localizer.GetString("WC_DB_ERROR");
+        public readonly string WC_DB_ERROR = global::JalveTix.VisualEvolutionLibrary.I18n.Localizer.GetString("exWC_DB_ERROR");
         
-        public readonly string WC_MSG_NO_BLANK_VALUE = global::JalveTix.VisualEvolutionLibrary.I18n.Localizer.GetString("WC_MSG_NO_BLANK_VALUE");
+        public readonly string WC_MSG_NO_BLANK_VALUE = global::JalveTix.VisualEvolutionLibrary.I18n.Localizer.GetString("exWC_MSG_NO_BLANK_VALUE");
         
-        public readonly string WC_NO_DATA = global::JalveTix.VisualEvolutionLibrary.I18n.Localizer.GetString("WC_NO_DATA");
+        public readonly string WC_NO_DATA = global::JalveTix.VisualEvolutionLibrary.I18n.Localizer.GetString("exWC_NO_DATA");
         
-        public readonly string WC_MSG_NO_MAX_LEN = global::JalveTix.VisualEvolutionLibrary.I18n.Localizer.GetString("WC_MSG_NO_MAX_LEN");
+        public readonly string WC_MSG_NO_MAX_LEN = global::JalveTix.VisualEvolutionLibrary.I18n.Localizer.GetString("exWC_MSG_NO_MAX_LEN");
         
-        public readonly string WC_MSG_NO_MAX_LEN_KEY = global::JalveTix.VisualEvolutionLibrary.I18n.Localizer.GetString("WC_MSG_NO_MAX_LEN_KEY");
+        public readonly string WC_MSG_NO_MAX_LEN_KEY = global::JalveTix.VisualEvolutionLibrary.I18n.Localizer.GetString("exWC_MSG_NO_MAX_LEN_KEY");
         
-        public readonly string WC_MSG_DOC_NOT_AVAILABLE = global::JalveTix.VisualEvolutionLibrary.I18n.Localizer.GetString("WC_MSG_DOC_NOT_AVAILABLE");
+        public readonly string WC_MSG_DOC_NOT_AVAILABLE = global::JalveTix.VisualEvolutionLibrary.I18n.Localizer.GetString("exWC_MSG_DOC_NOT_AVAILABLE");
         
-        public readonly string WC_MSG_LOAD_CONTROL = global::JalveTix.VisualEvolutionLibrary.I18n.Localizer.GetString("WC_MSG_LOAD_CONTROL");
+        public readonly string WC_MSG_LOAD_CONTROL = global::JalveTix.VisualEvolutionLibrary.I18n.Localizer.GetString("exWC_MSG_LOAD_CONTROL");
         
-        public readonly string WC_MSG_DATE_FORMAT_ERROR = global::JalveTix.VisualEvolutionLibrary.I18n.Localizer.GetString("WC_MSG_DATE_FORMAT_ERROR");
+        public readonly string WC_MSG_DATE_FORMAT_ERROR = global::JalveTix.VisualEvolutionLibrary.I18n.Localizer.GetString("exWC_MSG_DATE_FORMAT_ERROR");
     }
 }
