@@ -12,11 +12,11 @@ using JalveTix.VisualEvolutionLibrary;
 /// Wraps a FreeTextBox so the host can set its text, size, colour and toolbars without depending on
 /// the control directly.
 /// </summary>
-internal sealed class FreeTextBoxAdapter : IToolbarHost
+internal sealed class PlainTextBody : IBodyEditor
 {
     FreeTextBox _fck;
 
-    internal FreeTextBoxAdapter()
+    internal PlainTextBody()
     {
         // Font menu entries come from an optional fontFaces configuration section; each key is
         // used as both the font list and the shown name.
@@ -59,7 +59,7 @@ internal sealed class FreeTextBoxAdapter : IToolbarHost
         return _fck.Height;
     }
 
-    public void SetHeight(Unit value)
+    public void SetWidth(Unit value)
     {
         _fck.Height = value;
     }
@@ -108,7 +108,7 @@ internal sealed class FreeTextBoxAdapter : IToolbarHost
         return _fck;
     }
 
-    public string GetXhtml()
+    public string GetHtmlContent()
     {
         return _fck.Xhtml;
     }

@@ -14,7 +14,7 @@ using CKEditor.NET;
 /// <summary>
 /// Wrapper around a CKEditor control
 /// </summary>
-internal sealed class CkEditorWrapper : IToolbarHost
+internal sealed class CkEditorBody : IBodyEditor
 {
     #region Object Members
 
@@ -30,7 +30,7 @@ internal sealed class CkEditorWrapper : IToolbarHost
     /// <summary>
     /// default constructor
     /// </summary>
-    internal CkEditorWrapper()
+    internal CkEditorBody()
     {
         // The "fonts" config section is optional; when it is absent the cast yields null and the
         // editor keeps its own font list.
@@ -146,7 +146,7 @@ internal sealed class CkEditorWrapper : IToolbarHost
     /// <summary>
     /// gets the value of the CKEditor text
     /// </summary>
-    public string GetValue()
+    public string GetHtmlContent()
     {
         return this._textBox.Text;
     }

@@ -198,7 +198,7 @@ namespace JalveTix.VisualEvolutionLibrary
 
 
         /* Properties */
-        [Editor(typeof(FilePickerEditor), typeof(UITypeEditor))]
+        [Editor(typeof(FilterUrlEditor), typeof(UITypeEditor))]
         public string SignatureFile { get { return _Control.Editor.SignatureFile; } set { _Control.Editor.SignatureFile = value; SetDirtyEditor(); } }
 
 
@@ -229,7 +229,7 @@ namespace JalveTix.VisualEvolutionLibrary
         /// The UrlProperty attribute lets the designer treat the value as a URL, and the editor
         /// offers a file picker to choose it.
         /// </summary>
-        [Editor(typeof(FilePickerEditor), typeof(UITypeEditor)), UrlProperty()]
+        [Editor(typeof(FilterUrlEditor), typeof(UITypeEditor)), UrlProperty()]
         public string NavigateUrl { get { return _Control.Editor.NavigateUrl; } set { _Control.Editor.NavigateUrl = value; SetDirtyEditor(); } }
         public bool IsBodyHtml { get { return _Control.Editor.IsBodyHtml; } set { _Control.Editor.IsBodyHtml = value; SetDirtyEditor(); } }
         #endregion Shared

@@ -337,7 +337,7 @@ namespace JalveTix.VisualEvolutionLibrary
         [LocalizedDescription("ctlDestinationURLToolTip")]
         [DefaultValue("")]
         [UrlProperty]
-        [Editor(typeof(FilePickerEditor), typeof(UITypeEditor))]
+        [Editor(typeof(FilterUrlEditor), typeof(UITypeEditor))]
         [Localizable(true)]
         [Browsable(true)]
         public string NavigateUrl
@@ -360,7 +360,7 @@ namespace JalveTix.VisualEvolutionLibrary
         [Category("Evolution")]
         [LocalizedDescription("ctlFileWithMailSignature")]
         [DefaultValue("")]
-        [Editor(typeof(FilePickerEditor), typeof(UITypeEditor))]
+        [Editor(typeof(FilterUrlEditor), typeof(UITypeEditor))]
         [NotifyParentProperty(true)]
         [Localizable(true)]
         [Browsable(true)]

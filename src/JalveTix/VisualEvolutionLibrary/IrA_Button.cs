@@ -71,7 +71,7 @@ namespace JalveTix.VisualEvolutionLibrary
             Localizable(true),
             DefaultValue(""),
             Description("URL de destino a navegar."),
-            Editor(typeof(FilePickerEditor), typeof(UITypeEditor))
+            Editor(typeof(FilterUrlEditor), typeof(UITypeEditor))
         ]
         public string Destino
         {

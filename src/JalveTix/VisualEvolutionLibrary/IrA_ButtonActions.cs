@@ -49,7 +49,7 @@ namespace JalveTix.VisualEvolutionLibrary
 			}
 		}
 
-		[Editor(typeof(FilePickerEditor), typeof(UITypeEditor))]
+		[Editor(typeof(FilterUrlEditor), typeof(UITypeEditor))]
 		[UrlProperty]
 		public string Destino
 		{

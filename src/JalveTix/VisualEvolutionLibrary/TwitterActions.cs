@@ -1,3 +1,5 @@
+using JalveTix.VisualEvolutionLibrary.I18n;
+
 namespace JalveTix.VisualEvolutionLibrary
 {
 	public class TwitterActions : System.ComponentModel.Design.DesignerActionList
@@ -74,12 +76,12 @@ namespace JalveTix.VisualEvolutionLibrary
 			get
 			{
 				TwitterActions actions = this;
-				return actions.twitter.Editor.iz.TwitterTokens.ConsumerKey;
+				return actions.twitter.Editor.Editor.TwitterTokens.ConsumerKey;
 			}
 			set
 			{
 				TwitterActions actions = this;
-				actions.twitter.Editor.iz.TwitterTokens.ConsumerKey = value;
+				actions.twitter.Editor.Editor.TwitterTokens.ConsumerKey = value;
 				actions.SetDirtyEditor();
 			}
 		}
@@ -89,12 +91,12 @@ namespace JalveTix.VisualEvolutionLibrary
 			get
 			{
 				TwitterActions actions = this;
-				return actions.twitter.Editor.iz.TwitterTokens.ConsumerSecret;
+				return actions.twitter.Editor.Editor.TwitterTokens.ConsumerSecret;
 			}
 			set
 			{
 				TwitterActions actions = this;
-				actions.twitter.Editor.iz.TwitterTokens.ConsumerSecret = value;
+				actions.twitter.Editor.Editor.TwitterTokens.ConsumerSecret = value;
 				actions.SetDirtyEditor();
 			}
 		}
@@ -104,12 +106,12 @@ namespace JalveTix.VisualEvolutionLibrary
 			get
 			{
 				TwitterActions actions = this;
-				return actions.twitter.Editor.iz.TwitterTokens.AccessToken;
+				return actions.twitter.Editor.Editor.TwitterTokens.AccessToken;
 			}
 			set
 			{
 				TwitterActions actions = this;
-				actions.twitter.Editor.iz.TwitterTokens.AccessToken = value;
+				actions.twitter.Editor.Editor.TwitterTokens.AccessToken = value;
 				actions.SetDirtyEditor();
 			}
 		}
@@ -119,12 +121,12 @@ namespace JalveTix.VisualEvolutionLibrary
 			get
 			{
 				TwitterActions actions = this;
-				return actions.twitter.Editor.iz.TwitterTokens.AccessTokenSecret;
+				return actions.twitter.Editor.Editor.TwitterTokens.AccessTokenSecret;
 			}
 			set
 			{
 				TwitterActions actions = this;
-				actions.twitter.Editor.iz.TwitterTokens.AccessTokenSecret = value;
+				actions.twitter.Editor.Editor.TwitterTokens.AccessTokenSecret = value;
 				actions.SetDirtyEditor();
 			}
 		}
@@ -571,9 +573,9 @@ namespace JalveTix.VisualEvolutionLibrary
 
 /// <summary>
 /// Operations a toolbar needs from the control that hosts it: caption, width, back colour, layout,
-/// and access to the host control and its client id.
+/// and access to the host control and its HTML content.
 /// </summary>
-internal interface IToolbarHost
+internal interface IBodyEditor
 {
 	string GetCaption();
 
@@ -591,5 +593,5 @@ internal interface IToolbarHost
 
 	System.Web.UI.Control GetHostControl();
 
-	string GetClientId();
+	string GetHtmlContent();
 }

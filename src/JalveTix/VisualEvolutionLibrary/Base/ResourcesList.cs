@@ -86,7 +86,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base
 
         [Browsable(true), DefaultValue("")]
         [UrlProperty]
-        [Editor(typeof(ResourcePathEditor), typeof(UITypeEditor))]
+        [Editor(typeof(FolderPathEditor), typeof(UITypeEditor))]
         [LocalizedDescription("ctlResourcesList_Label_Desc")]
         [NotifyParentProperty(true)]
         public string Label
@@ -103,7 +103,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base
 
         [Browsable(true), DefaultValue("")]
         [UrlProperty]
-        [Editor(typeof(ResourcePathEditor), typeof(UITypeEditor))]
+        [Editor(typeof(FolderPathEditor), typeof(UITypeEditor))]
         [LocalizedDescription("ctlResourcesList_ResourcesUrl_Desc")]
         [NotifyParentProperty(true)]
         public string ResourcesUrl
