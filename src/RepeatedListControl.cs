@@ -222,7 +222,7 @@ internal sealed class RepeatedListControl : CompositeControl, IRepeatInfoUser
         System.Collections.Generic.KeyValuePair<string, string> current_pair = Items[index];
         // A new row is built for every item; the stored template row is not rendered.
         item = new KeyValueRow();
-        item.SetLabel(current_pair.Key);
+        item.SetKey(current_pair.Key);
         item.SetValue(current_pair.Value);
         // The index makes each row ID unique, e.g. "label_0", "label_1".
         item.ID = "label_" + index.ToString();

@@ -50,7 +50,7 @@ namespace JalveTix.VisualEvolutionLibrary {
         /// <summary>
         /// Lista de propiedades del documento
         /// </summary>
-        private readonly PropertyList propertyList = new PropertyList();
+        private readonly EmailHeaderPanel propertyList = new EmailHeaderPanel();
 
         /// <summary>
         /// Etiqueta de las plantillas
@@ -478,7 +478,7 @@ namespace JalveTix.VisualEvolutionLibrary {
 
             // The list is cleared here so that OnPreRender can add the document's properties
             // without duplicating them.
-            this.propertyList.Properties.Clear();
+            this.propertyList.Items.Clear();
 	        this.propertyList.Width = new Unit(ResourceDecoder.DecodeString(-507866054));
 	        this.propertyList.Style[ResourceDecoder.DecodeString(-507865163)] = ResourceDecoder.DecodeString(-507866068);
 	        this.propertyList.SetRepeatColumns(this.RepeatColumns);
@@ -486,8 +486,8 @@ namespace JalveTix.VisualEvolutionLibrary {
 	        this.propertyList.SetRepeatLayout(this.RepeatLayout);
             if(this.DesignMode) {
                 if(ShowProperties) {
-                    this.propertyList.Properties.Add(new KeyValuePair<string, string>(ResourceDecoder.DecodeString(-507865897), ResourceDecoder.DecodeString(-507865920)));
-                    this.propertyList.Properties.Add(new KeyValuePair<string, string>(ResourceDecoder.DecodeString(-507865867), ResourceDecoder.DecodeString(-507865882)));
+                    this.propertyList.Items.Add(new KeyValuePair<string, string>(ResourceDecoder.DecodeString(-507865897), ResourceDecoder.DecodeString(-507865920)));
+                    this.propertyList.Items.Add(new KeyValuePair<string, string>(ResourceDecoder.DecodeString(-507865867), ResourceDecoder.DecodeString(-507865882)));
                 }
             }
             this.Controls.Add(this.propertyList);
@@ -641,7 +641,7 @@ namespace JalveTix.VisualEvolutionLibrary {
             // so the list is not duplicated within one request.
             if(ShowProperties) {
                 foreach(KeyValuePair<string, string> item in doc.Properties) {
-                    this.propertyList.Properties.Add(new KeyValuePair<string, string>(item.Key, item.Value));
+                    this.propertyList.Items.Add(new KeyValuePair<string, string>(item.Key, item.Value));
                 }
             }
 
@@ -1027,39 +1027,5 @@ namespace JalveTix.VisualEvolutionLibrary {
 
         #endregion
     }
-
-    #region ChatDesigner
-
-    /// <summary>
-    /// Design-time support; it exposes an empty collection of action lists.
-    /// </summary>
-    public class ChatDesigner: System.Web.UI.Design.ControlDesigner {
-
-        private DesignerActionListCollection designerActionLists;
-
-        /// <summary>
-        /// Sobrescribimos el método Initialize para inicializar nuestras listas de acciones
-        /// y para tener acceso al elemento seleccionado en tiempo de diseño.
-        /// Este método tiene acceso la componente desde la propiedad Component.
-        /// </summary>
-        /// <param name="component"></param>
-        public override void Initialize(System.ComponentModel.IComponent component) {
-            base.Initialize(component);
-            designerActionLists = new DesignerActionListCollection();
-        }
-
-        /// <summary>
-        /// Sobrescribe el método única y exclusivamente para devolver las listas con las que 
-        /// el diseñador se va a encargar de manejar los llamados desde la interfaz.
-        /// Este método tiene acceso a la componente desde la propiedad Control
-        /// </summary>
-        public override DesignerActionListCollection ActionLists {
-            get {
-                return designerActionLists;
-            }
-        }
-    }
-
-    #endregion
 
 }

@@ -383,7 +383,7 @@ namespace JalveTix.VisualEvolutionLibrary
 
             Controls.Add(this.MsgLabel);
 
-			this.PropertiesPanel.Headers.Clear();
+			this.PropertiesPanel.Items.Clear();
 			this.PropertiesPanel.Width = new Unit(ResourceDecoder.DecodeString(-507866054));
 			this.PropertiesPanel.Style[ResourceDecoder.DecodeString(-507865163)] = ResourceDecoder.DecodeString(-507866068);
 			this.PropertiesPanel.SetRepeatColumns(this.RepeatColumns);
@@ -392,8 +392,8 @@ namespace JalveTix.VisualEvolutionLibrary
 
 			if (this.DesignMode && ShowProperties)
 			{
-				this.PropertiesPanel.Headers.Add(new KeyValuePair<string, string>(ResourceDecoder.DecodeString(-507865897), ResourceDecoder.DecodeString(-507865920)));
-				this.PropertiesPanel.Headers.Add(new KeyValuePair<string, string>(ResourceDecoder.DecodeString(-507865867), ResourceDecoder.DecodeString(-507865882)));
+				this.PropertiesPanel.Items.Add(new KeyValuePair<string, string>(ResourceDecoder.DecodeString(-507865897), ResourceDecoder.DecodeString(-507865920)));
+				this.PropertiesPanel.Items.Add(new KeyValuePair<string, string>(ResourceDecoder.DecodeString(-507865867), ResourceDecoder.DecodeString(-507865882)));
 			}
 
 			Controls.Add(this.PropertiesPanel);
@@ -475,7 +475,7 @@ namespace JalveTix.VisualEvolutionLibrary
 			{
                 foreach (KeyValuePair<string, string> item in myDocument.Properties)
                 {
-                    this.PropertiesPanel.Headers.Add(new KeyValuePair<string, string>(item.Key, item.Value));
+                    this.PropertiesPanel.Items.Add(new KeyValuePair<string, string>(item.Key, item.Value));
                 }
 			}
 
@@ -630,7 +630,7 @@ namespace JalveTix.VisualEvolutionLibrary
 				string[] parts = message.Content.Split(separator, StringSplitOptions.None);
 				if (parts[1] == ResourceDecoder.DecodeString(-507862482))
 				{
-					if (message.Attachments == null || !CollectionHelpers.HasItems(message.Attachments))
+					if (message.Attachments == null || !ListChecks.HasElements(message.Attachments))
 					{
 						string filePath = parts[2];
 						message.Attachments = new List<TextMessageAttachment>()

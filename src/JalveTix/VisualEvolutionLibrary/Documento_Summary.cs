@@ -96,7 +96,7 @@ namespace JalveTix.VisualEvolutionLibrary
       set { ViewState["IdDocument"] = value; this.btnAbrir.IdDocument = value; }
     }
 
-    private PropertyList tabla = new PropertyList();
+    private EmailHeaderPanel tabla = new EmailHeaderPanel();
     private Documento_OpenButton btnAbrir = new Documento_OpenButton() { ID = "ctlSummaryDocumento_OpenButton" };
     private Documento_TreatedButton btnTratado = new Documento_TreatedButton() { ID = "ctlSummaryDocumento_TreatedButton" };
     private Label lblError = new Label();
@@ -204,7 +204,7 @@ namespace JalveTix.VisualEvolutionLibrary
       this.lblError.Visible = false;
       this.lblError.Font.Italic = true;
       // Rows are cleared so rebuilding the children never piles up rows from an earlier build.
-      this.tabla.Valores.Clear();
+      this.tabla.Items.Clear();
       this.Controls.Add((Control) this.tabla);
       this.Controls.Add((Control) new PlainHtmlControl("<br />"));
       if (this.DesignMode)
@@ -258,7 +258,7 @@ namespace JalveTix.VisualEvolutionLibrary
     {
       // Rows are rebuilt on every render, so rows from CreateChildControls or an earlier pass are
       // dropped first.
-      this.tabla.Valores.Clear();
+      this.tabla.Items.Clear();
 
       var contact = JalveTix.EvolutionLibrary.Gestion.Transaccion.ContactoInicial;
 
@@ -359,7 +359,7 @@ namespace JalveTix.VisualEvolutionLibrary
     /// </summary>
     private void AgregarValor(string etiqueta, string valor)
     {
-      this.tabla.Valores.Add(new KeyValuePair<string, string>(etiqueta, valor));
+      this.tabla.Items.Add(new KeyValuePair<string, string>(etiqueta, valor));
     }
   }
 }

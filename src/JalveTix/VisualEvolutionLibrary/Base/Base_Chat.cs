@@ -44,7 +44,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base
         /// <summary>
         /// The headers list.
         /// </summary>
-        private readonly PropertyList _mHeaders = new PropertyList();
+        private readonly EmailHeaderPanel _mHeaders = new EmailHeaderPanel();
 
         /// <summary>
         /// The parameters panel

@@ -26,7 +26,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base
         protected Panel ButtonPanel = new Panel();
         protected HtmlGenericControl ButtonPanelSeparator = new HtmlGenericControl("hr") { EnableViewState = false };
         protected WebControl DocumentPanel { get { return _DocumentPanel; } }
-        private readonly PropertyList _DocumentPanel = new PropertyList();
+        private readonly EmailHeaderPanel _DocumentPanel = new EmailHeaderPanel();
         protected HtmlGenericControl HeaderPanelSeparator = new HtmlGenericControl("hr") { EnableViewState = false };
         private Style _Viewer_DocumentPanelStyle;
         protected Label ErrorLabel = new Label();
@@ -84,7 +84,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base
         [NotifyParentProperty(true)]
         public Style HeadersPanelsLabelStyle
         {
-            get { return _DocumentPanel.HeadersPanelsLabelStyle; }
+            get { return _DocumentPanel.GetLabelStyle(); }
         }
 
         /// <summary>
@@ -101,7 +101,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
         public Style HeadersPanelsValueStyle
         {
-            get { return _DocumentPanel.HeadersPanelsValueStyle; }
+            get { return _DocumentPanel.GetValueStyle(); }
         }
 
         /// <summary>
@@ -245,7 +245,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base
             // Resets the error label and removes the headers from an earlier call, so calling this
             // again does not duplicate headers.
             ErrorLabel.Text = string.Empty; ErrorLabel.Visible = false; ErrorLabel.Font.Italic = true;
-            _DocumentPanel.Headers.Clear();
+            _DocumentPanel.Items.Clear();
             // The document panel and its separator are hidden only when both headers and
             // properties are hidden; they are never made visible again here.
             if (!documentHeadersVisible)
@@ -260,9 +260,9 @@ namespace JalveTix.VisualEvolutionLibrary.Base
             // The layout values are copied from this control's ViewState into the inner panel on
             // every call, so changes made after this call do not reach the panel until it runs
             // again.
-            _DocumentPanel.HeaderPanelRepeatColumns = HeaderPanelRepeatColumns;
-            _DocumentPanel.HeaderPanelRepeatDirection = HeaderPanelRepeatDirection;
-            _DocumentPanel.HeaderPanelRepeatLayout = HeaderPanelRepeatLayout;
+            _DocumentPanel.SetRepeatColumns(HeaderPanelRepeatColumns);
+            _DocumentPanel.SetRepeatDirection(HeaderPanelRepeatDirection);
+            _DocumentPanel.SetRepeatLayout(HeaderPanelRepeatLayout);
 
             // MergeWith only fills in style values the panel does not already have, so values
             // already set on the panel win over the configured style.
@@ -416,7 +416,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base
         /// </summary>
         protected void ClearHeaders()
         {
-            _DocumentPanel.Headers.Clear();
+            _DocumentPanel.Items.Clear();
         }
 
         /// <summary>
@@ -426,7 +426,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base
         /// <param name="value">Cadena que representar el valor de la cabecera.</param>
         protected void AddHeader(string key, string value)
         {
-            _DocumentPanel.Headers.Add(new KeyValuePair<string, string>(key, value));
+            _DocumentPanel.Items.Add(new KeyValuePair<string, string>(key, value));
         }
 
         /// <summary>
@@ -440,7 +440,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base
             if (value == null)
                 value = string.Empty;
 
-            _DocumentPanel.Headers.Add(new KeyValuePair<string, string>(key, value.ToString()));
+            _DocumentPanel.Items.Add(new KeyValuePair<string, string>(key, value.ToString()));
         }
 
         #endregion
