@@ -183,20 +183,20 @@ namespace JalveTix.VisualEvolutionLibrary
 				Controls.Add(ErrorLabel);
 
 				/****fix style components*/
-				Viewer.OpenButton.button.Style["display"] = "none";
-				Viewer.OpenButton.button.CssClass = C.c_button;
-				ButtonPanel.Controls.Add(Viewer.OpenButton.button);
-				Viewer.TreatedButton.defaultId = Viewer.IdDocument;
-				Viewer.TreatedButton.button.CssClass = C.c_button;
+				Viewer.OpenButton.buttonControl.Style["display"] = "none";
+				Viewer.OpenButton.buttonControl.CssClass = C.c_button;
+				ButtonPanel.Controls.Add(Viewer.OpenButton.buttonControl);
+				Viewer.TreatedButton.VisibilityOverride = Viewer.IdDocument;
+				Viewer.TreatedButton.buttonControl.CssClass = C.c_button;
 				if (Viewer.IdDocument == -1)
 				{
-					Viewer.TreatedButton.button.Style["display"] = "none";
+					Viewer.TreatedButton.buttonControl.Style["display"] = "none";
 				}
 				else
 				{
 					Viewer.TreatedButton.Visible = false;
 				}
-				ButtonPanel.Controls.Add(Viewer.TreatedButton.button);
+				ButtonPanel.Controls.Add(Viewer.TreatedButton.buttonControl);
 
 				/****send email Panel and controls*/
 				if (Viewer.SendEnabled)
@@ -425,13 +425,13 @@ namespace JalveTix.VisualEvolutionLibrary
 			MessageBody.Style.Add(HtmlTextWriterStyle.Overflow, "auto");
 			MessageBody.Style.Add(HtmlTextWriterStyle.Width, "100%");
 
-			headerPanel.Panel_childen.Clear();
+			headerPanel.Items.Clear();
 			headerPanel.Width = new Unit("100%");
 			headerPanel.SetRepeatColumns(HeaderPanelRepeatColumns);
 			headerPanel.SetRepeatDirection(HeaderPanelRepeatDirection);
 			headerPanel.SetRepeatLayout(HeaderPanelRepeatLayout);
-			headerPanel.GetLabelTableStyle().MergeWith(HeadersPanelsLabelStyle);
-			headerPanel.GetValueTableStyle().MergeWith(HeadersPanelsValueStyle);
+			headerPanel.GetLabelStyle().MergeWith(HeadersPanelsLabelStyle);
+			headerPanel.GetValueStyle().MergeWith(HeadersPanelsValueStyle);
 
 			if (!Viewer.EmailHeadersVisible)
 			{
@@ -455,7 +455,7 @@ namespace JalveTix.VisualEvolutionLibrary
 			this.Viewer.AddReplyAllMessageHandler(new EventHandler(this.PrepareReplyAllMessage));
 			this.Viewer.AddForwardMessageHandler(new EventHandler(this.PrepareForwardMessage));
 
-			this.Editor.CancelButton.button.Click += new EventHandler(this.CancelButton_Click);
+			this.Editor.CancelButton.buttonControl.Click += new EventHandler(this.CancelButton_Click);
 			this.Editor.editor.CancelInvoked += new EventHandler(this.CancelButton_Click);
 		}
 
@@ -615,7 +615,7 @@ namespace JalveTix.VisualEvolutionLibrary
 			}
 
 			//Use the current document and replace decoded message
-			this.Editor.editor.SetIdDocumento(Viewer.IdDocument);
+			this.Editor.editor.SetStoredDocumentId(Viewer.IdDocument);
 			this.Editor.Text = string.Empty;
 			this.Editor.SignatureFileLoad();
             this.Editor.Text += decode;
@@ -630,7 +630,7 @@ namespace JalveTix.VisualEvolutionLibrary
 		{
 			string VALOR = valor == null ? string.Empty : valor.ToString();
 
-			this.headerPanel.Panel_childen.Add(new KeyValuePair<string, string>(texto, VALOR));
+			this.headerPanel.Items.Add(new KeyValuePair<string, string>(texto, VALOR));
 		}
 		/// <summary>
 		/// Allow interact ninterno document container and Editor.

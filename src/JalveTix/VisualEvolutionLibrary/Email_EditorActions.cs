@@ -63,72 +63,72 @@ namespace JalveTix.VisualEvolutionLibrary
             DesignerActionItemCollection items = new DesignerActionItemCollection();
 
             // Boxes ---------------------------------------------  SMTP SERVER   -----------------------------------------------------
-            items.Add(new DesignerActionHeaderItem(L.GetString(Constants.HEADER_SERVERS), L.GetString(Constants.HEADER_VALUES)));
+            items.Add(new DesignerActionHeaderItem(Localizer.GetString(Constants.HEADER_SERVERS), Localizer.GetString(Constants.HEADER_VALUES)));
             items.Add(new DesignerActionPropertyItem(
                 "SmtpServerHost",
-                L.GetString("Zaltevan.Sdk.Builders.Controls.Email_Editor.SmtpServer.Host"),
-                L.GetString(Constants.HEADER_VALUES),
-                L.GetString("Zaltevan.Sdk.Builders.Controls.Email_Editor.SmtpServer.Host.Description")
+                Localizer.GetString("Zaltevan.Sdk.Builders.Controls.Email_Editor.SmtpServer.Host"),
+                Localizer.GetString(Constants.HEADER_VALUES),
+                Localizer.GetString("Zaltevan.Sdk.Builders.Controls.Email_Editor.SmtpServer.Host.Description")
                 ));
             items.Add(new DesignerActionPropertyItem(
                 "SmtpServerUser",
-                L.GetString("Zaltevan.Sdk.Builders.Controls.Email_Editor.SmtpServer.User"),
-                L.GetString(Constants.HEADER_VALUES),
-                L.GetString("Zaltevan.Sdk.Builders.Controls.Email_Editor.SmtpServer.User.Description")
+                Localizer.GetString("Zaltevan.Sdk.Builders.Controls.Email_Editor.SmtpServer.User"),
+                Localizer.GetString(Constants.HEADER_VALUES),
+                Localizer.GetString("Zaltevan.Sdk.Builders.Controls.Email_Editor.SmtpServer.User.Description")
                 ));
             items.Add(new DesignerActionPropertyItem(
                 "SmtpServerPassword",
-                L.GetString("Zaltevan.Sdk.Builders.Controls.Email_Editor.SmtpServer.Password"),
-                L.GetString(Constants.HEADER_VALUES),
-                L.GetString("Zaltevan.Sdk.Builders.Controls.Email_Editor.SmtpServer.Password.Description")
+                Localizer.GetString("Zaltevan.Sdk.Builders.Controls.Email_Editor.SmtpServer.Password"),
+                Localizer.GetString(Constants.HEADER_VALUES),
+                Localizer.GetString("Zaltevan.Sdk.Builders.Controls.Email_Editor.SmtpServer.Password.Description")
                 ));
 
             // Boxes ---------------------------------------------  HEADERS   -----------------------------------------------------
-            items.Add(new DesignerActionHeaderItem(L.GetString(Constants.HEADER_HEADERS), L.GetString(Constants.GROUP_STYLES)));
+            items.Add(new DesignerActionHeaderItem(Localizer.GetString(Constants.HEADER_HEADERS), Localizer.GetString(Constants.GROUP_STYLES)));
             items.Add(new DesignerActionPropertyItem(
                 "HeadersFromText",
-                L.GetString("Zaltevan.Sdk.Builders.Controls.Email_Editor.Headers.From.Text"),
-                L.GetString(Constants.GROUP_STYLES),
-                L.GetString("Zaltevan.Sdk.Builders.Controls.Email_Editor.Headers.From.Text.Description")
+                Localizer.GetString("Zaltevan.Sdk.Builders.Controls.Email_Editor.Headers.From.Text"),
+                Localizer.GetString(Constants.GROUP_STYLES),
+                Localizer.GetString("Zaltevan.Sdk.Builders.Controls.Email_Editor.Headers.From.Text.Description")
                 ));
             items.Add(new DesignerActionPropertyItem(
                 "HeadersFromVisibleAndEnabled",
-                L.GetString("Zaltevan.Sdk.Builders.Controls.Email_Editor.Headers.From.VisibleAndEnabled"),
-                L.GetString(Constants.GROUP_STYLES),
-                L.GetString("Zaltevan.Sdk.Builders.Controls.Email_Editor.Headers.From.VisibleAndEnabled.Description")
+                Localizer.GetString("Zaltevan.Sdk.Builders.Controls.Email_Editor.Headers.From.VisibleAndEnabled"),
+                Localizer.GetString(Constants.GROUP_STYLES),
+                Localizer.GetString("Zaltevan.Sdk.Builders.Controls.Email_Editor.Headers.From.VisibleAndEnabled.Description")
                 ));
             items.Add(new DesignerActionPropertyItem(
                 "HeadersSubjectText",
-                L.GetString("Zaltevan.Sdk.Builders.Controls.Email_Editor.Headers.Subject.Text"),
-                L.GetString(Constants.GROUP_STYLES),
-                L.GetString("Zaltevan.Sdk.Builders.Controls.Email_Editor.Headers.Subject.Text.Description")
+                Localizer.GetString("Zaltevan.Sdk.Builders.Controls.Email_Editor.Headers.Subject.Text"),
+                Localizer.GetString(Constants.GROUP_STYLES),
+                Localizer.GetString("Zaltevan.Sdk.Builders.Controls.Email_Editor.Headers.Subject.Text.Description")
                 ));
             items.Add(new DesignerActionPropertyItem(
                 "HeadersSubjectEnabled",
-                L.GetString("Zaltevan.Sdk.Builders.Controls.Email_Editor.Headers.Subject.Enabled"),
-                L.GetString(Constants.GROUP_STYLES),
-                L.GetString("Zaltevan.Sdk.Builders.Controls.Email_Editor.Headers.Subject.Enabled.Description")
+                Localizer.GetString("Zaltevan.Sdk.Builders.Controls.Email_Editor.Headers.Subject.Enabled"),
+                Localizer.GetString(Constants.GROUP_STYLES),
+                Localizer.GetString("Zaltevan.Sdk.Builders.Controls.Email_Editor.Headers.Subject.Enabled.Description")
                 ));
             items.Add(new DesignerActionPropertyItem(
                 "SignatureFile",
-                L.GetString("Zaltevan.Sdk.Builders.Controls.Email_Editor.SignatureFile"),
-                L.GetString(Constants.GROUP_STYLES),
-                L.GetString("Zaltevan.Sdk.Builders.Controls.Email_Editor.SignatureFile.Description")
+                Localizer.GetString("Zaltevan.Sdk.Builders.Controls.Email_Editor.SignatureFile"),
+                Localizer.GetString(Constants.GROUP_STYLES),
+                Localizer.GetString("Zaltevan.Sdk.Builders.Controls.Email_Editor.SignatureFile.Description")
                 ));
             
             // Boxes ---------------------------------------------  ATTACHMENTS   -----------------------------------------------------
-            items.Add(new DesignerActionHeaderItem(L.GetString(Constants.HEADER_ATTACHMENTS), L.GetString(Constants.GROUP_VALUES)));
+            items.Add(new DesignerActionHeaderItem(Localizer.GetString(Constants.HEADER_ATTACHMENTS), Localizer.GetString(Constants.GROUP_VALUES)));
             items.Add(new DesignerActionPropertyItem(
                 "AttachmentsUserAttachmentsEnabled",
-                L.GetString("Zaltevan.Sdk.Builders.Controls.Email_Editor.Attachments.UserAttachmentsEnabled"),
-                L.GetString(Constants.GROUP_VALUES),
-                L.GetString("Zaltevan.Sdk.Builders.Controls.Email_Editor.Attachments.UserAttachmentsEnabled.Description")
+                Localizer.GetString("Zaltevan.Sdk.Builders.Controls.Email_Editor.Attachments.UserAttachmentsEnabled"),
+                Localizer.GetString(Constants.GROUP_VALUES),
+                Localizer.GetString("Zaltevan.Sdk.Builders.Controls.Email_Editor.Attachments.UserAttachmentsEnabled.Description")
                 ));
             items.Add(new DesignerActionPropertyItem(
                 "AttachmentsServerAttachmentsVisible",
-                L.GetString("Zaltevan.Sdk.Builders.Controls.Email_Editor.Attachments.ServerAttachments.Visible"),
-                L.GetString(Constants.GROUP_VALUES),
-                L.GetString("Zaltevan.Sdk.Builders.Controls.Email_Editor.Attachments.ServerAttachments.Visible.Description")
+                Localizer.GetString("Zaltevan.Sdk.Builders.Controls.Email_Editor.Attachments.ServerAttachments.Visible"),
+                Localizer.GetString(Constants.GROUP_VALUES),
+                Localizer.GetString("Zaltevan.Sdk.Builders.Controls.Email_Editor.Attachments.ServerAttachments.Visible.Description")
                 ));
             // The folder, subfolder and extension settings are listed only while server
             // attachments are visible. The list is built again each time it is requested, so
@@ -137,32 +137,32 @@ namespace JalveTix.VisualEvolutionLibrary
             {
                 items.Add(new DesignerActionPropertyItem(
                     "AttachmentsServerAttachmentsResourcesUrl",
-                    L.GetString("Zaltevan.Sdk.Builders.Controls.Email_Editor.Attachments.ServerAttachments.ResourcesUrl"),
-                    L.GetString(Constants.GROUP_VALUES),
-                    L.GetString("Zaltevan.Sdk.Builders.Controls.Email_Editor.Attachments.ServerAttachments.ResourcesUrl.Description")
+                    Localizer.GetString("Zaltevan.Sdk.Builders.Controls.Email_Editor.Attachments.ServerAttachments.ResourcesUrl"),
+                    Localizer.GetString(Constants.GROUP_VALUES),
+                    Localizer.GetString("Zaltevan.Sdk.Builders.Controls.Email_Editor.Attachments.ServerAttachments.ResourcesUrl.Description")
                     ));
                 items.Add(new DesignerActionPropertyItem(
                     "AttachmentsServerAttachmentsSearchSubFolders",
-                    L.GetString("Zaltevan.Sdk.Builders.Controls.Email_Editor.Attachments.ServerAttachments.SearchSubfolders"),
-                    L.GetString(Constants.GROUP_VALUES),
-                    L.GetString("Zaltevan.Sdk.Builders.Controls.Email_Editor.Attachments.ServerAttachments.SearchSubfolders.Description")
+                    Localizer.GetString("Zaltevan.Sdk.Builders.Controls.Email_Editor.Attachments.ServerAttachments.SearchSubfolders"),
+                    Localizer.GetString(Constants.GROUP_VALUES),
+                    Localizer.GetString("Zaltevan.Sdk.Builders.Controls.Email_Editor.Attachments.ServerAttachments.SearchSubfolders.Description")
                     ));
                 items.Add(new DesignerActionPropertyItem(
                     "AttachmentsServerAttachmentsExtensions",
-                    L.GetString("Zaltevan.Sdk.Builders.Controls.Email_Editor.Attachments.ServerAttachments.Extensions"),
-                    L.GetString(Constants.GROUP_VALUES),
-                    L.GetString("Zaltevan.Sdk.Builders.Controls.Email_Editor.Attachments.ServerAttachments.Extensions.Description")
+                    Localizer.GetString("Zaltevan.Sdk.Builders.Controls.Email_Editor.Attachments.ServerAttachments.Extensions"),
+                    Localizer.GetString(Constants.GROUP_VALUES),
+                    Localizer.GetString("Zaltevan.Sdk.Builders.Controls.Email_Editor.Attachments.ServerAttachments.Extensions.Description")
                     ));
             }
 
 
             // Boxes ---------------------------------------------  TEMPLATES   -----------------------------------------------------
-            items.Add(new DesignerActionHeaderItem(L.GetString(Constants.HEADER_TEMPLATES), L.GetString(Constants.HEADER_VALUES)));
+            items.Add(new DesignerActionHeaderItem(Localizer.GetString(Constants.HEADER_TEMPLATES), Localizer.GetString(Constants.HEADER_VALUES)));
             items.Add(new DesignerActionPropertyItem(
                 "TemplatesVisible",
-                L.GetString("Zaltevan.Sdk.Builders.Controls.Email_Editor.Templates.Visible"),
-                L.GetString(Constants.HEADER_VALUES),
-                L.GetString("Zaltevan.Sdk.Builders.Controls.Email_Editor.Templates.Visible.Description")
+                Localizer.GetString("Zaltevan.Sdk.Builders.Controls.Email_Editor.Templates.Visible"),
+                Localizer.GetString(Constants.HEADER_VALUES),
+                Localizer.GetString("Zaltevan.Sdk.Builders.Controls.Email_Editor.Templates.Visible.Description")
                 ));
             // Template folder settings appear only while templates are visible. Hidden values stay
             // on the control unchanged.
@@ -170,31 +170,31 @@ namespace JalveTix.VisualEvolutionLibrary
             {
                 items.Add(new DesignerActionPropertyItem(
                     "TemplatesResourcesUrl",
-                    L.GetString("Zaltevan.Sdk.Builders.Controls.Email_Editor.Templates.ResourcesUrl"),
-                    L.GetString(Constants.HEADER_VALUES),
-                    L.GetString("Zaltevan.Sdk.Builders.Controls.Email_Editor.Templates.ResourcesUrl.Description")
+                    Localizer.GetString("Zaltevan.Sdk.Builders.Controls.Email_Editor.Templates.ResourcesUrl"),
+                    Localizer.GetString(Constants.HEADER_VALUES),
+                    Localizer.GetString("Zaltevan.Sdk.Builders.Controls.Email_Editor.Templates.ResourcesUrl.Description")
                     ));
                 items.Add(new DesignerActionPropertyItem(
                     "TemplatesSearchSubFolders",
-                    L.GetString("Zaltevan.Sdk.Builders.Controls.Email_Editor.Templates.SearchSubfolders"),
-                    L.GetString(Constants.HEADER_VALUES),
-                    L.GetString("Zaltevan.Sdk.Builders.Controls.Email_Editor.Templates.SearchSubfolders.Description")
+                    Localizer.GetString("Zaltevan.Sdk.Builders.Controls.Email_Editor.Templates.SearchSubfolders"),
+                    Localizer.GetString(Constants.HEADER_VALUES),
+                    Localizer.GetString("Zaltevan.Sdk.Builders.Controls.Email_Editor.Templates.SearchSubfolders.Description")
                     ));
                 items.Add(new DesignerActionPropertyItem(
                     "TemplatesExtensions",
-                    L.GetString("Zaltevan.Sdk.Builders.Controls.Email_Editor.Templates.Extensions"),
-                    L.GetString(Constants.HEADER_VALUES),
-                    L.GetString("Zaltevan.Sdk.Builders.Controls.Email_Editor.Templates.Extensions.Description")
+                    Localizer.GetString("Zaltevan.Sdk.Builders.Controls.Email_Editor.Templates.Extensions"),
+                    Localizer.GetString(Constants.HEADER_VALUES),
+                    Localizer.GetString("Zaltevan.Sdk.Builders.Controls.Email_Editor.Templates.Extensions.Description")
                     ));
             }
 
             // Boxes ---------------------------------------------  NAVIGATION   -----------------------------------------------------
-            items.Add(new DesignerActionHeaderItem(L.GetString(Constants.GROUP_MODIFICATORS), L.GetString(Constants.GROUP_STYLES)));
+            items.Add(new DesignerActionHeaderItem(Localizer.GetString(Constants.GROUP_MODIFICATORS), Localizer.GetString(Constants.GROUP_STYLES)));
             items.Add(new DesignerActionPropertyItem(
                 "NavigateUrl",
-                L.GetString("Zaltevan.Sdk.Builders.Controls.Email_Editor.NavigateUrl"),
-                L.GetString(Constants.GROUP_STYLES),
-                L.GetString("Zaltevan.Sdk.Builders.Controls.Email_Editor.NavigateUrl.Description")
+                Localizer.GetString("Zaltevan.Sdk.Builders.Controls.Email_Editor.NavigateUrl"),
+                Localizer.GetString(Constants.GROUP_STYLES),
+                Localizer.GetString("Zaltevan.Sdk.Builders.Controls.Email_Editor.NavigateUrl.Description")
                 ));
 
             // This item uses the raw property name as its display name and as its localization
@@ -202,8 +202,8 @@ namespace JalveTix.VisualEvolutionLibrary
             items.Add(new DesignerActionPropertyItem(
                 "IsBodyHtml",
                 "IsBodyHtml",
-                L.GetString(Constants.GROUP_STYLES),
-                L.GetString("IsBodyHtml")
+                Localizer.GetString(Constants.GROUP_STYLES),
+                Localizer.GetString("IsBodyHtml")
                 ));
 
             // Return

@@ -194,12 +194,12 @@ namespace JalveTix.VisualEvolutionLibrary
             _apiScript.Style[HtmlTextWriterStyle.Height] = "100%";
             ButtonPanel.Controls.Add(_apiScript);
 
-            ButtonPanel.Controls.Add(_viewer.OpenButton.picture);
+            ButtonPanel.Controls.Add(_viewer.OpenButton.buttonControl);
 
             // An IdDocument of -1 means no explicit document was given, so the control shows the
             // initial contact document. Only in that case is the treated button placed in the
             // panel.
-            _viewer.TreatedButton.searchIdDocument = _viewer.IdDocument;
+            _viewer.TreatedButton.VisibilityOverride = _viewer.IdDocument;
             if (_viewer.IdDocument == -1) 
             {
                 
@@ -213,7 +213,7 @@ namespace JalveTix.VisualEvolutionLibrary
                         EnableViewState = false
                     });
 
-                ButtonPanel.Controls.Add(_viewer.TreatedButton.picture);
+                ButtonPanel.Controls.Add(_viewer.TreatedButton.buttonControl);
             }
             else
             {
@@ -338,7 +338,7 @@ namespace JalveTix.VisualEvolutionLibrary
             {
                 this.Editor.Editor.Visible = false;
             }
-            this.Editor.Editor.Documents.Visible = false;
+            this.Editor.Editor.Templates.Visible = false;
             this.Editor.Editor.Width = new Unit("100%");
             this.Controls.Add(this.Editor.Editor);
 
@@ -346,7 +346,7 @@ namespace JalveTix.VisualEvolutionLibrary
             // still hidden.
             if (!DesignMode && !this.Editor.Editor.Visible)
             {
-                this.Editor.Editor.setContactosEditor();
+                this.Editor.Editor.InitializeTwitterAccount();
             }
             #endregion
         }

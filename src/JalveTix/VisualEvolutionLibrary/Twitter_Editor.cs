@@ -201,9 +201,9 @@ namespace JalveTix.VisualEvolutionLibrary
 
             // Headers and Headers.From are used without a null check, so they must be set before
             // child controls are created.
-            Headers.From.LabelControl.Style[EvolutionLibrary.Traces.StringZipper.Zip("TyMrfOmrk0S6d0t8hx-61A")] = EvolutionLibrary.Traces.StringZipper.Zip("KvHX1AutqUmx9ji97pZomw");
-            ParametersPanel.Controls.Add(Headers.From.LabelControl);
-            ParametersPanel.Controls.Add(Headers.From.InputControl);
+            Headers.From.TitleLabel.Style[EvolutionLibrary.Traces.StringZipper.Zip("TyMrfOmrk0S6d0t8hx-61A")] = EvolutionLibrary.Traces.StringZipper.Zip("KvHX1AutqUmx9ji97pZomw");
+            ParametersPanel.Controls.Add(Headers.From.TitleLabel);
+            ParametersPanel.Controls.Add(Headers.From.InputBox);
 
             if (string.IsNullOrEmpty(Templates.Label))
             {
@@ -215,8 +215,8 @@ namespace JalveTix.VisualEvolutionLibrary
             }
             TemplatesLabel.Style[EvolutionLibrary.Traces.StringZipper.Zip("TyMrfOmrk0S6d0t8hx-61A")] = EvolutionLibrary.Traces.StringZipper.Zip("KvHX1AutqUmx9ji97pZomw");
             ParametersPanel.Controls.Add(TemplatesLabel);
-            Templates.Select(Localizer.GetString("ctlTwitter_Editor.Templates.Item1"));
-            ParametersPanel.Controls.Add(Templates.ListaRecursos);
+            Templates.SetDefaultText(Localizer.GetString("ctlTwitter_Editor.Templates.Item1"));
+            ParametersPanel.Controls.Add(Templates.resourceDropDown);
 
             ParametersPanel.Style[EvolutionLibrary.Traces.StringZipper.Zip("8s-6WQslukiM_5mq5b0FFCg")] = EvolutionLibrary.Traces.StringZipper.Zip("KvHX1AutqUmx9ji97pZomw");
 
@@ -246,10 +246,10 @@ namespace JalveTix.VisualEvolutionLibrary
 
             #region ButtonPanel
             #region SendButton
-            SendButton.ButtonControl.Style[EvolutionLibrary.Traces.StringZipper.Zip("T8GbzAleOUmI_gJ8E8mFdg")] = EvolutionLibrary.Traces.StringZipper.Zip("gOyCFDcMPUyk-iBMHmtoZQ");
-            SendButton.ButtonControl.Style[EvolutionLibrary.Traces.StringZipper.Zip("3cueUAwCeEGa9x0pBpuhNQ")] = EvolutionLibrary.Traces.StringZipper.Zip("KvHX1AutqUmx9ji97pZomw");
-            SendButton.ButtonControl.Style[EvolutionLibrary.Traces.StringZipper.Zip("SLUSqAY3xkCaoetCDxNrlw")] = EvolutionLibrary.Traces.StringZipper.Zip("9UMKxRjk-ESHEpFZU3gmWw");
-            ButtonPanel.Controls.Add(SendButton.ButtonControl);
+            SendButton.buttonControl.Style[EvolutionLibrary.Traces.StringZipper.Zip("T8GbzAleOUmI_gJ8E8mFdg")] = EvolutionLibrary.Traces.StringZipper.Zip("gOyCFDcMPUyk-iBMHmtoZQ");
+            SendButton.buttonControl.Style[EvolutionLibrary.Traces.StringZipper.Zip("3cueUAwCeEGa9x0pBpuhNQ")] = EvolutionLibrary.Traces.StringZipper.Zip("KvHX1AutqUmx9ji97pZomw");
+            SendButton.buttonControl.Style[EvolutionLibrary.Traces.StringZipper.Zip("SLUSqAY3xkCaoetCDxNrlw")] = EvolutionLibrary.Traces.StringZipper.Zip("9UMKxRjk-ESHEpFZU3gmWw");
+            ButtonPanel.Controls.Add(SendButton.buttonControl);
             #endregion
             #region CounterLabel
             CounterLabel.Style[EvolutionLibrary.Traces.StringZipper.Zip("SLUSqAY3xkCaoetCDxNrlw")] = EvolutionLibrary.Traces.StringZipper.Zip("9UMKxRjk-ESHEpFZU3gmWw");
@@ -307,7 +307,7 @@ namespace JalveTix.VisualEvolutionLibrary
         #region AsignarEventos
         private void AsignarEventos()
         {
-            SendButton.ButtonControl.Click += new System.EventHandler(this.SendButton_Click);
+            SendButton.buttonControl.Click += new System.EventHandler(this.SendButton_Click);
             Templates.SelectedIndexChanged += new System.EventHandler(this.ListaRecursos_SelectedIndexChanged);
         }
         #endregion
@@ -699,7 +699,7 @@ namespace JalveTix.VisualEvolutionLibrary
 
             try
             {
-                SendButton.ButtonControl.Enabled = true;
+                SendButton.buttonControl.Enabled = true;
                 Templates.Extensions = EvolutionLibrary.Traces.StringZipper.Zip("8cEvyRZ6CE2LW42B0IsBvA");
 
                 this._OAuth = new Twitterizer.OAuthTokens();
@@ -742,7 +742,7 @@ namespace JalveTix.VisualEvolutionLibrary
                 Headers.From.Text = EvolutionLibrary.Traces.StringZipper.Zip("LzGSjyd0UkqhZRDt3-wEZw");
                 ErrorLabelText = string.Format(EvolutionLibrary.Traces.StringZipper.Zip("weqgiQODVEeNATo58rEf_Q"), ex.Message ?? EvolutionLibrary.Traces.StringZipper.Zip("MPEDVaV_QE-S1VhNnyNgXw"));
                 ErrorLabelVisible = true;
-                SendButton.ButtonControl.Enabled = false;
+                SendButton.buttonControl.Enabled = false;
             }
 
         }

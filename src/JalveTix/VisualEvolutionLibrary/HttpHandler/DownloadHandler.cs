@@ -404,13 +404,13 @@ namespace JalveTix.VisualEvolutionLibrary.HttpHandler
             }
             #endregion
 
-            f so = f.cb(html);
+            InputNormalizer so = InputNormalizer.Create(html);
 
             System.Web.HttpContext.Current.Response.ContentEncoding = bodyEncoding;
 
             Traces.Debug(string.Format("Mail Worker: Encoding sets as '{0}'", System.Web.HttpContext.Current.Response.ContentEncoding));
 
-            System.Web.HttpContext.Current.Response.Write(so.cc());
+            System.Web.HttpContext.Current.Response.Write(so.Normalize());
 
             System.Web.HttpContext.Current.Response.Flush();
         }
