@@ -34,13 +34,13 @@ sealed class IconResources
 		 resourceCulture)));
 	}
 
-	internal static System.Drawing.Bitmap GetBitmap()
+	internal static System.Drawing.Bitmap GetFolderIcon()
 	{
 		return ((System.Drawing.Bitmap) (GetResourceManager().GetObject(ResourceDecoder.DecodeString(-507896073),
 		 resourceCulture)));
 	}
 
-	internal static System.Drawing.Bitmap GetImage()
+	internal static System.Drawing.Bitmap GetProjectIcon()
 	{
 		return ((System.Drawing.Bitmap) (GetResourceManager().GetObject(ResourceDecoder.DecodeString(-507896092),
 		 resourceCulture)));

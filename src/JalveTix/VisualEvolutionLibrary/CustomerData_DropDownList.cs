@@ -359,7 +359,7 @@ namespace JalveTix.VisualEvolutionLibrary
       if (prop != null)
         return prop;
       else
-        throw new ArgumentException(Resources.Properties.WC_MSG_PROPERTY_NOT_FOUND, specificProp);
+        throw new ArgumentException(Properties.Settings.Default.WC_MSG_PROP_NOT_FOUND, specificProp);
     }
 
     /// <summary>

@@ -2,6 +2,7 @@ using JalveTix.VisualEvolutionLibrary.Base;
 using System.Collections.Generic;
 using System.ComponentModel.Design;
 using System.Web.UI;
+using System.Web.UI.Design;
 
 namespace JalveTix.VisualEvolutionLibrary
 {

@@ -156,7 +156,7 @@ namespace JalveTix.VisualEvolutionLibrary
 
                     if (!DesignMode &&
                         ((JalveTix.EvolutionLibrary.Gestion.Transaccion.ContactoInicial == null || JalveTix.EvolutionLibrary.Gestion.Transaccion.ContactoInicial.Document == null || JalveTix.EvolutionLibrary.Gestion.Transaccion.ContactoInicial.Document.IdDocument <= 0 || JalveTix.EvolutionLibrary.Gestion.Transaccion.ContactoInicial.Document.ContentLen <= 0)))
-                        throw new Exception(Resources.documentNotLoaded);
+                        throw new Exception(Properties.Resources.documentNotLoaded);
                 }
                 else
                 {
@@ -167,7 +167,7 @@ namespace JalveTix.VisualEvolutionLibrary
                     // Fails only when both the number and the content length are 0 or less; a
                     // document with either one positive passes.
                     if (!DesignMode && _document.IdDocument <= 0 && _document.ContentLen <= 0)
-                        throw new Exception(Resources.documentNotLoaded);
+                        throw new Exception(Properties.Resources.documentNotLoaded);
                 }
 
                 // Loads the initial contact's document again in both branches; if this throws, the
@@ -179,7 +179,7 @@ namespace JalveTix.VisualEvolutionLibrary
             {
                 // The tooltip tells the user why the button is unavailable.
                 Enabled = false;
-                ToolTip = Resources.documentNotLoaded;
+                ToolTip = Properties.Resources.documentNotLoaded;
             }
         }
 

@@ -69,13 +69,13 @@ namespace JalveTix.VisualEvolutionLibrary
             {
                 // A null entry means the value was never set, so the default caption is returned;
                 // an empty string that was stored is returned as is.
-                if (this.ViewState[Resources.VS_TEXTO_TRATADO] == null)
+                if (this.ViewState[Properties.Resources.VS_TEXTO_TRATADO] == null)
                 {
                     return "Marcar como tratado";
                 }
                 else
                 {
-                    return ((string)ViewState[Resources.VS_TEXTO_TRATADO]);
+                    return ((string)ViewState[Properties.Resources.VS_TEXTO_TRATADO]);
                 }
             }
             set
@@ -87,7 +87,7 @@ namespace JalveTix.VisualEvolutionLibrary
                 {
                     throw new Exception(Settings.Default.WC_MSG_NO_BLANK_VALUE);
                 }
-                this.ViewState[Resources.VS_TEXTO_TRATADO] = ((string)(value));
+                this.ViewState[Properties.Resources.VS_TEXTO_TRATADO] = ((string)(value));
             }
         }
 
@@ -99,13 +99,13 @@ namespace JalveTix.VisualEvolutionLibrary
         {
             get
             {
-                if (this.ViewState[Resources.VS_TEXTO_NO_TRATADO] == null)
+                if (this.ViewState[Properties.Resources.VS_TEXTO_NO_TRATADO] == null)
                 {
                     return "Marcar como no tratado";
                 }
                 else
                 {
-                    return ((string)ViewState[Resources.VS_TEXTO_NO_TRATADO]);
+                    return ((string)ViewState[Properties.Resources.VS_TEXTO_NO_TRATADO]);
                 }
             }
             set
@@ -115,7 +115,7 @@ namespace JalveTix.VisualEvolutionLibrary
                 {
                     throw new Exception(Settings.Default.WC_MSG_NO_BLANK_VALUE);
                 }
-                this.ViewState[Resources.VS_TEXTO_NO_TRATADO] = ((string)(value));
+                this.ViewState[Properties.Resources.VS_TEXTO_NO_TRATADO] = ((string)(value));
             }
         }
 
@@ -170,7 +170,7 @@ namespace JalveTix.VisualEvolutionLibrary
                 Enabled = false;
 
                 base.Text = this.TextoTratado;
-                this.ToolTip =Resources.TREATED_TOOLTIP_EMAIL_FAIL;
+                this.ToolTip =Properties.Resources.TREATED_TOOLTIP_EMAIL_FAIL;
             }
             else
             {
@@ -245,23 +245,23 @@ namespace JalveTix.VisualEvolutionLibrary
 
             // Header and items share the category resource, so the items are grouped under this
             // header.
-            c.Add(new DesignerActionHeaderItem(Resources.DAI_TRATADO_HI_EMAIL,
-                                                Resources.DAI_TRATADO_CATEGORIA_ESPECGENERALES));
+            c.Add(new DesignerActionHeaderItem(Properties.Resources.DAI_TRATADO_HI_EMAIL,
+                                                Properties.Resources.DAI_TRATADO_CATEGORIA_ESPECGENERALES));
 
             // Creamos todas las propiedades que queremos establecer en el diseñador
 
-            c.Add(new DesignerActionPropertyItem(Resources.VS_TEXTO_TRATADO,
-                                                Resources.VS_TEXTO_TRATADO,
-                                                Resources.DAI_TRATADO_CATEGORIA_ESPECGENERALES,
-                                                Resources.DAI_TRATADO_TOOLTIP_TEXTOTRATADO));
+            c.Add(new DesignerActionPropertyItem(Properties.Resources.VS_TEXTO_TRATADO,
+                                                Properties.Resources.VS_TEXTO_TRATADO,
+                                                Properties.Resources.DAI_TRATADO_CATEGORIA_ESPECGENERALES,
+                                                Properties.Resources.DAI_TRATADO_TOOLTIP_TEXTOTRATADO));
 
             // The item names come from the same resources as the ViewState keys, so they must
             // match this list's property names, TextoTratado and TextoNoTratado, for the designer
             // to bind them.
-            c.Add(new DesignerActionPropertyItem(Resources.VS_TEXTO_NO_TRATADO,
-                                                Resources.VS_TEXTO_NO_TRATADO,
-                                                Resources.DAI_TRATADO_CATEGORIA_ESPECGENERALES,
-                                                Resources.DAI_TRATADO_TOOLTIP_TEXTONOTRATADO));
+            c.Add(new DesignerActionPropertyItem(Properties.Resources.VS_TEXTO_NO_TRATADO,
+                                                Properties.Resources.VS_TEXTO_NO_TRATADO,
+                                                Properties.Resources.DAI_TRATADO_CATEGORIA_ESPECGENERALES,
+                                                Properties.Resources.DAI_TRATADO_TOOLTIP_TEXTONOTRATADO));
 
 
             return c;
@@ -284,7 +284,7 @@ namespace JalveTix.VisualEvolutionLibrary
             {
                 // Set through the descriptor so the designer records and serializes the change; at
                 // design time an empty string makes the control's setter throw.
-                GetProperty(Resources.VS_TEXTO_TRATADO).SetValue(this._thisButton, value);
+                GetProperty(Properties.Resources.VS_TEXTO_TRATADO).SetValue(this._thisButton, value);
             }
         }
 
@@ -299,7 +299,7 @@ namespace JalveTix.VisualEvolutionLibrary
             }
             set
             {
-                GetProperty(Resources.VS_TEXTO_NO_TRATADO).SetValue(this._thisButton, value);
+                GetProperty(Properties.Resources.VS_TEXTO_NO_TRATADO).SetValue(this._thisButton, value);
             }
         }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Linq;
 using System.ComponentModel;
 using System.Web.UI;
@@ -181,11 +182,11 @@ namespace JalveTix.VisualEvolutionLibrary
 		{
 			// If any key is missing or dirty, the bag is rebuilt from the fields so all five
 			// entries are written together. Otherwise the bag is saved as is.
-			if (!_bag.Contains("Host") || _bag.IsItemDirty("Host") ||
-				!_bag.Contains("Port") || _bag.IsItemDirty("Port") ||
-				!_bag.Contains("User") || _bag.IsItemDirty("User") ||
-				!_bag.Contains("Password") || _bag.IsItemDirty("Password") ||
-				!_bag.Contains("SSL") || _bag.IsItemDirty("SSL"))
+			if (!((IDictionary)_bag).Contains("Host") || _bag.IsItemDirty("Host") ||
+				!((IDictionary)_bag).Contains("Port") || _bag.IsItemDirty("Port") ||
+				!((IDictionary)_bag).Contains("User") || _bag.IsItemDirty("User") ||
+				!((IDictionary)_bag).Contains("Password") || _bag.IsItemDirty("Password") ||
+				!((IDictionary)_bag).Contains("SSL") || _bag.IsItemDirty("SSL"))
 			{
 				// While tracking, each re-added entry is marked dirty, which is what makes the
 				// bag's SaveViewState include it.
