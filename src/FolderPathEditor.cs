@@ -9,7 +9,6 @@ using EnvDTE80;
 using System.ComponentModel;
 using JalveTix.EvolutionLibrary.ExtensionMethods;
 using JalveTix.VisualEvolutionLibrary.I18n;
-using Excel = Microsoft.Office.Interop.Excel;
 using EnvDTE;
 using System.ComponentModel.Design;
 using JalveTix.VisualEvolutionLibrary.Editor;
