@@ -13,6 +13,7 @@ using ZALTEVAN.Comun.DataBase.EvolutionDb;
 using System.Collections.Generic;
 using JalveTix.VisualEvolutionLibrary.Base;
 using JalveTix.VisualEvolutionLibrary.I18n;
+using JalveTix.VisualEvolutionLibrary.enums;
 using System.ComponentModel;
 using ZALTEVAN.Comun.Enumerator;
 using Twitterizer;

@@ -38,5 +38,21 @@ namespace JalveTix.VisualEvolutionLibrary.Properties {
         public readonly string WC_MSG_LOAD_CONTROL = global::JalveTix.VisualEvolutionLibrary.I18n.Localizer.GetString("exWC_MSG_LOAD_CONTROL");
         
         public readonly string WC_MSG_DATE_FORMAT_ERROR = global::JalveTix.VisualEvolutionLibrary.I18n.Localizer.GetString("exWC_MSG_DATE_FORMAT_ERROR");
+        
+        public readonly string WC_DEST = global::JalveTix.VisualEvolutionLibrary.I18n.Localizer.GetString("exWC_DEST");
+        
+        public readonly string WC_ORIG = global::JalveTix.VisualEvolutionLibrary.I18n.Localizer.GetString("exWC_ORIG");
+        
+        public readonly string WC_SUBJECT = global::JalveTix.VisualEvolutionLibrary.I18n.Localizer.GetString("exWC_SUBJECT");
+        
+        public readonly string WC_DATE = global::JalveTix.VisualEvolutionLibrary.I18n.Localizer.GetString("exWC_DATE");
+        
+        public readonly string WC_MSG_PROP_NOT_FOUND = global::JalveTix.VisualEvolutionLibrary.I18n.Localizer.GetString("exWC_MSG_PROP_NOT_FOUND");
+        
+        public readonly string WC_MSG_NO_MAX_LEN_EXPRESSION = global::JalveTix.VisualEvolutionLibrary.I18n.Localizer.GetString("exWC_MSG_NO_MAX_LEN_EXPRESSION");
+        
+        public readonly string WC_MSG_NO_MAX_LEN_EXPRESSION_2 = global::JalveTix.VisualEvolutionLibrary.I18n.Localizer.GetString("exWC_MSG_NO_MAX_LEN_EXPRESSION_2");
+        
+        public readonly string WC_FORMAT_APPLICATION_VALUE = global::JalveTix.VisualEvolutionLibrary.I18n.Localizer.GetString("exWC_FORMAT_APPLICATION_VALUE");
     }
 }
