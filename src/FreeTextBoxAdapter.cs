@@ -100,6 +100,10 @@ internal sealed class FreeTextBoxAdapter : IToolbarHost
                 // built-in ones.
                 _fck.ToolbarLayout = "all;clsQuestionText;clsAnswerText";
                 break;
+            case ToolbarLayouts.Email:
+                _fck.EnableToolbars = true;
+                _fck.ToolbarLayout = "Bold,Italic,Underline,Strikethrough,|,FontName,FontSize,ForeColor,BackColor;JustifyLeft,JustifyCenter,JustifyRight,JustifyFull,|,BulletedList,|,CreateLink,RemoveLink,InsertImage;Cut,Copy,Paste,Undo,Redo,SpellCheck,Print";
+                break;
         }
     }
 

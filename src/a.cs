@@ -116,7 +116,7 @@ internal sealed class CkEditorWrapper : IToolbarHost
     /// </summary>
     public void SetToolbarLayout(ToolbarLayouts value)
     {
-        // Values outside the four cases leave the current toolbar unchanged.
+        // Values outside these cases leave the current toolbar unchanged.
         switch (value)
         {
             case ToolbarLayouts.None:
@@ -131,6 +131,10 @@ internal sealed class CkEditorWrapper : IToolbarHost
                 break;
             case ToolbarLayouts.Full:
                 _textBox.Toolbar = "Full";
+                break;
+            case ToolbarLayouts.Email:
+                // Mail formatting: text styles, colours, alignment, lists, links and images.
+                _textBox.Toolbar = "Bold|Italic|Underline|Strike|-|TextColor|BGColor|-|JustifyLeft|JustifyCenter|JustifyRight|-|NumberedList|BulletedList|-|Link|Unlink|Image / Font|FontSize";
                 break;
         }
     }
@@ -159,6 +163,13 @@ internal sealed class CkEditorWrapper : IToolbarHost
 /// </summary>
 internal sealed class PlainHtmlControl : HtmlGenericControl
 {
+    /// <summary>
+    /// Takes the tag as markup, such as "&lt;br /&gt;", and keeps its name ("br").
+    /// </summary>
+    public PlainHtmlControl(string tag) : base(tag.Trim('<', '/', '>', ' '))
+    {
+    }
+
     #region Get/Set methods
 
     /// <summary>

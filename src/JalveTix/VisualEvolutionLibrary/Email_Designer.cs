@@ -11,6 +11,13 @@ namespace JalveTix.VisualEvolutionLibrary
     [SupportsPreviewControl(true)]
     public class Email_Designer : CompositeControlDesigner
     {
+        /// <summary>
+        /// Sample header values that the Email control shows on the design surface.
+        /// </summary>
+        public const string FromAddress = "from@example.com";
+        public const string ToAddress = "to@example.com";
+        public const string CcAddress = "cc@example.com";
+
         #region public DesignerActionListCollection ActionLists
         /// <summary>
         /// Helper action list for designer editor.

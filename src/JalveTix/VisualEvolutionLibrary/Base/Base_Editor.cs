@@ -395,6 +395,19 @@ namespace JalveTix.VisualEvolutionLibrary.Base
         }
 
         #endregion
+
+        /// <summary>
+        /// Sends the edited message; true when it was sent.
+        /// </summary>
+        public abstract bool Send();
+
+        /// <summary>
+        /// Click handler of the send button.
+        /// </summary>
+        protected virtual void SendButton_Click(object sender, EventArgs e)
+        {
+            this.Send();
+        }
         #endregion
     }
 }

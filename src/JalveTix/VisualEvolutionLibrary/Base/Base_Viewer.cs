@@ -17,6 +17,11 @@ namespace JalveTix.VisualEvolutionLibrary.Base
 {
     public abstract class Base_Viewer : CompositeControl
     {
+        /// <summary>
+        /// App-relative folder under which the library's Resources pages are served.
+        /// </summary>
+        public static readonly string relative = "~/";
+
         #region Controles
         private static readonly string WC_ORIGEN = ResourceDecoder.DecodeString(-507867497);
         private static readonly string WC_DESTINO = ResourceDecoder.DecodeString(-507867481);

@@ -5,7 +5,7 @@ namespace JalveTix.VisualEvolutionLibrary.Editor
 
     using I18n;
 
-    public class FolderProjectDialog : Form
+    public partial class FolderProjectDialog : Form
     {
         private readonly string fileItem;
 
