@@ -400,5 +400,14 @@ namespace JalveTix.VisualEvolutionLibrary
         return actionLists;
       }
     }
+
+    /// <summary>
+    /// Opens the editor of the list's Items; EditItems runs it inside a designer transaction.
+    /// </summary>
+    private bool DesignerActionMethod(object context)
+    {
+      DesignerHelper.EditValue(this, Component, "Items");
+      return true;
+    }
   }
 }

@@ -395,7 +395,7 @@ namespace JalveTix.VisualEvolutionLibrary
 
         public void EditItems()
         {
-            DesignerHelper.EditTemplates(this._designer, this._owner, @"Titulos");
+            DesignerHelper.EditTemplates(this._designer, this._owner, @"Labels");
         }
     }
 

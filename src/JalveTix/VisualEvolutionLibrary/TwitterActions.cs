@@ -353,7 +353,7 @@ namespace JalveTix.VisualEvolutionLibrary
 		public void EditItems()
 		{
 			TwitterActions actions = this;
-			object itemService = DesignerHelper.bp(actions.designer, actions.twitter, ResourceDecoder.DecodeString(-507856766));
+			object itemService = DesignerHelper.EditValue(actions.designer, actions.twitter, ResourceDecoder.DecodeString(-507856766));
 		}
 	}
 
