@@ -2,11 +2,122 @@ using System;
 using System.Web;
 using System.ComponentModel;
 using System.ComponentModel.Design;
+using System.Drawing;
 using System.Web.UI;
 using System.Web.UI.Design.WebControls;
 using System.Web.UI.WebControls;
 namespace JalveTix.VisualEvolutionLibrary
 {
+    /// <summary>
+    /// Date field: a text box for the date and a picker image that opens a calendar; the day
+    /// picked there is written into the box in the date format of RegionalCode.
+    /// </summary>
+    [Designer(typeof(DatePickerDesigner))]
+    [DefaultProperty("Text")]
+    [ValidationProperty("Text")]
+    [ToolboxData("<{0}:DatePicker runat=server></{0}:DatePicker>")]
+    [ToolboxBitmap(typeof(Calendar))]
+    public class DatePicker : CompositeControl
+    {
+        private readonly TextBox textBox = new TextBox { ID = "txtDate" };
+
+        private readonly ImageButton image = new ImageButton { ID = "imgDate", CausesValidation = false, AlternateText = I18n.Localizer.GetString("ctlDate") };
+
+        private readonly Calendar calendar = new Calendar { ID = "calDate", Visible = false };
+
+        public DatePicker()
+        {
+            image.Click += (sender, e) => ToggleCalendar();
+            calendar.SelectionChanged += (sender, e) =>
+            {
+                Text = calendar.SelectedDate.ToString(DateFormat, Culture);
+                calendar.Visible = false;
+            };
+        }
+
+        /// <summary>
+        /// The date as it stands in the text box.
+        /// </summary>
+        [Bindable(true)]
+        [Category("Appearance")]
+        [DefaultValue("")]
+        public string Text
+        {
+            get { return textBox.Text; }
+            set { textBox.Text = value; }
+        }
+
+        [Category("Appearance")]
+        [DefaultValue("")]
+        public string ImageCssClass
+        {
+            get { return image.CssClass; }
+            set { image.CssClass = value; }
+        }
+
+        [Category("Appearance")]
+        [DefaultValue("")]
+        public string TextBoxCssClass
+        {
+            get { return textBox.CssClass; }
+            set { textBox.CssClass = value; }
+        }
+
+        [Category("Behavior")]
+        [DefaultValue("")]
+        public string ValidationGroup
+        {
+            get { return textBox.ValidationGroup; }
+            set { textBox.ValidationGroup = value; }
+        }
+
+        /// <summary>
+        /// Name of the culture whose date format the field uses ("es-ES").
+        /// </summary>
+        [Category("Behavior")]
+        [DefaultValue("es-ES")]
+        public string RegionalCode
+        {
+            get { return (string)ViewState["RegionalCode"] ?? "es-ES"; }
+            set { ViewState["RegionalCode"] = value; }
+        }
+
+        /// <summary>
+        /// .NET format in which a picked date is written: the short date of RegionalCode.
+        /// </summary>
+        protected virtual string DateFormat
+        {
+            get { return Culture.DateTimeFormat.ShortDatePattern; }
+        }
+
+        private System.Globalization.CultureInfo Culture
+        {
+            get { return System.Globalization.CultureInfo.CreateSpecificCulture(RegionalCode); }
+        }
+
+        protected override void CreateChildControls()
+        {
+            Controls.Clear();
+            Controls.Add(textBox);
+            Controls.Add(image);
+            Controls.Add(calendar);
+        }
+
+        /// <summary>
+        /// Opens the calendar on the date in the box, or closes it.
+        /// </summary>
+        private void ToggleCalendar()
+        {
+            calendar.Visible = !calendar.Visible;
+            DateTime date;
+            if (DateTime.TryParseExact(Text, DateFormat, Culture, System.Globalization.DateTimeStyles.None, out date))
+            {
+                calendar.SelectedDate = date;
+                calendar.VisibleDate = date;
+            }
+        }
+    }
+
     /// <summary>
     /// Designer that gives the DatePicker its task menu in the page editor.
     /// </summary>

@@ -105,7 +105,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base
         /// matches it, ignoring case. Returns null when none matches, and throws if more than one
         /// matches.
         /// </summary>
-        private string GetAtributoCliente(string CustomerColumn)
+        protected string GetAtributoCliente(string CustomerColumn)
         {
             MemberInfo[] mFields = typeof(AtributosCliente).GetMembers();
              

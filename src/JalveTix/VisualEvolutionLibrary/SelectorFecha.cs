@@ -1,0 +1,66 @@
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Text;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+
+namespace JalveTix.VisualEvolutionLibrary
+{
+    /// <summary>
+    /// Date field whose date format is given in the strftime style ("%d/%m/%Y").
+    /// </summary>
+    [Designer(typeof(SelectorFechaDesigner))]
+    [ToolboxData("<{0}:SelectorFecha runat=server></{0}:SelectorFecha>")]
+    [ToolboxBitmap(typeof(Calendar))]
+    public class SelectorFecha : DatePicker
+    {
+        /// <summary>
+        /// Codes of the format after "%" and the .NET custom format each stands for.
+        /// </summary>
+        private static readonly Dictionary<char, string> Codes = new Dictionary<char, string>
+        {
+            { 'd', "dd" }, { 'e', "%d" }, { 'm', "MM" }, { 'Y', "yyyy" }, { 'y', "yy" },
+            { 'H', "HH" }, { 'M', "mm" }, { 'S', "ss" },
+            { 'b', "MMM" }, { 'B', "MMMM" }, { 'a', "ddd" }, { 'A', "dddd" }, { '%', "\\%" }
+        };
+
+        [Category("Evolution")]
+        [DefaultValue("%d/%m/%Y")]
+        [Localizable(true)]
+        public string FormatoFecha
+        {
+            get { return (string)ViewState["FormatoFecha"] ?? "%d/%m/%Y"; }
+            set { ViewState["FormatoFecha"] = value; }
+        }
+
+        protected override string DateFormat
+        {
+            get { return ToDateTimeFormat(FormatoFecha); }
+        }
+
+        /// <summary>
+        /// Turns a strftime-style format into a .NET custom date format: each known code becomes
+        /// its .NET specifier and every other character stays literal ("%d/%m/%Y" gives
+        /// "dd\/MM\/yyyy").
+        /// </summary>
+        internal static string ToDateTimeFormat(string formatoFecha)
+        {
+            StringBuilder format = new StringBuilder();
+            for (int i = 0; i < formatoFecha.Length; i++)
+            {
+                string code;
+                if (formatoFecha[i] == '%' && i + 1 < formatoFecha.Length && Codes.TryGetValue(formatoFecha[i + 1], out code))
+                {
+                    format.Append(code);
+                    i++;
+                }
+                else
+                {
+                    format.Append('\\').Append(formatoFecha[i]);
+                }
+            }
+            return format.ToString();
+        }
+    }
+}
