@@ -6,7 +6,9 @@ using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Threading;
+using JalveTix.VisualEvolutionLibrary;
 using JalveTix.VisualEvolutionLibrary.Base;
+using JalveTix.VisualEvolutionLibrary.I18n;
 using JalveTix.VisualEvolutionLibrary.Properties;
 using JalveTix.VisualEvolutionLibrary.Resources.I18n;
 using Xunit;
@@ -37,11 +39,14 @@ public class SpanishResourcesTests
         var codeKeys = Directory.GetFiles(src, "*.cs", SearchOption.AllDirectories)
             .SelectMany(f => literal.Matches(File.ReadAllText(f)).Cast<Match>())
             .Select(m => m.Groups[1].Success ? m.Groups[1].Value : m.Groups[2].Value);
+        var constantKeys = new[] { typeof(I18N_Keys), typeof(PursuitTexts), typeof(Localizer) }
+            .SelectMany(t => t.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static))
+            .Where(f => f.IsLiteral && f.FieldType == typeof(string)).Select(f => (string)f.GetRawConstantValue());
         var designerKeys = typeof(SpanishResources).GetProperties(BindingFlags.Public | BindingFlags.Static)
             .Where(p => p.PropertyType == typeof(string)).Select(p => p.Name);
 
         var es = new CultureInfo("es");
-        var missing = codeKeys.Concat(designerKeys).Distinct()
+        var missing = codeKeys.Concat(constantKeys).Concat(designerKeys).Distinct()
             .Where(k => string.IsNullOrEmpty(SpanishResources.ResourceManager.GetString(k, es))).ToList();
 
         Assert.True(codeKeys.Count() > 400, "too few keys found under " + src);
