@@ -114,7 +114,7 @@ namespace JalveTix.VisualEvolutionLibrary
                     else
                     {
                         // En éste caso utilizamos la clase Message (de OpenPop)
-                        var popMail = new Message(d.Content);
+                        var popMail = new OpenPop.Mime.Message(d.Content);
                         _mail = popMail.ToMailMessage();
 
                         MessagePart messagePart = popMail.GetPreferredMessagePart();

@@ -315,7 +315,7 @@ namespace JalveTix.VisualEvolutionLibrary
 				{
 					try
 					{
-						Message msg = new Message(document.Content);
+						OpenPop.Mime.Message msg = new OpenPop.Mime.Message(document.Content);
 					}
 					catch (Exception ex)
 					{
