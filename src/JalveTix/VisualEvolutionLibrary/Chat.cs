@@ -13,7 +13,7 @@ using System.Web.UI.WebControls;
 using CKEditor.NET;
 using ZALTEVAN.Comun;
 using JalveTix.EvolutionLibrary;
-using JalveTix.EvolutionLibrary.Gestion;
+using static JalveTix.EvolutionLibrary.Gestion;
 using JalveTix.EvolutionLibrary.Models;
 using JalveTix.VisualEvolutionLibrary.Base;
 using RestSharp;

@@ -10,7 +10,7 @@ using System.IO;
 using System.Text.RegularExpressions;
 using JalveTix.EvolutionLibrary;
 using OpenPop.Mime;
-using JalveTix.EvolutionLibrary.Gestion.Transaccion;
+using static JalveTix.EvolutionLibrary.Gestion.Transaccion;
 using JalveTix.VisualEvolutionLibrary.I18n;
 using ZALTEVAN.Comun;
 using ZALTEVAN.Comun.ZALTEVAN.ExtendedClases;

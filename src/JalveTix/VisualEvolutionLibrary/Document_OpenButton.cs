@@ -143,7 +143,7 @@ namespace JalveTix.VisualEvolutionLibrary
                 return;
             }
 
-            if (EvolutionLibrary.Gestion.Transaccion == null || EvolutionLibrary.Gestion.Transaccion.ContactoInicial == null || EvolutionLibrary.Gestion.Transaccion.ContactoInicial.Document == null || EvolutionLibrary.Gestion.Transaccion.ContactoInicial.Document.IdDocument <= 0 || EvolutionLibrary.Gestion.Transaccion.ContactoInicial.Document.ContentLen <= 0)
+            if (EvolutionLibrary.Gestion.Transaccion.ContactoInicial == null || EvolutionLibrary.Gestion.Transaccion.ContactoInicial.Document == null || EvolutionLibrary.Gestion.Transaccion.ContactoInicial.Document.IdDocument <= 0 || EvolutionLibrary.Gestion.Transaccion.ContactoInicial.Document.ContentLen <= 0)
             {
                 EvolutionLibrary.Message.ShowError(I18n.Localizer.GetString("OpenDocument_DocumentEmpty"));
                 return;

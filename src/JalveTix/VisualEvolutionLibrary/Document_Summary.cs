@@ -1,7 +1,7 @@
 namespace JalveTix.VisualEvolutionLibrary
 {
     #region namespaces : using
-    using JalveTix.EvolutionLibrary.Gestion;
+    using static JalveTix.EvolutionLibrary.Gestion;
     using JalveTix.EvolutionLibrary.Models;
     using System;
     using System.Collections.Generic;

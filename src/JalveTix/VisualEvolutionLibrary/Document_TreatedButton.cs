@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 
-using JalveTix.EvolutionLibrary.Gestion;
+using static JalveTix.EvolutionLibrary.Gestion;
 using JalveTix.VisualEvolutionLibrary.Properties;
 
 namespace JalveTix.VisualEvolutionLibrary

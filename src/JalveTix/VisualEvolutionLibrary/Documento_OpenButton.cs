@@ -204,7 +204,6 @@ namespace JalveTix.VisualEvolutionLibrary
             }
 
              if (
-                JalveTix.EvolutionLibrary.Gestion.Transaccion == null || 
                 JalveTix.EvolutionLibrary.Gestion.Transaccion.ContactoInicial == null ||
                 JalveTix.EvolutionLibrary.Gestion.Transaccion.ContactoInicial.Document == null || 
                 JalveTix.EvolutionLibrary.Gestion.Transaccion.ContactoInicial.Document.IdDocument <= 0 ||

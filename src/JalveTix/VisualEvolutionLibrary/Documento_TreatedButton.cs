@@ -12,7 +12,7 @@ using System.Web.UI.Design.WebControls;
 using System.Web.UI.WebControls;
 
 using JalveTix.EvolutionLibrary;
-using JalveTix.EvolutionLibrary.Gestion;
+using static JalveTix.EvolutionLibrary.Gestion;
 using JalveTix.VisualEvolutionLibrary.Properties;
 using System.Web.UI.WebControls.Expressions;
 

@@ -1,7 +1,7 @@
 namespace JalveTix.VisualEvolutionLibrary
 {
 	using JalveTix.EvolutionLibrary;
-	using JalveTix.EvolutionLibrary.Gestion.Transaccion;
+	using static JalveTix.EvolutionLibrary.Gestion.Transaccion;
 	using JalveTix.EvolutionLibrary.Models;
 	using JalveTix.VisualEvolutionLibrary.Base;
 	using JalveTix.VisualEvolutionLibrary.I18n;

@@ -1,4 +1,4 @@
-using JalveTix.EvolutionLibrary.Gestion.Transaccion;
+using static JalveTix.EvolutionLibrary.Gestion.Transaccion;
 using System.ComponentModel;
 
 namespace JalveTix.VisualEvolutionLibrary

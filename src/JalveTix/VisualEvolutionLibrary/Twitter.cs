@@ -5,7 +5,7 @@ using System.Text;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using JalveTix.EvolutionLibrary.Gestion.Transaccion;
+using static JalveTix.EvolutionLibrary.Gestion.Transaccion;
 using JalveTix.EvolutionLibrary.Models;
 using JalveTix.VisualEvolutionLibrary.Base;
 using JalveTix.VisualEvolutionLibrary.enums;

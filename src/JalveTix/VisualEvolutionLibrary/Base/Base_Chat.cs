@@ -8,7 +8,7 @@ using System.Web.UI.WebControls;
 
 using HtmlTextWriter = System.Web.UI.HtmlTextWriter;
 
-using JalveTix.EvolutionLibrary.Gestion;
+using static JalveTix.EvolutionLibrary.Gestion;
 using JalveTix.VisualEvolutionLibrary.I18n;
 using JalveTix.VisualEvolutionLibrary.Properties;
 
@@ -234,9 +234,9 @@ namespace JalveTix.VisualEvolutionLibrary.Base
                     {
                         // This rejects a missing contact, a missing document, or a non-positive
                         // id. The thrown message becomes part of the error label text.
-                        if (Evolution.EvolutionLibrary.Gestion.Transaccion.ContactoInicial == null ||
-                            Evolution.EvolutionLibrary.Gestion.Transaccion.ContactoInicial.Document == null ||
-                            Evolution.EvolutionLibrary.Gestion.Transaccion.ContactoInicial.Document.IdDocument <= 0)
+                        if (JalveTix.EvolutionLibrary.Gestion.Transaccion.ContactoInicial == null ||
+                            JalveTix.EvolutionLibrary.Gestion.Transaccion.ContactoInicial.Document == null ||
+                            JalveTix.EvolutionLibrary.Gestion.Transaccion.ContactoInicial.Document.IdDocument <= 0)
                         {
                             throw new Exception(Settings.Default.WC_MSG_DOC_NOT_AVAILABLE);
                         }

@@ -9,7 +9,7 @@ using System.Web.UI.WebControls;
 
 using HtmlTextWriter = System.Web.UI.HtmlTextWriter;
 
-using JalveTix.EvolutionLibrary.Gestion;
+using static JalveTix.EvolutionLibrary.Gestion;
 using JalveTix.EvolutionLibrary.Structure;
 using JalveTix.EvolutionLibrary.Common;
 

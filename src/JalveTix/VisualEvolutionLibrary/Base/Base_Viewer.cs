@@ -7,7 +7,7 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
-using JalveTix.EvolutionLibrary.Gestion;
+using static JalveTix.EvolutionLibrary.Gestion;
 using JalveTix.EvolutionLibrary.Models;
 using JalveTix.VisualEvolutionLibrary;
 using JalveTix.VisualEvolutionLibrary.I18n;

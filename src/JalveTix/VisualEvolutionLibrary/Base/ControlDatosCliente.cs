@@ -26,6 +26,11 @@ namespace JalveTix.VisualEvolutionLibrary.Base
 		private bool m_DatoAdicional;
 
 		/// <summary>
+		/// The customer of the current transaction (Gestion.Cliente).
+		/// </summary>
+		protected static Cliente Cliente { get { return JalveTix.EvolutionLibrary.Gestion.Cliente; } }
+
+		/// <summary>
 		/// Obtiene o establece la propiedad <see cref="TextValue"/>.
 		/// </summary>
         [LocalizedDescription("ctlControlDatosCliente_TextValue_Desc")]

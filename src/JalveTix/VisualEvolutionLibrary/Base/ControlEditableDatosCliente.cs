@@ -11,7 +11,7 @@ using JalveTix.Types.TZ;
 using JalveTix.EvolutionLibrary;
 using JalveTix.EvolutionLibrary.Models;
 using JalveTix.EvolutionLibrary.Platform;
-using JalveTix.EvolutionLibrary.Gestion;
+using static JalveTix.EvolutionLibrary.Gestion;
 using JalveTix.VisualEvolutionLibrary.I18n;
 using JalveTix.VisualEvolutionLibrary.Properties;
 

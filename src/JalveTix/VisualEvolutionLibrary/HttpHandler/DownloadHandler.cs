@@ -457,8 +457,7 @@ namespace JalveTix.VisualEvolutionLibrary.HttpHandler
                     return null;
                 }
 
-                if (JalveTix.EvolutionLibrary.Gestion.Transaccion == null ||
-                    JalveTix.EvolutionLibrary.Gestion.Transaccion.ContactoInicial == null ||
+                if (JalveTix.EvolutionLibrary.Gestion.Transaccion.ContactoInicial == null ||
                     JalveTix.EvolutionLibrary.Gestion.Transaccion.ContactoInicial.Document == null ||
                     JalveTix.EvolutionLibrary.Gestion.Transaccion.ContactoInicial.Document.IdDocument <= 0 ||
                     JalveTix.EvolutionLibrary.Gestion.Transaccion.ContactoInicial.Document.ContentLen <= 0)
