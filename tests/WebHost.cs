@@ -1,6 +1,8 @@
 using System;
+using System.Configuration;
 using System.Globalization;
 using System.IO;
+using System.Reflection;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
@@ -29,6 +31,16 @@ internal sealed class WebHost
         AppDomain.CurrentDomain.SetData(".appId", "tests");
         AppDomain.CurrentDomain.SetData(".hostingVirtualPath", "/");
         AppDomain.CurrentDomain.SetData(".hostingInstallDir", "/usr/lib/mono/4.5");
+
+        // Mono reads no web.config for an application that is not hosted, so the connection strings
+        // that the code asks for by name are added in memory; the tests point the stand-in store at
+        // its folder through FileStore.Folder.
+        HttpContext.Current = new HttpContext(new HttpRequest("", "http://localhost/", ""), new HttpResponse(TextWriter.Null));
+        ConnectionStringSettingsCollection connectionStrings = ConfigurationManager.ConnectionStrings;
+        typeof(ConfigurationElement).GetField("readOnly", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(connectionStrings, false);
+        foreach (string name in new[] { "EvolutionDb_", "EvolutionDbDoc_", "ECMConnectionString", "3ipvWr1JI0a9auDRWUfYrg", "IB0zdS-V50qLQ7KOXW5wLQ" })
+            connectionStrings.Add(new ConnectionStringSettings(name, "Data Source=~/App_Data"));
+        HttpContext.Current = null;
     }
 
     private readonly SessionStateItemCollection sessionItems = new SessionStateItemCollection();
