@@ -76,9 +76,9 @@ namespace JalveTix.VisualEvolutionLibrary
                     writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Type, "button");
                     String baseUrl = System.Web.VirtualPathUtility.ToAppRelative("~/HttpHandler/DownloadHandler.ashx");
                     // A positive IdDocument wins; otherwise the initial contact's document ID is
-                    // used, e.g. IdDocument -1 with contact document 42 gives DocName=42.
+                    // used, e.g. IdDocument -1 with contact document 42 gives IdDocument=42.
                     Int64 iIdDocument = IdDocument > 0 ? IdDocument : EvolutionLibrary.Gestion.Transaccion.ContactoInicial.Document.IdDocument;
-                    writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Onclick, "javascript:window.location.href = '" + baseUrl + "?DocName=" + iIdDocument.ToString() + "&action=Open';");
+                    writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Onclick, "javascript:window.location.href = '" + baseUrl + "?IdDocument=" + iIdDocument.ToString() + "&resource=inline';");
                 }
             }
             // Custom attributes are added before the base call so they are written together with
@@ -178,7 +178,7 @@ namespace JalveTix.VisualEvolutionLibrary
 
         protected void OpenDocument_Async()
         {
-            System.Web.HttpContext.Current.Response.Redirect("~/HttpHandler/DownloadHandler.ashx?DocName=" + IdDocument);
+            System.Web.HttpContext.Current.Response.Redirect("~/HttpHandler/DownloadHandler.ashx?IdDocument=" + IdDocument + "&resource=inline");
         }
     }
 }

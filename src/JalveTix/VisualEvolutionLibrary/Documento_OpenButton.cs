@@ -122,12 +122,12 @@ namespace JalveTix.VisualEvolutionLibrary
 
                     // procesamos el manejador que quieran usar los desarrolladores ,
                     // si venia algo antes lo pisamos con eso.
-                    string handlerUrl = VirtualPathUtility.ToAppRelative("DownloadHandler.ashx");
+                    string handlerUrl = VirtualPathUtility.ToAbsolute("~/DownloadHandler.ashx");
                     // Any number of 0 or less falls back to the initial contact's document, so -1
                     // never reaches the URL here.
                     long iddoc = IdDocument > 0 ? IdDocument : JalveTix.EvolutionLibrary.Gestion.Transaccion.ContactoInicial.Document.IdDocument;
                     // This onclick replaces any onclick set earlier on the control.
-                    writer.AddAttribute(HtmlTextWriterAttribute.Onclick, "window.location ='" + handlerUrl + "?IdDocument=" + iddoc.ToString() + "';");
+                    writer.AddAttribute(HtmlTextWriterAttribute.Onclick, "window.location ='" + handlerUrl + "?IdDocument=" + iddoc.ToString() + "&resource=inline';");
                 }
             }
             // Runs after the custom attributes so the base renderer adds its own attributes after
@@ -244,7 +244,7 @@ namespace JalveTix.VisualEvolutionLibrary
         protected void OpenDocument_Async()
         {
             HttpResponse Response = HttpContext.Current.Response;
-            Response.Redirect("DownloadHandler.ashx?IdDocument=" + IdDocument);
+            Response.Redirect("DownloadHandler.ashx?IdDocument=" + IdDocument + "&resource=inline");
         }
     }
 }

@@ -9,8 +9,8 @@ namespace JalveTix.VisualEvolutionLibrary.Base{
 
         public HcOpenButton(string id, string text = null, bool visible = true) : base(id, text, visible){
             // This replaces the button made by the base constructor and reuses the same "btn" plus
-            // ID naming. The base Visible and Text values stay in view state.
-            buttonControl = new Document_OpenButton { ID = "btn" + id, Text = text };
+            // ID naming. The base Visible and Text values stay in view state and go to the new button.
+            buttonControl = new Document_OpenButton { ID = "btn" + id, Text = text, Visible = visible };
         }
     }
 }

@@ -35,15 +35,14 @@ namespace JalveTix.VisualEvolutionLibrary.Base
       {
          get
          {
-            // ViewState keys combine the "doc_" prefix with the control ID, so two buttons with
-            // the same ID on one page would share this value. A missing entry reads as an empty
-            // string, not null.
-            return Convert.ToString(this.ViewState["doc_" + this.ID + "Text"]);
+            // The same ViewState key as HcButton, where the constructor stores the value. A
+            // missing entry reads as an empty string, not null.
+            return Convert.ToString(this.ViewState["btn" + this.ID + "_Text"]);
          }
 
          set
          {
-            this.ViewState["doc_" + this.ID + "Text"] = value;
+            this.ViewState["btn" + this.ID + "_Text"] = value;
             this.buttonControl.Text = value;
          }
       }
@@ -68,7 +67,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base
                return false;
             }
 
-            object temp = this.ViewState["doc_" + this.ID + "Visible"];
+            object temp = this.ViewState["btn" + this.ID + "_Visible"];
 
             //Visible is by default true
             if (temp == null)
@@ -84,7 +83,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base
          {
             // Both the stored value and the inner button are forced to false while an override is
             // active, so setting true has no effect until the override goes back to -1.
-            this.ViewState["doc_" + this.ID + "Visible"] = (this.VisibilityOverride == -1) ? value : false;
+            this.ViewState["btn" + this.ID + "_Visible"] = (this.VisibilityOverride == -1) ? value : false;
             this.buttonControl.Visible = (this.VisibilityOverride == -1) ? value : false;
          }
       }
@@ -169,6 +168,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base
          // the inner button.
          this.SetAsTreatedText = setTreatedText;
          this.SetAsNotTreatedText = setNotTreatedText;
+         this.Visible = visible;
       }
       #endregion
       #endregion

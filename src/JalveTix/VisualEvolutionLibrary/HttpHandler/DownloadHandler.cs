@@ -103,6 +103,7 @@ namespace JalveTix.VisualEvolutionLibrary.HttpHandler
             string fileName = null;
             long id = -1;
             Document document = GetDocumentReference(idDocumento);
+            if (document == null) return;
 
             try
             {
@@ -126,6 +127,7 @@ namespace JalveTix.VisualEvolutionLibrary.HttpHandler
         private void FileAttchament(long idDocumento, string identifier, AttachmentLookup type)
         {
             Document document = GetDocumentReference(idDocumento);
+            if (document == null) return;
 
             if (document.MimeType == "text/rfc822")
             {
@@ -244,6 +246,7 @@ namespace JalveTix.VisualEvolutionLibrary.HttpHandler
             AlternateView textView = null;
 
             Document document = GetDocumentReference(idDocumento);
+            if (document == null) return;
 
             string html = string.Empty;
             Encoding bodyEncoding = null;
@@ -388,7 +391,7 @@ namespace JalveTix.VisualEvolutionLibrary.HttpHandler
 
                 foreach (Match it in Regex.Matches(html, "(<img(?:.*?)src=\\\")(.*?)(\\\"(?:.*?)>)"))
                 {
-                    var imgSrc = it.Groups[1].Value;
+                    var imgSrc = it.Groups[2].Value;
 
                     var replacementPath = string.Empty;
 
@@ -398,7 +401,7 @@ namespace JalveTix.VisualEvolutionLibrary.HttpHandler
                         replacementPath = localMatch.Groups[1].Value;
                         string virtualPath = VirtualPathUtility.ToAbsolute("~/DownloadHandler.ashx");
 
-                        html = html.Replace("cid:" + replacementPath, virtualPath + "?idDocumento=" + idDocumento.ToString() + "&resource=attachment&fileName=" + replacementPath);
+                        html = html.Replace("cid:" + replacementPath, virtualPath + "?IdDocument=" + idDocumento.ToString() + "&resource=attachment&FileName=" + replacementPath);
                     }
                 }
             }
@@ -442,6 +445,12 @@ namespace JalveTix.VisualEvolutionLibrary.HttpHandler
             if (idDocumento != -1)
             {
                 document = new Document(idDocumento, null);
+                document.Load(true);
+                if (document.IdDocument <= 0 || document.ContentLen <= 0)
+                {
+                    Message.ShowError("No document to download");
+                    return null;
+                }
             }
             else
             {
