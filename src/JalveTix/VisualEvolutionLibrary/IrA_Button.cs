@@ -92,15 +92,16 @@ namespace JalveTix.VisualEvolutionLibrary
 
 
 		/// <summary>
-		/// Order matters: PreClick handlers run first so they can act before navigation, then IrA
-		/// sends the user away. The base OnClick is not called, so any Click handlers never run.
+		/// Order matters: PreClick handlers, then the inherited BeforeClick ones, run first so they
+		/// can act before navigation, then IrA sends the user away. The base OnClick is not called,
+		/// so any Click handlers never run.
 		/// </summary>
 		protected override void OnClick(EventArgs e)
 		{
 			EventHandler clickHandler ;
 
 			// With no subscribers the lookup returns null and navigation goes ahead directly.
-			clickHandler = (EventHandler) Events[_PreClick];
+			clickHandler = (EventHandler) Events[_PreClick] + (EventHandler) Events[_BeforeClick];
 			if (clickHandler != null)
 				clickHandler (this, e);
 
