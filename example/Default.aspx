@@ -7,6 +7,7 @@
   <p>Library loaded: <%= typeof(JalveTix.VisualEvolutionLibrary.I18n.Localizer).Assembly.GetName().Name %></p>
   <ul>
     <li><a href="Documents.aspx">Documentos: resumen, abrir, tratado y DownloadHandler</a></li>
+    <li><a href="Navigation.aspx">Navigation and call disposition</a></li>
   </ul>
 </body>
 </html>
