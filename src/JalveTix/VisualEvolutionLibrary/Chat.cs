@@ -479,7 +479,7 @@ namespace JalveTix.VisualEvolutionLibrary {
             // The list is cleared here so that OnPreRender can add the document's properties
             // without duplicating them.
             this.propertyList.Items.Clear();
-	        this.propertyList.Width = new Unit(ResourceDecoder.DecodeString(-507866054));
+	        this.propertyList.Style[HtmlTextWriterStyle.Width] = ResourceDecoder.DecodeString(-507866054);
 	        this.propertyList.Style[ResourceDecoder.DecodeString(-507865163)] = ResourceDecoder.DecodeString(-507866068);
 	        this.propertyList.SetRepeatColumns(this.RepeatColumns);
 	        this.propertyList.SetRepeatDirection(this.RepeatDirection);
@@ -743,7 +743,15 @@ namespace JalveTix.VisualEvolutionLibrary {
             }
 
             // The alias is concatenated into the request body without escaping.
-            RestClient client = new RestClient(string.Format(ResourceDecoder.DecodeString(-507859119), strUrl.TrimEnd('/')));
+            RestClient client;
+            try {
+                // A base address that is not a URL ends the call with its failure result, as an
+                // unreachable server does.
+                client = new RestClient(string.Format(ResourceDecoder.DecodeString(-507859119), strUrl.TrimEnd('/')));
+            }
+            catch(UriFormatException ex) {
+                return ex.Message;
+            }
             RestRequest request = new RestRequest(ResourceDecoder.DecodeString(-507859126), Method.POST);
             request.AddParameter(ResourceDecoder.DecodeString(-507859104), ResourceDecoder.DecodeString(-507859169) + strAlias + ResourceDecoder.DecodeString(-507859147), ParameterType.RequestBody);
             request.RootElement = ResourceDecoder.DecodeString(-507859138);
@@ -776,7 +784,13 @@ namespace JalveTix.VisualEvolutionLibrary {
                 return false;
             }
 
-            RestClient client = new RestClient(string.Format(ResourceDecoder.DecodeString(-507859119), url.TrimEnd('/')));
+            RestClient client;
+            try {
+                client = new RestClient(string.Format(ResourceDecoder.DecodeString(-507859119), url.TrimEnd('/')));
+            }
+            catch(UriFormatException) {
+                return false;
+            }
             var request = new RestRequest(ResourceDecoder.DecodeString(-507859162), Method.POST);
             request.AddParameter(ResourceDecoder.DecodeString(-507859104), ResourceDecoder.DecodeString(-507859169) + alias + ResourceDecoder.DecodeString(-507858979) + doc.IdDocument.ToString() + ResourceDecoder.DecodeString(-507859147), ParameterType.RequestBody);
             request.RootElement = ResourceDecoder.DecodeString(-507859138);
@@ -812,7 +826,13 @@ namespace JalveTix.VisualEvolutionLibrary {
             // if the service call fails.
             ChatDisconnected = true;
 
-            RestClient client = new RestClient(string.Format(ResourceDecoder.DecodeString(-507859119), url.TrimEnd('/')));
+            RestClient client;
+            try {
+                client = new RestClient(string.Format(ResourceDecoder.DecodeString(-507859119), url.TrimEnd('/')));
+            }
+            catch(UriFormatException) {
+                return false;
+            }
             var request = new RestRequest(ResourceDecoder.DecodeString(-507858955), Method.POST);
             request.AddParameter(ResourceDecoder.DecodeString(-507859104), ResourceDecoder.DecodeString(-507859169) + alias + ResourceDecoder.DecodeString(-507858970) + Agente.IdAgente.ToString() + ResourceDecoder.DecodeString(-507859147), ParameterType.RequestBody);
             request.RootElement = ResourceDecoder.DecodeString(-507859138);
@@ -844,7 +864,13 @@ namespace JalveTix.VisualEvolutionLibrary {
                 return false;
             }
 
-            RestClient client = new RestClient(string.Format(ResourceDecoder.DecodeString(-507859119), url.TrimEnd('/')));
+            RestClient client;
+            try {
+                client = new RestClient(string.Format(ResourceDecoder.DecodeString(-507859119), url.TrimEnd('/')));
+            }
+            catch(UriFormatException) {
+                return false;
+            }
             var request = new RestRequest(ResourceDecoder.DecodeString(-507859054), Method.POST);
             // The message is HTML-encoded before being placed in the body; the agent id and alias
             // are not.

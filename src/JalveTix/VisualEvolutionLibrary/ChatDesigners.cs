@@ -274,6 +274,15 @@ namespace JalveTix.VisualEvolutionLibrary
                 return this._actions;
             }
         }
+
+        /// <summary>
+        /// Run by the action list's EditItems: selects the control and opens the Properties window
+        /// on it.
+        /// </summary>
+        private void Editor_DoEditItems(IComponent control)
+        {
+            this.DisplayDesignerProperties(control, null);
+        }
     }
 
 

@@ -384,7 +384,7 @@ namespace JalveTix.VisualEvolutionLibrary
             Controls.Add(this.MsgLabel);
 
 			this.PropertiesPanel.Items.Clear();
-			this.PropertiesPanel.Width = new Unit(ResourceDecoder.DecodeString(-507866054));
+			this.PropertiesPanel.Style[HtmlTextWriterStyle.Width] = ResourceDecoder.DecodeString(-507866054);
 			this.PropertiesPanel.Style[ResourceDecoder.DecodeString(-507865163)] = ResourceDecoder.DecodeString(-507866068);
 			this.PropertiesPanel.SetRepeatColumns(this.RepeatColumns);
 			this.PropertiesPanel.SetRepeatDirection(this.RepeatDirection);
@@ -947,7 +947,16 @@ namespace JalveTix.VisualEvolutionLibrary
 			if (string.IsNullOrEmpty(conversationId))
 				return string.Empty;
 
-			RestClient client = new RestClient(string.Format(ResourceDecoder.DecodeString(-507859119), serverUrl.TrimEnd(new char[] { '/' })));
+			RestClient client;
+			try
+			{
+				client = new RestClient(string.Format(ResourceDecoder.DecodeString(-507859119), serverUrl.TrimEnd(new char[] { '/' })));
+			}
+			catch (UriFormatException)
+			{
+				// A base address that is not a URL gives no transcript, as an unreachable server does.
+				return string.Empty;
+			}
 			RestRequest request = new RestRequest(ResourceDecoder.DecodeString(-507859126), Method.POST);
 			request.AddParameter(ResourceDecoder.DecodeString(-507859104), ResourceDecoder.DecodeString(-507859169) + conversationId + ResourceDecoder.DecodeString(-507859147), ParameterType.RequestBody);
 			request.RootElement = ResourceDecoder.DecodeString(-507859138);
