@@ -6,6 +6,7 @@
   <h1>JalveTix.VisualEvolutionLibrary</h1>
   <p>Library loaded: <%= typeof(JalveTix.VisualEvolutionLibrary.I18n.Localizer).Assembly.GetName().Name %></p>
   <ul>
+    <li><a href="Chat.aspx">Chat: live panel, chat-server calls, transcript viewer</a></li>
   </ul>
 </body>
 </html>
