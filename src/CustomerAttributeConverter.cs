@@ -67,8 +67,9 @@ internal sealed class CustomerAttributeConverter : System.ComponentModel.StringC
             l = new List<string>(typeof(AtributosCliente).GetEnumNames());
         }
 
-        // The localized default entry always comes first, so even a filtered list offers it.
-        l.Insert(0, Localizer.GetString("ctlPorDefecto"));
+        // The localized extra-data entry always comes first, so even a filtered list offers it;
+        // choosing it puts the control in extra-data mode.
+        l.Insert(0, Localizer.GetString("ctlControlDatosCliente_AtributoCliente_Value"));
 
         return new TypeConverter.StandardValuesCollection(l);
     }

@@ -92,8 +92,9 @@ namespace JalveTix.VisualEvolutionLibrary.Converter
                 items = typeof(AtributosCliente).GetMembers().Where(mi => mi.MemberType == MemberTypes.Field).Select(mi => mi.GetCustomAttributes(typeof(EnglishTranslationAttribute), false).Cast<EnglishTranslationAttribute>().SingleOrDefault()).Where(enumA => enumA != null).Select(enumA => enumA.EnglishTranslation).ToList<string>();
             }
 
-            // The localized "Static CRM Data" entry always comes first, ahead of the field names.
-            items.Insert(0, Localizer.GetString("Static CRM Data"));
+            // The localized extra-data entry always comes first, ahead of the field names; choosing
+            // it puts the control in extra-data mode.
+            items.Insert(0, Localizer.GetString("ctlCustomerDataControl_Static_CustomerColumn_AddDataField"));
 
             return new StandardValuesCollection(items);
         }
