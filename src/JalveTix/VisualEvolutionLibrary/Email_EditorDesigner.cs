@@ -84,7 +84,7 @@ namespace JalveTix.VisualEvolutionLibrary
                             pagesSection.ValidateRequest = false;
                         }
 
-                        // Set the request validation mode to 4.5
+                        // Set the request validation mode to 2.0, where the pages setting above applies
                         HttpRuntimeSection runtimeSection = (HttpRuntimeSection)webConfig.GetSection("system.web/httpRuntime");
                         if (runtimeSection == null)
                         {
@@ -92,9 +92,9 @@ namespace JalveTix.VisualEvolutionLibrary
                             rootSystemWebSectionGroup.Sections.Add("httpRuntime", runtimeSection);
                         }
 
-                        if (!runtimeSection.RequestValidationMode.ToString().Equals("4.5"))
+                        if (!runtimeSection.RequestValidationMode.ToString().Equals("2.0"))
                         {
-                            runtimeSection.RequestValidationMode = new Version("4.5");
+                            runtimeSection.RequestValidationMode = new Version("2.0");
                         }
 
                         // Save the configuration file

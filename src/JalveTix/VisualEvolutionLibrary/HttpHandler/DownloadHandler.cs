@@ -482,6 +482,11 @@ namespace JalveTix.VisualEvolutionLibrary.HttpHandler
 
         #region Update to web.config
 
+        // The path that the open buttons request and this handler's own type, as the site's web.config
+        // registers them.
+        private const string HandlerPath = "DownloadHandler.ashx";
+        private const string HandlerType = "JalveTix.VisualEvolutionLibrary.HttpHandler.DownloadHandler, JalveTix.VisualEvolutionLibrary";
+
         internal static void RegisterHttpHandler(IWebApplication webApplication)
         {
             if (webApplication != null)
@@ -512,7 +517,7 @@ namespace JalveTix.VisualEvolutionLibrary.HttpHandler
                             section = new HttpHandlersSection();
                             grp.Sections.Add("httpHandlers", section);
                         }
-                        HttpHandlerAction fileToRegister = new System.Web.Configuration.HttpHandlerAction("ZALTEVAN.eLoging.Presentacion.Data.DownloadHandler", "*", "DownloadHandler");
+                        HttpHandlerAction fileToRegister = new System.Web.Configuration.HttpHandlerAction(HandlerPath, HandlerType, "*");
                         if (section.Handlers.IndexOf(fileToRegister) < 0)
                         {
                             section.Handlers.Add(fileToRegister);
@@ -571,6 +576,10 @@ namespace JalveTix.VisualEvolutionLibrary.HttpHandler
                     }
                 }
 
+                // Search for system.webServer/handlers
+                if (document.SelectNodes("configuration/system.webServer/handlers").Count == 0)
+                    document.SelectNodes("configuration/system.webServer")[0].AppendChild(document.CreateElement("handlers"));
+
                 // Add DownloadHandler entry
                 nl = document.SelectNodes("configuration/system.webServer/handlers/add");
                 if (nl != null)
@@ -596,8 +605,8 @@ namespace JalveTix.VisualEvolutionLibrary.HttpHandler
                         System.Xml.XmlAttribute attributeVerb = document.CreateAttribute("verb");
 
                         attributeName.Value = "DownloadHandler";
-                        attributePath.Value = "ZALTEVAN.eLoging.Presentacion.Data.DownloadHandler";
-                        attributeType.Value = "DownloadHandler";
+                        attributePath.Value = HandlerPath;
+                        attributeType.Value = HandlerType;
                         attributeVerb.Value = "*";
 
                         newElem.Attributes.Append(attributeName);
@@ -605,7 +614,7 @@ namespace JalveTix.VisualEvolutionLibrary.HttpHandler
                         newElem.Attributes.Append(attributeType);
                         newElem.Attributes.Append(attributeVerb);
 
-                        document.SelectNodes("configuration/system.webServer/security/authentication")[0].AppendChild(newElem);
+                        document.SelectNodes("configuration/system.webServer/handlers")[0].AppendChild(newElem);
 
                         isUpdated = true;
                     }
@@ -622,7 +631,7 @@ namespace JalveTix.VisualEvolutionLibrary.HttpHandler
                     attributeEnabled.Value = "true";
 
                     newElem.Attributes.Append(attributeEnabled);
-                    document.SelectNodes("configuration/system.webServer/security")[0].AppendChild(newElem);
+                    document.SelectNodes("configuration/system.webServer/security/authentication")[0].AppendChild(newElem);
 
                     isUpdated = true;
                 }
