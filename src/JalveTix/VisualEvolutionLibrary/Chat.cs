@@ -26,8 +26,8 @@ namespace JalveTix.VisualEvolutionLibrary {
     [LocalizedDescription("ctlChat_Desc")]
     [ToolboxBitmap(typeof(Chat), "Resources.Images.ico-chat.bmp")]
     [Designer(typeof(ChatDesigner))]
-    [ToolboxData("<{0}:Chat runat=\"server\" Headers-From-Enabled=\"False\" "
-        + "SendButton-Visible=\"True\" SaveConversationButton-Visible=\"False\" "
+    [ToolboxData("<{0}:Chat runat=\"server\" "
+        + "SaveConversationButton-Visible=\"False\" "
         + "Templates-Visible=\"True\" Templates-Extensions=\"txt\" Templates-ResourcesUrl=\"~/Resources/Templates\">"
         + "</{0}:Chat>")]
     public class Chat: Base_Chat, IStateManager {

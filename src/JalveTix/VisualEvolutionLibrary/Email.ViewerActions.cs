@@ -61,7 +61,7 @@ namespace JalveTix.VisualEvolutionLibrary
             DesignerActionItemCollection dial = new DesignerActionItemCollection();
 
             dial.Add(new DesignerActionHeaderItem(Localizer.GetString("ControlActions.Groups.Editor"), Localizer.GetString("ControlActions.Groups.ControlProperties")));
-            dial.Add(new DesignerActionPropertyItem("Editor_CharCount", Localizer.GetString("ControlActions.Groups.Editor.CharCount"), Localizer.GetString("ControlActions.Groups.ControlProperties"), Localizer.GetString("ControlActions.Groups.ControlProperties.ToolTip")));
+            dial.Add(new DesignerActionPropertyItem("SendEnabled", Localizer.GetString("ControlActions.Groups.Editor.CharCount"), Localizer.GetString("ControlActions.Groups.ControlProperties"), Localizer.GetString("ControlActions.Groups.ControlProperties.ToolTip")));
             // The Presentation switch is offered only while sending is enabled. With sending off,
             // the SendEnabled setter has already pinned Presentation to Viewer.
             if (SendEnabled == true)
@@ -155,15 +155,14 @@ namespace JalveTix.VisualEvolutionLibrary
         /// <summary>
         /// An empty label is not stored as empty. It is replaced by the localized default text, so
         /// clearing the field in the panel restores the standard caption. A null value throws here,
-        /// because ToString is called on it before the emptiness check. The value goes through the
-        /// descriptor lookup that uses _Control, while SetValue targets _Control.Viewer, so the
-        /// name must resolve on the control's own type as well.
+        /// because ToString is called on it before the emptiness check. The label is a property of
+        /// the viewer, where the descriptor is looked up and set.
         /// </summary>
-        public string ToLabel { get { return _Control.Viewer.ToLabel; } set { if (string.IsNullOrEmpty(value.ToString())) GetProperty("ToLabel").SetValue(this._Control.Viewer, Localizer.GetString("Email.Viewer.ToLabel")); else GetProperty("ToLabel").SetValue(this._Control.Viewer, value.ToString()); } }
-        public string FromLabel { get { return _Control.Viewer.FromLabel; } set { if (string.IsNullOrEmpty(value.ToString())) GetProperty("FromLabel").SetValue(this._Control.Viewer, Localizer.GetString("Email.Viewer.FromLabel")); else GetProperty("FromLabel").SetValue(this._Control.Viewer, value.ToString()); } }
-        public string CcLabel { get { return _Control.Viewer.CcLabel; } set { if (string.IsNullOrEmpty(value.ToString())) GetProperty("CcLabel").SetValue(this._Control.Viewer, Localizer.GetString("Email.Viewer.CcLabel")); else GetProperty("CcLabel").SetValue(this._Control.Viewer, value.ToString()); } }
-        public string SubjectLabel { get { return _Control.Viewer.SubjectLabel; } set { if (string.IsNullOrEmpty(value.ToString())) GetProperty("SubjectLabel").SetValue(this._Control.Viewer, Localizer.GetString("Email.Viewer.SubjectLabel")); else GetProperty("SubjectLabel").SetValue(this._Control.Viewer, value.ToString()); } }
-        public string CreatedOnLabel { get { return _Control.Viewer.CreatedOnLabel; } set { if (string.IsNullOrEmpty(value.ToString())) GetProperty("CreatedOnLabel").SetValue(this._Control.Viewer, Localizer.GetString("Email.Viewer.CreatedOnLabel")); else GetProperty("CreatedOnLabel").SetValue(this._Control.Viewer, value.ToString()); } }
+        public string ToLabel { get { return _Control.Viewer.ToLabel; } set { if (string.IsNullOrEmpty(value.ToString())) GetProperty("ToLabel", this._Control.Viewer).SetValue(this._Control.Viewer, Localizer.GetString("Email.Viewer.ToLabel")); else GetProperty("ToLabel", this._Control.Viewer).SetValue(this._Control.Viewer, value.ToString()); } }
+        public string FromLabel { get { return _Control.Viewer.FromLabel; } set { if (string.IsNullOrEmpty(value.ToString())) GetProperty("FromLabel", this._Control.Viewer).SetValue(this._Control.Viewer, Localizer.GetString("Email.Viewer.FromLabel")); else GetProperty("FromLabel", this._Control.Viewer).SetValue(this._Control.Viewer, value.ToString()); } }
+        public string CcLabel { get { return _Control.Viewer.CcLabel; } set { if (string.IsNullOrEmpty(value.ToString())) GetProperty("CcLabel", this._Control.Viewer).SetValue(this._Control.Viewer, Localizer.GetString("Email.Viewer.CcLabel")); else GetProperty("CcLabel", this._Control.Viewer).SetValue(this._Control.Viewer, value.ToString()); } }
+        public string SubjectLabel { get { return _Control.Viewer.SubjectLabel; } set { if (string.IsNullOrEmpty(value.ToString())) GetProperty("SubjectLabel", this._Control.Viewer).SetValue(this._Control.Viewer, Localizer.GetString("Email.Viewer.SubjectLabel")); else GetProperty("SubjectLabel", this._Control.Viewer).SetValue(this._Control.Viewer, value.ToString()); } }
+        public string CreatedOnLabel { get { return _Control.Viewer.CreatedOnLabel; } set { if (string.IsNullOrEmpty(value.ToString())) GetProperty("CreatedOnLabel", this._Control.Viewer).SetValue(this._Control.Viewer, Localizer.GetString("Email.Viewer.CreatedOnLabel")); else GetProperty("CreatedOnLabel", this._Control.Viewer).SetValue(this._Control.Viewer, value.ToString()); } }
         public string TreatedButtonSetAsTreatedText { get { return _Control.Viewer.TreatedButton.SetAsTreatedText; } set { _Control.Viewer.TreatedButton.SetAsTreatedText = value; SetDirtyViewer(); } }
         public string TreatedButtonSetAsNotTreatedText { get { return _Control.Viewer.TreatedButton.SetAsNotTreatedText; } set { _Control.Viewer.TreatedButton.SetAsNotTreatedText = value; SetDirtyViewer(); } }
 
@@ -263,16 +262,16 @@ namespace JalveTix.VisualEvolutionLibrary
 
         void SetDirtyEditor()
         {
-            this.SetDirtyControl("Editor_SetDirty", _Control.Editor);
+            this.SetDirtyControl("Editor", _Control.Editor);
         }
 
         void SetDirtyViewer()
         {
-            this.SetDirtyControl("Viewer_SetDirty", _Control.Viewer);
+            this.SetDirtyControl("Viewer", _Control.Viewer);
         }
 
         /// <summary>
-        /// Assigns through the "Editor_SetDirty" or "Viewer_SetDirty" descriptor twice, first with
+        /// Assigns through the control's "Editor" or "Viewer" descriptor twice, first with
         /// null and then with the same object. Setting a property descriptor to a value it already
         /// holds may not be seen as a change. The null write makes the second write a real change,
         /// so the designer records the sub-object as modified and persists it. Removing the null

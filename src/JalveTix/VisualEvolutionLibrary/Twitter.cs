@@ -23,7 +23,7 @@ namespace JalveTix.VisualEvolutionLibrary
     /// </summary>
     [
         Designer(typeof(TwitterDesigner)), ToolboxData(
-            "<{0}:Twitter runat=\"server\" BodyPanelStyle-BackColor=\"White\" \r\n            BodyPanelStyle-Height=\"100px\" HeaderPanelLabelStyle-Font-Bold=\"True\" \r\n            HeaderPanelStyle-Width=\"100%\" DocumentHeadersVisible=\"False\" Editor-Headers-From-Enabled=\"False\" \r\n            DocumentPropertiesVisible=\"False\" width=\"100%\"\r\n            HeaderPanelLabelStyle-Width=\"10%\" HeaderPanelValueStyle-Width=\"88%\" Viewer-OpenButton-Visible=\"False\"\r\n            Editor-Templates-Visible=\"True\" Editor-Templates-Extensions=\"txt\" Editor-Templates-ResourcesUrl=\"~/Resources/Templates\"\r\n            ></{0}:Twitter>")
+            "<{0}:Twitter runat=\"server\" BodyPanelStyle-BackColor=\"White\" \r\n            BodyPanelStyle-Height=\"100px\" HeadersPanelsLabelStyle-Font-Bold=\"True\" \r\n            Viewer_DocumentPanelStyle-Width=\"100%\" Viewer-DocumentHeadersVisible=\"False\" Editor-Headers-From-Enabled=\"False\" \r\n            Viewer-DocumentPropertiesVisible=\"False\" width=\"100%\"\r\n            HeadersPanelsLabelStyle-Width=\"10%\" HeadersPanelsValueStyle-Width=\"88%\" Viewer-OpenButton-Visible=\"False\"\r\n            Editor-Templates-Visible=\"True\" Editor-Templates-Extensions=\"txt\" Editor-Templates-ResourcesUrl=\"~/Resources/Templates\"\r\n            ></{0}:Twitter>")
         , DisplayName("Twitter"), LocalizedDescription("ctlTwitter_Desc"),
         System.Drawing.ToolboxBitmap(typeof(Twitter), "Resources.Images.ico-twitter.bmp")
     ]

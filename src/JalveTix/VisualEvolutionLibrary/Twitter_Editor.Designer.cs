@@ -58,7 +58,7 @@ namespace JalveTix.VisualEvolutionLibrary
 				I18n.Localizer.GetString("TwitterEditorTemplateResourcesSectionTitleDescription")));
 				
 			// Add DesignerActionItems to collection 
-			items.Add(new DesignerActionPropertyItem("TextBoxWatermarkText",
+			items.Add(new DesignerActionPropertyItem("TemplatesVisible",
 				I18n.Localizer.GetString("TextBoxWatermarkText"),
 				I18n.Localizer.GetString("TwitterEditorTemplateResourcesSectionTitleDescription"),
 				I18n.Localizer.GetString("TextBoxWatermarkTextDescription")));
