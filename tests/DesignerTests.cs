@@ -1,0 +1,191 @@
+using System;
+using System.ComponentModel;
+using System.ComponentModel.Design;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Web.UI.Design;
+using System.Web.UI.WebControls;
+using System.Xml;
+using JalveTix.VisualEvolutionLibrary;
+using JalveTix.VisualEvolutionLibrary.Base;
+using JalveTix.VisualEvolutionLibrary.HttpHandler;
+using Xunit;
+
+/// <summary>
+/// The smart-tag action lists that take the control itself, driven as the designer drives them: each
+/// listed item is read and written by name on the list, and the value lands on the control.
+/// </summary>
+public class DesignerTests
+{
+    public DesignerTests()
+    {
+        Thread.CurrentThread.CurrentUICulture = new CultureInfo("es");
+    }
+
+    /// <summary>
+    /// Every item the list shows names a property of the list; the named one is set through it and
+    /// read back from the control.
+    /// </summary>
+    private static void Edit(DesignerActionList list, object control, string name, object value)
+    {
+        var names = list.GetSortedActionItems().OfType<DesignerActionPropertyItem>().Select(i => i.MemberName).ToList();
+        Assert.All(names, n => Assert.NotNull(TypeDescriptor.GetProperties(list)[n]));
+        Assert.Contains(name, names);
+        TypeDescriptor.GetProperties(list)[name].SetValue(list, value);
+        Assert.Equal(value, TypeDescriptor.GetProperties(control)[name].GetValue(control));
+        Assert.Equal(value, TypeDescriptor.GetProperties(list)[name].GetValue(list));
+    }
+
+    [Fact]
+    public void NavigationButtonsTakeTheirDestinationAndText()
+    {
+        var goTo = new GoTo_Button();
+        Edit(new GoTo_ButtonActions(goTo), goTo, "Destination", "~/Next.aspx");
+        Edit(new GoTo_ButtonActions(goTo), goTo, "Text", "Siguiente");
+        var irA = new IrA_Button();
+        Edit(new IrA_ButtonActions(irA), irA, "Destino", "~/Siguiente.aspx");
+        Assert.Equal("~/Siguiente.aspx", irA.Destination);
+    }
+
+    [Fact]
+    public void CallDispositionControlsTakeTheirCodesAndText()
+    {
+        var button = new CallDisposition_Button();
+        Edit(new CallDisposition_ButtonActions(button), button, "callDispositionCode", "3");
+        Edit(new CallDisposition_ButtonActions(button), button, "Text", "Cerrar");
+        var final = new Final_Button();
+        Edit(new Final_ButtonActions(final), final, "idFinal", "4");
+        var list = new CallDisposition_RadioButtonList();
+        Edit(new CallDisposition_RadioButtonListActions(list), list, "CallDispositionCodes", "1,2");
+        var finales = new Final_RadioButtonList();
+        Edit(new Final_RadioButtonListActions(finales), finales, "Finales", "1,2");
+        Edit(new Final_RadioButtonListActions(finales), finales, "TextoBoton", "Guardar");
+    }
+
+    [Fact]
+    public void DocumentButtonsTakeTheirTexts()
+    {
+        var treated = new Document_TreatedButton();
+        Edit(new Document_TreatedButtonActions(treated), treated, "TextTreated", "Hecho");
+        Edit(new Document_TreatedButtonActions(treated), treated, "TextUntreated", "Pendiente");
+        var tratado = new Documento_TreatedButton();
+        Edit(new Documento_TreatedButtonActions(tratado), tratado, "TextoTratado", "Hecho");
+        Edit(new Documento_TreatedButtonActions(tratado), tratado, "TextoNoTratado", "Pendiente");
+        var open = new Document_OpenButton();
+        Edit(new Document_OpenButtonActions(open), open, "Text", "Ver");
+        var abrir = new Documento_OpenButton();
+        Edit(new Documento_OpenButtonActions(abrir), abrir, "Text", "Abrir");
+    }
+
+    /// <summary>
+    /// The caption is offered while the automatic label is off; the converter's first entry puts the
+    /// control in extra-data mode, where the key is offered, and an attribute takes it out again.
+    /// </summary>
+    [Fact]
+    public void CustomerDataControlsTakeTheirCaptionAttributeAndKey()
+    {
+        var label = new DatosCliente_Label();
+        Edit(new ControlEtiquetadoActions(label), label, "EtiquetaAuto", false);
+        Edit(new ControlEtiquetadoActions(label), label, "TextoEtiqueta", "Cliente");
+        var actions = new ControlDatosClienteActions(label);
+        string marker = (string)ChoicesOf(actions, "AtributoCliente")[0];
+        Edit(actions, label, "AtributoCliente", marker);
+        Edit(actions, label, "Clave", "SEGMENTO");
+        Edit(actions, label, "AtributoCliente", "Nombre");
+        Assert.DoesNotContain("Clave", actions.GetSortedActionItems().OfType<DesignerActionPropertyItem>().Select(i => i.MemberName));
+
+        var data = new CustomerData_Label();
+        Edit(new LabeledControlActions(data), data, "AutoLabel", false);
+        Edit(new LabeledControlActions(data), data, "TextLabel", "Customer");
+        var english = new CustomerDataControlActions(data);
+        Assert.Equal(new[] { "Name", "TimeZone", "BirthDate", "ExpDate" }, ChoicesOf(english, "CustomerColumn").Cast<string>().Skip(1));
+        Edit(english, data, "CustomerColumn", ChoicesOf(english, "CustomerColumn")[0]);
+        Edit(english, data, "Key", "SEGMENT");
+        Edit(english, data, "DefaultValue", "-");
+    }
+
+    private static object[] ChoicesOf(DesignerActionList list, string property)
+    {
+        PropertyDescriptor descriptor = TypeDescriptor.GetProperties(list)[property];
+        return descriptor.Converter.GetStandardValues(new Context(list)).Cast<object>().ToArray();
+    }
+
+    [Fact]
+    public void DatePickersAndTextBoxesTakeTheirFormatAndMode()
+    {
+        var selector = new SelectorFecha();
+        Edit(new SelectorFechaActions(selector), selector, "FormatoFecha", "%Y-%m-%d");
+        var campo = new DatosCliente_SelectorFecha();
+        Edit(new DatosCliente_SelectorFechaActions(campo), campo, "FormatoFecha", "%d/%m/%Y");
+        var texto = new DatosCliente_TextBox();
+        Edit(new DatosCliente_TextBoxActions(texto), texto, "TipoTextBox", TextBoxMode.MultiLine);
+        var text = new CustomerData_TextBox();
+        Edit(new CustomerData_TextBoxActions(text), text, "TextBoxType", TextBoxMode.Password);
+    }
+
+    /// <summary>
+    /// The handler is added once under system.web/httpHandlers and once under
+    /// system.webServer/handlers, however often the designer renders.
+    /// </summary>
+    [Fact]
+    public void TheDownloadHandlerIsRegisteredOnceInWebConfig()
+    {
+        string folder = Path.Combine(WebHost.AppFolder, "site-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(folder);
+        string webConfig = Path.Combine(folder, "web.config");
+        File.WriteAllText(webConfig, "<?xml version=\"1.0\"?>\n<configuration>\n  <system.web />\n  <system.webServer />\n</configuration>\n");
+
+        // Mono finds a folder's web.config only inside a hosted application, as the designer's site is.
+        AppDomain.CurrentDomain.SetData(".:!MonoAspNetHostedApp!:.", "yes");
+        try
+        {
+            DownloadHandler.RegisterHttpHandler(new WebApplication(folder));
+            DownloadHandler.RegisterHttpHandler(new WebApplication(folder));
+        }
+        finally
+        {
+            AppDomain.CurrentDomain.SetData(".:!MonoAspNetHostedApp!:.", null);
+        }
+
+        var config = new XmlDocument();
+        config.Load(webConfig);
+        string type = "JalveTix.VisualEvolutionLibrary.HttpHandler.DownloadHandler, JalveTix.VisualEvolutionLibrary";
+        // (Mono's configuration writer also copies the inherited handlers in, as empty entries.)
+        XmlElement handler = (XmlElement)config.SelectSingleNode("configuration/system.web/httpHandlers/add[@path]");
+        Assert.Equal(new[] { "DownloadHandler.ashx", type, "*" }, new[] { handler.GetAttribute("path"), handler.GetAttribute("type"), handler.GetAttribute("verb") });
+        Assert.Single(config.SelectNodes("configuration/system.web/httpHandlers/add[@path]"));
+        XmlElement iis = (XmlElement)config.SelectSingleNode("configuration/system.webServer/handlers/add");
+        Assert.Equal(new[] { "DownloadHandler", "DownloadHandler.ashx", type, "*" }, new[] { iis.GetAttribute("name"), iis.GetAttribute("path"), iis.GetAttribute("type"), iis.GetAttribute("verb") });
+        Assert.Single(config.SelectNodes("configuration/system.webServer/handlers/add"));
+        Assert.Single(config.SelectNodes("configuration/system.webServer/security/authentication/anonymousAuthentication[@enabled='true']"));
+    }
+
+    /// <summary>What the property grid hands a converter: the object whose property is edited.</summary>
+    private sealed class Context : ITypeDescriptorContext
+    {
+        public Context(object instance) { Instance = instance; }
+        public object Instance { get; private set; }
+        public IContainer Container { get { return null; } }
+        public PropertyDescriptor PropertyDescriptor { get { return null; } }
+        public object GetService(Type serviceType) { return null; }
+        public bool OnComponentChanging() { return true; }
+        public void OnComponentChanged() { }
+    }
+
+    /// <summary>What the designer host hands in: the web project rooted in a folder.</summary>
+    private sealed class WebApplication : IWebApplication, IProjectItem
+    {
+        private readonly string folder;
+        public WebApplication(string folder) { this.folder = folder; }
+        public IProjectItem RootProjectItem { get { return this; } }
+        public string PhysicalPath { get { return folder; } }
+        public string AppRelativeUrl { get { return "~/"; } }
+        public string Name { get { return Path.GetFileName(folder); } }
+        public IProjectItem Parent { get { return null; } }
+        public IProjectItem GetProjectItemFromUrl(string appRelativeUrl) { return null; }
+        public System.Configuration.Configuration OpenWebConfiguration(bool isReadOnly) { return null; }
+        public object GetService(Type serviceType) { return null; }
+    }
+}
