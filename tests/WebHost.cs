@@ -55,12 +55,13 @@ internal sealed class WebHost
         return Run(build, query, null);
     }
 
-    /// <summary>Posts the last page back with its hidden fields and the given name=value pairs.</summary>
+    /// <summary>Posts the last page back with its hidden fields and the given name=value pairs (which win).</summary>
     public string Post(Action<Page, Control> build, params string[] fields)
     {
         var form = new StringBuilder();
         foreach (Match m in Regex.Matches(Html ?? "", "<input type=\"hidden\" name=\"([^\"]*)\" id=\"[^\"]*\" value=\"([^\"]*)\""))
-            form.Append(m.Groups[1].Value).Append('=').Append(HttpUtility.UrlEncode(HttpUtility.HtmlDecode(m.Groups[2].Value))).Append('&');
+            if (Array.TrueForAll(fields, f => !f.StartsWith(m.Groups[1].Value + "=")))
+                form.Append(m.Groups[1].Value).Append('=').Append(HttpUtility.UrlEncode(HttpUtility.HtmlDecode(m.Groups[2].Value))).Append('&');
         foreach (string f in fields)
         {
             int eq = f.IndexOf('=');

@@ -145,11 +145,11 @@ namespace JalveTix.VisualEvolutionLibrary {
 				// Outside a request or without session state there is no collection and null is
 				// returned, so callers must check for it.
 				if (HttpContext.Current == null || HttpContext.Current.Session == null) return null;
-                // The attachments live in a MailMessage kept in the session, so every instance in
-                // the same session shares one collection, and it outlives the page.
-                if (HttpContext.Current.Session["mMailMessageAttachmentsPopClone"] == null)
-                    HttpContext.Current.Session["mMailMessageAttachmentsPopClone"] = new MailMessage();
-				return ((MailMessage)HttpContext.Current.Session["mMailMessageAttachmentsPopClone"]).Attachments;
+                // The attachments live in the MailMessage that the editor sends, kept in the session, so
+                // every instance in the same session shares one collection, and it outlives the page.
+                if (HttpContext.Current.Session["mailMessage"] == null)
+                    HttpContext.Current.Session["mailMessage"] = new MailMessage();
+				return ((MailMessage)HttpContext.Current.Session["mailMessage"]).Attachments;
 			}
 		}
 		#endregion

@@ -55,7 +55,7 @@ namespace JalveTix.VisualEvolutionLibrary
                 var data = new Attachment(new MemoryStream(Attachments.ServerAttachments.GetSelectedResource()), filename);
                 SendMail.Attachments.Add(data);
 
-                AttachAdd(filename, data.ContentId);
+                AttachAdd(data);
             }
         }
 
@@ -70,7 +70,7 @@ namespace JalveTix.VisualEvolutionLibrary
                 var data = new Attachment(new MemoryStream(bytes), filename);
                 SendMail.Attachments.Add(data);
 
-                AttachAdd(filename, data.ContentId);
+                AttachAdd(data);
             }
         }
 
@@ -541,7 +541,7 @@ namespace JalveTix.VisualEvolutionLibrary
                                      TemplatesResult = new HtmlGenericControl("div") { EnableViewState = false },
                                      CancelResults = new HtmlGenericControl("div") { EnableViewState = false };
 
-        private HtmlGenericControl CancelPanel = new HtmlGenericControl("script") { ID = "pnlCANCEL" };
+        private HtmlGenericControl CancelPanel = new HtmlGenericControl("div") { ID = "pnlCANCEL" };
 
         private TextBox DesignBodyTextBox = new TextBox { Width = Unit.Percentage(100), TextMode = TextBoxMode.MultiLine, AutoPostBack = false };
         private PlainTextBody plainTextBody = new PlainTextBody();
@@ -751,7 +751,7 @@ namespace JalveTix.VisualEvolutionLibrary
                             var resourceMatch = Regex.Match(match.Groups[1].Value, @"(#|\?id=)(.+?)('|"")", RegexOptions.Singleline);
                             if (resourceMatch.Success)
                             {
-                                linkedAttachmentIds.Add(string.IsNullOrEmpty(resourceMatch.Groups[1].Value) ? resourceMatch.Groups[2].Value : resourceMatch.Groups[1].Value);
+                                linkedAttachmentIds.Add(resourceMatch.Groups[2].Value);
                             }
                         }
                     }
@@ -827,7 +827,7 @@ namespace JalveTix.VisualEvolutionLibrary
 
             sb.Append("});");
 
-            Page.ClientScript.RegisterClientScriptBlock(GetType(), ClientID + "_Confirmaciones", sb.ToString());
+            Page.ClientScript.RegisterClientScriptBlock(GetType(), ClientID + "_Confirmaciones", sb.ToString(), true);
 
             sb.Clear();
         }
@@ -875,6 +875,8 @@ namespace JalveTix.VisualEvolutionLibrary
         /// <param name="attachment">Adjunto a añadir</param>
         private void AttachAdd(Attachment attachment)
         {
+            // Mono leaves an attachment's ContentId empty, where .NET makes a new one when it is first read
+            if (string.IsNullOrEmpty(attachment.ContentId)) attachment.ContentId = Guid.NewGuid().ToString();
             AttachAdd(attachment.Name, attachment.ContentId);
         }
 

@@ -19,6 +19,14 @@ namespace JalveTix.VisualEvolutionLibrary
 		HeaderInput bcc;
 		HeaderInput subject;
 
+		public HeadersEmailEditor()
+		{
+			to = new HeaderInput("To", I18n.Localizer.GetString("ctlTo"));
+			cc = new HeaderInput("CC", I18n.Localizer.GetString("ctlCc"));
+			bcc = new HeaderInput("Bcc", I18n.Localizer.GetString("ctlBcc"));
+			subject = new HeaderInput("Subject", I18n.Localizer.GetString("ctlSubject"));
+		}
+
 		[Browsable(true)]
 		[NotifyParentProperty(true)]
 		[LocalizedDescription("ctlDestinationEmailAccounts")]

@@ -19,6 +19,12 @@ namespace JalveTix.VisualEvolutionLibrary.Base
         HcTreatedButton treatedButton;
         #endregion Miembros privados
 
+        public DocumentViewerBase()
+        {
+            SetOpenButton(new HcOpenButton("OpenButton", I18n.Localizer.GetString("ctlDocumentViewerBase_OpenButton_Text_Value")));
+            SetTreatedButton(new HcTreatedButton("TreatedButton", I18n.Localizer.GetString("ctlDocumentViewerBase_TreatedButton_SetAsTreatedText_Value"), I18n.Localizer.GetString("ctlDocumentViewerBase_TreatedButton_SetAsNotTreatedText_Value")));
+        }
+
         #region Miembros
 
         /// <summary>

@@ -15,10 +15,12 @@ namespace JalveTix.VisualEvolutionLibrary.Base
       #region Properties
       #region From
 
-      /// <summary>
-      /// This starts out null, so From must be assigned before the style methods below are called.
-      /// </summary>
       private HeaderInput fromInput;
+
+      public HeadersBase()
+      {
+         this.fromInput = new HeaderInput("From", I18n.Localizer.GetString("ctlFrom"));
+      }
       /// <summary>
       /// Input for the address from which the email is being sent
       /// </summary>

@@ -410,9 +410,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base
         object System.Web.UI.IStateManager.SaveViewState()
         {
             // The state bag is rebuilt from the backing fields when any key is missing or dirty.
-            // The first check looks for a "ResourcesListTextViewState" key that nothing else
-            // writes, so the rebuild happens on every save.
-            if (!((IDictionary)this.stateBagProperties).Contains("ResourcesListTextViewState" + this.id)
+            if (!((IDictionary)this.stateBagProperties).Contains("Label" + this.id)
                 || this.stateBagProperties.IsItemDirty("Label" + this.id)
                 || !((IDictionary)this.stateBagProperties).Contains("ResourcesUrl" + this.id)
                 || this.stateBagProperties.IsItemDirty("ResourcesUrl" + this.id)
