@@ -9,6 +9,7 @@
     <li><a href="Documents.aspx">Documentos: resumen, abrir, tratado y DownloadHandler</a></li>
     <li><a href="Navigation.aspx">Navigation and call disposition</a></li>
     <li><a href="Chat.aspx">Chat: live panel, chat-server calls, transcript viewer</a></li>
+    <li><a href="Email.aspx">Email: viewer and editor</a></li>
   </ul>
 </body>
 </html>
