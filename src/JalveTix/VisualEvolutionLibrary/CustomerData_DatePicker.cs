@@ -147,10 +147,9 @@ namespace JalveTix.VisualEvolutionLibrary
       Thread.CurrentThread.CurrentCulture = CultureInfo.CreateSpecificCulture(
               ctlInner.RegionalCode);
 
-      // The customer attribute's format string is wrapped as a composite placeholder, so a pattern
-      // "dd/MM/yyyy" becomes "{0:dd/MM/yyyy}".
-      return CreateKeyValuePairFromKey("{0:" +
-        EvolutionLibrary.Gestion.Cliente[sAtributoCliente] + "}");
+      // The date is shown in that culture's short date pattern, e.g. "14/03/1980" under es-ES.
+      return CreateKeyValuePairFromKey(string.Format("{0:d}",
+        EvolutionLibrary.Gestion.Cliente[sAtributoCliente]));
     }
 
    /// <summary>

@@ -86,6 +86,16 @@ namespace JalveTix.VisualEvolutionLibrary
         }
 
         /// <summary>
+        /// The labels are child controls added while rendering. The host marks the group
+        /// pre-rendered only when it already has a child then, and only then does each label added
+        /// later run its PreRender, which fills its value: an empty literal is that first child.
+        /// </summary>
+        protected override void CreateChildControls()
+        {
+            Controls.Add(new LiteralControl());
+        }
+
+        /// <summary>
         /// Zero is the default and leaves the column count to RepeatInfo. Negative values are
         /// rejected before they reach ViewState.
         /// </summary>

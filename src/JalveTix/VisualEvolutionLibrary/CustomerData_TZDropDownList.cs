@@ -104,7 +104,7 @@ namespace JalveTix.VisualEvolutionLibrary
                     }
                     else
                     {
-                        if (Gestion.Cliente != null && Gestion.Cliente[this.CustomerColumn.ToString()] != null)
+                        if (Gestion.Cliente != null && Gestion.Cliente[GetAtributoCliente(this.CustomerColumn)] != null)
                         {
                             idZone = Gestion.Cliente.IdTimeZoneShift.Value;
                         }
@@ -146,7 +146,7 @@ namespace JalveTix.VisualEvolutionLibrary
             }
             else
             {
-                if (Gestion.Cliente == null || Gestion.Cliente[this.CustomerColumn.ToString()] == null)
+                if (Gestion.Cliente == null || Gestion.Cliente[GetAtributoCliente(this.CustomerColumn)] == null)
                 {
                     bAssignDefaultValue = true;
                 }

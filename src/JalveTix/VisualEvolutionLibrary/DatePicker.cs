@@ -17,7 +17,7 @@ namespace JalveTix.VisualEvolutionLibrary
     [ValidationProperty("Text")]
     [ToolboxData("<{0}:DatePicker runat=server></{0}:DatePicker>")]
     [ToolboxBitmap(typeof(Calendar))]
-    public class DatePicker : CompositeControl
+    public class DatePicker : CompositeControl, ITextControl
     {
         private readonly TextBox textBox = new TextBox { ID = "txtDate" };
 
@@ -25,12 +25,16 @@ namespace JalveTix.VisualEvolutionLibrary
 
         private readonly Calendar calendar = new Calendar { ID = "calDate", Visible = false };
 
+        // The day picked in the calendar; it is written into the box at PreRender, after a
+        // customer field that holds this picker has filled the box with the stored date.
+        private string picked;
+
         public DatePicker()
         {
             image.Click += (sender, e) => ToggleCalendar();
             calendar.SelectionChanged += (sender, e) =>
             {
-                Text = calendar.SelectedDate.ToString(DateFormat, Culture);
+                picked = calendar.SelectedDate.ToString(DateFormat, Culture);
                 calendar.Visible = false;
             };
         }
@@ -93,6 +97,12 @@ namespace JalveTix.VisualEvolutionLibrary
         private System.Globalization.CultureInfo Culture
         {
             get { return System.Globalization.CultureInfo.CreateSpecificCulture(RegionalCode); }
+        }
+
+        protected override void OnPreRender(EventArgs e)
+        {
+            base.OnPreRender(e);
+            if (picked != null) Text = picked;
         }
 
         protected override void CreateChildControls()

@@ -61,6 +61,16 @@ namespace JalveTix.VisualEvolutionLibrary
         }
 
         /// <summary>
+        /// The labels are child controls added while rendering. The host marks the group
+        /// pre-rendered only when it already has a child then, and only then does each label added
+        /// later run its PreRender, which fills its value: an empty literal is that first child.
+        /// </summary>
+        protected override void CreateChildControls()
+        {
+            Controls.Add(new LiteralControl());
+        }
+
+        /// <summary>
         /// A value of 0 leaves the column count to RepeatInfo, which puts all items in one column
         /// or one row depending on RepeatDirection. Negative values are rejected.
         /// </summary>

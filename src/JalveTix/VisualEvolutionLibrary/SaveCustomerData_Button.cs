@@ -14,7 +14,7 @@ namespace JalveTix.VisualEvolutionLibrary
     [System.ComponentModel.DisplayName("SaveCustomerData (Button)")]
     [Designer(typeof(GoTo_ButtonDesigner))]
     [System.Drawing.ToolboxBitmap(typeof(System.Web.UI.WebControls.Button))]
-    [DefaultEvent("PreClick")]
+    [DefaultEvent("BeforeClick")]
     public class SaveCustomerData_Button : GoTo_Button
     {
         /// <summary>

@@ -165,7 +165,9 @@ namespace JalveTix.VisualEvolutionLibrary.Base
 				{
 					return true;
 				}
-				return m_DatoAdicional;
+				// After a postback only the attribute comes back from ViewState, so the default name
+				// also means extra-value mode.
+				return m_DatoAdicional || Convert.ToString( ViewState[ "AtributoCliente" ] ) == Localizer.GetString( "ctlControlDatosCliente_AtributoCliente_Value" );
 			}
 			set
 			{

@@ -461,16 +461,16 @@ if( (!(control.id.toLowerCase().indexOf('maskededitextender')>-1)) && (oSrc.id.t
             }
             else if( t == typeof( TZShift ) )
             {
-                // This marker value clears the shift to null; any other value must be a numeric
-                // id.
-                if( sValue == "EvolutionControlTZNameDefaultValue" )
+                // This marker value, or the empty choice "-1" of the time-zone list, clears the
+                // shift to null; any other value must be a numeric id.
+                if( sValue == "EvolutionControlTZNameDefaultValue" || sValue == "-1" )
                     o = null;
                 else
                     o = TZ_Factory.GetTZ( long.Parse( sValue ) );
             }
             else if( t == typeof( TZCustomShift ) )
             {
-                if( sValue == "EvolutionControlTZNameDefaultValue" )
+                if( sValue == "EvolutionControlTZNameDefaultValue" || sValue == "-1" )
                     o = null;
                 else
                     o = TZ_Factory.GetCustomTZ( string.Empty, long.Parse( sValue ) );

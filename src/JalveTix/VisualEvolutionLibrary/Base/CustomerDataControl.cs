@@ -121,7 +121,9 @@ namespace JalveTix.VisualEvolutionLibrary.Base
                 if (ViewState["CustomerColumn"] == null)
                     return true;
 
-                return additionalDataFlag;
+                // After a postback only the column comes back from ViewState, so the marker name
+                // also means additional data.
+                return additionalDataFlag || Convert.ToString(ViewState["CustomerColumn"]) == Localizer.GetString("ctlCustomerDataControl_Static_CustomerColumn_AddDataField");
             }
             set
             {
