@@ -6,6 +6,7 @@
   <h1>JalveTix.VisualEvolutionLibrary</h1>
   <p>Library loaded: <%= typeof(JalveTix.VisualEvolutionLibrary.I18n.Localizer).Assembly.GetName().Name %></p>
   <ul>
+    <li><a href="CustomerData.aspx">Customer data</a></li>
   </ul>
 </body>
 </html>

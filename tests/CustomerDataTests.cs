@@ -1,0 +1,205 @@
+using System;
+using System.ComponentModel;
+using System.Linq;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using JalveTix.EvolutionLibrary.Models;
+using JalveTix.VisualEvolutionLibrary;
+using Xunit;
+
+public class CustomerDataTests
+{
+    private static TestStore SampleCustomer()
+    {
+        return new TestStore()
+            .Write("customer.txt", "Nombre=Ana Ruiz\nZONA_TIEMPO=2\nFECHA_NACIMIENTO=1980-03-14\nFECHA_DE_ALTA=2019-06-01\n")
+            .Write("customer-data.txt", "Poliza=PL-1\nHorario=Tardes\nCanal=Email\n")
+            .Write("timezones/CATALOGO_TIMEZONE_ESTANDAR.txt", "1=Londres\n2=Madrid\n")
+            .Write("timezones/ZONE LIST.txt", "2=Madrid\n4=Mexico\n");
+    }
+
+    /// <summary>Serves the controls with a save button, posts the fields with it, and returns the page first served.</summary>
+    private static string ServeThenSave(Action<Page, Control> build, params string[] fields)
+    {
+        var host = new WebHost();
+        Action<Page, Control> page = (p, form) =>
+        {
+            build(p, form);
+            form.Controls.Add(new SaveCustomerData_Button { ID = "save", Destination = "~/Done.aspx" });
+        };
+        string html = host.Get(page);
+        host.Post(page, fields.Concat(new[] { "save=x" }).ToArray());
+        Assert.Equal("/Done.aspx", host.Context.Response.RedirectLocation);
+        return html;
+    }
+
+    [Fact]
+    public void LabelsShowTheCustomersValueWithTheirCaption()
+    {
+        SampleCustomer();
+        string html = new WebHost().Get((page, form) =>
+        {
+            form.Controls.Add(new DatosCliente_Label { ID = "nombre", AtributoCliente = "Nombre" });
+            form.Controls.Add(new DatosCliente_Label { ID = "poliza", Clave = "Poliza", EtiquetaAuto = false, TextoEtiqueta = "Policy" });
+            form.Controls.Add(new DatosCliente_Label { ID = "sinClave" });
+            form.Controls.Add(new CustomerData_Label { ID = "name", CustomerColumn = "Name" });
+            form.Controls.Add(new CustomerData_Label { ID = "policy", Key = "Poliza" });
+        });
+
+        Assert.Matches(">Nombre:</span><span id=\"nombre_ctlLabel\"[^>]*>Ana Ruiz<", html);
+        Assert.Matches(">Policy</span><span id=\"poliza_ctlLabel\"[^>]*>PL-1<", html);
+        Assert.Contains(">C&#243;digo de la clave:</span>", html);
+        Assert.Matches(">Name:</label><span id=\"name_ctlInner\"[^>]*>Ana Ruiz<", html);
+        Assert.Matches(">Poliza:</label><span id=\"policy_ctlInner\"[^>]*>PL-1<", html);
+    }
+
+    [Fact]
+    public void TextBoxesShowTheValueWithItsLengthLimitAndWriteTheEditedTextBack()
+    {
+        TestStore store = SampleCustomer();
+        string html = ServeThenSave((page, form) =>
+        {
+            form.Controls.Add(new DatosCliente_TextBox { ID = "nombre", AtributoCliente = "Nombre" });
+            form.Controls.Add(new CustomerData_TextBox { ID = "policy", Key = "Poliza", MaxLength = 12 });
+        }, "nombre$Texto=Eva Gil", "policy$ctlInner=PL-2");
+
+        Assert.Contains("value=\"Ana Ruiz\" maxlength=\"100\" name=\"nombre$Texto\"", html);
+        Assert.Contains("value=\"PL-1\" maxlength=\"12\" name=\"policy$ctlInner\"", html);
+        Assert.Contains("Nombre=Eva Gil", store.Read("customer.txt"));
+        Assert.Contains("Poliza=PL-2", store.Read("customer-data.txt"));
+    }
+
+    [Fact]
+    public void DropDownListsSelectTheStoredItemAndWriteTheChoiceBack()
+    {
+        TestStore store = SampleCustomer();
+        string html = ServeThenSave((page, form) =>
+        {
+            var horario = new DatosCliente_DropDownList { ID = "horario", Clave = "Horario" };
+            horario.Items.Add("Tardes");
+            horario.Items.Add("Noches");
+            var channel = new CustomerData_DropDownList { ID = "channel", Key = "Canal" };
+            channel.Items.Add("Email");
+            channel.Items.Add("Phone");
+            form.Controls.Add(horario);
+            form.Controls.Add(channel);
+        }, "horario$ctlDrpDwnLst=Noches", "channel$ctlInner=Phone");
+
+        Assert.Contains("<option selected=\"selected\" value=\"Tardes\">", html);
+        Assert.Contains("<option selected=\"selected\" value=\"Email\">", html);
+        Assert.Contains("Horario=Noches", store.Read("customer-data.txt"));
+        Assert.Contains("Canal=Phone", store.Read("customer-data.txt"));
+    }
+
+    [Fact]
+    public void TimeZonePickersListTheCatalogueSelectTheStoredZoneAndClearIt()
+    {
+        TestStore store = SampleCustomer();
+        string html = ServeThenSave((page, form) =>
+            form.Controls.Add(new DatosCliente_TZDropDownList { ID = "zona", AtributoCliente = "ZONA_TIEMPO" }), "zona$wcValue=-1");
+        Assert.Contains("<option value=\"1\">Londres</option>", html);
+        Assert.Contains("<option selected=\"selected\" value=\"2\">Madrid</option>", html);
+        Assert.Contains("ZONA_TIEMPO=\n", store.Read("customer.txt"));
+
+        store = SampleCustomer();
+        html = ServeThenSave((page, form) =>
+            form.Controls.Add(new CustomerData_TZDropDownList { ID = "zone", CustomerColumn = "TimeZone", TimeZonesList = "ZONE LIST" }), "zone$ctlConstControlValue=");
+        Assert.Contains("<option value=\"4\">Mexico</option>", html);
+        Assert.Contains("<option selected=\"selected\" value=\"2\">Madrid</option>", html);
+        Assert.Contains("ZONA_TIEMPO=\n", store.Read("customer.txt"));
+    }
+
+    [Fact]
+    public void DateFieldsShowTheStoredDateAndWriteTheEditedDateBack()
+    {
+        TestStore store = SampleCustomer();
+        string html = ServeThenSave((page, form) =>
+        {
+            form.Controls.Add(new DatosCliente_DatePicker { ID = "nacimiento", AtributoCliente = "FECHA_NACIMIENTO" });
+            form.Controls.Add(new DatosCliente_SelectorFecha { ID = "alta", AtributoCliente = "FECHA_DE_ALTA", FormatoFecha = "%d/%m/%Y" });
+        }, "nacimiento$ctlDtp$txtDate=15/04/1981", "alta$datePicker$txtDate=07/07/2020");
+        Assert.Contains("value=\"14/03/1980\" name=\"nacimiento$ctlDtp$txtDate\"", html);
+        Assert.Contains("value=\"01/06/2019 0:00:00\" name=\"alta$datePicker$txtDate\"", html);
+        Assert.Contains("FECHA_NACIMIENTO=1981-04-15 00:00:00\nFECHA_DE_ALTA=2020-07-07 00:00:00", store.Read("customer.txt"));
+
+        store = SampleCustomer();
+        html = ServeThenSave((page, form) =>
+            form.Controls.Add(new CustomerData_DatePicker { ID = "birth", CustomerColumn = "BirthDate" }), "birth$ctlInner$txtDate=16/05/1982");
+        Assert.Contains("value=\"14/03/1980\" name=\"birth$ctlInner$txtDate\"", html);
+        Assert.Contains("FECHA_NACIMIENTO=1982-05-16 00:00:00", store.Read("customer.txt"));
+    }
+
+    [Fact]
+    public void LabelGroupsShowEachValueInTheirRepeatLayout()
+    {
+        SampleCustomer();
+        string html = new WebHost().Get((page, form) =>
+        {
+            var grupo = new DatosCliente_LabelGroup { ID = "grupo", RepeatColumns = 2 };
+            grupo.Etiquetas.Add(new DatosCliente_LabelGroupElement { AtributoCliente = AtributosCliente.Nombre });
+            grupo.Etiquetas.Add(new DatosCliente_LabelGroupElement { AtributoCliente = AtributosCliente.ZONA_TIEMPO });
+            var group = new CustomerData_LabelGroup { ID = "group", RepeatLayout = RepeatLayout.Flow };
+            group.Labels.Add(new CustomerData_LabelGroupElement { CustomerColumn = AtributosCliente.Nombre });
+            form.Controls.Add(grupo);
+            form.Controls.Add(group);
+        });
+
+        Assert.Matches("<tr>\\s*<td><span id=\"grupo_Etiqueta0\".*>Ana Ruiz</span></span></td><td><span id=\"grupo_Etiqueta1\".*>Madrid</span>", html);
+        Assert.Matches(">Name:</label><span id=\"group__item0_ctlInner\"[^>]*>Ana Ruiz<", html);
+    }
+
+    [Fact]
+    public void SaveButtonsRunTheirHandlersSaveTheCustomerAndRedirect()
+    {
+        TestStore store = SampleCustomer();
+        string ran = "";
+        var host = new WebHost();
+        Action<Page, Control> build = (page, form) =>
+        {
+            var guardar = new GuardarDatosCliente_Button { ID = "guardar", Destino = "Hecho.aspx" };
+            guardar.PreClick += (s, e) => ran += "guardar ";
+            var save = new SaveCustomerData_Button { ID = "save", Destination = "~/Done.aspx" };
+            save.BeforeClick += (s, e) => ran += "save";
+            form.Controls.Add(new DatosCliente_TextBox { ID = "nombre", AtributoCliente = "Nombre" });
+            form.Controls.Add(guardar);
+            form.Controls.Add(save);
+        };
+        host.Get(build);
+        host.Post(build, "nombre$Texto=Eva Gil", "guardar=x");
+        Assert.Equal("/Hecho.aspx", host.Context.Response.RedirectLocation);
+        Assert.Contains("Nombre=Eva Gil", store.Read("customer.txt"));
+        host.Get(build);
+        host.Post(build, "nombre$Texto=Luz Mar", "save=x");
+        Assert.Equal("/Done.aspx", host.Context.Response.RedirectLocation);
+        Assert.Contains("Nombre=Luz Mar", store.Read("customer.txt"));
+        Assert.Equal("guardar save", ran);
+        Assert.Equal("BeforeClick", TypeDescriptor.GetDefaultEvent(typeof(SaveCustomerData_Button)).Name);
+    }
+
+    [Fact]
+    public void ExtraDataNamedOnTheFirstRequestOnlyIsStillExtraDataAfterAPostback()
+    {
+        SampleCustomer();
+        var host = new WebHost();
+        Action<Page, Control> build = (page, form) =>
+        {
+            var poliza = new DatosCliente_Label { ID = "poliza" };
+            var policy = new CustomerData_Label { ID = "policy" };
+            form.Controls.Add(poliza);
+            form.Controls.Add(policy);
+            page.Load += (s, e) =>
+            {
+                if (page.IsPostBack) return;
+                poliza.AtributoCliente = "(Por defecto)";
+                poliza.Clave = "Poliza";
+                policy.CustomerColumn = "Datos CRM estáticos";
+                policy.Key = "Poliza";
+            };
+        };
+        host.Get(build);
+        string html = host.Post(build);
+
+        Assert.Matches("id=\"poliza_ctlLabel\"[^>]*>PL-1<", html);
+        Assert.Matches("id=\"policy_ctlInner\"[^>]*>PL-1<", html);
+    }
+}
