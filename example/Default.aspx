@@ -6,6 +6,7 @@
   <h1>JalveTix.VisualEvolutionLibrary</h1>
   <p>Library loaded: <%= typeof(JalveTix.VisualEvolutionLibrary.I18n.Localizer).Assembly.GetName().Name %></p>
   <ul>
+    <li><a href="Twitter.aspx">Twitter: show a tweet, reply, direct message, retweet, favourite</a></li>
   </ul>
 </body>
 </html>

@@ -23,7 +23,7 @@ namespace JalveTix.VisualEvolutionLibrary
 		/// Tweet que muestra la viñeta
 		/// </summary>
 		[Browsable(false)]
-		public Tweet Tweet { get; private set; }
+		public Tweet Tweet { get; private set; } = new Tweet();
 
 		#endregion
 

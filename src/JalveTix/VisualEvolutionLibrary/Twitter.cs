@@ -658,7 +658,7 @@ namespace JalveTix.VisualEvolutionLibrary
             string jsAPI = this.Page.ClientScript.GetWebResourceUrl(this.GetType(), "JalveTix.VisualEvolutionLibrary.Resources.JavaScript.widgets.js");
             // The "popup_scp" key together with the control type means the block is emitted once
             // per page, even with several Twitter controls.
-            this.Page.ClientScript.RegisterClientScriptBlock(this.GetType(), "popup_scp", string.Format(js, jsAPI));
+            this.Page.ClientScript.RegisterClientScriptBlock(this.GetType(), "popup_scp", string.Format(js, jsAPI), true);
 
             
 
@@ -773,8 +773,8 @@ namespace JalveTix.VisualEvolutionLibrary
             StringBuilder newHt = null;
             try
             {
-                // The whole match, including any leading whitespace, is replaced by the tag words
-                // without "#", separated by spaces and followed by one space.
+                // The whole match is replaced by its leading whitespace and the tag words without
+                // "#", separated by spaces and followed by one space.
                 foreach (Match htMatch_tmp in Regex.Matches(content, @"(^|\s)((#[a-z\d-]+)|((^|\s)#[a-z\d]*[^\s.#^;?!:]))", RegexOptions.Singleline | RegexOptions.IgnoreCase))
                 {
                     htMatch = htMatch_tmp;
@@ -791,7 +791,7 @@ namespace JalveTix.VisualEvolutionLibrary
 
                     // string.Replace changes every occurrence of the matched text, not just this
                     // match.
-                    content = content.Replace(htMatch.Value, newHt.ToString());
+                    content = content.Replace(htMatch.Value, htMatch.Groups[1].Value + newHt.ToString());
                 }
             }
             catch

@@ -39,8 +39,8 @@ namespace JalveTix.VisualEvolutionLibrary
 
         private bool _TrackViewState;
 
-        private TwitterTokens _TwitterTokens;
-        private HeadersBase _Headers;
+        private TwitterTokens _TwitterTokens = new TwitterTokens();
+        private HeadersBase _Headers = new HeadersBase();
         #endregion
 
         #region Properties
