@@ -6,6 +6,9 @@
   <h1>JalveTix.VisualEvolutionLibrary</h1>
   <p>Library loaded: <%= typeof(JalveTix.VisualEvolutionLibrary.I18n.Localizer).Assembly.GetName().Name %></p>
   <ul>
+    <li><a href="Documents.aspx">Documentos: resumen, abrir, tratado y DownloadHandler</a></li>
+    <li><a href="Navigation.aspx">Navigation and call disposition</a></li>
+    <li><a href="Chat.aspx">Chat: live panel, chat-server calls, transcript viewer</a></li>
     <li><a href="Twitter.aspx">Twitter: show a tweet, reply, direct message, retweet, favourite</a></li>
   </ul>
 </body>

@@ -103,6 +103,7 @@ namespace JalveTix.VisualEvolutionLibrary.HttpHandler
             string fileName = null;
             long id = -1;
             Document document = GetDocumentReference(idDocumento);
+            if (document == null) return;
 
             try
             {
@@ -126,6 +127,7 @@ namespace JalveTix.VisualEvolutionLibrary.HttpHandler
         private void FileAttchament(long idDocumento, string identifier, AttachmentLookup type)
         {
             Document document = GetDocumentReference(idDocumento);
+            if (document == null) return;
 
             if (document.MimeType == "text/rfc822")
             {
@@ -244,6 +246,7 @@ namespace JalveTix.VisualEvolutionLibrary.HttpHandler
             AlternateView textView = null;
 
             Document document = GetDocumentReference(idDocumento);
+            if (document == null) return;
 
             string html = string.Empty;
             Encoding bodyEncoding = null;
@@ -388,7 +391,7 @@ namespace JalveTix.VisualEvolutionLibrary.HttpHandler
 
                 foreach (Match it in Regex.Matches(html, "(<img(?:.*?)src=\\\")(.*?)(\\\"(?:.*?)>)"))
                 {
-                    var imgSrc = it.Groups[1].Value;
+                    var imgSrc = it.Groups[2].Value;
 
                     var replacementPath = string.Empty;
 
@@ -398,7 +401,7 @@ namespace JalveTix.VisualEvolutionLibrary.HttpHandler
                         replacementPath = localMatch.Groups[1].Value;
                         string virtualPath = VirtualPathUtility.ToAbsolute("~/DownloadHandler.ashx");
 
-                        html = html.Replace("cid:" + replacementPath, virtualPath + "?idDocumento=" + idDocumento.ToString() + "&resource=attachment&fileName=" + replacementPath);
+                        html = html.Replace("cid:" + replacementPath, virtualPath + "?IdDocument=" + idDocumento.ToString() + "&resource=attachment&FileName=" + replacementPath);
                     }
                 }
             }
@@ -442,6 +445,12 @@ namespace JalveTix.VisualEvolutionLibrary.HttpHandler
             if (idDocumento != -1)
             {
                 document = new Document(idDocumento, null);
+                document.Load(true);
+                if (document.IdDocument <= 0 || document.ContentLen <= 0)
+                {
+                    Message.ShowError("No document to download");
+                    return null;
+                }
             }
             else
             {
@@ -482,6 +491,11 @@ namespace JalveTix.VisualEvolutionLibrary.HttpHandler
 
         #region Update to web.config
 
+        // The path that the open buttons request and this handler's own type, as the site's web.config
+        // registers them.
+        private const string HandlerPath = "DownloadHandler.ashx";
+        private const string HandlerType = "JalveTix.VisualEvolutionLibrary.HttpHandler.DownloadHandler, JalveTix.VisualEvolutionLibrary";
+
         internal static void RegisterHttpHandler(IWebApplication webApplication)
         {
             if (webApplication != null)
@@ -512,7 +526,7 @@ namespace JalveTix.VisualEvolutionLibrary.HttpHandler
                             section = new HttpHandlersSection();
                             grp.Sections.Add("httpHandlers", section);
                         }
-                        HttpHandlerAction fileToRegister = new System.Web.Configuration.HttpHandlerAction("ZALTEVAN.eLoging.Presentacion.Data.DownloadHandler", "*", "DownloadHandler");
+                        HttpHandlerAction fileToRegister = new System.Web.Configuration.HttpHandlerAction(HandlerPath, HandlerType, "*");
                         if (section.Handlers.IndexOf(fileToRegister) < 0)
                         {
                             section.Handlers.Add(fileToRegister);
@@ -571,6 +585,10 @@ namespace JalveTix.VisualEvolutionLibrary.HttpHandler
                     }
                 }
 
+                // Search for system.webServer/handlers
+                if (document.SelectNodes("configuration/system.webServer/handlers").Count == 0)
+                    document.SelectNodes("configuration/system.webServer")[0].AppendChild(document.CreateElement("handlers"));
+
                 // Add DownloadHandler entry
                 nl = document.SelectNodes("configuration/system.webServer/handlers/add");
                 if (nl != null)
@@ -596,8 +614,8 @@ namespace JalveTix.VisualEvolutionLibrary.HttpHandler
                         System.Xml.XmlAttribute attributeVerb = document.CreateAttribute("verb");
 
                         attributeName.Value = "DownloadHandler";
-                        attributePath.Value = "ZALTEVAN.eLoging.Presentacion.Data.DownloadHandler";
-                        attributeType.Value = "DownloadHandler";
+                        attributePath.Value = HandlerPath;
+                        attributeType.Value = HandlerType;
                         attributeVerb.Value = "*";
 
                         newElem.Attributes.Append(attributeName);
@@ -605,7 +623,7 @@ namespace JalveTix.VisualEvolutionLibrary.HttpHandler
                         newElem.Attributes.Append(attributeType);
                         newElem.Attributes.Append(attributeVerb);
 
-                        document.SelectNodes("configuration/system.webServer/security/authentication")[0].AppendChild(newElem);
+                        document.SelectNodes("configuration/system.webServer/handlers")[0].AppendChild(newElem);
 
                         isUpdated = true;
                     }
@@ -622,7 +640,7 @@ namespace JalveTix.VisualEvolutionLibrary.HttpHandler
                     attributeEnabled.Value = "true";
 
                     newElem.Attributes.Append(attributeEnabled);
-                    document.SelectNodes("configuration/system.webServer/security")[0].AppendChild(newElem);
+                    document.SelectNodes("configuration/system.webServer/security/authentication")[0].AppendChild(newElem);
 
                     isUpdated = true;
                 }
