@@ -10,6 +10,7 @@
     <li><a href="Navigation.aspx">Navigation and call disposition</a></li>
     <li><a href="Chat.aspx">Chat: live panel, chat-server calls, transcript viewer</a></li>
     <li><a href="Twitter.aspx">Twitter: show a tweet, reply, direct message, retweet, favourite</a></li>
+    <li><a href="Email.aspx">Email: viewer and editor</a></li>
   </ul>
 </body>
 </html>
