@@ -23,7 +23,7 @@
 </script>
 <!DOCTYPE html>
 <html>
-<head runat="server"><title>Chat</title></head>
+<head runat="server"><meta charset="utf-8" /><title>Chat</title></head>
 <body>
   <form id="form1" runat="server">
     <h1>Chat</h1>

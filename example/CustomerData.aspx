@@ -11,7 +11,7 @@
 </script>
 <!DOCTYPE html>
 <html>
-<head runat="server"><title>Customer data</title></head>
+<head runat="server"><meta charset="utf-8" /><title>Customer data</title></head>
 <body>
   <h1>Customer data</h1>
   <p><a href="CustomerData.aspx">Spanish controls (DatosCliente_*)</a> · <a href="CustomerData.aspx?twin=en">English controls (CustomerData_*)</a></p>

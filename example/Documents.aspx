@@ -1,7 +1,7 @@
 <%@ Page Language="C#" %>
 <!DOCTYPE html>
 <html>
-<head runat="server"><title>Documentos</title></head>
+<head runat="server"><meta charset="utf-8" /><title>Documentos</title></head>
 <body>
   <form id="form1" runat="server">
     <h2>Documento de la transacción (Document_Summary)</h2>

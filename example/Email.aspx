@@ -9,7 +9,7 @@
 </script>
 <!DOCTYPE html>
 <html>
-<head runat="server"><title>Email</title></head>
+<head runat="server"><meta charset="utf-8" /><title>Email</title></head>
 <body>
   <p><a href="Email.aspx?id=20">Correo 20 (text/rfc822)</a> · <a href="Email.aspx?id=21">Correo 21 (.eml)</a></p>
   <form id="form1" runat="server" enctype="multipart/form-data">

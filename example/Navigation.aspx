@@ -5,7 +5,7 @@
 </script>
 <!DOCTYPE html>
 <html>
-<head runat="server"><title>Navigation and call disposition</title></head>
+<head runat="server"><meta charset="utf-8" /><title>Navigation and call disposition</title></head>
 <body>
   <h1>Navigation and call disposition</h1>
   <form id="form1" runat="server">

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" %>
 <!DOCTYPE html>
 <html>
-<head runat="server"><title>Twitter</title></head>
+<head runat="server"><meta charset="utf-8" /><title>Twitter</title></head>
 <body>
   <h1>Twitter</h1>
   <p>The viewer shows tweet document 40 (App_Data/documents/40.*). Reply, direct message, retweet and favourite act on
