@@ -158,6 +158,7 @@ public class CustomerDataTests
         {
             var guardar = new GuardarDatosCliente_Button { ID = "guardar", Destino = "Hecho.aspx" };
             guardar.PreClick += (s, e) => ran += "guardar ";
+            guardar.BeforeClick += (s, e) => ran += "antes ";
             var save = new SaveCustomerData_Button { ID = "save", Destination = "~/Done.aspx" };
             save.BeforeClick += (s, e) => ran += "save";
             form.Controls.Add(new DatosCliente_TextBox { ID = "nombre", AtributoCliente = "Nombre" });
@@ -172,7 +173,7 @@ public class CustomerDataTests
         host.Post(build, "nombre$Texto=Luz Mar", "save=x");
         Assert.Equal("/Done.aspx", host.Context.Response.RedirectLocation);
         Assert.Contains("Nombre=Luz Mar", store.Read("customer.txt"));
-        Assert.Equal("guardar save", ran);
+        Assert.Equal("guardar antes save", ran);
         Assert.Equal("BeforeClick", TypeDescriptor.GetDefaultEvent(typeof(SaveCustomerData_Button)).Name);
     }
 

@@ -23,9 +23,9 @@ namespace JalveTix.VisualEvolutionLibrary
         {
             // The trace text says CreateChildControls, although it is logged from OnClick.
             Traces.Trace(this.ID + "." + GetType().Name + " > Método CreateChildControls()");
-            // _PreClick is declared on IrA_Button, so handlers attached through that base class
-            // run here.
-            EventHandler handler = (EventHandler)Events[_PreClick];
+            // _PreClick is declared on IrA_Button and _BeforeClick on GoTo_Button, so handlers
+            // attached through either base class run here.
+            EventHandler handler = (EventHandler)Events[_PreClick] + (EventHandler)Events[_BeforeClick];
 
             // Ocurre el evento.
             if (handler != null)
