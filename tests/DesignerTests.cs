@@ -126,6 +126,34 @@ public class DesignerTests
     }
 
     /// <summary>
+    /// The panels whose texts are asked for through hidden strings build and list their items under es:
+    /// the Twitter control's (sending and templates on) and the Email control's in its editor form.
+    /// </summary>
+    [Fact]
+    public void TwitterAndEmailEditorPanelsListTheirItems()
+    {
+        var twitter = new Twitter();
+        twitter.Viewer.SendEnabled = true;
+        twitter.Editor.Templates.Visible = true;
+        Assert.NotEmpty(new TwitterActions(Designer<TwitterDesigner>(twitter)).GetSortedActionItems());
+        var email = new Email { Presentation = EmailViewerPresentations.Editor };
+        email.Viewer.SendEnabled = true;
+        Assert.NotEmpty(new Email_ViewerActions(Designer<Email_Designer>(email)).GetSortedActionItems());
+    }
+
+    /// <summary>
+    /// A designer attached to the control, as Visual Studio attaches it (Mono implements neither the
+    /// constructor nor Initialize of the web control designers, so the component is set directly).
+    /// </summary>
+    private static T Designer<T>(IComponent control)
+    {
+        object designer = System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(T));
+        typeof(ComponentDesigner).GetFields(System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+            .First(f => f.FieldType == typeof(IComponent)).SetValue(designer, control);
+        return (T)designer;
+    }
+
+    /// <summary>
     /// The handler is added once under system.web/httpHandlers and once under
     /// system.webServer/handlers, however often the designer renders.
     /// </summary>
