@@ -1,4 +1,4 @@
-<%@ Page Language="C#" %>
+<%@ Page Language="C#" Inherits="AgentDesktopPage" IdTransaccion="3001" IdContacto="30" %>
 <script runat="server">
     // The chat-server calls of the live panel, as a page calls them; each shows its result.
     protected void GetConversation_Click(object sender, EventArgs e)
@@ -29,7 +29,7 @@
     <h1>Chat</h1>
     <p><a href="Default.aspx">Back</a></p>
 
-    <h2>Live chat panel (the transaction's contact)</h2>
+    <h2>Live chat panel (the transaction's contact: chat 30)</h2>
     <evo:Chat ID="LiveChat" runat="server" ChatDisconnected="False" ShowProperties="True"
       Templates-ResourcesUrl="~/Resources/ChatTemplates" />
 

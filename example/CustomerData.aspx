@@ -1,4 +1,4 @@
-<%@ Page Language="C#" %>
+<%@ Page Language="C#" Inherits="AgentDesktopPage" %>
 <script runat="server">
   // One twin at a time (?twin=en: the English controls), so that no two controls save the same field.
   protected override void OnInit(EventArgs e)
@@ -24,6 +24,7 @@
       <evo:DatosCliente_TextBox ID="txtNombre" runat="server" AtributoCliente="Nombre" />
       <asp:RequiredFieldValidator runat="server" ControlToValidate="txtNombre" Text="El nombre es obligatorio" />
       <evo:DatosCliente_TextBox ID="txtPoliza" runat="server" Clave="Poliza" LongitudTextBox="12" />
+      <evo:DatosCliente_TextBox ID="txtNotas" runat="server" Clave="Notas" TipoTextBox="MultiLine" />
       <h2>Drop-down list</h2>
       <evo:DatosCliente_DropDownList ID="ddlHorario" runat="server" Clave="Horario">
         <asp:ListItem Value="Mañanas" /><asp:ListItem Value="Tardes" /><asp:ListItem Value="Noches" />
@@ -50,6 +51,7 @@
       <evo:CustomerData_TextBox ID="txtName" runat="server" CustomerColumn="Name" />
       <asp:RequiredFieldValidator runat="server" ControlToValidate="txtName" Text="The name is required" />
       <evo:CustomerData_TextBox ID="txtPolicy" runat="server" Key="Poliza" MaxLength="12" />
+      <evo:CustomerData_TextBox ID="txtNotes" runat="server" Key="Notas" TextBoxType="MultiLine" />
       <h2>Drop-down list</h2>
       <evo:CustomerData_DropDownList ID="ddlSchedule" runat="server" Key="Horario">
         <asp:ListItem Value="Mañanas" /><asp:ListItem Value="Tardes" /><asp:ListItem Value="Noches" />

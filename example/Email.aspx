@@ -1,4 +1,4 @@
-<%@ Page Language="C#" ValidateRequest="false" %>
+<%@ Page Language="C#" Inherits="AgentDesktopPage" ValidateRequest="false" %>
 <script runat="server">
     // ?id=21 shows the .eml sample; the stored mail 20 otherwise.
     protected void Page_Init(object sender, EventArgs e)

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" %>
+<%@ Page Language="C#" Inherits="AgentDesktopPage" %>
 <script runat="server">
   // Each handler leaves a note in the session; the page shows it with the transaction as the store holds it.
   void Handler(object sender, EventArgs e) { Session["handled"] = ((Control)sender).ID; }
