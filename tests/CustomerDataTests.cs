@@ -116,17 +116,33 @@ public class CustomerDataTests
         string html = ServeThenSave((page, form) =>
         {
             form.Controls.Add(new DatosCliente_DatePicker { ID = "nacimiento", AtributoCliente = "FECHA_NACIMIENTO" });
-            form.Controls.Add(new DatosCliente_SelectorFecha { ID = "alta", AtributoCliente = "FECHA_DE_ALTA", FormatoFecha = "%d/%m/%Y" });
-        }, "nacimiento$ctlDtp$txtDate=15/04/1981", "alta$datePicker$txtDate=07/07/2020");
+            form.Controls.Add(new DatosCliente_SelectorFecha { ID = "alta", AtributoCliente = "FECHA_DE_ALTA", FormatoFecha = "%m/%d/%Y" });
+        }, "nacimiento$ctlDtp$txtDate=15/04/1981", "alta$datePicker$txtDate=12/25/2020");
         Assert.Contains("value=\"14/03/1980\" name=\"nacimiento$ctlDtp$txtDate\"", html);
-        Assert.Contains("value=\"01/06/2019 0:00:00\" name=\"alta$datePicker$txtDate\"", html);
-        Assert.Contains("FECHA_NACIMIENTO=1981-04-15 00:00:00\nFECHA_DE_ALTA=2020-07-07 00:00:00", store.Read("customer.txt"));
+        Assert.Contains("value=\"06/01/2019\" name=\"alta$datePicker$txtDate\"", html);
+        Assert.Contains("FECHA_NACIMIENTO=1981-04-15 00:00:00\nFECHA_DE_ALTA=2020-12-25 00:00:00", store.Read("customer.txt"));
 
         store = SampleCustomer();
         html = ServeThenSave((page, form) =>
             form.Controls.Add(new CustomerData_DatePicker { ID = "birth", CustomerColumn = "BirthDate" }), "birth$ctlInner$txtDate=16/05/1982");
         Assert.Contains("value=\"14/03/1980\" name=\"birth$ctlInner$txtDate\"", html);
         Assert.Contains("FECHA_NACIMIENTO=1982-05-16 00:00:00", store.Read("customer.txt"));
+    }
+
+    [Fact]
+    public void ADayPickedInTheCalendarIsWrittenInTheBrowserSoAnotherFieldsEditIsSavedWithIt()
+    {
+        TestStore store = SampleCustomer();
+        string html = ServeThenSave((page, form) =>
+        {
+            form.Controls.Add(new DatosCliente_TextBox { ID = "nombre", AtributoCliente = "Nombre" });
+            form.Controls.Add(new DatosCliente_DatePicker { ID = "nacimiento", AtributoCliente = "FECHA_NACIMIENTO" });
+        }, "nombre$Texto=Zoë & Co", "nacimiento$ctlDtp$txtDate=20/04/1980");
+
+        Assert.Contains("function DatePicker_toggle(", html);
+        Assert.Contains("<img id=\"nacimiento_ctlDtp_imgDate\" onclick=\"DatePicker_toggle(this, &#39;nacimiento_ctlDtp_txtDate&#39;, {&quot;format&quot;:&quot;dd/MM/yyyy&quot;", html);
+        Assert.DoesNotContain("__doPostBack", html);
+        Assert.Contains("Nombre=Zoë & Co\nZONA_TIEMPO=2\nFECHA_NACIMIENTO=1980-04-20 00:00:00", store.Read("customer.txt"));
     }
 
     [Fact]

@@ -21,23 +21,48 @@ namespace JalveTix.VisualEvolutionLibrary
     {
         private readonly TextBox textBox = new TextBox { ID = "txtDate" };
 
-        private readonly ImageButton image = new ImageButton { ID = "imgDate", CausesValidation = false, AlternateText = I18n.Localizer.GetString("ctlDate") };
+        private readonly System.Web.UI.WebControls.Image image = new System.Web.UI.WebControls.Image { ID = "imgDate", AlternateText = I18n.Localizer.GetString("ctlDate") };
 
-        private readonly Calendar calendar = new Calendar { ID = "calDate", Visible = false };
-
-        // The day picked in the calendar; it is written into the box at PreRender, after a
-        // customer field that holds this picker has filled the box with the stored date.
-        private string picked;
-
-        public DatePicker()
-        {
-            image.Click += (sender, e) => ToggleCalendar();
-            calendar.SelectionChanged += (sender, e) =>
-            {
-                picked = calendar.SelectedDate.ToString(DateFormat, Culture);
-                calendar.Visible = false;
-            };
-        }
+        /// <summary>
+        /// The calendar, drawn in the browser under the picker image: it opens on the date in the
+        /// box and writes the picked day into it in the .NET format given, with no postback, so
+        /// the other fields of the page keep what was typed into them.
+        /// </summary>
+        private const string Script = @"function DatePicker_toggle(img, id, o) {
+  var box = document.getElementById(id), cal = img.nextSibling;
+  if (cal && cal.className == 'datePickerCalendar') return cal.parentNode.removeChild(cal);
+  var tokens = o.format.match(/\\[\s\S]|'[^']*'|d{1,4}|M{1,4}|y+|([Hms])\1?|[\s\S]/g), gen = tokens.indexOf('d') + tokens.indexOf('dd') > -2;
+  var names = function (t) { return o[(gen && t.charAt(0) == 'M' ? 'g' : '') + t]; };
+  var text = function (t) { var c = t.charAt(0); return c == '\\' ? t.charAt(1) : c == ""'"" ? t.slice(1, -1) : t == '/' ? o.sep : t == '%' ? '' : t; };
+  var format = function (day) {
+    return tokens.map(function (t) {
+      var c = t.charAt(0), n = { d: day.getDate(), M: day.getMonth() + 1, y: day.getFullYear() % (t.length < 3 ? 100 : 1e4), H: 0, m: 0, s: 0 }[c];
+      return names(t) ? names(t)[c == 'M' ? n - 1 : day.getDay()] : n == null ? text(t) : ('000' + n).slice(-Math.max(t.length, String(n).length));
+    }).join('');
+  };
+  var p = { d: 1, M: new Date().getMonth() + 1, y: new Date().getFullYear() }, v = new RegExp('^' + tokens.map(function (t) {
+    return names(t) ? '(.+?)' : /^y/.test(t) ? '(\\d+)' : /^[dMHms]/.test(t) ? '(\\d\\d?)' : '(' + text(t).replace(/\W/g, '\\$&') + ')';
+  }).join('') + '$').exec(box.value);
+  if (v) tokens.forEach(function (t, i) { if (/^(d|dd|M+|y+)$/.test(t)) p[t.charAt(0)] = names(t) ? names(t).indexOf(v[i + 1]) + 1 : +v[i + 1]; });
+  var picked = new Date(p.y < 100 ? p.y + 2000 : p.y, p.M - 1, p.d);
+  cal = img.parentNode.insertBefore(document.createElement('div'), img.nextSibling);
+  cal.className = 'datePickerCalendar';
+  cal.style.cssText = 'position:absolute;z-index:1;background:#fff;border:1px solid #999;cursor:pointer';
+  var show = function (k) {
+    var m = k % 12, day = new Date(Math.floor(k / 12), m, 1), html = '<table><tr><th data-k=""' + (k - 1) + '"">&lt;</th><th colspan=""5"">' + o.MMMM[m] + ' ' + day.getFullYear() + '</th><th data-k=""' + (k + 1) + '"">&gt;</th>';
+    for (var i = 0; i < 7; i++) html += (i ? '' : '</tr><tr>') + '<th>' + o.days[(i + o.first) % 7] + '</th>';
+    day.setDate(1 - (day.getDay() - o.first + 7) % 7);
+    for (i = 0; i < 42; i++, day.setDate(day.getDate() + 1))
+      html += (i % 7 ? '' : '</tr><tr>') + '<td data-d=""' + day.getTime() + '"" style=""' + (day.getMonth() == m ? '' : 'opacity:.5;') + (+day == +picked ? 'font-weight:bold' : '') + '"">' + day.getDate() + '</td>';
+    cal.innerHTML = html + '</tr></table>';
+  };
+  cal.onclick = function (e) {
+    var k = e.target.getAttribute('data-k'), d = e.target.getAttribute('data-d');
+    if (k) show(+k);
+    if (d) { box.value = format(new Date(+d)); cal.parentNode.removeChild(cal); }
+  };
+  show(picked.getFullYear() * 12 + picked.getMonth());
+}";
 
         /// <summary>
         /// The date as it stands in the text box.
@@ -45,7 +70,7 @@ namespace JalveTix.VisualEvolutionLibrary
         [Bindable(true)]
         [Category("Appearance")]
         [DefaultValue("")]
-        public string Text
+        public virtual string Text
         {
             get { return textBox.Text; }
             set { textBox.Text = value; }
@@ -94,7 +119,7 @@ namespace JalveTix.VisualEvolutionLibrary
             get { return Culture.DateTimeFormat.ShortDatePattern; }
         }
 
-        private System.Globalization.CultureInfo Culture
+        protected System.Globalization.CultureInfo Culture
         {
             get { return System.Globalization.CultureInfo.CreateSpecificCulture(RegionalCode); }
         }
@@ -102,7 +127,13 @@ namespace JalveTix.VisualEvolutionLibrary
         protected override void OnPreRender(EventArgs e)
         {
             base.OnPreRender(e);
-            if (picked != null) Text = picked;
+            System.Globalization.DateTimeFormatInfo f = Culture.DateTimeFormat;
+            Page.ClientScript.RegisterClientScriptBlock(typeof(DatePicker), "DatePicker_toggle", Script, true);
+            image.Attributes["onclick"] = "DatePicker_toggle(this, '" + textBox.ClientID + "', " + new System.Web.Script.Serialization.JavaScriptSerializer().Serialize(new
+            {
+                format = DateFormat, sep = f.DateSeparator, first = (int)f.FirstDayOfWeek, days = f.ShortestDayNames, ddd = f.AbbreviatedDayNames, dddd = f.DayNames,
+                MMM = f.AbbreviatedMonthNames, MMMM = f.MonthNames, gMMM = f.AbbreviatedMonthGenitiveNames, gMMMM = f.MonthGenitiveNames
+            }) + ");";
         }
 
         protected override void CreateChildControls()
@@ -110,21 +141,6 @@ namespace JalveTix.VisualEvolutionLibrary
             Controls.Clear();
             Controls.Add(textBox);
             Controls.Add(image);
-            Controls.Add(calendar);
-        }
-
-        /// <summary>
-        /// Opens the calendar on the date in the box, or closes it.
-        /// </summary>
-        private void ToggleCalendar()
-        {
-            calendar.Visible = !calendar.Visible;
-            DateTime date;
-            if (DateTime.TryParseExact(Text, DateFormat, Culture, System.Globalization.DateTimeStyles.None, out date))
-            {
-                calendar.SelectedDate = date;
-                calendar.VisibleDate = date;
-            }
         }
     }
 

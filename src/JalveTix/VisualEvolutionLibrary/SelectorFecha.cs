@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
@@ -32,6 +33,24 @@ namespace JalveTix.VisualEvolutionLibrary
         {
             get { return (string)ViewState["FormatoFecha"] ?? "%d/%m/%Y"; }
             set { ViewState["FormatoFecha"] = value; }
+        }
+
+        /// <summary>
+        /// The date as the page culture writes it (what a customer field gives and reads back);
+        /// the box shows it in FormatoFecha. Text that is no date passes as it stands.
+        /// </summary>
+        public override string Text
+        {
+            get
+            {
+                DateTime date;
+                return DateTime.TryParseExact(base.Text, DateFormat, Culture, System.Globalization.DateTimeStyles.None, out date) ? date.ToString() : base.Text;
+            }
+            set
+            {
+                DateTime date;
+                base.Text = DateTime.TryParse(value, out date) ? date.ToString(DateFormat, Culture) : value;
+            }
         }
 
         protected override string DateFormat
