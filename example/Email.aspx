@@ -12,6 +12,10 @@
 <head runat="server"><meta charset="utf-8" /><title>Email</title></head>
 <body>
   <p><a href="Email.aspx?id=20">Correo 20 (text/rfc822)</a> · <a href="Email.aspx?id=21">Correo 21 (.eml)</a></p>
+  <%-- The host's toolbar: the control renders its own buttons hidden, and the host presses them. --%>
+  <p><button type="button" onclick="press('btnOpenButton')">Abrir documento</button> <button type="button" onclick="press('ReplyButton')">Responder</button>
+    <button type="button" onclick="press('ReplyAllButton')">Responder a todos</button> <button type="button" onclick="press('ForwardButton')">Reenviar</button></p>
+  <script>function press(id) { var b = document.getElementById('<%= Email1.ClientID %>_' + id); if (b) b.click(); }</script>
   <form id="form1" runat="server" enctype="multipart/form-data">
     <evo:Email ID="Email1" runat="server" Width="100%" BodyPanelStyle_Height="300px"
       Viewer-IdDocument="20" Viewer-DocumentHeadersVisible="True" Viewer-DocumentPropertiesVisible="True"

@@ -34,7 +34,7 @@ public class EmailTests
             .Write("documents/21.content", Mail("pedro.ruiz@example.com", "Cuenta", new TextPart("plain") { Text = "Les envío el certificado." }, "certificado.csv"));
     }
 
-    private static byte[] Mail(string from, string subject, TextPart body, string attachment)
+    private static byte[] Mail(string from, string subject, MimeEntity body, string attachment)
     {
         var mixed = new Multipart("mixed") { body, new MimePart("text", "plain") { FileName = attachment, Content = new MimeContent(new MemoryStream(Encoding.UTF8.GetBytes("datos"))) } };
         var message = new MimeMessage(new[] { MailboxAddress.Parse(from) }, new[] { MailboxAddress.Parse("atencion@example.com") }, subject, mixed);
@@ -86,6 +86,14 @@ public class EmailTests
         Assert.Contains("?cid=0&idd=21", html);
         Assert.Contains("certificado.csv</a>", html);
         Assert.Contains("Les envío el certificado.", new DocumentViewerEmail { IdDocument = 21 }.Text);
+
+        // An image that the body shows by cid: is no attachment of the list.
+        var image = new MimePart("image", "png") { ContentId = "foto.png", FileName = "foto.png", Content = new MimeContent(new MemoryStream(new byte[1])) };
+        store.Write("documents/22.txt", "MimeType=text/rfc822\n")
+            .Write("documents/22.content", Mail("maria.lopez@example.com", "Foto", new MultipartRelated { new TextPart("html") { Text = "<img src=\"cid:foto.png\">" }, image }, "parte.txt"));
+        html = host.Get(Page(22));
+        Assert.Contains("parte.txt</a>", html);
+        Assert.DoesNotContain("foto.png</a>", html);
     }
 
     [Fact]
@@ -93,15 +101,17 @@ public class EmailTests
     {
         var host = new WebHost();
         host.Get(Page());
-        string html = host.Post(Page(), "mail$ReplyButton=Responder");
+        string html = host.Post(Page(), "mail$ForwardButton=Reenviar");
+        Assert.EndsWith("Siniestro", Value(html, "mail$ctl00$txt_Subject"));
+        Assert.Contains("alt=\"parte.txt\"", html);
+
+        // The forward is left: the reply starts from no attachment, so none of the forward's goes out with it.
+        host.Get(Page());
+        html = host.Post(Page(), "mail$ReplyButton=Responder");
         Assert.Equal("maria.lopez@example.com", Value(html, "mail$ctl00$txt_To"));
         Assert.Equal("RE: Siniestro", Value(html, "mail$ctl00$txt_Subject"));
         Assert.Contains("Adjunto el parte.", HttpUtility.HtmlDecode(html));
-
-        host.Get(Page());
-        html = host.Post(Page(), "mail$ForwardButton=Reenviar");
-        Assert.EndsWith("Siniestro", Value(html, "mail$ctl00$txt_Subject"));
-        Assert.Contains("alt=\"parte.txt\"", html);
+        Assert.Empty(((System.Net.Mail.MailMessage)host.Context.Session["mailMessage"]).Attachments);
     }
 
     [Fact]

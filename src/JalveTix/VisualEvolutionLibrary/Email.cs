@@ -350,9 +350,9 @@ namespace JalveTix.VisualEvolutionLibrary
 						List<string> AttachReferencesLinks = new List<string>();
 						if (Viewer.IsTextHtml)
 						{
-							foreach (Match m in Regex.Matches(Viewer.Text, @"<\s*a\s+((?:[^>]*))"))
+							foreach (Match m in Regex.Matches(Viewer.Text, @"<\s*img\s+((?:[^>]*))"))
 							{
-								Match src = Regex.Match(m.Groups[1].Value, "src=\"(.*?)\"", RegexOptions.Singleline);
+								Match src = Regex.Match(m.Groups[1].Value, "src=\"cid:(.*?)\"", RegexOptions.Singleline);
 								if (src.Success)
 								{
 									AttachReferencesLinks.Add(src.Groups[1].Value);
@@ -590,9 +590,9 @@ namespace JalveTix.VisualEvolutionLibrary
 				if (Viewer.IdDocument == -1)
 					newId = ContactoInicial.Document.IdDocument;
 
-				foreach (Match cid in Regex.Matches(decode, @"<\s*a\s+((?:[^>]*))"))
+				foreach (Match cid in Regex.Matches(decode, @"<\s*img\s+((?:[^>]*))"))
 				{
-					Match src = Regex.Match(cid.Groups[1].Value, "src=\"(.*?)\"", RegexOptions.Singleline);
+					Match src = Regex.Match(cid.Groups[1].Value, "src=\"cid:(.*?)\"", RegexOptions.Singleline);
 					if (src.Success)
 					{
 						string attach_cid = "cid:" + src.Groups[1].Value;
@@ -647,6 +647,7 @@ namespace JalveTix.VisualEvolutionLibrary
 		/// </summary>
 		public void ShowEditor()
 		{
+			this.Editor.Attachments.List.Clear();
 			this.toNotReload = true;
 			Presentation = EmailViewerPresentations.Editor;
 			Controls.Clear();
