@@ -4,7 +4,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using System.Threading.Tasks;
 using Evolution.Platform.DialogMgr;
 using Evolution.Platform.TextMessages;
@@ -78,17 +77,6 @@ namespace Evolution.Platform.TextMessages
                 CreatedTimeUTC = message.CreatedTimeUTC,
                 Attachments = message.Attachments
             };
-        }
-    }
-
-    public static class CollectionHelpers
-    {
-        /// <summary>
-        /// Whether the collection is there and has items.
-        /// </summary>
-        public static bool HasItems<T>(IEnumerable<T> collection)
-        {
-            return collection != null && collection.Any();
         }
     }
 }
