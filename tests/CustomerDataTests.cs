@@ -123,6 +123,11 @@ public class CustomerDataTests
         Assert.Contains("FECHA_NACIMIENTO=1981-04-15 00:00:00\nFECHA_DE_ALTA=2020-12-25 00:00:00", store.Read("customer.txt"));
 
         store = SampleCustomer();
+        ServeThenSave((page, form) => form.Controls.Add(new DatosCliente_SelectorFecha { ID = "alta", AtributoCliente = "FECHA_DE_ALTA", FormatoFecha = "%m/%d/%Y" }),
+            "alta$datePicker$txtDate=3/4/2021");
+        Assert.Contains("FECHA_DE_ALTA=2021-03-04 00:00:00", store.Read("customer.txt"));
+
+        store = SampleCustomer();
         html = ServeThenSave((page, form) =>
             form.Controls.Add(new CustomerData_DatePicker { ID = "birth", CustomerColumn = "BirthDate" }), "birth$ctlInner$txtDate=16/05/1982");
         Assert.Contains("value=\"14/03/1980\" name=\"birth$ctlInner$txtDate\"", html);

@@ -15,9 +15,9 @@ using System.Web.UI.HtmlControls;
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Runs pages in-process under Mono, in the Spanish UI culture: an ASP.NET application rooted in a
-/// temporary folder, one session across the requests of one host, GET requests and form posts that
-/// carry the hidden fields of the page last served.
+/// Runs pages in-process under Mono, in the example site's cultures (es-ES, Spanish UI): an ASP.NET
+/// application rooted in a temporary folder, one session across the requests of one host, GET
+/// requests and form posts that carry the hidden fields of the page last served.
 /// </summary>
 internal sealed class WebHost
 {
@@ -73,6 +73,7 @@ internal sealed class WebHost
     private string Run(Action<Page, Control> build, string query, string form)
     {
         Thread.CurrentThread.CurrentUICulture = new CultureInfo("es");
+        Thread.CurrentThread.CurrentCulture = new CultureInfo("es-ES");
         var output = new StringWriter();
         Context = new HttpContext(new Request("Default.aspx", query, output, form));
         HttpContext.Current = Context;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 
@@ -37,14 +38,16 @@ namespace JalveTix.VisualEvolutionLibrary
 
         /// <summary>
         /// The date as the page culture writes it (what a customer field gives and reads back);
-        /// the box shows it in FormatoFecha. Text that is no date passes as it stands.
+        /// the box shows it in FormatoFecha and reads it with or without the leading zero of the day
+        /// and month. Text that is no date passes as it stands.
         /// </summary>
         public override string Text
         {
             get
             {
                 DateTime date;
-                return DateTime.TryParseExact(base.Text, DateFormat, Culture, System.Globalization.DateTimeStyles.None, out date) ? date.ToString() : base.Text;
+                string[] formats = { DateFormat, Regex.Replace(DateFormat, "(?<!d)dd(?!d)|(?<!M)MM(?!M)", m => m.Value.Substring(1)) };
+                return DateTime.TryParseExact(base.Text, formats, Culture, System.Globalization.DateTimeStyles.None, out date) ? date.ToString() : base.Text;
             }
             set
             {
