@@ -1,6 +1,14 @@
-<%@ Page Language="C#" Inherits="AgentDesktopPage" ValidateRequest="false" %>
+<%@ Page Language="C#" Inherits="AgentDesktopPage" IdTransaccion="2001" IdContacto="20" ValidateRequest="false" %>
 <script runat="server">
-    // ?id=21 shows the .eml sample; the stored mail 20 otherwise.
+    // ?id=21 shows the .eml sample; the stored mail 20 otherwise. The desktop opens the page on the
+    // transaction of the mail shown: its contact (App_Data/contacts) has the mail's number.
+    protected override void OnPreInit(EventArgs e)
+    {
+        long id;
+        if (long.TryParse(Request.QueryString["id"], out id)) IdContacto = id;
+        base.OnPreInit(e);
+    }
+
     protected void Page_Init(object sender, EventArgs e)
     {
         long id;
