@@ -79,16 +79,16 @@ public class NavigationTests
             form.Controls.Add(new CallDisposition_RadioButtonList { ID = "empty", CallDispositionCodes = "99" });
         };
         string html = host.Get(build);
-        Assert.Contains("name=\"callDisposition$ctl00\" value=\"3\"", html);
-        Assert.DoesNotContain("name=\"callDisposition$ctl00\" value=\"2\"", html);
+        Assert.Contains("name=\"callDisposition$PIPI_CDList\" value=\"3\"", html);
+        Assert.DoesNotContain("name=\"callDisposition$PIPI_CDList\" value=\"2\"", html);
         Assert.Contains("No hay datos.", html);
-        host.Post(build, "callDisposition$ctl02=Aceptar");
+        host.Post(build, "callDisposition$ctl01=Aceptar");
         Assert.Contains(">*</span>", host.Html);
         Assert.DoesNotContain("IdFinal", store.Read("transaction.txt"));
-        host.Post(build, "callDisposition$ctl02=Aceptar", "callDisposition$ctl00=3");
+        host.Post(build, "callDisposition$ctl01=Aceptar", "callDisposition$PIPI_CDList=3");
         Assert.Contains("IdFinal=3", store.Read("transaction.txt"));
         host.Get(build);
-        host.Post(build, "final$ctl02=Finalizar", "final$ctl00=2");
+        host.Post(build, "final$ctl01=Finalizar", "final$RadioButtonFinales=2");
         Assert.Contains("IdFinal=2", store.Read("transaction.txt"));
     }
 }

@@ -315,9 +315,8 @@ namespace JalveTix.VisualEvolutionLibrary
                 PIPI_CDList.Items.Add(string.Format("Keep working after for {0}", Localizer.GetString("ctlCallDisposition_Accept_Text")));
             }
 
-            // The list's ID is set to its ClientID so the validator can name it through
-            // ControlToValidate.
-            PIPI_CDList.ID = PIPI_CDList.ClientID;
+            // The list gets a fixed ID so the validator can name it through ControlToValidate.
+            PIPI_CDList.ID = "PIPI_CDList";
 
             // ***** PIPI_CDList
             PIPI_CDList.ValidationGroup = this.ValidationGroup;

@@ -294,9 +294,8 @@ namespace JalveTix.VisualEvolutionLibrary
                 _RadioButtonFinales.Items.Add(string.Format("Final 2 {0}", Localizer.GetString(I18N_Keys.CAPTION_EXAMPLE)));
                 _RadioButtonFinales.Items.Add(string.Format("Final 3 {0}", Localizer.GetString(I18N_Keys.CAPTION_EXAMPLE)));
             }
-            // The ID is set to the list's own ClientID so the validator below can name it in
-            // ControlToValidate.
-            _RadioButtonFinales.ID = this._RadioButtonFinales.ClientID;
+            // The list gets a fixed ID so the validator below can name it in ControlToValidate.
+            _RadioButtonFinales.ID = "RadioButtonFinales";
             // The ValidationGroup getter reads from the list itself, so this assignment writes
             // back the value it already has.
             _RadioButtonFinales.ValidationGroup = ValidationGroup;
