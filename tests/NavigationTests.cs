@@ -57,6 +57,7 @@ public class NavigationTests
             final.PreClick += note;
             form.Controls.Add(callDisposition);
             form.Controls.Add(final);
+            form.Controls.Add(new Final_Button { ID = "cleared", idFinal = "" });
         };
         host.Get(build);
         host.Post(build, "callDisposition=x");
@@ -64,6 +65,9 @@ public class NavigationTests
         host.Get(build);
         host.Post(build, "final=x");
         Assert.Contains("IdFinal=3", store.Read("transaction.txt"));
+        host.Get(build);
+        host.Post(build, "cleared=x");
+        Assert.Contains("IdFinal=0", store.Read("transaction.txt"));
         Assert.Equal("callDisposition: final:IdFinal=2 ", seen);
     }
 

@@ -147,9 +147,9 @@ namespace JalveTix.VisualEvolutionLibrary
         /// <param name="e"></param>
         public void FinalizarGestion(object o, EventArgs e)
         {
-            // The stored string is converted to int at the moment of closing, with no default
-            // outcome code.
-            JalveTix.EvolutionLibrary.Gestion.FinalGestion(Convert.ToInt32(idFinal), null, null, null);
+            // The stored string is converted to int at the moment of closing; an unset or cleared
+            // (empty) idFinal closes with outcome 0.
+            JalveTix.EvolutionLibrary.Gestion.FinalGestion(string.IsNullOrEmpty(idFinal) ? 0 : Convert.ToInt32(idFinal), null, null, null);
 
         }
 
