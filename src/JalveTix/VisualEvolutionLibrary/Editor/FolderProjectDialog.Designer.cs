@@ -135,7 +135,10 @@ namespace JalveTix.VisualEvolutionLibrary.Editor
         {
             var selectedNode = this.treeView.SelectedNode;
 
-            this.FolderName = selectedNode.FullPath;
+            if (selectedNode != null)
+            {
+                this.FolderName = selectedNode.FullPath;
+            }
         }
 
         private TreeNode GetNodeByPath(TreeNode parentNode)
