@@ -19,40 +19,40 @@ namespace JalveTix.VisualEvolutionLibrary.Properties {
         
         public const string WC_CATEGORY_STYLES = "Styles";
         
-        public readonly string WC_MSG_NUMERIC_VALUE = global::JalveTix.VisualEvolutionLibrary.I18n.Localizer.GetString("exWC_MSG_NUMERIC_VALUE");
+        public string WC_MSG_NUMERIC_VALUE { get { return global::JalveTix.VisualEvolutionLibrary.I18n.Localizer.GetString("exWC_MSG_NUMERIC_VALUE"); } }
         
-        public readonly string WC_MSG_NOT_SELECTED_VALUE = global::JalveTix.VisualEvolutionLibrary.I18n.Localizer.GetString("exWC_MSG_NOT_SELECTED_VALUE");
+        public string WC_MSG_NOT_SELECTED_VALUE { get { return global::JalveTix.VisualEvolutionLibrary.I18n.Localizer.GetString("exWC_MSG_NOT_SELECTED_VALUE"); } }
         
-        public readonly string WC_DB_ERROR = global::JalveTix.VisualEvolutionLibrary.I18n.Localizer.GetString("exWC_DB_ERROR");
+        public string WC_DB_ERROR { get { return global::JalveTix.VisualEvolutionLibrary.I18n.Localizer.GetString("exWC_DB_ERROR"); } }
         
-        public readonly string WC_MSG_NO_BLANK_VALUE = global::JalveTix.VisualEvolutionLibrary.I18n.Localizer.GetString("exWC_MSG_NO_BLANK_VALUE");
+        public string WC_MSG_NO_BLANK_VALUE { get { return global::JalveTix.VisualEvolutionLibrary.I18n.Localizer.GetString("exWC_MSG_NO_BLANK_VALUE"); } }
         
-        public readonly string WC_NO_DATA = global::JalveTix.VisualEvolutionLibrary.I18n.Localizer.GetString("exWC_NO_DATA");
+        public string WC_NO_DATA { get { return global::JalveTix.VisualEvolutionLibrary.I18n.Localizer.GetString("exWC_NO_DATA"); } }
         
-        public readonly string WC_MSG_NO_MAX_LEN = global::JalveTix.VisualEvolutionLibrary.I18n.Localizer.GetString("exWC_MSG_NO_MAX_LEN");
+        public string WC_MSG_NO_MAX_LEN { get { return global::JalveTix.VisualEvolutionLibrary.I18n.Localizer.GetString("exWC_MSG_NO_MAX_LEN"); } }
         
-        public readonly string WC_MSG_NO_MAX_LEN_KEY = global::JalveTix.VisualEvolutionLibrary.I18n.Localizer.GetString("exWC_MSG_NO_MAX_LEN_KEY");
+        public string WC_MSG_NO_MAX_LEN_KEY { get { return global::JalveTix.VisualEvolutionLibrary.I18n.Localizer.GetString("exWC_MSG_NO_MAX_LEN_KEY"); } }
         
-        public readonly string WC_MSG_DOC_NOT_AVAILABLE = global::JalveTix.VisualEvolutionLibrary.I18n.Localizer.GetString("exWC_MSG_DOC_NOT_AVAILABLE");
+        public string WC_MSG_DOC_NOT_AVAILABLE { get { return global::JalveTix.VisualEvolutionLibrary.I18n.Localizer.GetString("exWC_MSG_DOC_NOT_AVAILABLE"); } }
         
-        public readonly string WC_MSG_LOAD_CONTROL = global::JalveTix.VisualEvolutionLibrary.I18n.Localizer.GetString("exWC_MSG_LOAD_CONTROL");
+        public string WC_MSG_LOAD_CONTROL { get { return global::JalveTix.VisualEvolutionLibrary.I18n.Localizer.GetString("exWC_MSG_LOAD_CONTROL"); } }
         
-        public readonly string WC_MSG_DATE_FORMAT_ERROR = global::JalveTix.VisualEvolutionLibrary.I18n.Localizer.GetString("exWC_MSG_DATE_FORMAT_ERROR");
+        public string WC_MSG_DATE_FORMAT_ERROR { get { return global::JalveTix.VisualEvolutionLibrary.I18n.Localizer.GetString("exWC_MSG_DATE_FORMAT_ERROR"); } }
         
-        public readonly string WC_DEST = global::JalveTix.VisualEvolutionLibrary.I18n.Localizer.GetString("exWC_DEST");
+        public string WC_DEST { get { return global::JalveTix.VisualEvolutionLibrary.I18n.Localizer.GetString("exWC_DEST"); } }
         
-        public readonly string WC_ORIG = global::JalveTix.VisualEvolutionLibrary.I18n.Localizer.GetString("exWC_ORIG");
+        public string WC_ORIG { get { return global::JalveTix.VisualEvolutionLibrary.I18n.Localizer.GetString("exWC_ORIG"); } }
         
-        public readonly string WC_SUBJECT = global::JalveTix.VisualEvolutionLibrary.I18n.Localizer.GetString("exWC_SUBJECT");
+        public string WC_SUBJECT { get { return global::JalveTix.VisualEvolutionLibrary.I18n.Localizer.GetString("exWC_SUBJECT"); } }
         
-        public readonly string WC_DATE = global::JalveTix.VisualEvolutionLibrary.I18n.Localizer.GetString("exWC_DATE");
+        public string WC_DATE { get { return global::JalveTix.VisualEvolutionLibrary.I18n.Localizer.GetString("exWC_DATE"); } }
         
-        public readonly string WC_MSG_PROP_NOT_FOUND = global::JalveTix.VisualEvolutionLibrary.I18n.Localizer.GetString("exWC_MSG_PROP_NOT_FOUND");
+        public string WC_MSG_PROP_NOT_FOUND { get { return global::JalveTix.VisualEvolutionLibrary.I18n.Localizer.GetString("exWC_MSG_PROP_NOT_FOUND"); } }
         
-        public readonly string WC_MSG_NO_MAX_LEN_EXPRESSION = global::JalveTix.VisualEvolutionLibrary.I18n.Localizer.GetString("exWC_MSG_NO_MAX_LEN_EXPRESSION");
+        public string WC_MSG_NO_MAX_LEN_EXPRESSION { get { return global::JalveTix.VisualEvolutionLibrary.I18n.Localizer.GetString("exWC_MSG_NO_MAX_LEN_EXPRESSION"); } }
         
-        public readonly string WC_MSG_NO_MAX_LEN_EXPRESSION_2 = global::JalveTix.VisualEvolutionLibrary.I18n.Localizer.GetString("exWC_MSG_NO_MAX_LEN_EXPRESSION_2");
+        public string WC_MSG_NO_MAX_LEN_EXPRESSION_2 { get { return global::JalveTix.VisualEvolutionLibrary.I18n.Localizer.GetString("exWC_MSG_NO_MAX_LEN_EXPRESSION_2"); } }
         
-        public readonly string WC_FORMAT_APPLICATION_VALUE = global::JalveTix.VisualEvolutionLibrary.I18n.Localizer.GetString("exWC_FORMAT_APPLICATION_VALUE");
+        public string WC_FORMAT_APPLICATION_VALUE { get { return global::JalveTix.VisualEvolutionLibrary.I18n.Localizer.GetString("exWC_FORMAT_APPLICATION_VALUE"); } }
     }
 }
