@@ -44,6 +44,9 @@ public class DesignerTests
         var goTo = new GoTo_Button();
         Edit(new GoTo_ButtonActions(goTo), goTo, "Destination", "~/Next.aspx");
         Edit(new GoTo_ButtonActions(goTo), goTo, "Text", "Siguiente");
+        var styled = new GoTo_Button { CssClass = "btn-link" };
+        new GoTo_ButtonActions(styled);
+        Assert.Equal(new[] { "btn btn-primary", "btn-link" }, new[] { goTo.CssClass, styled.CssClass });
         var irA = new IrA_Button();
         Edit(new IrA_ButtonActions(irA), irA, "Destino", "~/Siguiente.aspx");
         Assert.Equal("~/Siguiente.aspx", irA.Destination);

@@ -139,9 +139,10 @@ namespace JalveTix.VisualEvolutionLibrary
                 {
                     _designerActionLists = new DesignerActionListCollection();
                     var component = (CallDisposition_Button)Component;
-                    // The CSS class is reapplied the first time the action lists are built,
-                    // matching the toolbox markup.
-                    component.CssClass = "btn btn_callDisposition_Button";
+                    // A control with no CSS class gets the toolbox markup's class the first time
+                    // the action lists are built, through its property so the designer records it.
+                    if (component.CssClass.Length == 0)
+                        TypeDescriptor.GetProperties(component)["CssClass"].SetValue(component, "btn btn_callDisposition_Button");
                     _designerActionLists.Add(new CallDisposition_ButtonActions(component));
                 }
                 return _designerActionLists;

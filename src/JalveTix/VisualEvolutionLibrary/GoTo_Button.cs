@@ -114,9 +114,10 @@ namespace JalveTix.VisualEvolutionLibrary
         private GoTo_Button _control;
         public GoTo_ButtonActions(GoTo_Button component) : base(component)
         {
-            // Building the action list in the designer overwrites any CssClass already set on the
-            // control with "btn btn-primary".
-            component.CssClass = "btn btn-primary";
+            // Building the action list in the designer gives a control with no CssClass the
+            // "btn btn-primary" class, through its property so the designer records it.
+            if (component.CssClass.Length == 0)
+                TypeDescriptor.GetProperties(component)["CssClass"].SetValue(component, "btn btn-primary");
             _control = component;
         }
 
