@@ -123,6 +123,8 @@ public class DocumentTests
         Assert.Equal("No resource requested available!", Handle("IdDocument=10").Body);
         Assert.Equal("No document to download", Handle("IdDocument=19&resource=inline").Body);
         Assert.Equal("No document to download", Handle("IdDocument=19&resource=html").Body);
+        new TestStore();
+        Assert.Equal("No document to download", Handle("resource=inline").Body);
     }
 
     /// <summary>Runs the download handler in-process for one query, as the site's registration does.</summary>

@@ -454,11 +454,11 @@ namespace JalveTix.VisualEvolutionLibrary.HttpHandler
             }
             else
             {
-                document = JalveTix.EvolutionLibrary.Gestion.Transaccion.ContactoInicial.Document;
+                document = JalveTix.EvolutionLibrary.Gestion.Transaccion.ContactoInicial?.Document;
 
                 try
                 {
-                    document.Load(true);
+                    document?.Load(true);
                 }
                 catch (Exception ex)
                 {
