@@ -38,6 +38,15 @@ public class DocumentTests
     }
 
     [Fact]
+    public void SummaryWithoutAnInitialContactShowsItsError()
+    {
+        new TestStore();
+        string html = new WebHost().Get((page, form) => form.Controls.Add(new Documento_Summary { ID = "Resumen" }));
+
+        Assert.Contains(">Error al cargar el documento Error al cargar el documento inicial.</span>", html);
+    }
+
+    [Fact]
     public void OpenButtonSendsTheBrowserToTheHandlerForTheDocumentsBytes()
     {
         Store();

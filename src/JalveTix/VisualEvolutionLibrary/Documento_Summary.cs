@@ -270,8 +270,8 @@ namespace JalveTix.VisualEvolutionLibrary
         if (IdDocument == -1)
         {
           // Falls back to the document of the initial contact of the current transaction.
-          document = contact.Document;
-          document.Load(false);
+          document = contact?.Document;
+          document?.Load(false);
 
           // Outside design mode a missing contact, a missing document or an id of 0 or less counts
           // as a load failure and takes the error path.
@@ -329,10 +329,10 @@ namespace JalveTix.VisualEvolutionLibrary
 
         if (MostrarCabeceras)
         {
-          AgregarValor("SubenlaceN", contact.Origen);
-          AgregarValor("RemitenteN", contact.Destino);
+          AgregarValor("SubenlaceN", contact?.Origen);
+          AgregarValor("RemitenteN", contact?.Destino);
           AgregarValor("AsuntoN", string.Empty);
-          AgregarValor("CanalN", contact.CanalString);
+          AgregarValor("CanalN", contact?.CanalString);
           AgregarValor("FechaN", "FechaV");
         }
 
