@@ -69,6 +69,23 @@ public class DocumentTests
     }
 
     [Fact]
+    public void OpenButtonsForAGivenDocumentAreEnabledWhenItHasContentWhateverTheContact()
+    {
+        new TestStore().Write("documents/10.txt", "MimeType=application/pdf\n").Write("documents/10.content", "%PDF").Write("documents/13.txt", "MimeType=text/plain\n");
+        string html = new WebHost().Get((page, form) =>
+        {
+            form.Controls.Add(new Document_OpenButton { ID = "Open", IdDocument = 10 });
+            form.Controls.Add(new Documento_OpenButton { ID = "Abrir", IdDocument = 10 });
+            form.Controls.Add(new Document_OpenButton { ID = "OpenEmpty", IdDocument = 13 });
+            form.Controls.Add(new Documento_OpenButton { ID = "AbrirEmpty", IdDocument = 13 });
+        });
+
+        Assert.DoesNotMatch("name=\"(Open|Abrir)\"[^>]*disabled", html);
+        Assert.Matches("name=\"OpenEmpty\"[^>]*disabled=\"disabled\"", html);
+        Assert.Matches("name=\"AbrirEmpty\"[^>]*disabled=\"disabled\"", html);
+    }
+
+    [Fact]
     public void TreatedButtonOffersTheOppositeStateAndAClickSavesIt()
     {
         TestStore store = Store();

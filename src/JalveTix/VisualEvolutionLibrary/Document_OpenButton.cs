@@ -111,13 +111,13 @@ namespace JalveTix.VisualEvolutionLibrary
                     documentTMP = new EvolutionLibrary.Models.Document(IdDocument, "DataSheet.aspx");
                     documentTMP.Load(false);
 
-                    if (!DesignMode && documentTMP.IdDocument <= 0 && documentTMP.ContentLen <= 0)
+                    if (!DesignMode && (documentTMP.IdDocument <= 0 || documentTMP.ContentLen <= 0))
                     {
                         throw new Exception(I18n.Localizer.GetString("OpenDocument_NoExists"));
                     }
                 }
 
-                EvolutionLibrary.Gestion.Transaccion.ContactoInicial.Document.Load(false);
+                EvolutionLibrary.Gestion.Transaccion.ContactoInicial?.Document?.Load(false);
 
                 // Any exception thrown while loading or checking the document disables the button
                 // and shows the not-found message as its tooltip.

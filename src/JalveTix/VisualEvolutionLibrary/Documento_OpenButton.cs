@@ -164,15 +164,14 @@ namespace JalveTix.VisualEvolutionLibrary
 
                     _document.Load(false);
 
-                    // Fails only when both the number and the content length are 0 or less; a
-                    // document with either one positive passes.
-                    if (!DesignMode && _document.IdDocument <= 0 && _document.ContentLen <= 0)
+                    // Fails when the number or the content length is 0 or less, as in the other
+                    // branch.
+                    if (!DesignMode && (_document.IdDocument <= 0 || _document.ContentLen <= 0))
                         throw new Exception(Properties.Resources.documentNotLoaded);
                 }
 
-                // Loads the initial contact's document again in both branches; if this throws, the
-                // button is disabled even when the explicit document loaded.
-                JalveTix.EvolutionLibrary.Gestion.Transaccion.ContactoInicial.Document.Load(false);
+                // Loads the initial contact's document again in both branches, when there is one.
+                JalveTix.EvolutionLibrary.Gestion.Transaccion.ContactoInicial?.Document?.Load(false);
                 Enabled = true;
             }
             catch (Exception)
