@@ -69,6 +69,24 @@ public class DocumentTests
     }
 
     [Fact]
+    public void OpenButtonsInInternetExplorerSendTheBrowserStraightToTheHandler()
+    {
+        Store();
+        var host = new WebHost { UserAgent = "Mozilla/4.0 (compatible; MSIE 8.0; Windows NT 6.1)" };
+        Action<System.Web.UI.Page, System.Web.UI.Control> build = (page, form) =>
+        {
+            form.Controls.Add(new Document_OpenButton { ID = "Open" });
+            form.Controls.Add(new Documento_OpenButton { ID = "Abrir" });
+        };
+        string html = host.Get(build);
+        Assert.Contains("window.location.href = &#39;/HttpHandler/DownloadHandler.ashx?IdDocument=10&amp;resource=inline&#39;", html);
+        Assert.Contains("window.location =&#39;/DownloadHandler.ashx?IdDocument=10&amp;resource=inline&#39;", html);
+
+        new TestStore();
+        Assert.Matches("name=\"Open\"[^>]*disabled=\"disabled\"[\\s\\S]*name=\"Abrir\"[^>]*disabled=\"disabled\"", host.Get(build));
+    }
+
+    [Fact]
     public void OpenButtonsForAGivenDocumentAreEnabledWhenItHasContentWhateverTheContact()
     {
         new TestStore().Write("documents/10.txt", "MimeType=application/pdf\n").Write("documents/10.content", "%PDF").Write("documents/13.txt", "MimeType=text/plain\n");

@@ -49,6 +49,9 @@ internal sealed class WebHost
 
     public string Html { get; private set; }
 
+    /// <summary>The browser's User-Agent header on the requests that follow; none when null.</summary>
+    public string UserAgent { get; set; }
+
     /// <summary>Serves a page whose form holds the controls that <paramref name="build"/> adds.</summary>
     public string Get(Action<Page, Control> build, string query = "")
     {
@@ -75,7 +78,7 @@ internal sealed class WebHost
         Thread.CurrentThread.CurrentUICulture = new CultureInfo("es");
         Thread.CurrentThread.CurrentCulture = new CultureInfo("es-ES");
         var output = new StringWriter();
-        Context = new HttpContext(new Request("Default.aspx", query, output, form));
+        Context = new HttpContext(new Request("Default.aspx", query, output, form) { UserAgent = UserAgent });
         HttpContext.Current = Context;
         SessionStateUtility.AddHttpSessionStateToContext(Context, new HttpSessionStateContainer("tests", sessionItems,
             new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
@@ -108,6 +111,8 @@ internal sealed class WebHost
     {
         private readonly byte[] body;
 
+        public string UserAgent;
+
         public Request(string page, string query, TextWriter output, string form) : base(page, query, output)
         {
             body = form == null ? null : Encoding.UTF8.GetBytes(form);
@@ -122,6 +127,7 @@ internal sealed class WebHost
         {
             if (body != null && index == HeaderContentType) return "application/x-www-form-urlencoded";
             if (body != null && index == HeaderContentLength) return body.Length.ToString();
+            if (index == HeaderUserAgent) return UserAgent;
             return base.GetKnownRequestHeader(index);
         }
 

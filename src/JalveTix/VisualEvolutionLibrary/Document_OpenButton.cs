@@ -74,10 +74,11 @@ namespace JalveTix.VisualEvolutionLibrary
                 if (System.Web.HttpContext.Current.Request.Browser.Browser == "IE" || System.Web.HttpContext.Current.Request.Browser.Browser == "InternetExplorer")
                 {
                     writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Type, "button");
-                    String baseUrl = System.Web.VirtualPathUtility.ToAppRelative("~/HttpHandler/DownloadHandler.ashx");
+                    String baseUrl = System.Web.VirtualPathUtility.ToAbsolute("~/HttpHandler/DownloadHandler.ashx");
                     // A positive IdDocument wins; otherwise the initial contact's document ID is
-                    // used, e.g. IdDocument -1 with contact document 42 gives IdDocument=42.
-                    Int64 iIdDocument = IdDocument > 0 ? IdDocument : EvolutionLibrary.Gestion.Transaccion.ContactoInicial.Document.IdDocument;
+                    // used, e.g. IdDocument -1 with contact document 42 gives IdDocument=42, and -1
+                    // without one.
+                    Int64 iIdDocument = IdDocument > 0 ? IdDocument : EvolutionLibrary.Gestion.Transaccion.ContactoInicial?.Document?.IdDocument ?? -1;
                     writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Onclick, "javascript:window.location.href = '" + baseUrl + "?IdDocument=" + iIdDocument.ToString() + "&resource=inline';");
                 }
             }

@@ -124,8 +124,8 @@ namespace JalveTix.VisualEvolutionLibrary
                     // si venia algo antes lo pisamos con eso.
                     string handlerUrl = VirtualPathUtility.ToAbsolute("~/DownloadHandler.ashx");
                     // Any number of 0 or less falls back to the initial contact's document, so -1
-                    // never reaches the URL here.
-                    long iddoc = IdDocument > 0 ? IdDocument : JalveTix.EvolutionLibrary.Gestion.Transaccion.ContactoInicial.Document.IdDocument;
+                    // reaches the URL here only when there is none.
+                    long iddoc = IdDocument > 0 ? IdDocument : JalveTix.EvolutionLibrary.Gestion.Transaccion.ContactoInicial?.Document?.IdDocument ?? -1;
                     // This onclick replaces any onclick set earlier on the control.
                     writer.AddAttribute(HtmlTextWriterAttribute.Onclick, "window.location ='" + handlerUrl + "?IdDocument=" + iddoc.ToString() + "&resource=inline';");
                 }
