@@ -38,12 +38,23 @@ public class DocumentTests
     }
 
     [Fact]
-    public void SummaryWithoutAnInitialContactShowsItsError()
+    public void SummariesShowTheirLoadErrorInTheirOwnLabel()
     {
-        new TestStore();
-        string html = new WebHost().Get((page, form) => form.Controls.Add(new Documento_Summary { ID = "Resumen" }));
+        TestStore store = Store();
+        var host = new WebHost();
+        Action<System.Web.UI.Page, System.Web.UI.Control> build = (page, form) =>
+        {
+            form.Controls.Add(new Document_Summary { ID = "Summary" });
+            form.Controls.Add(new Documento_Summary { ID = "Resumen" });
+        };
+        host.Get(build);
+        store.Write("contacts/10.txt", "IdDocumento=19\n");
+        string html = host.Post(build);
+        Assert.Contains("<span style=\"font-style:italic;\">Se han producido errores: No se ha encontrado el documento.</span>", html);
+        Assert.Contains("<span style=\"font-style:italic;\">Error al cargar el documento Error al cargar el documento inicial.</span>", html);
 
-        Assert.Contains(">Error al cargar el documento Error al cargar el documento inicial.</span>", html);
+        new TestStore();
+        Assert.Contains("<span style=\"font-style:italic;\">Error al cargar el documento Error al cargar el documento inicial.</span>", new WebHost().Get(build));
     }
 
     [Fact]

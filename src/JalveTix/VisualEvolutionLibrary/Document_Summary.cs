@@ -722,11 +722,8 @@ namespace JalveTix.VisualEvolutionLibrary
 
 
                 LabelError.Text = string.Empty;
+                // Hidden, the error label keeps its place among the children for the postback.
                 LabelError.Visible = false;
-                // On success the error label is taken out of the tree. Only CreateChildControls
-                // adds it back, so a later failure in the same control instance shows no message
-                // unless the child controls are rebuilt.
-                Controls.Remove(LabelError);
             }
             catch (Exception ex)
             {

@@ -314,11 +314,8 @@ namespace JalveTix.VisualEvolutionLibrary
         }
 
         this.lblError.Text = string.Empty;
+        // Hidden, the error label keeps its place among the children for the postback.
         this.lblError.Visible = false;
-
-        // After a successful load the error label is taken out of the tree, so it does not render
-        // at all.
-        Controls.Remove(lblError);
       }
       catch (Exception ex)
       {
