@@ -19,9 +19,10 @@ namespace JalveTix.VisualEvolutionLibrary
                     actionLists.AddRange(base.ActionLists);
 
                     Document_OpenButton control = (Document_OpenButton)Component;
-                    // Runs when the action list is first built in the designer and overwrites any
-                    // CssClass set on the control.
-                    control.CssClass = "btn_fontsize";
+                    // Runs when the action list is first built in the designer and gives a control
+                    // with no CssClass its default one.
+                    if (String.IsNullOrEmpty(control.CssClass))
+                        control.CssClass = "btn_fontsize";
 
                     actionLists.Add(
                         new Document_OpenButtonActions(control));

@@ -25,13 +25,17 @@ namespace JalveTix.VisualEvolutionLibrary
         public Document_SummaryActions(Document_SummaryDesigner controlDesigner)
             : base(controlDesigner.Component)
         {
-            // Building this list also overwrites the control's CSS classes with fixed values, so
-            // any class set by hand is lost the first time the task panel is created.
+            // Building this list also gives each of the control's CSS classes that is not set its
+            // default value; a class set by hand stays.
             _control = ((Document_Summary)(controlDesigner.Component));
-            _control.CssClass = "btn";
-            _control.LabelStyle.CssClass = "grdetallecampo";
-            _control.ValueStyle.CssClass = "grdetallevalor";
-            _control.ControlStyle.CssClass = "btn";
+            if (string.IsNullOrEmpty(_control.CssClass))
+                _control.CssClass = "btn";
+            if (string.IsNullOrEmpty(_control.LabelStyle.CssClass))
+                _control.LabelStyle.CssClass = "grdetallecampo";
+            if (string.IsNullOrEmpty(_control.ValueStyle.CssClass))
+                _control.ValueStyle.CssClass = "grdetallevalor";
+            if (string.IsNullOrEmpty(_control.ControlStyle.CssClass))
+                _control.ControlStyle.CssClass = "btn";
             _designer = controlDesigner;
         }
 

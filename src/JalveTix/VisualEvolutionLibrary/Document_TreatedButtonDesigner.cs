@@ -82,8 +82,8 @@ namespace JalveTix.VisualEvolutionLibrary
 
 
         /// <summary>
-        /// Built once and cached. The first time it is built, the button's CssClass is reset to
-        /// "btn", which replaces the "btn document_TreatedButton" value from the toolbox markup.
+        /// Built once and cached. The first time it is built, a button with no CssClass gets "btn";
+        /// a class already set, such as "btn document_TreatedButton" from the toolbox markup, stays.
         /// </summary>
         public override DesignerActionListCollection ActionLists
         {
@@ -95,7 +95,8 @@ namespace JalveTix.VisualEvolutionLibrary
                     _actionLists.AddRange(base.ActionLists);
                     Document_TreatedButton control = ((Document_TreatedButton)(this.Component));
                     
-                    control.CssClass = "btn";
+                    if (string.IsNullOrEmpty(control.CssClass))
+                        control.CssClass = "btn";
                     _actionLists.Add(new Document_TreatedButtonActions(control));
                 }
                 return _actionLists;
