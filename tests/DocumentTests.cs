@@ -38,6 +38,15 @@ public class DocumentTests
     }
 
     [Fact]
+    public void SummaryOfAGivenDocumentReadsItUnderItsWholeId()
+    {
+        Store().Write("documents/3000000000.txt", "Subject=Queja\n").Write("documents/3000000000.content", "texto");
+        string html = new WebHost().Get((page, form) => form.Controls.Add(new Document_Summary { ID = "Summary", IdDocument = 3000000000 }));
+
+        Assert.Contains(">Queja<", html);
+    }
+
+    [Fact]
     public void SummariesShowTheirLoadErrorInTheirOwnLabel()
     {
         TestStore store = Store();

@@ -694,7 +694,7 @@ namespace JalveTix.VisualEvolutionLibrary
                 if (IdDocument == -1)
                     documento = c.Document;
                 else
-                    documento = new Document((int)IdDocument);
+                    documento = new Document(IdDocument);
 
                 // Load runs before the existence check because the check below reads
                 // documento.IdDocument, which is only known after loading.
