@@ -133,10 +133,10 @@ namespace JalveTix.VisualEvolutionLibrary
 
         protected void OpenDocument_Sync()
         {
-            EvolutionLibrary.Models.Document documentTMP = EvolutionLibrary.Gestion.Transaccion.ContactoInicial.Document;
+            EvolutionLibrary.Models.Document documentTMP = EvolutionLibrary.Gestion.Transaccion.ContactoInicial?.Document;
             try
             {
-                documentTMP.Load(true);
+                documentTMP?.Load(true);
             }
             catch (Exception ex)
             {

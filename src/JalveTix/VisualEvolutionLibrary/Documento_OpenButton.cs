@@ -189,12 +189,12 @@ namespace JalveTix.VisualEvolutionLibrary
         protected void OpenDocument_Sync()
         {
             string documentName;
-            Document _document = JalveTix.EvolutionLibrary.Gestion.Transaccion.ContactoInicial.Document;
+            Document _document = JalveTix.EvolutionLibrary.Gestion.Transaccion.ContactoInicial?.Document;
 
             try
             {
                 // Load(true) here, while OnPreRender uses Load(false).
-                _document.Load(true);
+                _document?.Load(true);
             }
             catch (Exception _load_e)
             {
