@@ -38,6 +38,35 @@ public class DocumentTests
     }
 
     [Fact]
+    public void SummaryOfAGivenDocumentReadsItUnderItsWholeId()
+    {
+        Store().Write("documents/3000000000.txt", "Subject=Queja\n").Write("documents/3000000000.content", "texto");
+        string html = new WebHost().Get((page, form) => form.Controls.Add(new Document_Summary { ID = "Summary", IdDocument = 3000000000 }));
+
+        Assert.Contains(">Queja<", html);
+    }
+
+    [Fact]
+    public void SummariesShowTheirLoadErrorInTheirOwnLabel()
+    {
+        TestStore store = Store();
+        var host = new WebHost();
+        Action<System.Web.UI.Page, System.Web.UI.Control> build = (page, form) =>
+        {
+            form.Controls.Add(new Document_Summary { ID = "Summary" });
+            form.Controls.Add(new Documento_Summary { ID = "Resumen" });
+        };
+        host.Get(build);
+        store.Write("contacts/10.txt", "IdDocumento=19\n");
+        string html = host.Post(build);
+        Assert.Contains("<span style=\"font-style:italic;\">Se han producido errores: No se ha encontrado el documento.</span>", html);
+        Assert.Contains("<span style=\"font-style:italic;\">Error al cargar el documento Error al cargar el documento inicial.</span>", html);
+
+        new TestStore();
+        Assert.Contains("<span style=\"font-style:italic;\">Error al cargar el documento Error al cargar el documento inicial.</span>", new WebHost().Get(build));
+    }
+
+    [Fact]
     public void OpenButtonSendsTheBrowserToTheHandlerForTheDocumentsBytes()
     {
         Store();
@@ -57,6 +86,41 @@ public class DocumentTests
         Assert.Equal("%PDF-1.4 informe", response.Body);
         Assert.Contains("Content-Disposition: attachment; filename*=UTF-8''informe.pdf", response.Headers);
         Assert.Contains("Content-Type: application/pdf", response.Headers);
+    }
+
+    [Fact]
+    public void OpenButtonsInInternetExplorerSendTheBrowserStraightToTheHandler()
+    {
+        Store();
+        var host = new WebHost { UserAgent = "Mozilla/4.0 (compatible; MSIE 8.0; Windows NT 6.1)" };
+        Action<System.Web.UI.Page, System.Web.UI.Control> build = (page, form) =>
+        {
+            form.Controls.Add(new Document_OpenButton { ID = "Open" });
+            form.Controls.Add(new Documento_OpenButton { ID = "Abrir" });
+        };
+        string html = host.Get(build);
+        Assert.Contains("window.location.href = &#39;/HttpHandler/DownloadHandler.ashx?IdDocument=10&amp;resource=inline&#39;", html);
+        Assert.Contains("window.location =&#39;/DownloadHandler.ashx?IdDocument=10&amp;resource=inline&#39;", html);
+
+        new TestStore();
+        Assert.Matches("name=\"Open\"[^>]*disabled=\"disabled\"[\\s\\S]*name=\"Abrir\"[^>]*disabled=\"disabled\"", host.Get(build));
+    }
+
+    [Fact]
+    public void OpenButtonsForAGivenDocumentAreEnabledWhenItHasContentWhateverTheContact()
+    {
+        new TestStore().Write("documents/10.txt", "MimeType=application/pdf\n").Write("documents/10.content", "%PDF").Write("documents/13.txt", "MimeType=text/plain\n");
+        string html = new WebHost().Get((page, form) =>
+        {
+            form.Controls.Add(new Document_OpenButton { ID = "Open", IdDocument = 10 });
+            form.Controls.Add(new Documento_OpenButton { ID = "Abrir", IdDocument = 10 });
+            form.Controls.Add(new Document_OpenButton { ID = "OpenEmpty", IdDocument = 13 });
+            form.Controls.Add(new Documento_OpenButton { ID = "AbrirEmpty", IdDocument = 13 });
+        });
+
+        Assert.DoesNotMatch("name=\"(Open|Abrir)\"[^>]*disabled", html);
+        Assert.Matches("name=\"OpenEmpty\"[^>]*disabled=\"disabled\"", html);
+        Assert.Matches("name=\"AbrirEmpty\"[^>]*disabled=\"disabled\"", html);
     }
 
     [Fact]
@@ -123,6 +187,8 @@ public class DocumentTests
         Assert.Equal("No resource requested available!", Handle("IdDocument=10").Body);
         Assert.Equal("No document to download", Handle("IdDocument=19&resource=inline").Body);
         Assert.Equal("No document to download", Handle("IdDocument=19&resource=html").Body);
+        new TestStore();
+        Assert.Equal("No document to download", Handle("resource=inline").Body);
     }
 
     /// <summary>Runs the download handler in-process for one query, as the site's registration does.</summary>

@@ -124,8 +124,8 @@ namespace JalveTix.VisualEvolutionLibrary
                     // si venia algo antes lo pisamos con eso.
                     string handlerUrl = VirtualPathUtility.ToAbsolute("~/DownloadHandler.ashx");
                     // Any number of 0 or less falls back to the initial contact's document, so -1
-                    // never reaches the URL here.
-                    long iddoc = IdDocument > 0 ? IdDocument : JalveTix.EvolutionLibrary.Gestion.Transaccion.ContactoInicial.Document.IdDocument;
+                    // reaches the URL here only when there is none.
+                    long iddoc = IdDocument > 0 ? IdDocument : JalveTix.EvolutionLibrary.Gestion.Transaccion.ContactoInicial?.Document?.IdDocument ?? -1;
                     // This onclick replaces any onclick set earlier on the control.
                     writer.AddAttribute(HtmlTextWriterAttribute.Onclick, "window.location ='" + handlerUrl + "?IdDocument=" + iddoc.ToString() + "&resource=inline';");
                 }
@@ -164,15 +164,14 @@ namespace JalveTix.VisualEvolutionLibrary
 
                     _document.Load(false);
 
-                    // Fails only when both the number and the content length are 0 or less; a
-                    // document with either one positive passes.
-                    if (!DesignMode && _document.IdDocument <= 0 && _document.ContentLen <= 0)
+                    // Fails when the number or the content length is 0 or less, as in the other
+                    // branch.
+                    if (!DesignMode && (_document.IdDocument <= 0 || _document.ContentLen <= 0))
                         throw new Exception(Properties.Resources.documentNotLoaded);
                 }
 
-                // Loads the initial contact's document again in both branches; if this throws, the
-                // button is disabled even when the explicit document loaded.
-                JalveTix.EvolutionLibrary.Gestion.Transaccion.ContactoInicial.Document.Load(false);
+                // Loads the initial contact's document again in both branches, when there is one.
+                JalveTix.EvolutionLibrary.Gestion.Transaccion.ContactoInicial?.Document?.Load(false);
                 Enabled = true;
             }
             catch (Exception)
@@ -190,12 +189,12 @@ namespace JalveTix.VisualEvolutionLibrary
         protected void OpenDocument_Sync()
         {
             string documentName;
-            Document _document = JalveTix.EvolutionLibrary.Gestion.Transaccion.ContactoInicial.Document;
+            Document _document = JalveTix.EvolutionLibrary.Gestion.Transaccion.ContactoInicial?.Document;
 
             try
             {
                 // Load(true) here, while OnPreRender uses Load(false).
-                _document.Load(true);
+                _document?.Load(true);
             }
             catch (Exception _load_e)
             {
