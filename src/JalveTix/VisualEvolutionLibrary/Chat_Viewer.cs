@@ -765,7 +765,7 @@ namespace JalveTix.VisualEvolutionLibrary
 
 		private StringBuilder AppendMediaScript(StringBuilder script, string dialogId, string mimeType, string elementId)
 		{
-			script.AppendFormat(ResourceDecoder.DecodeString(-507855012), ToScriptId(dialogId), mimeType, elementId);
+			script.AppendFormat(ResourceDecoder.DecodeString(-507855012), ToScriptId(dialogId), HttpUtility.JavaScriptStringEncode(mimeType), elementId);
 			return script;
 		}
 
