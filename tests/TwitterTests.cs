@@ -1,4 +1,6 @@
+using System.Text;
 using System.Text.RegularExpressions;
+using System.Web;
 using System.Web.UI;
 using JalveTix.VisualEvolutionLibrary;
 using Xunit;
@@ -25,6 +27,8 @@ public class TwitterTests
         {
             var twitter = new Twitter { ID = "tw" };
             twitter.Editor.TwitterTokens.AccessToken = accessToken;
+            twitter.Editor.TwitterTokens.ConsumerSecret = "consumer-secret";
+            twitter.Editor.TwitterTokens.AccessTokenSecret = "access-secret";
             form.Controls.Add(twitter);
         };
     }
@@ -51,6 +55,9 @@ public class TwitterTests
         foreach (string button in new[] { "replyButton\" value=\"Responder\"", "dmButton", "rtButton", "fvButton\" value=\"Fv\"" })
             Assert.Contains("name=\"tw$" + button, html);
         Assert.DoesNotContain("<textarea", html);
+        string viewState = Encoding.UTF8.GetString(System.Convert.FromBase64String(HttpUtility.HtmlDecode(Regex.Match(html, "id=\"__VIEWSTATE\" value=\"([^\"]*)\"").Groups[1].Value)));
+        Assert.Contains("soporte-token", viewState);
+        Assert.DoesNotContain("secret", viewState);
     }
 
     [Theory]

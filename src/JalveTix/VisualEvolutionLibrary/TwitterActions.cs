@@ -531,8 +531,8 @@ namespace JalveTix.VisualEvolutionLibrary
 		/// <summary>
 		/// Before saving, the bag must hold all four tokens. If any key is missing or has changed,
 		/// the bag is cleared and all four are added again from the fields. While tracking,
-		/// re-adding marks each entry dirty, so the four values are always saved together and never
-		/// in part.
+		/// re-adding marks each entry dirty, so the key and the access token are always saved
+		/// together; the two secrets are never saved.
 		/// </summary>
 		object System.Web.UI.IStateManager.SaveViewState()
 		{
@@ -551,6 +551,10 @@ namespace JalveTix.VisualEvolutionLibrary
 				tokens.stateBag.Add(ResourceDecoder.DecodeString(-507885308), tokens.accessToken);
 				tokens.stateBag.Add(ResourceDecoder.DecodeString(-507885258), tokens.accessTokenSecret);
 			}
+			// The two secrets stay in the bag for this request but out of the saved state, which
+			// the browser receives; the page sets them again on every request.
+			tokens.stateBag.SetItemDirty(ResourceDecoder.DecodeString(-507885201), false);
+			tokens.stateBag.SetItemDirty(ResourceDecoder.DecodeString(-507885258), false);
 			return ((System.Web.UI.IStateManager)tokens.stateBag).SaveViewState();
 		}
 
