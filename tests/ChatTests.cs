@@ -73,11 +73,12 @@ public class ChatTests
         ChatStore(Hidden(-507860045) + "=dlg-30\n").Write("dialogs/dlg-30.json", "["
             + "{\"User\":\"" + Hidden(-507860452) + "\",\"Content\":\"Hola\"},"
             + "{\"User\":\"lucia\",\"Content\":\"Foto\",\"Attachments\":[{\"Type\":\"image/png\",\"FileName\":\"f.png\",\"Content\":\"https://example.com/f.png\"}]},"
+            + "{\"User\":\"lucia\",\"Content\":\"" + Hidden(-507862491) + "cerrar\"},"
             + "{\"User\":\"bot-" + Hidden(-507860452) + "\",\"Content\":\"Encuesta\"},"
             + "{\"User\":\"lucia\",\"Content\":\"5\",\"ContentFormat\":\"" + Hidden(-507862407) + "\"}]");
 
         string html = new WebHost().Get((page, form) => form.Controls.Add(new Chat_Viewer { ID = "viewer", ShowProperties = true }));
-        Assert.Contains(">" + Hidden(-507861572) + Hidden(-507862208) + Hidden(-507861360) + "</div>", html);
+        Assert.Contains(">" + Hidden(-507861572) + Hidden(-507862208) + Hidden(-507862208) + Hidden(-507861360) + "</div>", html);
         Assert.Contains(">dlg-30</span>", html);
 
         ChatStore(Hidden(-507866169) + "=chat-30\n" + Hidden(-507866124) + "=http://127.0.0.1:1/\n");

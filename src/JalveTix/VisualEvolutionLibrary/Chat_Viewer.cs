@@ -628,7 +628,7 @@ namespace JalveTix.VisualEvolutionLibrary
 			{
 				string[] separator = new string[] { ResourceDecoder.DecodeString(-507862491) };
 				string[] parts = message.Content.Split(separator, StringSplitOptions.None);
-				if (parts[1] == ResourceDecoder.DecodeString(-507862482))
+				if (parts.Length > 2 && parts[1] == ResourceDecoder.DecodeString(-507862482))
 				{
 					if (message.Attachments == null || !ListChecks.HasElements(message.Attachments))
 					{
@@ -646,7 +646,7 @@ namespace JalveTix.VisualEvolutionLibrary
 						return;
 					}
 				}
-				message.Content = string.IsNullOrEmpty(parts[2]) ? ResourceDecoder.DecodeString(-507862305) + HtmlText(parts[1]) + ResourceDecoder.DecodeString(-507862322) : HtmlText(parts[2]);
+				message.Content = parts.Length < 3 || string.IsNullOrEmpty(parts[2]) ? ResourceDecoder.DecodeString(-507862305) + HtmlText(parts[1]) + ResourceDecoder.DecodeString(-507862322) : HtmlText(parts[2]);
 			}
 		}
 
