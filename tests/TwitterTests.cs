@@ -21,11 +21,12 @@ public class TwitterTests
             .Write("documents/40.content", "{\"text\":\"" + Text + "\",\"entities\":{\"media\":[{\"media_url\":\"https://example.com/m.jpg\"}]}}");
     }
 
-    private static System.Action<Page, Control> Twitter(string accessToken = "soporte-token")
+    private static System.Action<Page, Control> Twitter(string accessToken = "soporte-token", long idDocument = -1)
     {
         return (page, form) =>
         {
             var twitter = new Twitter { ID = "tw" };
+            twitter.Viewer.IdDocument = idDocument;
             twitter.Editor.TwitterTokens.AccessToken = accessToken;
             twitter.Editor.TwitterTokens.ConsumerSecret = "consumer-secret";
             twitter.Editor.TwitterTokens.AccessTokenSecret = "access-secret";
@@ -33,12 +34,12 @@ public class TwitterTests
         };
     }
 
-    private static string Send(WebHost host, string button, string text, string accessToken = "soporte-token")
+    private static string Send(WebHost host, string button, string text, string accessToken = "soporte-token", long idDocument = -1)
     {
-        host.Get(Twitter(accessToken));
-        string html = host.Post(Twitter(accessToken), "tw$" + button + "=x");
+        host.Get(Twitter(accessToken, idDocument));
+        string html = host.Post(Twitter(accessToken, idDocument), "tw$" + button + "=x");
         string textBox = Regex.Match(html, "<textarea[^>]*name=\"([^\"]*)\"").Groups[1].Value;
-        return host.Post(Twitter(accessToken), textBox + "=" + text, Regex.Match(html, "name=\"(tw\\$[^\"]*btnSendButton)\"").Groups[1].Value + "=Enviar");
+        return host.Post(Twitter(accessToken, idDocument), textBox + "=" + text, Regex.Match(html, "name=\"(tw\\$[^\"]*btnSendButton)\"").Groups[1].Value + "=Enviar");
     }
 
     [Fact]
@@ -100,6 +101,23 @@ public class TwitterTests
         Assert.Contains("isFavorite=True", store.Read("documents/40.properties.txt"));
         Assert.Contains("name=\"tw$fvButton\" value=\"Fv\"", host.Post(Twitter(), "tw$fvButton=UnFv"));
         Assert.Contains("isFavorite=False", store.Read("documents/40.properties.txt"));
+    }
+
+    [Fact]
+    public void AViewerOnAnotherStoredTweetActsOnThatTweet()
+    {
+        TestStore store = TweetStore()
+            .Write("documents/42.txt", "MimeType=application/json\nSubject=Cita\n")
+            .Write("documents/42.properties.txt", "userId=33\nid_tweet=77\ndateSent=2024-05-04 09:00:00\nisFavorite=False\n")
+            .Write("documents/42.content", "{\"text\":\"Mirad\"}");
+        var host = new WebHost();
+        host.Get(Twitter(idDocument: 42));
+
+        host.Post(Twitter(idDocument: 42), "tw$fvButton=Fv");
+        Assert.Contains("isFavorite=True", store.Read("documents/42.properties.txt"));
+        Assert.Contains("isFavorite=False", store.Read("documents/40.properties.txt"));
+        Send(host, "rtButton", "Gracias", idDocument: 42);
+        Assert.Contains("https://twitter.com/33/status/77\n", store.Read("documents/43.properties.txt"));
     }
 
     [Fact]

@@ -562,9 +562,8 @@ namespace JalveTix.VisualEvolutionLibrary
         }
 
         protected void PrepareReplyMessage(  Object sender, EventArgs e)  {
-            // These preparations always use the initial contact document, even when the viewer
-            // displays another IdDocument.
-            Document _doc = ContactoInicial.Document;
+            // These preparations use the document that the viewer displays, as OnPreRender picks it.
+            Document _doc = _viewer.IdDocument == -1 ? ContactoInicial.Document : new Document(_viewer.IdDocument, "finalProcessListSelected");
             // Decimal.Parse throws if id_tweet is missing or not numeric. Decimal is used because
             // tweet ids exceed the int range.
             Editor.Editor.TwitterStatusId = Decimal.Parse(_doc.GetProperty("id_tweet"));
@@ -574,7 +573,7 @@ namespace JalveTix.VisualEvolutionLibrary
 
         protected void PrepareDMMessage(Object sender, EventArgs e)
         {
-            Document _doc = ContactoInicial.Document;
+            Document _doc = _viewer.IdDocument == -1 ? ContactoInicial.Document : new Document(_viewer.IdDocument, "finalProcessListSelected");
             Editor.Editor.TwitterStatusId = Decimal.Parse(_doc.GetProperty("id_tweet"));
             // A private message also needs the author's numeric user id as the recipient.
             Editor.Editor.SenderId = Decimal.Parse(_doc.GetProperty("userId"));
@@ -583,7 +582,7 @@ namespace JalveTix.VisualEvolutionLibrary
 
         protected void PrepareRTMessage(Object sender, EventArgs e)
         {
-            Document _doc = ContactoInicial.Document;
+            Document _doc = _viewer.IdDocument == -1 ? ContactoInicial.Document : new Document(_viewer.IdDocument, "finalProcessListSelected");
             Editor.Editor.TwitterStatusId = Decimal.Parse(_doc.GetProperty("id_tweet"));
             Editor.Editor.SendType = TwitterResponseType.RT;
             // The retweet link is built from the author's user id and the tweet id, for example
@@ -594,7 +593,7 @@ namespace JalveTix.VisualEvolutionLibrary
         protected void SendLikeUnlikeMessage(Object sender, EventArgs e)
         {
             
-                Document _doc = ContactoInicial.Document;
+                Document _doc = _viewer.IdDocument == -1 ? ContactoInicial.Document : new Document(_viewer.IdDocument, "finalProcessListSelected");
                 // The stored document is reloaded by id through the ECMConnectionString
                 // connection, so the toggle works on its saved properties rather than on the
                 // rendered copy.
