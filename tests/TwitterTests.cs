@@ -104,14 +104,15 @@ public class TwitterTests
     }
 
     [Fact]
-    public void AViewerOnAnotherStoredTweetActsOnThatTweet()
+    public void AViewerOnAnotherStoredTweetShowsItsQuotedMediaAndActsOnThatTweet()
     {
         TestStore store = TweetStore()
             .Write("documents/42.txt", "MimeType=application/json\nSubject=Cita\n")
             .Write("documents/42.properties.txt", "userId=33\nid_tweet=77\ndateSent=2024-05-04 09:00:00\nisFavorite=False\n")
-            .Write("documents/42.content", "{\"text\":\"Mirad\"}");
+            .Write("documents/42.content", "{\"text\":\"Mirad\",\"quoted_status\":{\"extended_tweet\":{\"extended_entities\":"
+                + "{\"media\":[{\"media_url\":\"https://example.com/q.jpg\"}]}}},\"entities\":{\"media\":[{\"media_url\":\"https://example.com/m.jpg\"}]}}");
         var host = new WebHost();
-        host.Get(Twitter(idDocument: 42));
+        Assert.Contains("src=\"https://example.com/q.jpg\" /><img class=\"htmlgen-timeline-item-media-image\" src=\"https://example.com/m.jpg\"", host.Get(Twitter(idDocument: 42)));
 
         host.Post(Twitter(idDocument: 42), "tw$fvButton=Fv");
         Assert.Contains("isFavorite=True", store.Read("documents/42.properties.txt"));

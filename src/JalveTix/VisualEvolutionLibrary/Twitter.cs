@@ -896,8 +896,11 @@ namespace JalveTix.VisualEvolutionLibrary
                     // before the tweet's own media.
                     if (json["quoted_status"] != null && json["quoted_status"]["extended_tweet"] != null && json["quoted_status"]["extended_tweet"]["extended_entities"] != null && json["quoted_status"]["extended_tweet"]["extended_entities"]["media"] != null)
                     {
-                        string media = json["quoted_status"]["extended_tweet"]["extended_entities"]["media"]["media_url"].ToString();
-                        content = content + "<img class=\"htmlgen-timeline-item-media-image\" src=\"" + HttpUtility.HtmlAttributeEncode(media) + "\" />";
+                        foreach (JToken item in json["quoted_status"]["extended_tweet"]["extended_entities"]["media"])
+                        {
+                            string media = item["media_url"].Value<string>();
+                            content = content + "<img class=\"htmlgen-timeline-item-media-image\" src=\"" + HttpUtility.HtmlAttributeEncode(media) + "\" />";
+                        }
                     }
 
                     if (json["entities"] != null && json["entities"]["media"] != null)
