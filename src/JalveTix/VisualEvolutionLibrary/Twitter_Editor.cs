@@ -580,18 +580,19 @@ namespace JalveTix.VisualEvolutionLibrary
                 options.EnableDMCommands = true;
                 options.FailDMCommands = false;
 
-                // The status update and the retweet are both sent before either result is checked,
-                // so one can reach Twitter while the other fails.
+                // The retweet is sent only after the status update has succeeded, so a failed
+                // update sends nothing more.
                 result = TwitterStatus.Update(this._OAuth, this.Text + EvolutionLibrary.Traces.StringZipper.Zip("xlaOsNaPcU6t4q9WP8TqJQ") + SUrl, options);
 
                 resultRT = new TwitterResponse<TwitterStatus>();
                 resultRT.Result = RequestResult.Unknown;
                 optionsRT = new RetweetsOptions();
-                resultRT = TwitterStatus.Retweet(this._OAuth, TwitterStatusId, optionsRT);
-                EvolutionLibrary.Traces.Logger.Trace(resultRT.Content);
-                // Success requires both the retweet and the status update to succeed; if the
-                // retweet succeeds but the update fails, the error shown is built from resultRT,
-                // not from result.
+                if (result.Result == RequestResult.Success)
+                {
+                    resultRT = TwitterStatus.Retweet(this._OAuth, TwitterStatusId, optionsRT);
+                    EvolutionLibrary.Traces.Logger.Trace(resultRT.Content);
+                }
+                // Success requires both the retweet and the status update to succeed.
                 if (resultRT.Result == RequestResult.Success)
                 {
                     if (result.Result == RequestResult.Success)
@@ -657,15 +658,16 @@ namespace JalveTix.VisualEvolutionLibrary
                     }
                 }
                 // Reached when either call failed; the message and rate-limit reset time come from
-                // the retweet response only.
+                // the call that failed.
+                tempResult = result.Result == RequestResult.Success ? resultRT : result;
                 string message = string.Empty;
-                if (resultRT.Result == RequestResult.RateLimited)
+                if (tempResult.Result == RequestResult.RateLimited)
                 {
-                    message = resultRT.ErrorMessage + EvolutionLibrary.Traces.StringZipper.Zip("0yE4ySGXtUKY6qM9Cj3l4w") + resultRT.RateLimiting.ResetDate.ToLocalTime().ToString();
+                    message = tempResult.ErrorMessage + EvolutionLibrary.Traces.StringZipper.Zip("0yE4ySGXtUKY6qM9Cj3l4w") + tempResult.RateLimiting.ResetDate.ToLocalTime().ToString();
                 }
                 else
                 {
-                    message = resultRT.ErrorMessage;
+                    message = tempResult.ErrorMessage;
                 }
                 ErrorMessageSet(string.Format(Localizer.GetString("ctlTwitter_Editor.Error") + EvolutionLibrary.Traces.StringZipper.Zip("A-Z8CRb-5UqWs1u9sZ3c7g"), message ?? Localizer.GetString("Desconocido")));
             }
