@@ -77,7 +77,14 @@ public class ChatTests
             + "{\"User\":\"bot-" + Hidden(-507860452) + "\",\"Content\":\"Encuesta\"},"
             + "{\"User\":\"lucia\",\"Content\":\"5\",\"ContentFormat\":\"" + Hidden(-507862407) + "\"}]");
 
-        string html = new WebHost().Get((page, form) => form.Controls.Add(new Chat_Viewer { ID = "viewer", ShowProperties = true }));
+        bool preRendered = false;
+        string html = new WebHost().Get((page, form) =>
+        {
+            var viewer = new Chat_Viewer { ID = "viewer", ShowProperties = true };
+            viewer.PreRender += (s, e) => preRendered = true;
+            form.Controls.Add(viewer);
+        });
+        Assert.True(preRendered);
         Assert.Contains(">" + Hidden(-507861572) + Hidden(-507862208) + Hidden(-507862208) + Hidden(-507861360) + "</div>", html);
         Assert.Contains(">dlg-30</span>", html);
 

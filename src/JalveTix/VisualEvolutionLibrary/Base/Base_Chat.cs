@@ -164,6 +164,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base
         /// <param name="e">An <see cref="T:System.EventArgs" /> object that contains the event data.</param>
         protected override void OnPreRender(EventArgs e)
         {
+            base.OnPreRender(e);
         }
 
         /// <summary>
