@@ -217,8 +217,9 @@ namespace JalveTix.VisualEvolutionLibrary.Base
             var ct = Transaccion.ContactoInicial;
 
             // This is read outside the try block, so the catch block can still use doc for its
-            // fallback subject.
-            Document doc = ct.Document;
+            // fallback subject; with no contact, or a contact with no document, it is null and
+            // the try block fails into the catch block.
+            Document doc = ct?.Document;
             DateTime dateTime;
             try
             {
@@ -332,10 +333,10 @@ namespace JalveTix.VisualEvolutionLibrary.Base
                     // The fallback repeats the header rows using the contact's data and the fixed
                     // placeholder date. The contact's own document subject is used even when a
                     // different document was passed in.
-                    this.AddHeader(Settings.Default.WC_DEST, ct.Origen);
-                    this.AddHeader(Settings.Default.WC_ORIG, ct.Destino);
-                    this.AddHeader(Settings.Default.WC_SUBJECT, doc.Subject);
-                    this.AddHeader(Localizer.GetString("ctrlBaseChat_HeaderCanalText"), ct.CanalString);
+                    this.AddHeader(Settings.Default.WC_DEST, ct?.Origen);
+                    this.AddHeader(Settings.Default.WC_ORIG, ct?.Destino);
+                    this.AddHeader(Settings.Default.WC_SUBJECT, doc?.Subject);
+                    this.AddHeader(Localizer.GetString("ctrlBaseChat_HeaderCanalText"), ct?.CanalString);
                     var dt = new DateTime(2000, 1, 1, 0, 0, 0);
                     this.AddHeader(Localizer.GetString("ctrlBaseChat_HeaderDateText"), string.Format(Settings.Default.WC_DATE, dt.ToShortDateString(), dt.ToShortTimeString()));
                 }
