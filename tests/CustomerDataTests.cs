@@ -128,6 +128,14 @@ public class CustomerDataTests
         Assert.Contains("FECHA_DE_ALTA=2021-03-04 00:00:00", store.Read("customer.txt"));
 
         store = SampleCustomer();
+        ServeThenSave((page, form) =>
+        {
+            form.Controls.Add(new DatosCliente_SelectorFecha { ID = "alta", AtributoCliente = "FECHA_DE_ALTA" });
+            form.Controls.Add(new CustomerData_TextBox { ID = "birth", CustomerColumn = "BirthDate" });
+        }, "alta$datePicker$txtDate=", "birth$ctlInner=");
+        Assert.Contains("FECHA_NACIMIENTO=\nFECHA_DE_ALTA=\n", store.Read("customer.txt"));
+
+        store = SampleCustomer();
         html = ServeThenSave((page, form) =>
             form.Controls.Add(new CustomerData_DatePicker { ID = "birth", CustomerColumn = "BirthDate" }), "birth$ctlInner$txtDate=16/05/1982");
         Assert.Contains("value=\"14/03/1980\" name=\"birth$ctlInner$txtDate\"", html);

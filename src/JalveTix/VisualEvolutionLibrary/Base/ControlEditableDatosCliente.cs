@@ -443,9 +443,10 @@ if( (!(control.id.toLowerCase().indexOf('maskededitextender')>-1)) && (oSrc.id.t
         /// <returns>Returns the object which will be saved to the property in the AtributoCliente field specified in the control</returns>
         protected virtual object ParseAtributoCliente( string AtributoCliente, string sValue )
         {
-            // An empty string cannot be converted for the numeric and date types and throws, so
-            // callers must supply a value for those properties.
+            // An empty string clears a nullable numeric or date property to null; for the other
+            // numeric and date types it cannot be converted and throws.
             Type t = typeof( Cliente ).GetProperty( AtributoCliente ).PropertyType;
+            if( sValue == string.Empty && Nullable.GetUnderlyingType( t ) != null ) return null;
             object o;
             if( ( t == typeof( Int32 ) ) || ( t == typeof( Int32? )))
             {

@@ -166,9 +166,11 @@ namespace JalveTix.VisualEvolutionLibrary.Base
 
         protected virtual object ParseAtributoCliente(string AtributoCliente, string sValue)
         {
-            // Converts text to the property's type. Parse failures throw FormatException to the
-            // caller.
+            // Converts text to the property's type; empty text clears a nullable property to null.
+            // Parse failures throw FormatException to the caller.
             Type t = typeof(Cliente).GetProperty(AtributoCliente).PropertyType;
+            if (sValue == string.Empty && Nullable.GetUnderlyingType(t) != null)
+                return null;
             object value;
             if (t == typeof(Int32) || t == typeof(Int32?))
                 value = Convert.ToInt32(sValue);
