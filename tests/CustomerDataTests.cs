@@ -91,6 +91,32 @@ public class CustomerDataTests
         Assert.Contains("Canal=Phone", store.Read("customer-data.txt"));
     }
 
+    /// <summary>A customer field whose value control is a radio-button list.</summary>
+    private sealed class RadioDatos : DatosCliente_Label
+    {
+        private readonly RadioButtonList list = new RadioButtonList { ID = "radio", Items = { "1", "2" } };
+        protected override WebControl wcValue { get { return list; } }
+    }
+
+    private sealed class RadioData : CustomerData_Label
+    {
+        private readonly RadioButtonList list = new RadioButtonList { ID = "radio", Items = { "1", "2" } };
+        protected override WebControl wcValue { get { return list; } set { } }
+    }
+
+    [Fact]
+    public void ListsOtherThanDropDownsSelectTheStoredZoneByItsId()
+    {
+        SampleCustomer();
+        string html = new WebHost().Get((page, form) =>
+        {
+            form.Controls.Add(new RadioDatos { ID = "zona", AtributoCliente = "ZONA_TIEMPO" });
+            form.Controls.Add(new RadioData { ID = "zone", CustomerColumn = "TimeZone" });
+        });
+        Assert.Matches("id=\"zona_radio_1\" type=\"radio\" name=\"zona\\$radio\" value=\"2\" checked=\"checked\"", html);
+        Assert.Matches("id=\"zone_radio_1\" type=\"radio\" name=\"zone\\$radio\" value=\"2\" checked=\"checked\"", html);
+    }
+
     [Fact]
     public void TimeZonePickersListTheCatalogueSelectTheStoredZoneAndClearIt()
     {

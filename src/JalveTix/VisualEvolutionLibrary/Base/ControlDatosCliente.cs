@@ -230,7 +230,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base
 			// A list control is selected by value, and a value that is not among its items leaves
 			// the current selection as it is. Any other control is treated as a text control and
 			// gets the display text from the pair's key.
-			if (wcValue.GetType().GetNestedType(typeof(ListControl).Name) != null)
+			if (wcValue is ListControl)
 			{
 				ListItem itm = ((ListControl)wcValue).Items.FindByValue(kvpValor.Value);
 				if (itm != null)

@@ -406,7 +406,7 @@ if( (!(control.id.toLowerCase().indexOf('maskededitextender')>-1)) && (oSrc.id.t
 			Traces.Trace(this.ID + " " + this.GetType().Name + " saveKey 1:" + bDatoAdicional + ", 2:" + Clave + ", 3:" + ((ITextControl)this.wcValue).Text);
 
 			string sValor = string.Empty;
-			if( this.wcValue.GetType().GetNestedType( typeof( ListControl ).Name ) != null )
+			if( this.wcValue is ListControl )
 			{
 				sValor = ( (ListControl)this.wcValue ).SelectedValue;
 			}

@@ -211,7 +211,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base
             }
 
             // We check if it is a list or a textbox.
-            if (this.wcValue.GetType().GetNestedType(typeof(ListControl).Name) != null)
+            if (this.wcValue is ListControl)
             {
                 ListItem ctlItemFound = ((ListControl)(object)this.wcValue).Items.FindByValue(itemValueAndKey.Value);
                 if (ctlItemFound != null)

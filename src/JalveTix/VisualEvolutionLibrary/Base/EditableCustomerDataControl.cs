@@ -137,9 +137,8 @@ namespace JalveTix.VisualEvolutionLibrary.Base
         {
             Traces.Trace(ID + ")[" + GetType().Name + "](" + bAdditionalData.ToString() + ")[" + Key + "] guardando valor de la propiedad " + ((ITextControl)wcValue).Text + ".");
             string controlText = string.Empty;
-            // Detected through GetNestedType. For list controls the selected value is saved,
-            // otherwise the text.
-            if (wcValue.GetType().GetNestedType(typeof(ListControl).Name) != null)
+            // For list controls the selected value is saved, otherwise the text.
+            if (wcValue is ListControl)
                 controlText = ((ListControl)wcValue).SelectedValue;
             else controlText = ((ITextControl)wcValue).Text;
 
