@@ -133,6 +133,19 @@ public class CustomerDataTests
         Assert.Contains("<option value=\"4\">Mexico</option>", html);
         Assert.Contains("<option selected=\"selected\" value=\"2\">Madrid</option>", html);
         Assert.Contains("ZONA_TIEMPO=\n", store.Read("customer.txt"));
+
+        // With no zone stored, a zone picked and posted back without saving stays picked.
+        SampleCustomer().Write("customer.txt", "Nombre=Ana Ruiz\n");
+        var host = new WebHost();
+        Action<Page, Control> build = (page, form) =>
+        {
+            form.Controls.Add(new DatosCliente_TZDropDownList { ID = "zona", AtributoCliente = "ZONA_TIEMPO", ValorDefecto = "2" });
+            form.Controls.Add(new CustomerData_TZDropDownList { ID = "zone", CustomerColumn = "TimeZone", TimeZonesList = "ZONE LIST" });
+        };
+        host.Get(build);
+        html = host.Post(build, "zona$wcValue=1", "zone$ctlConstControlValue=4");
+        Assert.Contains("<option selected=\"selected\" value=\"1\">Londres</option>", html);
+        Assert.Contains("<option selected=\"selected\" value=\"4\">Mexico</option>", html);
     }
 
     [Fact]

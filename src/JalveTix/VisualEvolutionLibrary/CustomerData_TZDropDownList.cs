@@ -131,7 +131,7 @@ namespace JalveTix.VisualEvolutionLibrary
 
         }
         /// <summary>
-        /// Runs after the items exist, so the default selection is applied on every request.
+        /// Runs after the items exist, so the default selection is applied when the page is first served.
         /// </summary>
         protected override void OnPreRender(EventArgs e)
         {
@@ -152,9 +152,9 @@ namespace JalveTix.VisualEvolutionLibrary
                 }
             }
 
-            // Applies only when the customer has no stored value. Otherwise the selection is left
-            // as it is.
-            if (bAssignDefaultValue)
+            // Applies only when the customer has no stored value, and not on a postback, which
+            // keeps the posted choice. Otherwise the selection is left as it is.
+            if (bAssignDefaultValue && !this.Page.IsPostBack)
             {
                 // Tries DefaultValue as text first, then as a value, then the empty-value item. If
                 // none of these exists, the selection stays unchanged.

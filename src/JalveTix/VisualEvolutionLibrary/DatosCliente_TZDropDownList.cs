@@ -174,7 +174,8 @@ namespace JalveTix.VisualEvolutionLibrary
                 setValorDefecto = true;
             }
 
-            if (setValorDefecto)
+            // On a postback the list keeps the choice posted with it.
+            if (setValorDefecto && !Page.IsPostBack)
             {
                 // ValorDefecto may hold either a label or a value, so text is tried first, then
                 // value, then the "-1" placeholder.

@@ -227,13 +227,14 @@ namespace JalveTix.VisualEvolutionLibrary.Base
 				}
 			}
 
-			// A list control is selected by value, and a value that is not among its items leaves
-			// the current selection as it is. Any other control is treated as a text control and
-			// gets the display text from the pair's key.
+			// A list control is selected by value when the page is first served (on a postback it
+			// keeps the posted choice), and a value that is not among its items leaves the current
+			// selection as it is. Any other control is treated as a text control and gets the
+			// display text from the pair's key.
 			if (wcValue is ListControl)
 			{
 				ListItem itm = ((ListControl)wcValue).Items.FindByValue(kvpValor.Value);
-				if (itm != null)
+				if (itm != null && !Page.IsPostBack)
 				{
 					((ListControl)wcValue).SelectedValue = itm.Value;
 				}

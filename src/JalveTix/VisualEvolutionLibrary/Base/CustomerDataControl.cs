@@ -210,11 +210,12 @@ namespace JalveTix.VisualEvolutionLibrary.Base
                 }
             }
 
-            // We check if it is a list or a textbox.
+            // We check if it is a list or a textbox. A list is selected when the page is first
+            // served; on a postback it keeps the posted choice.
             if (this.wcValue is ListControl)
             {
                 ListItem ctlItemFound = ((ListControl)(object)this.wcValue).Items.FindByValue(itemValueAndKey.Value);
-                if (ctlItemFound != null)
+                if (ctlItemFound != null && !this.Page.IsPostBack)
                     ((ListControl)(object)this.wcValue).SelectedValue = ctlItemFound.Value;
             }
             else if (this.wcValue.GetType() == typeof(DropDownList))
