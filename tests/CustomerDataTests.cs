@@ -206,7 +206,7 @@ public class CustomerDataTests
             var grupo = new DatosCliente_LabelGroup { ID = "grupo", RepeatColumns = 2 };
             grupo.Etiquetas.Add(new DatosCliente_LabelGroupElement { AtributoCliente = AtributosCliente.Nombre });
             grupo.Etiquetas.Add(new DatosCliente_LabelGroupElement { AtributoCliente = AtributosCliente.ZONA_TIEMPO });
-            var group = new CustomerData_LabelGroup { ID = "group", RepeatLayout = RepeatLayout.Flow };
+            var group = new CustomerData_LabelGroup { ID = "group", RepeatLayout = RepeatLayout.Flow, CellPadding = 2, CellSpacing = 1 };
             group.Labels.Add(new CustomerData_LabelGroupElement { CustomerColumn = AtributosCliente.Nombre });
             form.Controls.Add(grupo);
             form.Controls.Add(group);
@@ -214,6 +214,9 @@ public class CustomerDataTests
 
         Assert.Matches("<tr>\\s*<td><span id=\"grupo_Etiqueta0\".*>Ana Ruiz</span></span></td><td><span id=\"grupo_Etiqueta1\".*>Madrid</span>", html);
         Assert.Matches(">Name:</label><span id=\"group__item0_ctlInner\"[^>]*>Ana Ruiz<", html);
+        // A layout other than Table has no cells: padding and spacing read as unset.
+        var flow = new DatosCliente_LabelGroup { RepeatLayout = RepeatLayout.Flow, CellPadding = 2, CellSpacing = 1 };
+        Assert.Equal(new[] { -1, -1 }, new[] { flow.CellPadding, flow.CellSpacing });
     }
 
     [Fact]

@@ -179,15 +179,17 @@ namespace JalveTix.VisualEvolutionLibrary
             {
                 if ((ControlStyleCreated == false))
                     return -1;
-                if ((ControlStyle == default(Style)))
+                if (!(ControlStyle is TableStyle))
                     return -1;
                 return ((TableStyle)(ControlStyle)).CellPadding;
             }
-            // The cast needs a TableStyle, and CreateControlStyle returns one only when
-            // RepeatLayout is Table at the moment the style is first created.
+            // Only a TableStyle holds the padding, and CreateControlStyle returns one only when
+            // RepeatLayout is Table at the moment the style is first created; under another layout
+            // there are no cells to pad, and the value is not kept.
             set
             {
-                ((TableStyle)(ControlStyle)).CellPadding = value;
+                if (ControlStyle is TableStyle)
+                    ((TableStyle)(ControlStyle)).CellPadding = value;
             }
         }
 
@@ -199,13 +201,14 @@ namespace JalveTix.VisualEvolutionLibrary
         {
             get
             {
-                if ((ControlStyleCreated == false))
+                if ((ControlStyleCreated == false) || !(ControlStyle is TableStyle))
                     return -1;
                 return ((TableStyle)(ControlStyle)).CellSpacing;
             }
             set
             {
-                ((TableStyle)(ControlStyle)).CellSpacing = value;
+                if (ControlStyle is TableStyle)
+                    ((TableStyle)(ControlStyle)).CellSpacing = value;
             }
         }
 

@@ -146,12 +146,12 @@ namespace JalveTix.VisualEvolutionLibrary
             get
             {
                 // -1 reports "not set" and matches DefaultValue, so reading the value does not
-                // create the style.
-                if (ControlStyleCreated && ControlStyle != null)
+                // create the style; a layout other than Table has no TableStyle and no padding.
+                if (ControlStyleCreated && ControlStyle is TableStyle)
                     return ((TableStyle) ControlStyle).CellPadding;
                 return -1;
             }
-            set { ((TableStyle) ControlStyle).CellPadding = value; }
+            set { if (ControlStyle is TableStyle) ((TableStyle) ControlStyle).CellPadding = value; }
         }
 
         [DefaultValue(-1)]
@@ -162,11 +162,11 @@ namespace JalveTix.VisualEvolutionLibrary
         {
             get
             {
-                if (ControlStyleCreated)
+                if (ControlStyleCreated && ControlStyle is TableStyle)
                     return ((TableStyle) ControlStyle).CellSpacing;
                 return -1;
             }
-            set { ((TableStyle) ControlStyle).CellSpacing = value; }
+            set { if (ControlStyle is TableStyle) ((TableStyle) ControlStyle).CellSpacing = value; }
         }
 
         /// <summary>
