@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using JalveTix.EvolutionLibrary.Models;
@@ -195,6 +196,31 @@ public class CustomerDataTests
         Assert.Contains("<img id=\"nacimiento_ctlDtp_imgDate\" onclick=\"DatePicker_toggle(this, &#39;nacimiento_ctlDtp_txtDate&#39;, {&quot;format&quot;:&quot;dd/MM/yyyy&quot;", html);
         Assert.DoesNotContain("__doPostBack", html);
         Assert.Contains("Nombre=Zoë & Co\nZONA_TIEMPO=2\nFECHA_NACIMIENTO=1980-04-20 00:00:00", store.Read("customer.txt"));
+    }
+
+    /// <summary>
+    /// The fields' browser validators, as a page with a ScriptManager gets them: whole scripts that read
+    /// the validated field and use only browser names.
+    /// </summary>
+    [Fact]
+    public void DateAndTextValidatorsInTheBrowserAreWholeScriptsThatReadTheirField()
+    {
+        SampleCustomer();
+        string html = new WebHost().Get((page, form) =>
+        {
+            form.Controls.Add(new ScriptManager());
+            form.Controls.Add(new DatosCliente_TextBox { ID = "nombre", AtributoCliente = "Nombre" });
+            form.Controls.Add(new DatosCliente_DatePicker { ID = "nacimiento", AtributoCliente = "FECHA_NACIMIENTO" });
+            form.Controls.Add(new CustomerData_DatePicker { ID = "birth", CustomerColumn = "BirthDate" });
+        });
+        string english = Regex.Match(html, "<script[^>]*>((?:(?!</script>).)*function fnDatePickerValidator.*?)</script>", RegexOptions.Singleline).Groups[1].Value;
+        Assert.DoesNotContain("<script", english);
+        Assert.Contains("sCtr = source.controltovalidate + '_txtDate'", english);
+        Assert.All(new[] { "sCtrlFriendlyId", "iDay", "subString", "legnth", "this.id" }, name => Assert.DoesNotContain(name, english));
+        Assert.Matches("function validate\\(source, arguments\\)\\s*\\{\\s*try \\{\\s*var value = arguments.Value.split\\('/'\\), o = 'dmy';", html);
+        string spanish = Regex.Match(html, "function ValidationCompare\\(.*?function ValidationCompareSensibleText", RegexOptions.Singleline).Value;
+        Assert.DoesNotContain("ScriptManager.", spanish);
+        Assert.DoesNotContain("if (!\t", spanish);
     }
 
     [Fact]

@@ -275,16 +275,17 @@ namespace JalveTix.VisualEvolutionLibrary
       }
 
       // The script takes the separator and the three positions as literals, and the date range of
-      // 730 days is split into a window of plus or minus 365 years around the current year.
+      // 730 days is split into a window of plus or minus 365 years around the current year. The
+      // date checked is the one in the text box of the picker that the validator validates.
       string sScript = @"<script type='text/javascript' language='javascript'>function fnDatePickerValidator(source, arguments) { globalinitvalidationstep(source); var d = '" + 
         d + "', idd = " + iDay.ToString() + ", imm = " + iMonth.ToString() + ", iyy = " + iYear.ToString() +
-        @", sCtr = '', iDateRange = 730, chkControl;";
+        @", sCtr = source.controltovalidate + '_txtDate', iDateRange = 730, chkControl;";
 
       sScript += @"if (document.getElementById(sCtr)) {
             var arrRpl = [""ctl00"", ""ctl00""];
             for (iReplace=0;iReplace<arrRpl.length;iReplace+=2) {
               if (sCtr.indexOf(arrRpl[iReplace]) != -1) {
-                while (sCtr.indexOf(arrRpl[iReplace]) != -1)
+                if (sCtr.indexOf(arrRpl[iReplace]) != -1)
                   sCtr = sCtr.replace(arrRpl[iReplace], arrRpl[iReplace+1]);
                 chkControl = document.getElementById(sCtr);
                 break;
@@ -292,7 +293,7 @@ namespace JalveTix.VisualEvolutionLibrary
             }
 
             if (chkControl == null)
-              chkControl = document.getElementById(sCtrlFriendlyId);
+              chkControl = document.getElementById(sCtr);
           } else {
             chkControl = document.getElementById("""");
           }";
@@ -313,7 +314,7 @@ namespace JalveTix.VisualEvolutionLibrary
             var iYearEnd = Number(dDateTime.getFullYear())+(iDateRange/2);
     var dateString;
 
-        if (separar.length == 2 && iDay >2){
+        if (separar.length == 2 && idd >2){
         
         if (Number(separar[0])<Number(separar[1])){
       date = separar[1] +""/""+ separar[0];}
@@ -338,7 +339,7 @@ namespace JalveTix.VisualEvolutionLibrary
       dateString=date +""/"" + dDateTime.getFullYear();
     }
    
-    document.getElementById(this.id).value=dateString;
+    chkControl.value=dateString;
     arguments.IsValid=true;
 
     
@@ -350,7 +351,7 @@ namespace JalveTix.VisualEvolutionLibrary
         if (Year.length<4)
         {
           var CurrentYearAll=separar[2];
-          var currentYear=CurrentYearAll.subString(1,CurrentYearAll.legnth)*1;
+          var currentYear=CurrentYearAll.substring(1,CurrentYearAll.length)*1;
           var year = this.text;
           if ((year*1)>(currentYear*1))
             year=Number(dDateTime.getFullYear()) - Number(currentYear*1) +year-1;
@@ -377,7 +378,8 @@ namespace JalveTix.VisualEvolutionLibrary
 
       // The fixed key "fnDatePickerValidator" makes the script register once per page, so every
       // date picker on the page shares the positions built by the first control that registers it.
-      System.Web.UI.ScriptManager.RegisterClientScriptBlock(this, GetType(), "fnDatePickerValidator", sScript, true);
+      // The script carries its own script tags.
+      System.Web.UI.ScriptManager.RegisterClientScriptBlock(this, GetType(), "fnDatePickerValidator", sScript, false);
       Validator.ToolTip = string.Format(Properties.Settings.Default.WC_MSG_DATE_FORMAT_ERROR);
     }
   }

@@ -218,13 +218,18 @@ namespace JalveTix.VisualEvolutionLibrary
         protected override void ValidateExpression(Type t, Int64 MaxLen)
         {
             // The name must match the function registered below and the key passed to
-            // RegisterClientScriptBlock.
+            // RegisterClientScriptBlock. The text is read in the order of day, month and year of
+            // the picker's short date pattern ("dmy" for es-ES), and a text that makes no such date
+            // is not valid.
             Validator.ClientValidationFunction = "validate";
+            System.Globalization.DateTimeFormatInfo format = new System.Globalization.CultureInfo(ctlDtp.RegionalCode).DateTimeFormat;
+            string order = System.Text.RegularExpressions.Regex.Replace(format.ShortDatePattern.ToLowerInvariant(), "[^dmy]|(.)(?=\\1)", "");
             string script = @"function validate(source, arguments)
                             {
                                 try {
-                                    var value = arguments.Value;                                    
-                                     var date = new Date(value);
+                                    var value = arguments.Value.split('" + format.DateSeparator + @"'), o = '" + order + @"';
+                                     var date = new Date(value[o.indexOf('y')] || new Date().getFullYear(), value[o.indexOf('m')] - 1, value[o.indexOf('d')]);
+                                     if (date.getDate() != value[o.indexOf('d')] || date.getMonth() != value[o.indexOf('m')] - 1) throw value;
                                     }
                                  catch(err)
                                     {
@@ -233,7 +238,7 @@ namespace JalveTix.VisualEvolutionLibrary
                             }";
 
             // Registered under the key "validate" for this type, so several pickers on one page
-            // add the script only once.
+            // add the script only once, in the date order of the first.
             ScriptManager.RegisterClientScriptBlock(this, this.GetType(), "validate", script, true);
 
             Validator.ToolTip = string.Format(Properties.Settings.Default.WC_MSG_DATE_FORMAT_ERROR);

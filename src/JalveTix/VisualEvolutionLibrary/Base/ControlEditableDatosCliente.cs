@@ -251,7 +251,7 @@ if( (!(val1.ControlToValidate.toLowerCase().indexOf('maskededitextender')>-1)) &
 						
 						function ValidationCompare(oSrc, args){ 
 							var val1;
-							if (!	
+							if (	
 								(
 									(  (!(oSrc.attributes('ValidarTextoSensible')!=null)) || (oSrc.attributes('ValidarTextoSensible')==null) || oSrc.attributes('ValidarTextoSensible') && (oSrc.attributes('ValidarTextoSensible').value =='false')  )&&
 									((val1 = document.getElementById(oSrc.ControlToValidate)) 
@@ -290,7 +290,7 @@ if( (!(val1.ControlToValidate.toLowerCase().indexOf('maskededitextender')>-1)) &
 								}
 							}
 							if( (val1.tagName.toLowerCase() == 'input') && val1.value=='' ) 
-							{ oSrc.ErrorMessage='" + Settings.Default.WC_MSG_NO_MAX_LEN + @"'; ScriptManager.RegisterExpandoAttribute(	oSrc,	oSrc.ClientID,	'ClaveNum', '', true);}
+							{ oSrc.ErrorMessage='" + Settings.Default.WC_MSG_NO_MAX_LEN + @"'; oSrc.ClaveNum = '';}
 							if (!(oSrc.attributes('ValidarTextoSensible')!=null)) {
 								if(document.getElementById(oSrc.ControlToValidate).attributes['style'])	document.getElementById(oSrc.ControlToValidate).attributes['style'].value = 'display:inline';
 								document.getElementById(oSrc.ControlToValidate).focus(); args.IsValid = false; return;
