@@ -121,8 +121,12 @@ public class DesignerTests
         Edit(new DatosCliente_SelectorFechaActions(campo), campo, "FormatoFecha", "%d/%m/%Y");
         var texto = new DatosCliente_TextBox();
         Edit(new DatosCliente_TextBoxActions(texto), texto, "TipoTextBox", TextBoxMode.MultiLine);
-        var text = new CustomerData_TextBox();
+        var text = new CustomerData_TextBox { CssClass = "mine" };
         Edit(new CustomerData_TextBoxActions(text), text, "TextBoxType", TextBoxMode.Password);
+        var zone = new CustomerData_TZDropDownList { CssClass = "mine" };
+        Edit(new CustomerData_TZDropDownListActions(Designer<CustomerData_TZDropDownListDesigner>(zone)), zone, "TimeZonesList", "ZONE LIST");
+        // The panels keep the author's CSS class.
+        Assert.Equal(new[] { "mine", "mine" }, new[] { text.CssClass, zone.CssClass });
     }
 
     /// <summary>

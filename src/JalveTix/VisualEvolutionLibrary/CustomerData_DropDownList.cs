@@ -317,9 +317,8 @@ namespace JalveTix.VisualEvolutionLibrary
       : base(controlDesigner.Component)
     {
       this.dropDownList = (CustomerData_DropDownList)controlDesigner.Component;
-      // Creating the action list also sets the control's CSS class, so opening the designer menu
-      // changes the persisted markup.
-      this.dropDownList.CssClass = "ddlCustomerData_DropDownList";
+      // Creating the action list gives the control this CSS class when the author set none.
+      if (string.IsNullOrEmpty(this.dropDownList.CssClass)) this.dropDownList.CssClass = "ddlCustomerData_DropDownList";
       this._controlDesigner = controlDesigner;
     }
 

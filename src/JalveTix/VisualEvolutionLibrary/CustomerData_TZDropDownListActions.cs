@@ -28,11 +28,12 @@ namespace JalveTix.VisualEvolutionLibrary
             : base(controlDesigner.Component)
         {
             this._ctlValue = (CustomerData_TZDropDownList)controlDesigner.Component;
-            // Creating the panel overwrites the control's CSS classes with these defaults.
-            this._ctlValue.CssClass = "Presentation_VisualEvolutionLibrary_Classes_CustomerDataControl";
-            this._ctlValue.LabelStyle.CssClass = "Presentation_VisualEvolutionLibrary_Classes_CustomerDataControl_LabelStyle";
-            this._ctlValue.ValidatorStyle.CssClass = "Presentation_VisualEvolutionLibrary_Classes_VisualEvolutionBase_BaseControl_ValidatorStyle";
-            this._ctlValue.ValueStyle.CssClass = "Presentation_VisualEvolutionLibrary_Classes_DropDown";
+            // Creating the panel gives these default CSS classes to the styles the author left
+            // without one.
+            if (string.IsNullOrEmpty(this._ctlValue.CssClass)) this._ctlValue.CssClass = "Presentation_VisualEvolutionLibrary_Classes_CustomerDataControl";
+            if (string.IsNullOrEmpty(this._ctlValue.LabelStyle.CssClass)) this._ctlValue.LabelStyle.CssClass = "Presentation_VisualEvolutionLibrary_Classes_CustomerDataControl_LabelStyle";
+            if (string.IsNullOrEmpty(this._ctlValue.ValidatorStyle.CssClass)) this._ctlValue.ValidatorStyle.CssClass = "Presentation_VisualEvolutionLibrary_Classes_VisualEvolutionBase_BaseControl_ValidatorStyle";
+            if (string.IsNullOrEmpty(this._ctlValue.ValueStyle.CssClass)) this._ctlValue.ValueStyle.CssClass = "Presentation_VisualEvolutionLibrary_Classes_DropDown";
 
             this._actionListDesigner = controlDesigner;
         }

@@ -25,11 +25,11 @@ namespace JalveTix.VisualEvolutionLibrary
         public CustomerData_TextBoxActions(CustomerData_TextBox component)
             : base(component)
         {
-            // Building the panel stamps these default CSS classes onto the control and overwrites
-            // any classes the author had set.
-            component.CssClass = "Presentation_VisualEvolutionLibrary_Classes_CustomerDataControl";
-            component.ControlStyle.CssClass = "Presentation_VisualEvolutionLibrary_Classes_CustomerDataControl";
-            component.LabelStyle.CssClass = "Presentation_VisualEvolutionLibrary_Classes_CustomerDataControl_LabelStyle";
+            // Building the panel gives these default CSS classes to the styles the author left
+            // without one.
+            if (string.IsNullOrEmpty(component.CssClass)) component.CssClass = "Presentation_VisualEvolutionLibrary_Classes_CustomerDataControl";
+            if (string.IsNullOrEmpty(component.ControlStyle.CssClass)) component.ControlStyle.CssClass = "Presentation_VisualEvolutionLibrary_Classes_CustomerDataControl";
+            if (string.IsNullOrEmpty(component.LabelStyle.CssClass)) component.LabelStyle.CssClass = "Presentation_VisualEvolutionLibrary_Classes_CustomerDataControl_LabelStyle";
 
             this._ctlTextBox = component;
         }
