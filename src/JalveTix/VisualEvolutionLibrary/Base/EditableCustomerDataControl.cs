@@ -121,7 +121,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base
                 t == typeof(Int32?) ||
                 t == typeof(Int64) ||
                 t == typeof(Int64?))
-                Validator.ToolTip = "ctlEditableCustomerDataControl_ValidateExpression_FormatException" + MaxLen.ToString() + ") .";    
+                Validator.ToolTip = Settings.Default.WC_MSG_NO_MAX_LEN_EXPRESSION + MaxLen.ToString() + Settings.Default.WC_MSG_NO_MAX_LEN_EXPRESSION_2;
             else if( t == typeof(DateTime) ||
                 t == typeof(DateTime?))
             {
