@@ -16,6 +16,8 @@
   <h1>Customer data</h1>
   <p><a href="CustomerData.aspx">Spanish controls (DatosCliente_*)</a> · <a href="CustomerData.aspx?twin=en">English controls (CustomerData_*)</a></p>
   <form id="form1" runat="server">
+    <%-- Mono writes the scripts that the fields register through ScriptManager (their browser validators) only on a page that holds one --%>
+    <asp:ScriptManager ID="scripts" runat="server" />
     <asp:PlaceHolder ID="Spanish" runat="server">
       <h2>Read-only values</h2>
       <evo:DatosCliente_Label ID="lblNombre" runat="server" AtributoCliente="Nombre" />
