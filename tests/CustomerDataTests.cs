@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using JalveTix.EvolutionLibrary.Models;
@@ -91,6 +92,32 @@ public class CustomerDataTests
         Assert.Contains("Canal=Phone", store.Read("customer-data.txt"));
     }
 
+    /// <summary>A customer field whose value control is a radio-button list.</summary>
+    private sealed class RadioDatos : DatosCliente_Label
+    {
+        private readonly RadioButtonList list = new RadioButtonList { ID = "radio", Items = { "1", "2" } };
+        protected override WebControl wcValue { get { return list; } }
+    }
+
+    private sealed class RadioData : CustomerData_Label
+    {
+        private readonly RadioButtonList list = new RadioButtonList { ID = "radio", Items = { "1", "2" } };
+        protected override WebControl wcValue { get { return list; } set { } }
+    }
+
+    [Fact]
+    public void ListsOtherThanDropDownsSelectTheStoredZoneByItsId()
+    {
+        SampleCustomer();
+        string html = new WebHost().Get((page, form) =>
+        {
+            form.Controls.Add(new RadioDatos { ID = "zona", AtributoCliente = "ZONA_TIEMPO" });
+            form.Controls.Add(new RadioData { ID = "zone", CustomerColumn = "TimeZone" });
+        });
+        Assert.Matches("id=\"zona_radio_1\" type=\"radio\" name=\"zona\\$radio\" value=\"2\" checked=\"checked\"", html);
+        Assert.Matches("id=\"zone_radio_1\" type=\"radio\" name=\"zone\\$radio\" value=\"2\" checked=\"checked\"", html);
+    }
+
     [Fact]
     public void TimeZonePickersListTheCatalogueSelectTheStoredZoneAndClearIt()
     {
@@ -107,6 +134,19 @@ public class CustomerDataTests
         Assert.Contains("<option value=\"4\">Mexico</option>", html);
         Assert.Contains("<option selected=\"selected\" value=\"2\">Madrid</option>", html);
         Assert.Contains("ZONA_TIEMPO=\n", store.Read("customer.txt"));
+
+        // With no zone stored, a zone picked and posted back without saving stays picked.
+        SampleCustomer().Write("customer.txt", "Nombre=Ana Ruiz\n");
+        var host = new WebHost();
+        Action<Page, Control> build = (page, form) =>
+        {
+            form.Controls.Add(new DatosCliente_TZDropDownList { ID = "zona", AtributoCliente = "ZONA_TIEMPO", ValorDefecto = "2" });
+            form.Controls.Add(new CustomerData_TZDropDownList { ID = "zone", CustomerColumn = "TimeZone", TimeZonesList = "ZONE LIST" });
+        };
+        host.Get(build);
+        html = host.Post(build, "zona$wcValue=1", "zone$ctlConstControlValue=4");
+        Assert.Contains("<option selected=\"selected\" value=\"1\">Londres</option>", html);
+        Assert.Contains("<option selected=\"selected\" value=\"4\">Mexico</option>", html);
     }
 
     [Fact]
@@ -126,6 +166,14 @@ public class CustomerDataTests
         ServeThenSave((page, form) => form.Controls.Add(new DatosCliente_SelectorFecha { ID = "alta", AtributoCliente = "FECHA_DE_ALTA", FormatoFecha = "%m/%d/%Y" }),
             "alta$datePicker$txtDate=3/4/2021");
         Assert.Contains("FECHA_DE_ALTA=2021-03-04 00:00:00", store.Read("customer.txt"));
+
+        store = SampleCustomer();
+        ServeThenSave((page, form) =>
+        {
+            form.Controls.Add(new DatosCliente_SelectorFecha { ID = "alta", AtributoCliente = "FECHA_DE_ALTA" });
+            form.Controls.Add(new CustomerData_TextBox { ID = "birth", CustomerColumn = "BirthDate" });
+        }, "alta$datePicker$txtDate=", "birth$ctlInner=");
+        Assert.Contains("FECHA_NACIMIENTO=\nFECHA_DE_ALTA=\n", store.Read("customer.txt"));
 
         store = SampleCustomer();
         html = ServeThenSave((page, form) =>
@@ -150,6 +198,31 @@ public class CustomerDataTests
         Assert.Contains("Nombre=Zoë & Co\nZONA_TIEMPO=2\nFECHA_NACIMIENTO=1980-04-20 00:00:00", store.Read("customer.txt"));
     }
 
+    /// <summary>
+    /// The fields' browser validators, as a page with a ScriptManager gets them: whole scripts that read
+    /// the validated field and use only browser names.
+    /// </summary>
+    [Fact]
+    public void DateAndTextValidatorsInTheBrowserAreWholeScriptsThatReadTheirField()
+    {
+        SampleCustomer();
+        string html = new WebHost().Get((page, form) =>
+        {
+            form.Controls.Add(new ScriptManager());
+            form.Controls.Add(new DatosCliente_TextBox { ID = "nombre", AtributoCliente = "Nombre" });
+            form.Controls.Add(new DatosCliente_DatePicker { ID = "nacimiento", AtributoCliente = "FECHA_NACIMIENTO" });
+            form.Controls.Add(new CustomerData_DatePicker { ID = "birth", CustomerColumn = "BirthDate" });
+        });
+        string english = Regex.Match(html, "<script[^>]*>((?:(?!</script>).)*function fnDatePickerValidator.*?)</script>", RegexOptions.Singleline).Groups[1].Value;
+        Assert.DoesNotContain("<script", english);
+        Assert.Contains("sCtr = source.controltovalidate + '_txtDate'", english);
+        Assert.All(new[] { "sCtrlFriendlyId", "iDay", "subString", "legnth", "this.id" }, name => Assert.DoesNotContain(name, english));
+        Assert.Matches("function validate\\(source, arguments\\)\\s*\\{\\s*try \\{\\s*var value = arguments.Value.split\\('/'\\), o = 'dmy';", html);
+        string spanish = Regex.Match(html, "function ValidationCompare\\(.*?function ValidationCompareSensibleText", RegexOptions.Singleline).Value;
+        Assert.DoesNotContain("ScriptManager.", spanish);
+        Assert.DoesNotContain("if (!\t", spanish);
+    }
+
     [Fact]
     public void LabelGroupsShowEachValueInTheirRepeatLayout()
     {
@@ -159,7 +232,7 @@ public class CustomerDataTests
             var grupo = new DatosCliente_LabelGroup { ID = "grupo", RepeatColumns = 2 };
             grupo.Etiquetas.Add(new DatosCliente_LabelGroupElement { AtributoCliente = AtributosCliente.Nombre });
             grupo.Etiquetas.Add(new DatosCliente_LabelGroupElement { AtributoCliente = AtributosCliente.ZONA_TIEMPO });
-            var group = new CustomerData_LabelGroup { ID = "group", RepeatLayout = RepeatLayout.Flow };
+            var group = new CustomerData_LabelGroup { ID = "group", RepeatLayout = RepeatLayout.Flow, CellPadding = 2, CellSpacing = 1 };
             group.Labels.Add(new CustomerData_LabelGroupElement { CustomerColumn = AtributosCliente.Nombre });
             form.Controls.Add(grupo);
             form.Controls.Add(group);
@@ -167,6 +240,9 @@ public class CustomerDataTests
 
         Assert.Matches("<tr>\\s*<td><span id=\"grupo_Etiqueta0\".*>Ana Ruiz</span></span></td><td><span id=\"grupo_Etiqueta1\".*>Madrid</span>", html);
         Assert.Matches(">Name:</label><span id=\"group__item0_ctlInner\"[^>]*>Ana Ruiz<", html);
+        // A layout other than Table has no cells: padding and spacing read as unset.
+        var flow = new DatosCliente_LabelGroup { RepeatLayout = RepeatLayout.Flow, CellPadding = 2, CellSpacing = 1 };
+        Assert.Equal(new[] { -1, -1 }, new[] { flow.CellPadding, flow.CellSpacing });
     }
 
     [Fact]

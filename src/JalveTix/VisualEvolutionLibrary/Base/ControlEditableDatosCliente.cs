@@ -251,7 +251,7 @@ if( (!(val1.ControlToValidate.toLowerCase().indexOf('maskededitextender')>-1)) &
 						
 						function ValidationCompare(oSrc, args){ 
 							var val1;
-							if (!	
+							if (	
 								(
 									(  (!(oSrc.attributes('ValidarTextoSensible')!=null)) || (oSrc.attributes('ValidarTextoSensible')==null) || oSrc.attributes('ValidarTextoSensible') && (oSrc.attributes('ValidarTextoSensible').value =='false')  )&&
 									((val1 = document.getElementById(oSrc.ControlToValidate)) 
@@ -290,7 +290,7 @@ if( (!(val1.ControlToValidate.toLowerCase().indexOf('maskededitextender')>-1)) &
 								}
 							}
 							if( (val1.tagName.toLowerCase() == 'input') && val1.value=='' ) 
-							{ oSrc.ErrorMessage='" + Settings.Default.WC_MSG_NO_MAX_LEN + @"'; ScriptManager.RegisterExpandoAttribute(	oSrc,	oSrc.ClientID,	'ClaveNum', '', true);}
+							{ oSrc.ErrorMessage='" + Settings.Default.WC_MSG_NO_MAX_LEN + @"'; oSrc.ClaveNum = '';}
 							if (!(oSrc.attributes('ValidarTextoSensible')!=null)) {
 								if(document.getElementById(oSrc.ControlToValidate).attributes['style'])	document.getElementById(oSrc.ControlToValidate).attributes['style'].value = 'display:inline';
 								document.getElementById(oSrc.ControlToValidate).focus(); args.IsValid = false; return;
@@ -406,7 +406,7 @@ if( (!(control.id.toLowerCase().indexOf('maskededitextender')>-1)) && (oSrc.id.t
 			Traces.Trace(this.ID + " " + this.GetType().Name + " saveKey 1:" + bDatoAdicional + ", 2:" + Clave + ", 3:" + ((ITextControl)this.wcValue).Text);
 
 			string sValor = string.Empty;
-			if( this.wcValue.GetType().GetNestedType( typeof( ListControl ).Name ) != null )
+			if( this.wcValue is ListControl )
 			{
 				sValor = ( (ListControl)this.wcValue ).SelectedValue;
 			}
@@ -443,9 +443,10 @@ if( (!(control.id.toLowerCase().indexOf('maskededitextender')>-1)) && (oSrc.id.t
         /// <returns>Returns the object which will be saved to the property in the AtributoCliente field specified in the control</returns>
         protected virtual object ParseAtributoCliente( string AtributoCliente, string sValue )
         {
-            // An empty string cannot be converted for the numeric and date types and throws, so
-            // callers must supply a value for those properties.
+            // An empty string clears a nullable numeric or date property to null; for the other
+            // numeric and date types it cannot be converted and throws.
             Type t = typeof( Cliente ).GetProperty( AtributoCliente ).PropertyType;
+            if( sValue == string.Empty && Nullable.GetUnderlyingType( t ) != null ) return null;
             object o;
             if( ( t == typeof( Int32 ) ) || ( t == typeof( Int32? )))
             {

@@ -121,7 +121,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base
                 t == typeof(Int32?) ||
                 t == typeof(Int64) ||
                 t == typeof(Int64?))
-                Validator.ToolTip = "ctlEditableCustomerDataControl_ValidateExpression_FormatException" + MaxLen.ToString() + ") .";    
+                Validator.ToolTip = Settings.Default.WC_MSG_NO_MAX_LEN_EXPRESSION + MaxLen.ToString() + Settings.Default.WC_MSG_NO_MAX_LEN_EXPRESSION_2;
             else if( t == typeof(DateTime) ||
                 t == typeof(DateTime?))
             {
@@ -137,9 +137,8 @@ namespace JalveTix.VisualEvolutionLibrary.Base
         {
             Traces.Trace(ID + ")[" + GetType().Name + "](" + bAdditionalData.ToString() + ")[" + Key + "] guardando valor de la propiedad " + ((ITextControl)wcValue).Text + ".");
             string controlText = string.Empty;
-            // Detected through GetNestedType. For list controls the selected value is saved,
-            // otherwise the text.
-            if (wcValue.GetType().GetNestedType(typeof(ListControl).Name) != null)
+            // For list controls the selected value is saved, otherwise the text.
+            if (wcValue is ListControl)
                 controlText = ((ListControl)wcValue).SelectedValue;
             else controlText = ((ITextControl)wcValue).Text;
 
@@ -166,9 +165,11 @@ namespace JalveTix.VisualEvolutionLibrary.Base
 
         protected virtual object ParseAtributoCliente(string AtributoCliente, string sValue)
         {
-            // Converts text to the property's type. Parse failures throw FormatException to the
-            // caller.
+            // Converts text to the property's type; empty text clears a nullable property to null.
+            // Parse failures throw FormatException to the caller.
             Type t = typeof(Cliente).GetProperty(AtributoCliente).PropertyType;
+            if (sValue == string.Empty && Nullable.GetUnderlyingType(t) != null)
+                return null;
             object value;
             if (t == typeof(Int32) || t == typeof(Int32?))
                 value = Convert.ToInt32(sValue);
