@@ -190,6 +190,40 @@ public class DesignerTests
         Assert.Single(config.SelectNodes("configuration/system.webServer/security/authentication/anonymousAuthentication[@enabled='true']"));
     }
 
+    /// <summary>
+    /// Drawing either email designer leaves request validation on for the whole site: it sets only
+    /// the validation mode under which a page holding the editor turns it off for itself.
+    /// </summary>
+    [Fact]
+    public void EmailDesignersLeaveRequestValidationOnInWebConfig()
+    {
+        string folder = Path.Combine(WebHost.AppFolder, "site-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(folder);
+        string webConfig = Path.Combine(folder, "web.config");
+        File.WriteAllText(webConfig, "<?xml version=\"1.0\"?>\n<configuration>\n  <system.web />\n  <system.webServer />\n</configuration>\n");
+
+        AppDomain.CurrentDomain.SetData(".:!MonoAspNetHostedApp!:.", "yes");
+        try
+        {
+            foreach (ControlDesigner designer in new ControlDesigner[] {
+                Designer<Email_Designer>(new Email { Site = new WebApplication(folder) }),
+                Designer<Email_EditorDesigner>(new Email_Editor { Site = new WebApplication(folder) }) })
+            {
+                // (Mono leaves the base designer's design-time HTML unimplemented; web.config is written before it.)
+                Assert.Throws<NotImplementedException>(() => designer.GetDesignTimeHtml(null));
+            }
+        }
+        finally
+        {
+            AppDomain.CurrentDomain.SetData(".:!MonoAspNetHostedApp!:.", null);
+        }
+
+        var config = new XmlDocument();
+        config.Load(webConfig);
+        Assert.Null(config.SelectSingleNode("configuration/system.web/pages[@validateRequest]"));
+        Assert.Equal("2.0", ((XmlElement)config.SelectSingleNode("configuration/system.web/httpRuntime")).GetAttribute("requestValidationMode"));
+    }
+
     /// <summary>What the property grid hands a converter: the object whose property is edited.</summary>
     private sealed class Context : ITypeDescriptorContext
     {
@@ -202,8 +236,8 @@ public class DesignerTests
         public void OnComponentChanged() { }
     }
 
-    /// <summary>What the designer host hands in: the web project rooted in a folder.</summary>
-    private sealed class WebApplication : IWebApplication, IProjectItem
+    /// <summary>What the designer host hands in: the web project rooted in a folder, and the site of a control on it.</summary>
+    private sealed class WebApplication : IWebApplication, IProjectItem, ISite
     {
         private readonly string folder;
         public WebApplication(string folder) { this.folder = folder; }
@@ -214,6 +248,10 @@ public class DesignerTests
         public IProjectItem Parent { get { return null; } }
         public IProjectItem GetProjectItemFromUrl(string appRelativeUrl) { return null; }
         public System.Configuration.Configuration OpenWebConfiguration(bool isReadOnly) { return null; }
-        public object GetService(Type serviceType) { return null; }
+        public object GetService(Type serviceType) { return serviceType == typeof(IWebApplication) ? this : null; }
+        public IComponent Component { get { return null; } }
+        public IContainer Container { get { return null; } }
+        public bool DesignMode { get { return true; } }
+        string ISite.Name { get { return Name; } set { } }
     }
 }

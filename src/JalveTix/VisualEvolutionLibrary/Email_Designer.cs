@@ -64,7 +64,8 @@ namespace JalveTix.VisualEvolutionLibrary
         }
 
         /// <summary>
-        /// Disables request validation in the web config of the parent web application.
+        /// Sets request validation mode 2.0 in the web config of the parent web application, so that a
+        /// page holding the control can turn request validation off for itself; the site keeps it on.
         /// </summary>
         /// <param name="app">the parent web application</param>
         private void UpdateDownloadHandlerWebConfig(IWebApplication app)
@@ -93,18 +94,6 @@ namespace JalveTix.VisualEvolutionLibrary
                     }
                     if (sysGroup != null)
                     {
-                        //set the request validation setting
-                        PagesSection paSection = (PagesSection)webConfig.GetSection("system.web/pages");
-                        if (paSection == null)
-                        {
-                            paSection = new PagesSection();
-                            sysGroup.Sections.Add("pages", paSection);
-                        }
-                        if (paSection.ValidateRequest == true)
-                        {
-                            paSection.ValidateRequest = false;
-                        }
-
                         //set the http runtime settings
                         HttpRuntimeSection httpSection = (HttpRuntimeSection)webConfig.GetSection("system.web/httpRuntime");
                         if (httpSection == null)

@@ -57,7 +57,7 @@ namespace JalveTix.VisualEvolutionLibrary
                 // Open the modified configuration
                 System.Configuration.Configuration webConfig = WebConfigurationManager.OpenMappedWebConfiguration(fileMap, "/");
 
-                // Disable the request validation so that users can inject arbitrary html into the body property
+                // Request validation stays on for the site; a page that holds the editor turns it off for itself
                 if (webConfig.HasFile)
                 {
                     // Locate the system.web section group
@@ -72,19 +72,7 @@ namespace JalveTix.VisualEvolutionLibrary
 
                     if (rootSystemWebSectionGroup != null)
                     {
-                        PagesSection pagesSection = (PagesSection)webConfig.GetSection("system.web/pages");
-                        if (pagesSection == null)
-                        {
-                            pagesSection = new PagesSection();
-                            rootSystemWebSectionGroup.Sections.Add("pages", pagesSection);
-                        }
-
-                        if (pagesSection.ValidateRequest == true)
-                        {
-                            pagesSection.ValidateRequest = false;
-                        }
-
-                        // Set the request validation mode to 2.0, where the pages setting above applies
+                        // Set the request validation mode to 2.0, where a page's own ValidateRequest setting applies
                         HttpRuntimeSection runtimeSection = (HttpRuntimeSection)webConfig.GetSection("system.web/httpRuntime");
                         if (runtimeSection == null)
                         {
