@@ -73,7 +73,9 @@ public class EmailTests
     public void ViewerShowsTheTransactionsMailAndAnEmlWithHeadersPropertiesAttachmentLinksAndBody()
     {
         var host = new WebHost();
-        string html = host.Get(Page());
+        bool preRendered = false;
+        string html = host.Get((page, form) => { Page()(page, form); form.Controls[0].PreRender += (s, e) => preRendered = true; });
+        Assert.True(preRendered);
         Assert.Contains("maria.lopez@example.com", html);
         Assert.Contains("&lt;m20@example.com&gt;", html);
         Assert.Contains("?cid=0&idd=20", html);
@@ -94,6 +96,15 @@ public class EmailTests
         html = host.Get(Page(22));
         Assert.Contains("parte.txt</a>", html);
         Assert.DoesNotContain("foto.png</a>", html);
+    }
+
+    [Fact]
+    public void ViewerWithoutTheTransactionsContactShowsTheMailAndItsLoadError()
+    {
+        store.Write("transaction.txt", "IdTransaccion=1001\nIdContacto=99\n");
+        string html = new WebHost().Get(Page(21));
+        Assert.Contains("pedro.ruiz@example.com", html);
+        Assert.Contains("No se ha podido cargar el control:", html);
     }
 
     [Fact]

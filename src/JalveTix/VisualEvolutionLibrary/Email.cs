@@ -409,6 +409,7 @@ namespace JalveTix.VisualEvolutionLibrary
 
 				MessageBody.Attributes.Add(ResourceDecoder.DecodeString(-507864684), VisualEvolutionLibraryPath + "Resources/DecryptViewer.aspx?idd=" + HttpUtility.UrlEncode(newId.ToString()));
 			}
+			base.OnPreRender(e);
 		}
 
 		/// <summary>

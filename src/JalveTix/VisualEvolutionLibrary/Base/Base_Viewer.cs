@@ -240,6 +240,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base
 
         protected override void OnPreRender(EventArgs e)
         {
+            base.OnPreRender(e);
         }
 
         /// <summary>
@@ -310,10 +311,10 @@ namespace JalveTix.VisualEvolutionLibrary.Base
             }
             else
             {
-                // c and d are read before the try block, so a null initial contact throws out of
-                // this method instead of reaching the error handling below.
+                // c and d are read before the try block; a null initial contact leaves both null, and
+                // the error handling below shows the load error with empty headers.
                 Contacto c = Transaccion.ContactoInicial;
-                Document d = c.Document;
+                Document d = c?.Document;
 
                 try
                 {
@@ -395,10 +396,10 @@ namespace JalveTix.VisualEvolutionLibrary.Base
 
                     if (documentHeadersVisible)
                     {
-                        AddHeader(WC_ORIGEN, c.Origen);
-                        AddHeader(WC_DESTINO, c.Destino);
-                        AddHeader(WC_ASUNTO, d.Subject);
-                        AddHeader(Localizer.GetString("ctlBase_Viewer_AddHeader_ChannelLabel"), c.CanalString);
+                        AddHeader(WC_ORIGEN, c?.Origen);
+                        AddHeader(WC_DESTINO, c?.Destino);
+                        AddHeader(WC_ASUNTO, d?.Subject);
+                        AddHeader(Localizer.GetString("ctlBase_Viewer_AddHeader_ChannelLabel"), c?.CanalString);
                         // The creation date is shown as the fixed sample date 1/1/2000 00:00,
                         // formatted with the current culture's short date and short time patterns.
                         DateTime dt = new DateTime(2000, 1, 1, 0, 0, 0);
