@@ -99,6 +99,26 @@ public class EmailTests
     }
 
     [Fact]
+    public void ViewerReadsAMailWithNoSenderOrDateAndAnHtmlViewInTheCharsetThatItDeclares()
+    {
+        store.Write("documents/23.txt", "MimeType=text/rfc822\n")
+            .Write("documents/23.content", "To: pedro.ruiz@example.com\r\nSubject: Aviso\r\n\r\nSin remitente ni fecha.\r\n");
+        Assert.Contains("pedro.ruiz@example.com; ", new WebHost().Get(Page(23)));
+        var viewer = new DocumentViewerEmail { IdDocument = 23 };
+        Assert.Contains("Sin remitente ni fecha.", viewer.Text);
+        Assert.Equal("pedro.ruiz@example.com; ", viewer.EmailHeaders.To);
+        Assert.Null(viewer.EmailHeaders.From);
+        Assert.Null(viewer.EmailHeaders.DateSent);
+
+        // The HTML view's content type names no charset; its meta tag does.
+        store.Write("documents/24.txt", "MimeType=text/rfc822\n").Write("documents/24.content", Encoding.GetEncoding("iso-8859-1").GetBytes(
+            "Content-Type: multipart/related; boundary=b\r\n\r\n--b\r\nContent-Type: text/html\r\n\r\n" +
+            "<meta http-equiv=\"Content-Type\" content=\"text/html; charset=iso-8859-1\"><p>Señora García</p>\r\n" +
+            "--b\r\nContent-Type: image/png\r\nContent-ID: <foto>\r\n\r\nx\r\n--b--\r\n"));
+        Assert.Contains("<p>Señora García</p>", new DocumentViewerEmail { IdDocument = 24 }.Text);
+    }
+
+    [Fact]
     public void ViewerWithoutTheTransactionsContactShowsTheMailAndItsLoadError()
     {
         store.Write("transaction.txt", "IdTransaccion=1001\nIdContacto=99\n");

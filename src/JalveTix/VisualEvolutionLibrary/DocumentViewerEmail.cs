@@ -83,7 +83,8 @@ namespace JalveTix.VisualEvolutionLibrary
                                         // The view's content type carries no charset, so the text
                                         // is searched for a "charset=" declaration; when none is
                                         // found either, UTF-8 is assumed.
-                                        charSet = GetCharSet(altView.ContentStream.ToString());
+                                        charSet = GetCharSet(new StreamReader(altView.ContentStream).ReadToEnd());
+                                        altView.ContentStream.Position = 0;
 
                                         if (String.IsNullOrEmpty(charSet))
                                             charSet = ZALTEVAN.Comun.Constantes.UTF8_ENCODING;
@@ -105,10 +106,13 @@ namespace JalveTix.VisualEvolutionLibrary
                             if (isHtml && optionalBody.Trim('\0').Length == 0)
                                 optionalBody = _mail.Body.ToHtml();
 
-                            // The body is replaced only when an HTML view exists; otherwise the
-                            // body from the serialized message is kept.
+                            // The body is replaced, and marked as HTML, only when an HTML view
+                            // exists; otherwise the body from the serialized message is kept.
                             if (isHtml)
+                            {
                                 _mail.Body = optionalBody;
+                                _mail.IsBodyHtml = true;
+                            }
                         }
                     }
                     else

@@ -71,15 +71,15 @@ namespace JalveTix.VisualEvolutionLibrary
                 // Every address is followed by "; ", so two recipients give "a@x; b@y; " with a
                 // trailing separator, and an empty list gives "". A null entry adds only "; ".
                 SetTo(msg.To.Aggregate(string.Empty, (s, a) => s + (a != null ? a.ToString() : null) + "; "));
-                // From is read only when msg itself is non-null.
-                SetFrom(msg.From.ToString());
+                // A message with no sender gives a null From.
+                SetFrom(msg.From != null ? msg.From.ToString() : null);
                 SetCC(msg.CC.Aggregate(string.Empty, (s, a) => s + (a != null ? a.ToString() : null) + "; "));
                 SetBCC(msg.Bcc.Aggregate(string.Empty, (s, a) => s + (a != null ? a.ToString() : null) + "; "));
                 SetSubject(msg.Subject);
 
-                // The raw Date header text is trimmed before parsing, and the same text is passed
-                // to both parsers below.
-                string rawdate = msg.Headers.Get("Date").Trim();
+                // The raw Date header text (empty when there is none) is trimmed before parsing, and
+                // the same text is passed to both parsers below.
+                string rawdate = (msg.Headers.Get("Date") ?? string.Empty).Trim();
 
                 // First attempt; a null result sends the code to the RFC 2822 parser below.
                 SetDateSent(SerializableMailMessage.GetDate(rawdate));
