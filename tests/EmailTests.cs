@@ -170,6 +170,34 @@ public class EmailTests
         Assert.Contains("Sentido=SALIENTE", store.Read("contacts/21.txt"));
     }
 
+    [Fact]
+    public void SendRetriedAfterAFailureGoesOutWithOneBodyAndItsInlineImageAsALinkedPart()
+    {
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        // The first connection is dropped at once, so the first send fails.
+        Task<string> received = Task.Run(() => { listener.AcceptTcpClient().Close(); return Receive(listener); });
+
+        var host = new WebHost();
+        host.Get(Page(port: port));
+        host.Post(Page(port: port), "mail$ReplyButton=Responder");
+        Action<System.Web.UI.Page, System.Web.UI.Control> compose = (page, form) =>
+        {
+            Page(port: port)(page, form);
+            ((Email)form.Controls[0]).Editor.Text = "<p>Fotos:</p><img src=\"data:image/png;base64,iVBORw0KGgo=\"><img src=\"data:image/gif;base64,R0lGODlh\">";
+        };
+        Assert.DoesNotContain("Correo enviado correctamente.", host.Post(compose, "__EVENTTARGET=mail$ctl00$btnSendButton"));
+        Assert.Contains("Correo enviado correctamente.", host.Post(compose, "__EVENTTARGET=mail$ctl00$btnSendButton"));
+
+        Assert.True(received.Wait(10000));
+        listener.Stop();
+        MimeMessage sent = MimeMessage.Load(new MemoryStream(Encoding.UTF8.GetBytes(received.Result)));
+        Assert.Single(sent.BodyParts.OfType<TextPart>(), p => p.IsHtml);
+        string[] images = sent.BodyParts.OfType<MimePart>().Where(p => p.ContentType.MediaType == "image").Select(p => p.ContentId).ToArray();
+        Assert.Equal("<p>Fotos:</p><img src=\"cid:" + images[0] + "\"><img src=\"cid:" + images[1] + "\">", sent.HtmlBody);
+    }
+
     // A one-message SMTP server: its reply to each command, the DATA as it came.
     private static string Receive(TcpListener listener)
     {

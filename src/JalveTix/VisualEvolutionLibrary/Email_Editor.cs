@@ -1052,7 +1052,7 @@ namespace JalveTix.VisualEvolutionLibrary
             out List<LinkedResource> linkedResources, out string fixedHtml)
         {
             const string srcRegex = @"src\s*=\s*""?(?<url>.+?)(?=>|\s|"").*";   // Looks for src="filename" or src=filename
-            const string base64Regex = @"src=[""'](data:(?<mime>image\/.+);base64,(?<data>.*?))[""']"; // Looks for src="data:image/image_type;base64,image_content"
+            const string base64Regex = @"src=[""'](data:(?<mime>image\/.+?);base64,(?<data>.*?))[""']"; // Looks for src="data:image/image_type;base64,image_content"
 
             var repairHtmlDoc = false;
 
@@ -1127,13 +1127,13 @@ namespace JalveTix.VisualEvolutionLibrary
                     var fullMatch = match.Value;
                     var mime = match.Groups["mime"].Value;
 
-                    var resource = new LinkedResource(new MemoryStream(Convert.FromBase64String(match.Groups["data"].Value))) { ContentId = Guid.NewGuid().ToString(), ContentType = new System.Net.Mime.ContentType("image/" + mime) };
+                    var resource = new LinkedResource(new MemoryStream(Convert.FromBase64String(match.Groups["data"].Value))) { ContentId = Guid.NewGuid().ToString(), ContentType = new System.Net.Mime.ContentType(mime) };
 
                     linkedResources.Add(resource);
 
                     var oldReference = Regex.Match(fullMatch, srcRegex, RegexOptions.IgnoreCase | RegexOptions.Compiled).Value;
 
-                    fixedHtmlTemp = fixedHtmlTemp.Replace(oldReference, @"src=""cid:" + resource.ContentId);
+                    fixedHtmlTemp = fixedHtmlTemp.Replace(oldReference, @"src=""cid:" + resource.ContentId + @"""");
 
                     repairHtmlDoc = true;
                 }
@@ -1238,6 +1238,7 @@ namespace JalveTix.VisualEvolutionLibrary
                 }
 
                 SendMail.IsBodyHtml = IsBodyHtml;
+                SendMail.AlternateViews.Clear();
                 if (SendMail.IsBodyHtml)
                 {
                     var time = this.GetStoredDocumentId() == -1 ? Gestion.Transaccion.ContactoInicial.Document.IdDocument : this.GetStoredDocumentId();
