@@ -284,8 +284,11 @@ public class EmailTests
     {
         var host = new WebHost();
         host.Get(Page());
-        host.Post(Page(), "mail$ForwardButton=Reenviar");
-        string html = host.Post(Page(), "mail$ctl00$btnCancelar=Cancelar");
+        string html = host.Post(Page(), "mail$ForwardButton=Reenviar");
+        // Enter in the last text box presses send alone.
+        Assert.Contains("getElementById('mail_ctl00_btnSendButton').click();", html);
+        Assert.DoesNotContain("getElementById('mail_ctl00_btnCancelar').click();", html);
+        html = host.Post(Page(), "mail$ctl00$btnCancelar=Cancelar");
         Assert.Contains("mail$ReplyButton", html);
         Assert.DoesNotContain("txt_To", html);
         Assert.Empty(((System.Net.Mail.MailMessage)host.Context.Session["mailMessage"]).Attachments);

@@ -811,14 +811,10 @@ namespace JalveTix.VisualEvolutionLibrary
         {
             var sb = new StringBuilder();
 
-            // PERMITIMOS ACTIVAR LOS BOTONES DE ENVÍAR Y CANCELAR CON LA TECLA "RETURN"
+            // PERMITIMOS ACTIVAR EL BOTÓN DE ENVÍAR CON LA TECLA "RETURN"
             sb.AppendFormat("$(document).ready(function () {{$(document).ajaxStart($.blockUI).ajaxStop($.unblockUI);}});");
             sb.AppendFormat("$('input:text').bind(\"keydown\", function (e) {{var n = $(\"input:text\").length;if (e.which == 13) {{e.preventDefault();var nextIndex = $('input:text').index(this) + 1;if(nextIndex < n) {{$('input:text')[nextIndex].focus();}}else {{");
             sb.AppendFormat("                            document.getElementById('{0}').click();", SendButton.buttonControl.ClientID);
-            if (CancelButton.Visible)
-            {
-                sb.AppendFormat("                            document.getElementById('{0}').click();", CancelButton.buttonControl.ClientID);
-            }
             // MOSTRAMOS UN MENSAJE INFORMATIVO DURANTE EL PROCESO DE CARGA
             sb.AppendFormat("                            $('#{0}').text('{1}');", MsgLabel.ClientID, Localizer.GetString("CONTROL_PROCCESING"));
             sb.AppendFormat("                            $('#{0}').hide();", ErrorLabel.ClientID);
