@@ -222,6 +222,35 @@ public class EmailTests
         }
     }
 
+    /// <summary>
+    /// The SMTP settings come back from view state as they were set: the default port where the page
+    /// names none, and the user of a state that holds no port.
+    /// </summary>
+    [Fact]
+    public void SmtpSettingsKeepTheirValuesAcrossPostbacks()
+    {
+        Email mail = null;
+        Action<System.Web.UI.Page, System.Web.UI.Control> page = (p, form) =>
+        {
+            form.Controls.Add(mail = new Email { ID = "mail" });
+            mail.Editor.SmtpServer.Host = "127.0.0.1";
+        };
+        var host = new WebHost();
+        host.Get(page);
+        host.Post(page);
+        Assert.Equal(SmtpServer.DefaultSmtpPort, mail.Editor.SmtpServer.Port);
+
+        var bag = new System.Web.UI.StateBag();
+        ((System.Web.UI.IStateManager)bag).TrackViewState();
+        bag["Host"] = "smtp.example.com";
+        bag["User"] = "agente";
+        System.Web.UI.IStateManager loaded = new SmtpServer(), again = new SmtpServer();
+        loaded.TrackViewState();
+        loaded.LoadViewState(((System.Web.UI.IStateManager)bag).SaveViewState());
+        again.LoadViewState(loaded.SaveViewState());
+        Assert.Equal("agente", ((SmtpServer)again).User);
+    }
+
     [Fact]
     public void MissingRecipientGivesItsMessageAndSendsNothing()
     {

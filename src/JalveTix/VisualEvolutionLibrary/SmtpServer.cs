@@ -21,7 +21,7 @@ namespace JalveTix.VisualEvolutionLibrary
 		private readonly StateBag _bag;
 		public const int DefaultSmtpPort = 25;
 		private string _host;
-		private int _port;
+		private int _port = DefaultSmtpPort;
 		private string _user;
 		private string _password;
 		private bool _ssl;
@@ -164,16 +164,15 @@ namespace JalveTix.VisualEvolutionLibrary
 			if (state != null)
 				((IStateManager)_bag).LoadViewState(state);
 
-			// A missing or mistyped entry throws and is swallowed, so the fields after it keep
-			// their old values. For example, with no "Port" entry, _host is updated but _user,
-			// _password and _ssl are not.
+			// A missing port or SSL entry reads as its default, as the getters give it; a mistyped
+			// entry throws and is swallowed, so the fields after it keep their old values.
 			try
 			{
 				_host = (string)_bag["Host"];
-				_port = (int)_bag["Port"];
+				_port = Port;
 				_user = (string)_bag["User"];
 				_password = (string)_bag["Password"];
-				_ssl = (bool)_bag["SSL"];
+				_ssl = EnableSsl;
 			}
 			catch (Exception) { }
 		}
