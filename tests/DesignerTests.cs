@@ -141,6 +141,16 @@ public class DesignerTests
         Assert.NotEmpty(new Email_ViewerActions(Designer<Email_Designer>(email)).GetSortedActionItems());
     }
 
+    /// <summary>The email editor's panel gives its CSS class only to the styles that have none.</summary>
+    [Fact]
+    public void EmailEditorPanelKeepsTheCssClassesSetOnTheControl()
+    {
+        var editor = new Email_Editor { CssClass = "correo" };
+        editor.AttachPanelStyle.CssClass = "adjuntos";
+        new Email_EditorActions(Designer<Email_EditorDesigner>(editor));
+        Assert.Equal(new[] { "correo", "adjuntos", "manual" }, new[] { editor.CssClass, editor.AttachPanelStyle.CssClass, editor.ButtonPanelStyle.CssClass });
+    }
+
     /// <summary>
     /// A designer attached to the control, as Visual Studio attaches it (Mono implements neither the
     /// constructor nor Initialize of the web control designers, so the component is set directly).

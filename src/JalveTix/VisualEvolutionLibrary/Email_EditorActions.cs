@@ -35,16 +35,16 @@ namespace JalveTix.VisualEvolutionLibrary
             // Set the main control
             this.email = (Email_Editor)controlDesigner.Component;
 
-            // Every style block of the control gets the same CSS class as soon as the action list
-            // is created, which overwrites any class already set on these styles each time this
-            // list is built for the control.
-            this.email.CssClass = Constants.CSS_CLASS_MANUAL;
-            this.email.AttachPanelStyle.CssClass = Constants.CSS_CLASS_MANUAL;
-            this.email.ButtonPanelStyle.CssClass = Constants.CSS_CLASS_MANUAL;
-            this.email.ControlStyle.CssClass = Constants.CSS_CLASS_MANUAL;
-            this.email.ParametersPanelInputStyle.CssClass = Constants.CSS_CLASS_MANUAL;
-            this.email.ParametersPanelLabelStyle.CssClass = Constants.CSS_CLASS_MANUAL;
-            this.email.ParametersPanelStyle.CssClass = Constants.CSS_CLASS_MANUAL;
+            // Every style block of the control that still has the control's own class
+            // ("container-hc") gets this one as soon as the action list is created; a class that
+            // the developer set on a style is kept.
+            if (this.email.CssClass == "container-hc") this.email.CssClass = Constants.CSS_CLASS_MANUAL;
+            if (this.email.AttachPanelStyle.CssClass == "container-hc") this.email.AttachPanelStyle.CssClass = Constants.CSS_CLASS_MANUAL;
+            if (this.email.ButtonPanelStyle.CssClass == "container-hc") this.email.ButtonPanelStyle.CssClass = Constants.CSS_CLASS_MANUAL;
+            if (this.email.ControlStyle.CssClass == "container-hc") this.email.ControlStyle.CssClass = Constants.CSS_CLASS_MANUAL;
+            if (this.email.ParametersPanelInputStyle.CssClass == "container-hc") this.email.ParametersPanelInputStyle.CssClass = Constants.CSS_CLASS_MANUAL;
+            if (this.email.ParametersPanelLabelStyle.CssClass == "container-hc") this.email.ParametersPanelLabelStyle.CssClass = Constants.CSS_CLASS_MANUAL;
+            if (this.email.ParametersPanelStyle.CssClass == "container-hc") this.email.ParametersPanelStyle.CssClass = Constants.CSS_CLASS_MANUAL;
 
             this.emailDesigner = controlDesigner;
         }
