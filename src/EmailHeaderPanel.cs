@@ -145,8 +145,8 @@ sealed class EmailHeaderPanel : System.Web.UI.WebControls.CompositeControl,
 	protected override void Render(System.Web.UI.HtmlTextWriter writer)
 	{
 		System.Web.UI.WebControls.Style controlStyle = default;
-		// An empty list renders nothing, not even the outer element.
-		if (Items.Count > 0)
+		// An empty or null list renders nothing, not even the outer element.
+		if (RepeatedItemCount > 0)
 		{
 			System.Web.UI.WebControls.RepeatInfo repeatInfo = new System.Web.UI.WebControls.RepeatInfo();
 			// Reading ControlStyle would create an empty style, so it is passed only once created.
