@@ -355,6 +355,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base
             // The templates list is refreshed on every request before rendering, so its choices
             // reflect the current set of resources.
             this.Templates.RefreshList();
+            base.OnPreRender(e);
         }
         #endregion
 
