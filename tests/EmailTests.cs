@@ -113,7 +113,7 @@ public class EmailTests
         // The HTML view's content type names no charset; its meta tag does.
         store.Write("documents/24.txt", "MimeType=text/rfc822\n").Write("documents/24.content", Encoding.GetEncoding("iso-8859-1").GetBytes(
             "Content-Type: multipart/related; boundary=b\r\n\r\n--b\r\nContent-Type: text/html\r\n\r\n" +
-            "<meta http-equiv=\"Content-Type\" content=\"text/html; charset=iso-8859-1\"><p>Señora García</p>\r\n" +
+            "<meta charset=\"iso-8859-1\"><p>Señora García</p>\r\n" +
             "--b\r\nContent-Type: image/png\r\nContent-ID: <foto>\r\n\r\nx\r\n--b--\r\n"));
         Assert.Contains("<p>Señora García</p>", new DocumentViewerEmail { IdDocument = 24 }.Text);
     }

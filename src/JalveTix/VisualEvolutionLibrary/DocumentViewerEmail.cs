@@ -178,9 +178,10 @@ namespace JalveTix.VisualEvolutionLibrary
         {
             String output = null;
 
-            // Only the first match counts: the value runs from "charset=" up to the first quote,
-            // space, CR, LF or end of text, so for "charset=iso-8859-1\">" it yields "iso-8859-1".
-            foreach (Match match in Regex.Matches(content, @"charset=(.*?)(\x27|\x22|\x20|\x0D|\x0A|$)", RegexOptions.IgnoreCase))
+            // Only the first match counts: the value runs from "charset=" and an opening quote, if
+            // any, up to the first quote, space, CR, LF or end of text, so for
+            // "charset=iso-8859-1\">" and "charset=\"iso-8859-1\">" it yields "iso-8859-1".
+            foreach (Match match in Regex.Matches(content, @"charset=[\x27\x22]?(.*?)(\x27|\x22|\x20|\x0D|\x0A|$)", RegexOptions.IgnoreCase))
             {
                 String some = match.Groups[1].Value;
 
