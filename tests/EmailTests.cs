@@ -73,7 +73,9 @@ public class EmailTests
     public void ViewerShowsTheTransactionsMailAndAnEmlWithHeadersPropertiesAttachmentLinksAndBody()
     {
         var host = new WebHost();
-        string html = host.Get(Page());
+        bool preRendered = false;
+        string html = host.Get((page, form) => { Page()(page, form); form.Controls[0].PreRender += (s, e) => preRendered = true; });
+        Assert.True(preRendered);
         Assert.Contains("maria.lopez@example.com", html);
         Assert.Contains("&lt;m20@example.com&gt;", html);
         Assert.Contains("?cid=0&idd=20", html);
@@ -94,6 +96,35 @@ public class EmailTests
         html = host.Get(Page(22));
         Assert.Contains("parte.txt</a>", html);
         Assert.DoesNotContain("foto.png</a>", html);
+    }
+
+    [Fact]
+    public void ViewerReadsAMailWithNoSenderOrDateAndAnHtmlViewInTheCharsetThatItDeclares()
+    {
+        store.Write("documents/23.txt", "MimeType=text/rfc822\n")
+            .Write("documents/23.content", "To: pedro.ruiz@example.com\r\nSubject: Aviso\r\n\r\nSin remitente ni fecha.\r\n");
+        Assert.Contains("pedro.ruiz@example.com; ", new WebHost().Get(Page(23)));
+        var viewer = new DocumentViewerEmail { IdDocument = 23 };
+        Assert.Contains("Sin remitente ni fecha.", viewer.Text);
+        Assert.Equal("pedro.ruiz@example.com; ", viewer.EmailHeaders.To);
+        Assert.Null(viewer.EmailHeaders.From);
+        Assert.Null(viewer.EmailHeaders.DateSent);
+
+        // The HTML view's content type names no charset; its meta tag does.
+        store.Write("documents/24.txt", "MimeType=text/rfc822\n").Write("documents/24.content", Encoding.GetEncoding("iso-8859-1").GetBytes(
+            "Content-Type: multipart/related; boundary=b\r\n\r\n--b\r\nContent-Type: text/html\r\n\r\n" +
+            "<meta charset=\"iso-8859-1\"><p>Señora García</p>\r\n" +
+            "--b\r\nContent-Type: image/png\r\nContent-ID: <foto>\r\n\r\nx\r\n--b--\r\n"));
+        Assert.Contains("<p>Señora García</p>", new DocumentViewerEmail { IdDocument = 24 }.Text);
+    }
+
+    [Fact]
+    public void ViewerWithoutTheTransactionsContactShowsTheMailAndItsLoadError()
+    {
+        store.Write("transaction.txt", "IdTransaccion=1001\nIdContacto=99\n");
+        string html = new WebHost().Get(Page(21));
+        Assert.Contains("pedro.ruiz@example.com", html);
+        Assert.Contains("No se ha podido cargar el control:", html);
     }
 
     [Fact]
@@ -139,6 +170,34 @@ public class EmailTests
         Assert.Contains("Sentido=SALIENTE", store.Read("contacts/21.txt"));
     }
 
+    [Fact]
+    public void SendRetriedAfterAFailureGoesOutWithOneBodyAndItsInlineImageAsALinkedPart()
+    {
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        // The first connection is dropped at once, so the first send fails.
+        Task<string> received = Task.Run(() => { listener.AcceptTcpClient().Close(); return Receive(listener); });
+
+        var host = new WebHost();
+        host.Get(Page(port: port));
+        host.Post(Page(port: port), "mail$ReplyButton=Responder");
+        Action<System.Web.UI.Page, System.Web.UI.Control> compose = (page, form) =>
+        {
+            Page(port: port)(page, form);
+            ((Email)form.Controls[0]).Editor.Text = "<p>Fotos:</p><img src=\"data:image/png;base64,iVBORw0KGgo=\"><img src=\"data:image/gif;base64,R0lGODlh\">";
+        };
+        Assert.DoesNotContain("Correo enviado correctamente.", host.Post(compose, "__EVENTTARGET=mail$ctl00$btnSendButton"));
+        Assert.Contains("Correo enviado correctamente.", host.Post(compose, "__EVENTTARGET=mail$ctl00$btnSendButton"));
+
+        Assert.True(received.Wait(10000));
+        listener.Stop();
+        MimeMessage sent = MimeMessage.Load(new MemoryStream(Encoding.UTF8.GetBytes(received.Result)));
+        Assert.Single(sent.BodyParts.OfType<TextPart>(), p => p.IsHtml);
+        string[] images = sent.BodyParts.OfType<MimePart>().Where(p => p.ContentType.MediaType == "image").Select(p => p.ContentId).ToArray();
+        Assert.Equal("<p>Fotos:</p><img src=\"cid:" + images[0] + "\"><img src=\"cid:" + images[1] + "\">", sent.HtmlBody);
+    }
+
     // A one-message SMTP server: its reply to each command, the DATA as it came.
     private static string Receive(TcpListener listener)
     {
@@ -161,6 +220,35 @@ public class EmailTests
             writer.WriteLine("221 bye");
             return data.ToString();
         }
+    }
+
+    /// <summary>
+    /// The SMTP settings come back from view state as they were set: the default port where the page
+    /// names none, and the user of a state that holds no port.
+    /// </summary>
+    [Fact]
+    public void SmtpSettingsKeepTheirValuesAcrossPostbacks()
+    {
+        Email mail = null;
+        Action<System.Web.UI.Page, System.Web.UI.Control> page = (p, form) =>
+        {
+            form.Controls.Add(mail = new Email { ID = "mail" });
+            mail.Editor.SmtpServer.Host = "127.0.0.1";
+        };
+        var host = new WebHost();
+        host.Get(page);
+        host.Post(page);
+        Assert.Equal(SmtpServer.DefaultSmtpPort, mail.Editor.SmtpServer.Port);
+
+        var bag = new System.Web.UI.StateBag();
+        ((System.Web.UI.IStateManager)bag).TrackViewState();
+        bag["Host"] = "smtp.example.com";
+        bag["User"] = "agente";
+        System.Web.UI.IStateManager loaded = new SmtpServer(), again = new SmtpServer();
+        loaded.TrackViewState();
+        loaded.LoadViewState(((System.Web.UI.IStateManager)bag).SaveViewState());
+        again.LoadViewState(loaded.SaveViewState());
+        Assert.Equal("agente", ((SmtpServer)again).User);
     }
 
     [Fact]
@@ -225,8 +313,11 @@ public class EmailTests
     {
         var host = new WebHost();
         host.Get(Page());
-        host.Post(Page(), "mail$ForwardButton=Reenviar");
-        string html = host.Post(Page(), "mail$ctl00$btnCancelar=Cancelar");
+        string html = host.Post(Page(), "mail$ForwardButton=Reenviar");
+        // Enter in the last text box presses send alone.
+        Assert.Contains("getElementById('mail_ctl00_btnSendButton').click();", html);
+        Assert.DoesNotContain("getElementById('mail_ctl00_btnCancelar').click();", html);
+        html = host.Post(Page(), "mail$ctl00$btnCancelar=Cancelar");
         Assert.Contains("mail$ReplyButton", html);
         Assert.DoesNotContain("txt_To", html);
         Assert.Empty(((System.Net.Mail.MailMessage)host.Context.Session["mailMessage"]).Attachments);

@@ -811,14 +811,10 @@ namespace JalveTix.VisualEvolutionLibrary
         {
             var sb = new StringBuilder();
 
-            // PERMITIMOS ACTIVAR LOS BOTONES DE ENVÍAR Y CANCELAR CON LA TECLA "RETURN"
+            // PERMITIMOS ACTIVAR EL BOTÓN DE ENVÍAR CON LA TECLA "RETURN"
             sb.AppendFormat("$(document).ready(function () {{$(document).ajaxStart($.blockUI).ajaxStop($.unblockUI);}});");
             sb.AppendFormat("$('input:text').bind(\"keydown\", function (e) {{var n = $(\"input:text\").length;if (e.which == 13) {{e.preventDefault();var nextIndex = $('input:text').index(this) + 1;if(nextIndex < n) {{$('input:text')[nextIndex].focus();}}else {{");
             sb.AppendFormat("                            document.getElementById('{0}').click();", SendButton.buttonControl.ClientID);
-            if (CancelButton.Visible)
-            {
-                sb.AppendFormat("                            document.getElementById('{0}').click();", CancelButton.buttonControl.ClientID);
-            }
             // MOSTRAMOS UN MENSAJE INFORMATIVO DURANTE EL PROCESO DE CARGA
             sb.AppendFormat("                            $('#{0}').text('{1}');", MsgLabel.ClientID, Localizer.GetString("CONTROL_PROCCESING"));
             sb.AppendFormat("                            $('#{0}').hide();", ErrorLabel.ClientID);
@@ -1052,7 +1048,7 @@ namespace JalveTix.VisualEvolutionLibrary
             out List<LinkedResource> linkedResources, out string fixedHtml)
         {
             const string srcRegex = @"src\s*=\s*""?(?<url>.+?)(?=>|\s|"").*";   // Looks for src="filename" or src=filename
-            const string base64Regex = @"src=[""'](data:(?<mime>image\/.+);base64,(?<data>.*?))[""']"; // Looks for src="data:image/image_type;base64,image_content"
+            const string base64Regex = @"src=[""'](data:(?<mime>image\/.+?);base64,(?<data>.*?))[""']"; // Looks for src="data:image/image_type;base64,image_content"
 
             var repairHtmlDoc = false;
 
@@ -1127,13 +1123,13 @@ namespace JalveTix.VisualEvolutionLibrary
                     var fullMatch = match.Value;
                     var mime = match.Groups["mime"].Value;
 
-                    var resource = new LinkedResource(new MemoryStream(Convert.FromBase64String(match.Groups["data"].Value))) { ContentId = Guid.NewGuid().ToString(), ContentType = new System.Net.Mime.ContentType("image/" + mime) };
+                    var resource = new LinkedResource(new MemoryStream(Convert.FromBase64String(match.Groups["data"].Value))) { ContentId = Guid.NewGuid().ToString(), ContentType = new System.Net.Mime.ContentType(mime) };
 
                     linkedResources.Add(resource);
 
                     var oldReference = Regex.Match(fullMatch, srcRegex, RegexOptions.IgnoreCase | RegexOptions.Compiled).Value;
 
-                    fixedHtmlTemp = fixedHtmlTemp.Replace(oldReference, @"src=""cid:" + resource.ContentId);
+                    fixedHtmlTemp = fixedHtmlTemp.Replace(oldReference, @"src=""cid:" + resource.ContentId + @"""");
 
                     repairHtmlDoc = true;
                 }
@@ -1238,6 +1234,7 @@ namespace JalveTix.VisualEvolutionLibrary
                 }
 
                 SendMail.IsBodyHtml = IsBodyHtml;
+                SendMail.AlternateViews.Clear();
                 if (SendMail.IsBodyHtml)
                 {
                     var time = this.GetStoredDocumentId() == -1 ? Gestion.Transaccion.ContactoInicial.Document.IdDocument : this.GetStoredDocumentId();
