@@ -46,8 +46,10 @@ public class TwitterTests
     public void ShowsTheTweetWithItsLinksMediaAndButtons()
     {
         TweetStore();
-        string html = new WebHost().Get(Twitter());
+        bool preRendered = false;
+        string html = new WebHost().Get((page, form) => { Twitter()(page, form); form.Controls[0].PreRender += (s, e) => preRendered = true; });
 
+        Assert.True(preRendered);
         Assert.Contains("<h1 style=\"font-weight: bolder;\">Luc&#237;a</h1><p>@lucia</p>", html);
         Assert.Contains("href=\"https://twitter.com/lucia/status/99\"", html);
         Assert.Contains("Hola @soporte, no llega envio  <a target=\"_blank\" href=\"https://example.com/p/1\"", html);

@@ -353,6 +353,8 @@ namespace JalveTix.VisualEvolutionLibrary
 
         protected override void OnPreRender(EventArgs e)
         {
+            base.OnPreRender(e);
+
             #region Se inicializan los valores de propiedades externas
             // The button enabled states and panel styles are reset on every render. The code below
             // can then disable buttons again for private messages or when no document exists.
