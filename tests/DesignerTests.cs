@@ -177,25 +177,11 @@ public class DesignerTests
     [Fact]
     public void TheDownloadHandlerIsRegisteredOnceInWebConfig()
     {
-        string folder = Path.Combine(WebHost.AppFolder, "site-" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(folder);
-        string webConfig = Path.Combine(folder, "web.config");
-        File.WriteAllText(webConfig, "<?xml version=\"1.0\"?>\n<configuration>\n  <system.web />\n  <system.webServer />\n</configuration>\n");
-
-        // Mono finds a folder's web.config only inside a hosted application, as the designer's site is.
-        AppDomain.CurrentDomain.SetData(".:!MonoAspNetHostedApp!:.", "yes");
-        try
+        XmlDocument config = WebConfigAfter(folder =>
         {
             DownloadHandler.RegisterHttpHandler(new WebApplication(folder));
             DownloadHandler.RegisterHttpHandler(new WebApplication(folder));
-        }
-        finally
-        {
-            AppDomain.CurrentDomain.SetData(".:!MonoAspNetHostedApp!:.", null);
-        }
-
-        var config = new XmlDocument();
-        config.Load(webConfig);
+        });
         string type = "JalveTix.VisualEvolutionLibrary.HttpHandler.DownloadHandler, JalveTix.VisualEvolutionLibrary";
         // (Mono's configuration writer also copies the inherited handlers in, as empty entries.)
         XmlElement handler = (XmlElement)config.SelectSingleNode("configuration/system.web/httpHandlers/add[@path]");
@@ -214,13 +200,7 @@ public class DesignerTests
     [Fact]
     public void EmailDesignersLeaveRequestValidationOnInWebConfig()
     {
-        string folder = Path.Combine(WebHost.AppFolder, "site-" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(folder);
-        string webConfig = Path.Combine(folder, "web.config");
-        File.WriteAllText(webConfig, "<?xml version=\"1.0\"?>\n<configuration>\n  <system.web />\n  <system.webServer />\n</configuration>\n");
-
-        AppDomain.CurrentDomain.SetData(".:!MonoAspNetHostedApp!:.", "yes");
-        try
+        XmlDocument config = WebConfigAfter(folder =>
         {
             foreach (ControlDesigner designer in new ControlDesigner[] {
                 Designer<Email_Designer>(new Email { Site = new WebApplication(folder) }),
@@ -229,6 +209,27 @@ public class DesignerTests
                 // (Mono leaves the base designer's design-time HTML unimplemented; web.config is written before it.)
                 Assert.Throws<NotImplementedException>(() => designer.GetDesignTimeHtml(null));
             }
+        });
+        Assert.Null(config.SelectSingleNode("configuration/system.web/pages[@validateRequest]"));
+        Assert.Equal("2.0", ((XmlElement)config.SelectSingleNode("configuration/system.web/httpRuntime")).GetAttribute("requestValidationMode"));
+    }
+
+    /// <summary>
+    /// Runs <paramref name="design"/> on a new site folder whose web.config holds empty system.web and
+    /// system.webServer sections, and gives back that web.config as it is afterwards.
+    /// </summary>
+    private static XmlDocument WebConfigAfter(Action<string> design)
+    {
+        string folder = Path.Combine(WebHost.AppFolder, "site-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(folder);
+        string webConfig = Path.Combine(folder, "web.config");
+        File.WriteAllText(webConfig, "<?xml version=\"1.0\"?>\n<configuration>\n  <system.web />\n  <system.webServer />\n</configuration>\n");
+
+        // Mono finds a folder's web.config only inside a hosted application, as the designer's site is.
+        AppDomain.CurrentDomain.SetData(".:!MonoAspNetHostedApp!:.", "yes");
+        try
+        {
+            design(folder);
         }
         finally
         {
@@ -237,8 +238,7 @@ public class DesignerTests
 
         var config = new XmlDocument();
         config.Load(webConfig);
-        Assert.Null(config.SelectSingleNode("configuration/system.web/pages[@validateRequest]"));
-        Assert.Equal("2.0", ((XmlElement)config.SelectSingleNode("configuration/system.web/httpRuntime")).GetAttribute("requestValidationMode"));
+        return config;
     }
 
     /// <summary>What the property grid hands a converter: the object whose property is edited.</summary>
