@@ -149,7 +149,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base
                     // before the first access, the new bag must track too, or later changes would
                     // not be saved.
                     viewState = new StateBag(false);
-                    if (this.isViewStateSaving)
+                    if (this.isTrackingViewState)
                         ((IStateManager)viewState).TrackViewState();
                 }
                 return viewState;
@@ -165,11 +165,11 @@ namespace JalveTix.VisualEvolutionLibrary.Base
         }
 
         private StateBag viewState;
-        private bool isViewStateSaving;
+        private bool isTrackingViewState;
 
         bool IStateManager.IsTrackingViewState
         {
-            get { return isViewStateSaving; }
+            get { return isTrackingViewState; }
         }
         void IStateManager.LoadViewState(object state)
         {
@@ -199,7 +199,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base
         {
             // The flag is set before ViewState is touched, so a bag created by this access starts
             // tracking.
-            this.isViewStateSaving = true;
+            this.isTrackingViewState = true;
             ((IStateManager)ViewState).TrackViewState();
             if (OpenButton != null)
                 ((IStateManager)OpenButton).TrackViewState();

@@ -6,8 +6,8 @@ namespace JalveTix.VisualEvolutionLibrary.Base
 
    /// <summary>
    /// This control inherits from HcButton while extending its capabilities to
-   /// include "Treated Button" functions, which are a toggled buttons
-   /// where this button has two statal texts,
+   /// include "Treated Button" functions, which are toggle buttons
+   /// where this button has two texts,
    /// one when the object modified by the button is treated and one when it isn't.
    /// </summary>
    [TypeConverter(typeof(ExpandableObjectConverter))]
@@ -91,7 +91,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base
 
       #region SetAsTreatedText
       /// <summary>
-      /// The latchial text of the button
+      /// The text of the button that marks as treated
       /// </summary>
       [Localizable(true)]
       [Browsable(true)]
@@ -119,7 +119,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base
 
       #region SetAsNotTreatedText
       /// <summary>
-      /// The latchial off text of the button
+      /// The text of the button that marks as not treated
       /// </summary>
       [Localizable(true)]
       [Browsable(true)]
