@@ -517,7 +517,7 @@ namespace JalveTix.VisualEvolutionLibrary
         /// </summary>
         [LocalizedDescription("ctlLabelsStyle")]
         [PersistenceMode(PersistenceMode.Attribute)]
-        [DefaultValue((string)null)]
+        [DefaultValue(null)]
         [Category("Styles")]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
         [NotifyParentProperty(true)]
@@ -538,7 +538,7 @@ namespace JalveTix.VisualEvolutionLibrary
         /// </summary>
         [LocalizedDescription("ctlValuesStyles")]
         [PersistenceMode(PersistenceMode.Attribute)]
-        [DefaultValue((string)null)]
+        [DefaultValue(null)]
         [Category("Styles")]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
         [NotifyParentProperty(true)]

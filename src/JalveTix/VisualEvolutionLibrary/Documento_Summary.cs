@@ -123,7 +123,7 @@ namespace JalveTix.VisualEvolutionLibrary
       {
         if (value < 0)
           throw new ArgumentOutOfRangeException(nameof (value));
-        this.ViewState[nameof (RepeatColumns)] = (object) value;
+        this.ViewState[nameof (RepeatColumns)] = value;
       }
     }
 
@@ -139,7 +139,7 @@ namespace JalveTix.VisualEvolutionLibrary
         // rather than reaching the table.
         if (value < RepeatDirection.Horizontal || value > RepeatDirection.Vertical)
           throw new ArgumentOutOfRangeException(nameof (value));
-        this.ViewState[nameof (RepeatDirection)] = (object) value;
+        this.ViewState[nameof (RepeatDirection)] = value;
       }
     }
 
@@ -154,7 +154,7 @@ namespace JalveTix.VisualEvolutionLibrary
         // Rejects integers cast to RepeatLayout that fall outside Table..OrderedList.
         if (value < RepeatLayout.Table || value > RepeatLayout.OrderedList)
           throw new ArgumentOutOfRangeException(nameof (value));
-        this.ViewState[nameof (RepeatLayout)] = (object) value;
+        this.ViewState[nameof (RepeatLayout)] = value;
       }
     }
 
@@ -199,14 +199,14 @@ namespace JalveTix.VisualEvolutionLibrary
     protected override void CreateChildControls()
     {
       // The error label is added first, so when shown it renders above the table.
-      this.Controls.Add((Control) this.lblError);
+      this.Controls.Add(this.lblError);
       this.lblError.Text = string.Empty;
       this.lblError.Visible = false;
       this.lblError.Font.Italic = true;
       // Rows are cleared so rebuilding the children never piles up rows from an earlier build.
       this.tabla.Items.Clear();
-      this.Controls.Add((Control) this.tabla);
-      this.Controls.Add((Control) new PlainHtmlControl("<br />"));
+      this.Controls.Add(this.tabla);
+      this.Controls.Add(new PlainHtmlControl("<br />"));
       if (this.DesignMode)
       {
         if (MostrarCabeceras)

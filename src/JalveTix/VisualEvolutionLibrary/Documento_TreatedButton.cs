@@ -83,11 +83,11 @@ namespace JalveTix.VisualEvolutionLibrary
                 // An empty value is rejected only at design time; at runtime an empty string is
                 // stored and becomes the caption.
                 if (((this.DesignMode)
-                            && (((string)value) == (String.Empty))))
+                            && (value == String.Empty)))
                 {
                     throw new Exception(Settings.Default.WC_MSG_NO_BLANK_VALUE);
                 }
-                this.ViewState[Properties.Resources.VS_TEXTO_TRATADO] = ((string)(value));
+                this.ViewState[Properties.Resources.VS_TEXTO_TRATADO] = value;
             }
         }
 
@@ -111,11 +111,11 @@ namespace JalveTix.VisualEvolutionLibrary
             set
             {
                 if (((this.DesignMode)
-                            && (((string)value) == (String.Empty))))
+                            && (value == String.Empty)))
                 {
                     throw new Exception(Settings.Default.WC_MSG_NO_BLANK_VALUE);
                 }
-                this.ViewState[Properties.Resources.VS_TEXTO_NO_TRATADO] = ((string)(value));
+                this.ViewState[Properties.Resources.VS_TEXTO_NO_TRATADO] = value;
             }
         }
 
