@@ -94,13 +94,13 @@ namespace JalveTix.VisualEvolutionLibrary
             EvolutionLibrary.Models.Contacto cContacto = EvolutionLibrary.Gestion.Transaccion.ContactoInicial;
             try
             {
-                EvolutionLibrary.Models.Document documentTMP;
+                EvolutionLibrary.Models.Document document;
                 // -1 selects the initial contact's document; any other value loads that document
                 // by ID.
                 if (IdDocument == -1)
                 {
-                    documentTMP = cContacto.Document;
-                    documentTMP.Load(false);
+                    document = cContacto.Document;
+                    document.Load(false);
 
                     if (!DesignMode && (EvolutionLibrary.Gestion.Transaccion.ContactoInicial == null || EvolutionLibrary.Gestion.Transaccion.ContactoInicial.Document == null || EvolutionLibrary.Gestion.Transaccion.ContactoInicial.Document.IdDocument <= 0 || EvolutionLibrary.Gestion.Transaccion.ContactoInicial.Document.ContentLen <= 0))
                     {
@@ -109,10 +109,10 @@ namespace JalveTix.VisualEvolutionLibrary
                 }
                 else
                 {
-                    documentTMP = new EvolutionLibrary.Models.Document(IdDocument, "DataSheet.aspx");
-                    documentTMP.Load(false);
+                    document = new EvolutionLibrary.Models.Document(IdDocument, "DataSheet.aspx");
+                    document.Load(false);
 
-                    if (!DesignMode && (documentTMP.IdDocument <= 0 || documentTMP.ContentLen <= 0))
+                    if (!DesignMode && (document.IdDocument <= 0 || document.ContentLen <= 0))
                     {
                         throw new Exception(I18n.Localizer.GetString("OpenDocument_NoExists"));
                     }
@@ -133,10 +133,10 @@ namespace JalveTix.VisualEvolutionLibrary
 
         protected void OpenDocument_Sync()
         {
-            EvolutionLibrary.Models.Document documentTMP = EvolutionLibrary.Gestion.Transaccion.ContactoInicial?.Document;
+            EvolutionLibrary.Models.Document document = EvolutionLibrary.Gestion.Transaccion.ContactoInicial?.Document;
             try
             {
-                documentTMP?.Load(true);
+                document?.Load(true);
             }
             catch (Exception ex)
             {
@@ -155,26 +155,26 @@ namespace JalveTix.VisualEvolutionLibrary
             {
                 // The stored file name is used when it is present; otherwise the document ID
                 // becomes the name.
-                strName = !String.IsNullOrWhiteSpace(strName = documentTMP.Properties["FileName"]) ? strName : documentTMP.IdDocument.ToString();
+                strName = !String.IsNullOrWhiteSpace(strName = document.Properties["FileName"]) ? strName : document.IdDocument.ToString();
             }
             catch
             {
-                strName = documentTMP.IdDocument.ToString();
+                strName = document.IdDocument.ToString();
             }
 
-            System.Web.HttpResponse hp = System.Web.HttpContext.Current.Response;
+            System.Web.HttpResponse response = System.Web.HttpContext.Current.Response;
             // Anything already buffered is cleared so only the document bytes and these headers
             // reach the client.
-            hp.Clear();
-            hp.ClearHeaders();
-            hp.ClearContent();
-            hp.ContentType = documentTMP.MimeType;
-            hp.AppendHeader("content-disposition", "inline; filename=" + strName);
-            hp.AppendHeader("Content-Length", documentTMP.ContentLen.ToString());
-            hp.BinaryWrite(documentTMP.Content);
-            hp.Flush();
+            response.Clear();
+            response.ClearHeaders();
+            response.ClearContent();
+            response.ContentType = document.MimeType;
+            response.AppendHeader("content-disposition", "inline; filename=" + strName);
+            response.AppendHeader("Content-Length", document.ContentLen.ToString());
+            response.BinaryWrite(document.Content);
+            response.Flush();
             // End stops page processing so no page markup is appended after the binary content.
-            hp.End();
+            response.End();
         }
 
         protected void OpenDocument_Async()

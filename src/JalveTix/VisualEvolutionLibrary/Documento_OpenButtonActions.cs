@@ -13,13 +13,13 @@ namespace JalveTix.VisualEvolutionLibrary
         /// <summary>
         /// The button whose Text the smart tag panel edits.
         /// </summary>
-        private Documento_OpenButton tm;
+        private Documento_OpenButton control;
 
         // Agregar el componente asociado al constructor de la clase.
         public Documento_OpenButtonActions(Documento_OpenButton component) :
             base(component)
         {
-           tm = component;
+           control = component;
         }
 
         public override DesignerActionItemCollection GetSortedActionItems()
@@ -38,20 +38,19 @@ namespace JalveTix.VisualEvolutionLibrary
 
         public string Text
         {
-            get { return tm.Text; }
+            get { return control.Text; }
             set
             {
                 // Sets the value through the PropertyDescriptor instead of a direct assignment, so
                 // the designer registers the change.
-                System.ComponentModel.PropertyDescriptor prop = GetProperty("Text");
-                prop.SetValue(tm, value);
+                GetProperty("Text").SetValue(control, value);
             }
         }
 
         //Metodo interno para ocupar reflection.
         private PropertyDescriptor GetProperty(string propName)
         {
-            PropertyDescriptor prop = TypeDescriptor.GetProperties(tm)[propName];
+            PropertyDescriptor prop = TypeDescriptor.GetProperties(control)[propName];
             // A missing property throws ArgumentException with the property name, not a null
             // reference later on.
             if (prop != null)

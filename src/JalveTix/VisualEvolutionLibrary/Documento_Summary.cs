@@ -237,20 +237,20 @@ namespace JalveTix.VisualEvolutionLibrary
 
       if (MostrarBotones)
       {
-        Label b = new Label();
-        b.Controls.Add(this.btnAbrir);
+        Label botones = new Label();
+        botones.Controls.Add(this.btnAbrir);
         // Without an explicit document a 20px spacer separates the two buttons; with one, the
         // treated button is kept hidden.
         if (IdDocument == -1)
         {
-          b.Controls.Add(new Label() { Text = string.Empty, Width = new System.Web.UI.WebControls.Unit("20px") });
+          botones.Controls.Add(new Label() { Text = string.Empty, Width = new System.Web.UI.WebControls.Unit("20px") });
         }
         else
         {
           this.btnTratado.Visible = false;
         }
-        b.Controls.Add(this.btnTratado);
-        this.Controls.Add(b);
+        botones.Controls.Add(this.btnTratado);
+        this.Controls.Add(botones);
       }
     }
 
@@ -307,9 +307,9 @@ namespace JalveTix.VisualEvolutionLibrary
         {
 
           // Each property becomes one row, in the order the collection yields them.
-          foreach (KeyValuePair<string, string> d in document.Properties)
+          foreach (KeyValuePair<string, string> propiedad in document.Properties)
           {
-            AgregarValor(d.Key, d.Value);
+            AgregarValor(propiedad.Key, propiedad.Value);
           }
         }
 
