@@ -37,14 +37,14 @@ namespace JalveTix.VisualEvolutionLibrary
         /// Child controls are created once per instance as fields, so CreateChildControls only
         /// configures them and adds them to Controls.
         /// </summary>
-        RadioButtonList PIPI_CDList = new RadioButtonList();
-        Button BUSH_LBtn = new Button { Text = Localizer.GetString("ctlCallDisposition_Accept_Text") };
-        RequiredFieldValidator RREV_VReq = new RequiredFieldValidator();
+        RadioButtonList callDispositionList = new RadioButtonList();
+        Button acceptButton = new Button { Text = Localizer.GetString("ctlCallDisposition_Accept_Text") };
+        RequiredFieldValidator requiredValidator = new RequiredFieldValidator();
 
         /// <summary>
         /// Evento que sempre escolta la part del servidor quan succeeix un 'On_Click'.
         /// </summary>
-        static readonly object OC_Key = new object();
+        static readonly object BeforeClickKey = new object();
 
         /// <summary>
         /// Hides the inherited Click event: adding or removing a handler does nothing, so page code
@@ -65,10 +65,10 @@ namespace JalveTix.VisualEvolutionLibrary
         ]
         public event EventHandler BeforeClick
         {
-            // Handlers are stored in the Events list under OC_Key, which BUSH_OC reads back when
-            // the accept button is clicked.
-            add { this.Events.AddHandler(OC_Key, value); }
-            remove { this.Events.RemoveHandler(OC_Key, value); }
+            // Handlers are stored in the Events list under BeforeClickKey, which AcceptButton_Click
+            // reads back when the accept button is clicked.
+            add { this.Events.AddHandler(BeforeClickKey, value); }
+            remove { this.Events.RemoveHandler(BeforeClickKey, value); }
         }
 
         /// <summary>
@@ -78,7 +78,7 @@ namespace JalveTix.VisualEvolutionLibrary
         protected override HtmlTextWriterTag TagKey { get { return HtmlTextWriterTag.Div; }}
 
         /// <summary>
-        /// Retorna el valor del control PIPI_CDList.
+        /// Retorna el valor del control callDispositionList.
         ///
         /// Etiquetes:
         /// - Propietat de les anomenades "Simple". Evolution reconeix aquesta propietat i la mostra dins
@@ -95,7 +95,7 @@ namespace JalveTix.VisualEvolutionLibrary
         {
             // Read-only. Yields the list's selected value, or an empty string when nothing is
             // selected.
-            get { return this.PIPI_CDList.SelectedValue; }
+            get { return this.callDispositionList.SelectedValue; }
         }
 
         /// <summary>
@@ -160,15 +160,15 @@ namespace JalveTix.VisualEvolutionLibrary
             {
                 // Returns -1 without touching ControlStyle, because reading ControlStyle would
                 // create the style as a side effect.
-                if (PIPI_CDList.ControlStyleCreated == false)
+                if (callDispositionList.ControlStyleCreated == false)
                     return -1;
 
                 // The cast holds because a RadioButtonList's ControlStyle is a TableStyle. The
                 // setter creates the style if it is missing.
-                return ((TableStyle)this.PIPI_CDList.ControlStyle).CellPadding;
+                return ((TableStyle)this.callDispositionList.ControlStyle).CellPadding;
             }
 
-            set { ((TableStyle)this.PIPI_CDList.ControlStyle).CellPadding = value; }
+            set { ((TableStyle)this.callDispositionList.ControlStyle).CellPadding = value; }
         }
 
         [
@@ -181,13 +181,13 @@ namespace JalveTix.VisualEvolutionLibrary
         {
             get
             {
-                if (this.PIPI_CDList.ControlStyleCreated == false)
+                if (this.callDispositionList.ControlStyleCreated == false)
                     return -1;
 
-                return ((TableStyle)this.PIPI_CDList.ControlStyle).CellSpacing;
+                return ((TableStyle)this.callDispositionList.ControlStyle).CellSpacing;
             }
 
-            set { ((TableStyle)this.PIPI_CDList.ControlStyle).CellSpacing = value; }
+            set { ((TableStyle)this.callDispositionList.ControlStyle).CellSpacing = value; }
         }
 
         [
@@ -246,8 +246,8 @@ namespace JalveTix.VisualEvolutionLibrary
         {
             // Stored on the inner list itself rather than in ViewState, so CreateChildControls
             // copies the list's own value back to it and to the button and validator.
-            get { return PIPI_CDList.ValidationGroup; }
-            set { PIPI_CDList.ValidationGroup = value; }
+            get { return callDispositionList.ValidationGroup; }
+            set { callDispositionList.ValidationGroup = value; }
         }
 
         /// <summary>
@@ -289,68 +289,68 @@ namespace JalveTix.VisualEvolutionLibrary
                     // as a load failure.
                     if (finales.Count > 0)
                     {
-                        // The item value is the outcome id as a string. BUSH_OC converts it back
-                        // with Convert.ToInt32.
-                        finales.ForEach(e => PIPI_CDList.Items.Add(new ListItem(e.Descripcion, e.IdFinal.ToString())));
+                        // The item value is the outcome id as a string. AcceptButton_Click converts it
+                        // back with Convert.ToInt32.
+                        finales.ForEach(e => callDispositionList.Items.Add(new ListItem(e.Descripcion, e.IdFinal.ToString())));
                     }
                     else
                         throw new Exception();
                 }
                 catch (Exception) // No candidates dins de la campanya, etc.
                 {
-                    System.Web.UI.WebControls.Label ePepe = new System.Web.UI.WebControls.Label();
-                    ePepe.Text = Settings.Default.WC_NO_DATA;
-                    ePepe.ForeColor = Color.Red;
+                    System.Web.UI.WebControls.Label noDataLabel = new System.Web.UI.WebControls.Label();
+                    noDataLabel.Text = Settings.Default.WC_NO_DATA;
+                    noDataLabel.ForeColor = Color.Red;
                     
-                    this.Controls.Add(ePepe);
+                    this.Controls.Add(noDataLabel);
                 }
             }
             else
             {
                 // At design time, placeholder items replace real data, so the designer surface
                 // shows a sample list without loading any campaign.
-                PIPI_CDList.Items.Clear();
-                PIPI_CDList.Items.Add(string.Format("Designing status example ({0})", Localizer.GetString("ctlCallDisposition_Accept_Text")));
-                PIPI_CDList.Items.Add(string.Format("Check {0}", Localizer.GetString("ctlCallDisposition_Accept_Text")));
-                PIPI_CDList.Items.Add(string.Format("Keep working after for {0}", Localizer.GetString("ctlCallDisposition_Accept_Text")));
+                callDispositionList.Items.Clear();
+                callDispositionList.Items.Add(string.Format("Designing status example ({0})", Localizer.GetString("ctlCallDisposition_Accept_Text")));
+                callDispositionList.Items.Add(string.Format("Check {0}", Localizer.GetString("ctlCallDisposition_Accept_Text")));
+                callDispositionList.Items.Add(string.Format("Keep working after for {0}", Localizer.GetString("ctlCallDisposition_Accept_Text")));
             }
 
             // The list gets a fixed ID so the validator can name it through ControlToValidate.
-            PIPI_CDList.ID = "PIPI_CDList";
+            callDispositionList.ID = "PIPI_CDList";
 
-            // ***** PIPI_CDList
-            PIPI_CDList.ValidationGroup = this.ValidationGroup;
-            PIPI_CDList.RepeatColumns = RepeatColumns;
-            PIPI_CDList.RepeatDirection = RepeatDirection;
-            Controls.Add(PIPI_CDList);
+            // ***** callDispositionList
+            callDispositionList.ValidationGroup = this.ValidationGroup;
+            callDispositionList.RepeatColumns = RepeatColumns;
+            callDispositionList.RepeatDirection = RepeatDirection;
+            Controls.Add(callDispositionList);
 
             // ******* Separador - HTML
             Controls.Add(new HtmlGenericControl("br"));
 
             // ***** Lbtn, Botó "Acceptar", creat dinàmicament pel control.
-            BUSH_LBtn.CssClass = "BUSH_Lbtn";
+            acceptButton.CssClass = "BUSH_Lbtn";
             // Hooked each time the children are created. The button is a field, so repeated calls
             // to CreateChildControls would attach the handler more than once.
-            BUSH_LBtn.Click += BUSH_OC; // Funció que es cridarà en cada Click
-            BUSH_LBtn.ValidationGroup = this.ValidationGroup;
-            BUSH_LBtn.Text = this.Text;
-            Controls.Add(BUSH_LBtn);
+            acceptButton.Click += AcceptButton_Click; // Funció que es cridarà en cada Click
+            acceptButton.ValidationGroup = this.ValidationGroup;
+            acceptButton.Text = this.Text;
+            Controls.Add(acceptButton);
             
-            // ***** RREV_VReq, Control requerit per evitar que el botó accepti la finalització si no s'ha final escollit
-            RREV_VReq.ID = "MyValidator";
+            // ***** requiredValidator, Control requerit per evitar que el botó accepti la finalització si no s'ha final escollit
+            requiredValidator.ID = "MyValidator";
             // Must run after the list's ID is assigned, because the validator finds its target
             // through this ID.
-            RREV_VReq.ControlToValidate = PIPI_CDList.ID;
-            RREV_VReq.EnableClientScript = true;
-            RREV_VReq.ForeColor = Color.Red;
-            RREV_VReq.Text = "*";
-            RREV_VReq.ToolTip = Settings.Default.WC_MSG_NOT_SELECTED_VALUE;
+            requiredValidator.ControlToValidate = callDispositionList.ID;
+            requiredValidator.EnableClientScript = true;
+            requiredValidator.ForeColor = Color.Red;
+            requiredValidator.Text = "*";
+            requiredValidator.ToolTip = Settings.Default.WC_MSG_NOT_SELECTED_VALUE;
             // The error message equals the tooltip, so a ValidationSummary shows the same text the
             // "*" shows on hover.
-            RREV_VReq.ErrorMessage = RREV_VReq.ToolTip;
-            RREV_VReq.Style.Add(HtmlTextWriterStyle.Cursor, "help");
-            RREV_VReq.ValidationGroup = this.ValidationGroup;
-            Controls.Add(RREV_VReq);
+            requiredValidator.ErrorMessage = requiredValidator.ToolTip;
+            requiredValidator.Style.Add(HtmlTextWriterStyle.Cursor, "help");
+            requiredValidator.ValidationGroup = this.ValidationGroup;
+            Controls.Add(requiredValidator);
             
             // Finalització de la creació afegit per mínim.
             base.CreateChildControls();
@@ -360,17 +360,17 @@ namespace JalveTix.VisualEvolutionLibrary
         /// Flow: trace, raise BeforeClick, then record the outcome only if one is selected. Because
         /// handlers run first, they can see SelectedValue before FinalGestion is called.
         /// </summary>
-        void BUSH_OC(object sender, EventArgs e)
+        void AcceptButton_Click(object sender, EventArgs e)
         {
             Traces.Trace(this.ID+"."+this.GetType().Name+": "+Localizer.GetString("ctlCallDisposition_RadioButtonList_InicialEvent"));
 
-            EventHandler eh = (EventHandler)(Events[OC_Key]);
+            EventHandler eh = (EventHandler)(Events[BeforeClickKey]);
             if (eh != null) eh(this, e); // Crida al gestor d'esdeveniments
 
             // An empty selection skips recording. A non-numeric value would make Convert.ToInt32
             // throw.
-            if (PIPI_CDList.SelectedValue != String.Empty)
-                Gestion.FinalGestion(Convert.ToInt32(PIPI_CDList.SelectedValue), null, null, null);
+            if (callDispositionList.SelectedValue != String.Empty)
+                Gestion.FinalGestion(Convert.ToInt32(callDispositionList.SelectedValue), null, null, null);
         }
     }
 }
