@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Web.UI.WebControls;
 using System.Web.UI.Design.WebControls;
 using System.Drawing;
-using ControlType = System.Type;
 using JalveTix.VisualEvolutionLibrary.I18n;
 using JalveTix.VisualEvolutionLibrary.Properties;
 using JalveTix.EvolutionLibrary;
