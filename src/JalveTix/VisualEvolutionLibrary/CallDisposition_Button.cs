@@ -30,17 +30,16 @@ namespace JalveTix.VisualEvolutionLibrary
     {
         #region Eventos
             /// <summary>
-            /// This is a key object for the Events list, not a delegate. Its name shadows the
-            /// EventHandler type only inside member access.
+            /// Key under which BeforeClick handlers are stored in the Events list.
             /// </summary>
-            private static readonly object EventHandler = new object();
+            private static readonly object BeforeClickKey = new object();
 
             [Browsable(false)]
             new public event EventHandler Click { add { } remove { } }
 
             [Category("Action")]
             [LocalizedDescription("ctlCallDisposition_Button_BeforeClick")]
-            public event EventHandler BeforeClick { add { this.Events.AddHandler(EventHandler, value); } remove { this.Events.RemoveHandler(EventHandler, value); } }
+            public event EventHandler BeforeClick { add { this.Events.AddHandler(BeforeClickKey, value); } remove { this.Events.RemoveHandler(BeforeClickKey, value); } }
         #endregion
 
         [Category("Evolution"), DefaultValue("")]
@@ -62,9 +61,9 @@ namespace JalveTix.VisualEvolutionLibrary
             Traces.Trace(this.ID + " Overwritten " + this.GetType().Name + " create first handlers events.");
 
             //Override OnClick para meter primero los eventos del FrameworkEvoutions.
-            EventHandler OnBeforeClick = (EventHandler)this.Events[EventHandler];
-            if (OnBeforeClick != null)
-                OnBeforeClick(this, e);
+            EventHandler handler = (EventHandler)this.Events[BeforeClickKey];
+            if (handler != null)
+                handler(this, e);
 
             CloseTransaction(this, e);
         }
