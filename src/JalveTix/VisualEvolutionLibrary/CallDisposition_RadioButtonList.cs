@@ -46,13 +46,13 @@ namespace JalveTix.VisualEvolutionLibrary
         static readonly object BeforeClickKey = new object();
 
         /// <summary>
-        /// Hides the inherited Click event: adding or removing a handler does nothing, so page code
-        /// must subscribe to BeforeClick instead.
+        /// A Click event kept out of the designer: adding or removing a handler does nothing, so
+        /// page code must subscribe to BeforeClick instead.
         /// </summary>
         [
         Browsable(false)
         ]
-        public new event EventHandler Click
+        public event EventHandler Click
         {
             add {}
             remove {}

@@ -52,7 +52,7 @@ namespace JalveTix.VisualEvolutionLibrary
         /// </summary>
         private static readonly object EventClick = new object();
         [Browsable(false)]
-        public new event EventHandler Click
+        public event EventHandler Click
         {
             // Click is hidden from the designer and its accessors discard handlers, so anything
             // attached to Click is never called; PreClick is the event that runs.
@@ -64,7 +64,7 @@ namespace JalveTix.VisualEvolutionLibrary
         /// </summary>
         [Category("Action")]
         [Description("Se ejecuta de forma previa a finalizar gestión.")]
-        public new event EventHandler PreClick
+        public event EventHandler PreClick
         {
             // PreClick handlers are stored under EventClick and run before the outcome is
             // recorded, so a handler still sees the current selection.

@@ -51,7 +51,7 @@ namespace JalveTix.VisualEvolutionLibrary
         /// </summary>
         [Category("Action")]
         [Description("Button_OnBeforeClick")]
-        public new event EventHandler BeforeClick
+        public event EventHandler BeforeClick
         {
             add { Events.AddHandler(_BeforeClick, value); }
             remove { Events.RemoveHandler(_BeforeClick, value); }
