@@ -50,7 +50,7 @@ namespace JalveTix.VisualEvolutionLibrary
         /// Private key under which PreClick handlers are stored in the control's Events list; the
         /// finish button's click handler reads it back.
         /// </summary>
-        private static readonly object EventClick = new object();
+        private static readonly object EventPreClick = new object();
         [Browsable(false)]
         public event EventHandler Click
         {
@@ -66,10 +66,10 @@ namespace JalveTix.VisualEvolutionLibrary
         [Description("Se ejecuta de forma previa a finalizar gestión.")]
         public event EventHandler PreClick
         {
-            // PreClick handlers are stored under EventClick and run before the outcome is
+            // PreClick handlers are stored under EventPreClick and run before the outcome is
             // recorded, so a handler still sees the current selection.
-            add { Events.AddHandler(EventClick, value); }
-            remove { Events.RemoveHandler(EventClick, value); }
+            add { Events.AddHandler(EventPreClick, value); }
+            remove { Events.RemoveHandler(EventPreClick, value); }
         }
         #endregion
         #region Propiedades
@@ -307,7 +307,7 @@ namespace JalveTix.VisualEvolutionLibrary
             // runs.
             _ButtonOK.Click += new EventHandler((o, e) => {
                 Traces.Trace(this.ID + "." + this.GetType().Name + " > Método CreateChildControls()");
-                EventHandler handler = (EventHandler)Events[EventClick];
+                EventHandler handler = (EventHandler)Events[EventPreClick];
                 if (handler != null)
                     handler(this, e);
                 // The outcome is recorded only when an item is selected; an empty selection skips
