@@ -266,7 +266,7 @@ namespace JalveTix.VisualEvolutionLibrary
                     _Finales = JalveTix.EvolutionLibrary.Gestion.Campanya.Finales.In(Finales);
                     if (_Finales.Count > 0)
                     {
-                        _Finales.ForEach(e => _RadioButtonFinales.Items.Add(new ListItem(e.Descripcion, ((long)e.IdFinal).ToString())));
+                        _Finales.ForEach(e => _RadioButtonFinales.Items.Add(new ListItem(e.Descripcion, e.IdFinal.ToString())));
                     }
                     else
                     {
@@ -314,8 +314,8 @@ namespace JalveTix.VisualEvolutionLibrary
                 // the call without raising an error.
                 if (_RadioButtonFinales.SelectedValue != string.Empty)
                 {
-                    // Item values are built from the Final id as a long, so an id above
-                    // Int32.MaxValue makes Convert.ToInt32 throw OverflowException.
+                    // Item values are built from the Final id, so Convert.ToInt32 turns the
+                    // selection back into that id.
                     Gestion.FinalGestion(Convert.ToInt32(_RadioButtonFinales.SelectedValue));
                 }
             });
@@ -350,7 +350,7 @@ namespace JalveTix.VisualEvolutionLibrary
         /// <summary>
         /// Wraps the control so the quick-setting panel can edit Finales and TextoBoton.
         /// </summary>
-        public Final_RadioButtonListActions(Final_RadioButtonList ctlInner) : base(ctlInner) { this.localControl = (Final_RadioButtonList)ctlInner; }
+        public Final_RadioButtonListActions(Final_RadioButtonList ctlInner) : base(ctlInner) { this.localControl = ctlInner; }
 
         /// <summary>
         /// Valores de los finales.
