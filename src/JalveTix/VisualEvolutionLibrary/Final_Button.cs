@@ -101,7 +101,7 @@ namespace JalveTix.VisualEvolutionLibrary
                     {
                         // Only used to check the value: a non-numeric or out-of-range string
                         // throws before ViewState is written, and the previous value is kept.
-                        int valorEntero = int.Parse(value);
+                        int.Parse(value);
                     }
                     this.ViewState["idFinal"] = value;
                 }
