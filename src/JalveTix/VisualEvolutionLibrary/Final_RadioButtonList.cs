@@ -50,9 +50,9 @@ namespace JalveTix.VisualEvolutionLibrary
         /// Private key under which PreClick handlers are stored in the control's Events list; the
         /// finish button's click handler reads it back.
         /// </summary>
-        private static readonly object EventClick = new object();
+        private static readonly object EventPreClick = new object();
         [Browsable(false)]
-        public new event EventHandler Click
+        public event EventHandler Click
         {
             // Click is hidden from the designer and its accessors discard handlers, so anything
             // attached to Click is never called; PreClick is the event that runs.
@@ -64,12 +64,12 @@ namespace JalveTix.VisualEvolutionLibrary
         /// </summary>
         [Category("Action")]
         [Description("Se ejecuta de forma previa a finalizar gestión.")]
-        public new event EventHandler PreClick
+        public event EventHandler PreClick
         {
-            // PreClick handlers are stored under EventClick and run before the outcome is
+            // PreClick handlers are stored under EventPreClick and run before the outcome is
             // recorded, so a handler still sees the current selection.
-            add { Events.AddHandler(EventClick, value); }
-            remove { Events.RemoveHandler(EventClick, value); }
+            add { Events.AddHandler(EventPreClick, value); }
+            remove { Events.RemoveHandler(EventPreClick, value); }
         }
         #endregion
         #region Propiedades
@@ -266,7 +266,7 @@ namespace JalveTix.VisualEvolutionLibrary
                     _Finales = JalveTix.EvolutionLibrary.Gestion.Campanya.Finales.In(Finales);
                     if (_Finales.Count > 0)
                     {
-                        _Finales.ForEach(e => _RadioButtonFinales.Items.Add(new ListItem(e.Descripcion, ((long)e.IdFinal).ToString())));
+                        _Finales.ForEach(e => _RadioButtonFinales.Items.Add(new ListItem(e.Descripcion, e.IdFinal.ToString())));
                     }
                     else
                     {
@@ -307,15 +307,15 @@ namespace JalveTix.VisualEvolutionLibrary
             // runs.
             _ButtonOK.Click += new EventHandler((o, e) => {
                 Traces.Trace(this.ID + "." + this.GetType().Name + " > Método CreateChildControls()");
-                EventHandler handler = (EventHandler)Events[EventClick];
+                EventHandler handler = (EventHandler)Events[EventPreClick];
                 if (handler != null)
                     handler(this, e);
                 // The outcome is recorded only when an item is selected; an empty selection skips
                 // the call without raising an error.
                 if (_RadioButtonFinales.SelectedValue != string.Empty)
                 {
-                    // Item values are built from the Final id as a long, so an id above
-                    // Int32.MaxValue makes Convert.ToInt32 throw OverflowException.
+                    // Item values are built from the Final id, so Convert.ToInt32 turns the
+                    // selection back into that id.
                     Gestion.FinalGestion(Convert.ToInt32(_RadioButtonFinales.SelectedValue));
                 }
             });
@@ -350,7 +350,7 @@ namespace JalveTix.VisualEvolutionLibrary
         /// <summary>
         /// Wraps the control so the quick-setting panel can edit Finales and TextoBoton.
         /// </summary>
-        public Final_RadioButtonListActions(Final_RadioButtonList ctlInner) : base(ctlInner) { this.localControl = (Final_RadioButtonList)ctlInner; }
+        public Final_RadioButtonListActions(Final_RadioButtonList ctlInner) : base(ctlInner) { this.localControl = ctlInner; }
 
         /// <summary>
         /// Valores de los finales.
