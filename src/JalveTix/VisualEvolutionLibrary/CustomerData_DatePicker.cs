@@ -464,11 +464,11 @@ namespace JalveTix.VisualEvolutionLibrary
           actionLists.AddRange(base.ActionLists);
 
           // Cast the hosted component to the appropriate type.
-          CustomerData_DatePicker c = (CustomerData_DatePicker)this.Component;
+          CustomerData_DatePicker control = (CustomerData_DatePicker)this.Component;
 
           // Create Action Items List by passing the
           // reference of current Designer and it's associated component.
-          actionLists.Add(new CustomerData_DatePickerActions(c));
+          actionLists.Add(new CustomerData_DatePickerActions(control));
         }
         return actionLists;
       }

@@ -28,8 +28,7 @@ namespace JalveTix.VisualEvolutionLibrary
                     actionListsField.AddRange(base.ActionLists);
                     // This cast throws if the designer is attached to any control other than
                     // CustomerData_TextBox.
-                    CustomerData_TextBox x = (CustomerData_TextBox)this.Component;
-                    actionListsField.Add(new CustomerData_TextBoxActions(x));
+                    actionListsField.Add(new CustomerData_TextBoxActions((CustomerData_TextBox)this.Component));
                 }
                 return actionListsField;
             }

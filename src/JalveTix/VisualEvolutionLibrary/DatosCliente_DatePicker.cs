@@ -28,8 +28,7 @@ namespace JalveTix.VisualEvolutionLibrary
                     // The base actions are copied in first, so they appear above this control's
                     // own entries.
                     _ActionLists.AddRange(base.ActionLists);
-                    DatosCliente_DatePicker CtlControndor = (DatosCliente_DatePicker)Component;
-                    _ActionLists.Add(new DatosCliente_DatePickerActions(CtlControndor));
+                    _ActionLists.Add(new DatosCliente_DatePickerActions((DatosCliente_DatePicker)Component));
                 }
                 return _ActionLists;
             }

@@ -333,7 +333,7 @@ namespace JalveTix.VisualEvolutionLibrary
     [SupportsPreviewControl(true)]
     public class DatosCliente_LabelGroup_Designer : CompositeControlDesigner
     {
-        private DesignerActionListCollection al;
+        private DesignerActionListCollection actionLists;
 
         public override bool AllowResize => true;
 
@@ -343,13 +343,13 @@ namespace JalveTix.VisualEvolutionLibrary
             {
                 // The list is built once and cached. Base action lists come first, so the custom
                 // task appears after the standard ones.
-                if (al == null)
+                if (actionLists == null)
                 {
-                    al = new DesignerActionListCollection();
-                    al.AddRange(base.ActionLists);
-                    al.Add(new DatosCliente_LabelGroup_Actions(this));
+                    actionLists = new DesignerActionListCollection();
+                    actionLists.AddRange(base.ActionLists);
+                    actionLists.Add(new DatosCliente_LabelGroup_Actions(this));
                 }
-                return al;
+                return actionLists;
             }
         }
     }

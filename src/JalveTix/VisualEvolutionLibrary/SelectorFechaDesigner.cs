@@ -17,9 +17,7 @@ namespace JalveTix.VisualEvolutionLibrary
                 {
                     _actionList = new DesignerActionListCollection();
 
-                    SelectorFecha sf = (SelectorFecha)this.Component;
-
-                    this._actionList.Add(new SelectorFechaActions(sf));
+                    this._actionList.Add(new SelectorFechaActions((SelectorFecha)this.Component));
                 }
                 
                 return this._actionList;

@@ -18,27 +18,25 @@ namespace JalveTix.VisualEvolutionLibrary.Base
 		/// <summary>
 		/// Built once per designer and cached, so the action list's Owner stays the same component.
 		/// </summary>
-		DesignerActionListCollection m_Ct2;
+		DesignerActionListCollection m_ActionLists;
 
 
 		public override DesignerActionListCollection ActionLists
 		{
 			get
 			{
-				if( m_Ct2 == null )
+				if( m_ActionLists == null )
 				{
-					m_Ct2 = new DesignerActionListCollection();
+					m_ActionLists = new DesignerActionListCollection();
 
 					//First add the base ones
-					m_Ct2.AddRange( base.ActionLists );
+					m_ActionLists.AddRange( base.ActionLists );
 
-					ControlDatosCliente ctlDatoCLienteParent = (ControlDatosCliente)this.Component;
-
-					m_Ct2.Add( new ControlDatosClienteActions( ctlDatoCLienteParent ) );
+					m_ActionLists.Add( new ControlDatosClienteActions( (ControlDatosCliente)this.Component ) );
 
 				}
 
-				return m_Ct2;
+				return m_ActionLists;
 			}
 		}
 
