@@ -392,19 +392,19 @@ namespace JalveTix.VisualEvolutionLibrary
     /// <summary>
     /// The control that will be configured using the context menu.
     /// </summary>
-    CustomerData_DatePicker c;
+    CustomerData_DatePicker control;
 
     /// <summary>
     /// Main constructor.
     /// </summary>
-    /// <param name="ctlInner">
+    /// <param name="component">
     /// The control that will be configured using the context menu.
     /// </param>
-    public CustomerData_DatePickerActions(CustomerData_DatePicker ctlInner)
-      : base(ctlInner)
+    public CustomerData_DatePickerActions(CustomerData_DatePicker component)
+      : base(component)
     {
       // The component is kept so GetProperty can resolve its properties by name.
-      c = ctlInner;
+      control = component;
     }
 
     /// <summary>
@@ -432,7 +432,7 @@ namespace JalveTix.VisualEvolutionLibrary
     {
       // The lookup is case-sensitive by name and throws ArgumentException when the property does
       // not exist.
-      PropertyDescriptor prop = TypeDescriptor.GetProperties(c)[specificProp];
+      PropertyDescriptor prop = TypeDescriptor.GetProperties(control)[specificProp];
       if (prop != null)
         return prop;
       else

@@ -18,7 +18,7 @@ namespace JalveTix.VisualEvolutionLibrary
         /// <summary>
         /// Variables
         /// </summary>
-        CustomerData_TZDropDownList _ctlValue;
+        CustomerData_TZDropDownList _control;
         CustomerData_TZDropDownListDesigner _actionListDesigner;
 
         /// <summary>
@@ -27,13 +27,13 @@ namespace JalveTix.VisualEvolutionLibrary
         public CustomerData_TZDropDownListActions(CustomerData_TZDropDownListDesigner controlDesigner)
             : base(controlDesigner.Component)
         {
-            this._ctlValue = (CustomerData_TZDropDownList)controlDesigner.Component;
+            this._control = (CustomerData_TZDropDownList)controlDesigner.Component;
             // Creating the panel gives these default CSS classes to the styles the author left
             // without one.
-            if (string.IsNullOrEmpty(this._ctlValue.CssClass)) this._ctlValue.CssClass = "Presentation_VisualEvolutionLibrary_Classes_CustomerDataControl";
-            if (string.IsNullOrEmpty(this._ctlValue.LabelStyle.CssClass)) this._ctlValue.LabelStyle.CssClass = "Presentation_VisualEvolutionLibrary_Classes_CustomerDataControl_LabelStyle";
-            if (string.IsNullOrEmpty(this._ctlValue.ValidatorStyle.CssClass)) this._ctlValue.ValidatorStyle.CssClass = "Presentation_VisualEvolutionLibrary_Classes_VisualEvolutionBase_BaseControl_ValidatorStyle";
-            if (string.IsNullOrEmpty(this._ctlValue.ValueStyle.CssClass)) this._ctlValue.ValueStyle.CssClass = "Presentation_VisualEvolutionLibrary_Classes_DropDown";
+            if (string.IsNullOrEmpty(this._control.CssClass)) this._control.CssClass = "Presentation_VisualEvolutionLibrary_Classes_CustomerDataControl";
+            if (string.IsNullOrEmpty(this._control.LabelStyle.CssClass)) this._control.LabelStyle.CssClass = "Presentation_VisualEvolutionLibrary_Classes_CustomerDataControl_LabelStyle";
+            if (string.IsNullOrEmpty(this._control.ValidatorStyle.CssClass)) this._control.ValidatorStyle.CssClass = "Presentation_VisualEvolutionLibrary_Classes_VisualEvolutionBase_BaseControl_ValidatorStyle";
+            if (string.IsNullOrEmpty(this._control.ValueStyle.CssClass)) this._control.ValueStyle.CssClass = "Presentation_VisualEvolutionLibrary_Classes_DropDown";
 
             this._actionListDesigner = controlDesigner;
         }
@@ -57,13 +57,12 @@ namespace JalveTix.VisualEvolutionLibrary
         
         public string TimeZonesList
         {
-            get { return _ctlValue.TimeZonesList; }
+            get { return _control.TimeZonesList; }
             set 
             {
                 // Setting the value through the descriptor lets the designer record the change and
                 // persist it to the markup.
-                PropertyDescriptor pd = GetProperty("TimeZonesList");
-                pd.SetValue(this._ctlValue, value);
+                GetProperty("TimeZonesList").SetValue(this._control, value);
             }
         }
 
@@ -72,7 +71,7 @@ namespace JalveTix.VisualEvolutionLibrary
         /// </summary>
         private PropertyDescriptor GetProperty(string propName)
         {
-            PropertyDescriptor prop = TypeDescriptor.GetProperties(_ctlValue)[propName];
+            PropertyDescriptor prop = TypeDescriptor.GetProperties(_control)[propName];
 
             if (prop != null)
                 return prop;

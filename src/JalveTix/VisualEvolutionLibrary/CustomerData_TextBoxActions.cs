@@ -56,8 +56,7 @@ namespace JalveTix.VisualEvolutionLibrary
             {
                 // Setting the value through the PropertyDescriptor lets the designer see the
                 // change, so it is written back to the markup and can be undone.
-                PropertyDescriptor pd = GetProperty("TextBoxType");
-                pd.SetValue(this._ctlTextBox, value);
+                GetProperty("TextBoxType").SetValue(this._ctlTextBox, value);
             }
         }
 

@@ -42,15 +42,14 @@ namespace JalveTix.VisualEvolutionLibrary
     {
         DatosCliente_DatePicker ctlDatePicker = null;
 
-        public DatosCliente_DatePickerActions(DatosCliente_DatePicker ctlInner) : base(ctlInner)
+        public DatosCliente_DatePickerActions(DatosCliente_DatePicker component) : base(component)
         {
-            ctlDatePicker = ctlInner;
+            ctlDatePicker = component;
         }
 
         public override DesignerActionItemCollection GetSortedActionItems()
         {
-            DesignerActionItemCollection collection = new DesignerActionItemCollection();
-            return collection;
+            return new DesignerActionItemCollection();
         }
 
         PropertyDescriptor GetProperty(string propertyName)

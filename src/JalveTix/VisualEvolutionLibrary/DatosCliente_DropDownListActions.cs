@@ -41,8 +41,8 @@ namespace JalveTix.VisualEvolutionLibrary
         {
             DesignerActionItemCollection collection = new DesignerActionItemCollection();
             collection.Add(new DesignerActionHeaderItem("Tasks", "Edit Items Title"));
-            collection.Add(new DesignerActionMethodItem((DesignerActionList)this,
-                        "EditItems", ("Edit Items"), "Edit Items Title", "Edit Items Link", true));
+            collection.Add(new DesignerActionMethodItem(this,
+                        "EditItems", "Edit Items", "Edit Items Title", "Edit Items Link", true));
             return collection;
         }
 

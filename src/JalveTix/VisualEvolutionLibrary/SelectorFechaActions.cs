@@ -10,24 +10,24 @@ namespace JalveTix.VisualEvolutionLibrary
     /// </summary>
     public class SelectorFechaActions : DesignerActionList
     {
-        private SelectorFecha ctlinner;
-        public SelectorFechaActions(SelectorFecha ctlInner)
-            :base (ctlInner)
+        private SelectorFecha control;
+        public SelectorFechaActions(SelectorFecha component)
+            :base (component)
         {
-            ctlinner = ctlInner;
+            control = component;
         }
 
         public string FormatoFecha
         {
             get
             {
-                return ctlinner.FormatoFecha;
+                return control.FormatoFecha;
             }
             set
             {
                 // The value is set through the property descriptor rather than directly, so the
                 // change goes through the designer's change notification.
-                GetProperty("FormatoFecha").SetValue(ctlinner, value);
+                GetProperty("FormatoFecha").SetValue(control, value);
             }
         }
         public override DesignerActionItemCollection GetSortedActionItems()
@@ -42,11 +42,11 @@ namespace JalveTix.VisualEvolutionLibrary
         }
         private System.ComponentModel.PropertyDescriptor GetProperty(string propertyName)
         {
-            System.ComponentModel.PropertyDescriptor propName = System.ComponentModel.TypeDescriptor.GetProperties(ctlinner)[propertyName];
+            System.ComponentModel.PropertyDescriptor property = System.ComponentModel.TypeDescriptor.GetProperties(control)[propertyName];
 
             // An unknown property name throws ArgumentException instead of returning null.
-            if (propName != null)
-                return propName;
+            if (property != null)
+                return property;
             else
                 throw new ArgumentException("Parameter Not Found", propertyName);
         }

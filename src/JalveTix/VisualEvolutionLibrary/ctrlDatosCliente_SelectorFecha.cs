@@ -117,12 +117,12 @@ namespace JalveTix.VisualEvolutionLibrary
     // control en el diseñador.
     public class DatosCliente_SelectorFechaActions : DesignerActionList
     {
-        DatosCliente_SelectorFecha innerControl;
+        DatosCliente_SelectorFecha control;
         // Constructor
-        public DatosCliente_SelectorFechaActions(DatosCliente_SelectorFecha ctlInner)
-            : base(ctlInner)
+        public DatosCliente_SelectorFechaActions(DatosCliente_SelectorFecha component)
+            : base(component)
         {
-            innerControl = ctlInner;
+            control = component;
         }
 
         // GetSortedActionItems overrides virtual function in base class. This function returns
@@ -153,7 +153,7 @@ namespace JalveTix.VisualEvolutionLibrary
         // Helper method to get to a property.
         private PropertyDescriptor GetProperty(string propertyName)
         {
-            PropertyDescriptor property = TypeDescriptor.GetProperties(innerControl)[propertyName];
+            PropertyDescriptor property = TypeDescriptor.GetProperties(control)[propertyName];
             if (property == null)
             {
                 // The property name goes in as the paramName argument; the message is the key
@@ -165,10 +165,10 @@ namespace JalveTix.VisualEvolutionLibrary
         // Properties 
         public string FormatoFecha
         {
-            get { return innerControl.FormatoFecha; }
+            get { return control.FormatoFecha; }
             // Set through the PropertyDescriptor instead of directly so the designer sees the
             // change, persists it and can undo it.
-            set { GetProperty("FormatoFecha").SetValue(innerControl, value); }
+            set { GetProperty("FormatoFecha").SetValue(control, value); }
         }
     }
     #endregion
