@@ -33,20 +33,12 @@ namespace JalveTix.VisualEvolutionLibrary
     {
         private List<CustomerData_LabelGroupElement> _values;
         private CustomerData_Label _template;
-        private Style _style = new Style();
-        private Style _style2 = new Style();
+        private Style _labelStyle = new Style();
+        private Style _valueStyle = new Style();
 
         public CustomerData_LabelGroup()
         {
 
-        }
-        private List<CustomerData_LabelGroupElement> get__values()
-        {
-            return this._values;
-        }
-        private void set__values(List<CustomerData_LabelGroupElement> v)
-        {
-            this._values = v;
         }
         [DisplayName("Labels")]
         [PersistenceMode(PersistenceMode.InnerDefaultProperty)]
@@ -58,9 +50,9 @@ namespace JalveTix.VisualEvolutionLibrary
             // they can add to, never null.
             get
             {
-                if (this.get__values() == default(List<CustomerData_LabelGroupElement>))
-                    this.set__values(new List<CustomerData_LabelGroupElement>());
-                return this.get__values();
+                if (this._values == null)
+                    this._values = new List<CustomerData_LabelGroupElement>();
+                return this._values;
             }
         }
 
@@ -108,17 +100,16 @@ namespace JalveTix.VisualEvolutionLibrary
             {
                 // Values live in ViewState so they survive postbacks. A missing entry means the
                 // property was never set, and the getter returns the declared default.
-                object savedLayout = this.ViewState[@"RepeatColumns"];
-                if ((savedLayout != default(object)))
-                    return (int)(savedLayout);
+                object saved = this.ViewState[@"RepeatColumns"];
+                if (saved != null)
+                    return (int)saved;
                 return 0;
             }
             set
             {
-                var newValue = value;
-                if ((newValue < 0))
+                if (value < 0)
                     throw new ArgumentOutOfRangeException(@"RepeatColumns");
-                this.ViewState[@"RepeatColumns"] = newValue;
+                this.ViewState[@"RepeatColumns"] = value;
             }
         }
 
@@ -129,17 +120,16 @@ namespace JalveTix.VisualEvolutionLibrary
         {
             get
             {
-                object savedLayout = this.ViewState[@"RepeatDirection"];
-                if ((savedLayout != default(object)))
-                    return (RepeatDirection)(savedLayout);
+                object saved = this.ViewState[@"RepeatDirection"];
+                if (saved != null)
+                    return (RepeatDirection)saved;
                 return RepeatDirection.Vertical;
             }
             set
             {
-                RepeatDirection newValue = value;
                 // Accepts only values from 0 up to RepeatDirection.Vertical. A cast integer
                 // outside that range throws instead of being stored.
-                if (((int)(newValue) < (int)(0)) || ((int)(value) > (int)(RepeatDirection.Vertical)))
+                if ((int)value < 0 || value > RepeatDirection.Vertical)
                     throw new ArgumentOutOfRangeException(@"RepeatDirection");
                 this.ViewState[@"RepeatDirection"] = value;
             }
@@ -153,15 +143,14 @@ namespace JalveTix.VisualEvolutionLibrary
             get
             {
                 object savedLayout = this.ViewState[@"RepeatLayout"];
-                if ((savedLayout != default(object)))
-                    return (RepeatLayout)(savedLayout);
+                if (savedLayout != null)
+                    return (RepeatLayout)savedLayout;
                 return RepeatLayout.Table;
             }
             set
             {
-                RepeatLayout newValue = value;
                 // Accepts only values from 0 up to RepeatLayout.OrderedList.
-                if (((int)(newValue) < (int)(0)) || ((int)(value) > (int)(RepeatLayout.OrderedList)))
+                if ((int)value < 0 || value > RepeatLayout.OrderedList)
                     throw new ArgumentOutOfRangeException(@"RepeatLayout");
                 this.ViewState[@"RepeatLayout"] = value;
             }
@@ -177,11 +166,11 @@ namespace JalveTix.VisualEvolutionLibrary
             // style to be created.
             get
             {
-                if ((ControlStyleCreated == false))
+                if (!ControlStyleCreated)
                     return -1;
                 if (!(ControlStyle is TableStyle))
                     return -1;
-                return ((TableStyle)(ControlStyle)).CellPadding;
+                return ((TableStyle)ControlStyle).CellPadding;
             }
             // Only a TableStyle holds the padding, and CreateControlStyle returns one only when
             // RepeatLayout is Table at the moment the style is first created; under another layout
@@ -189,7 +178,7 @@ namespace JalveTix.VisualEvolutionLibrary
             set
             {
                 if (ControlStyle is TableStyle)
-                    ((TableStyle)(ControlStyle)).CellPadding = value;
+                    ((TableStyle)ControlStyle).CellPadding = value;
             }
         }
 
@@ -201,14 +190,14 @@ namespace JalveTix.VisualEvolutionLibrary
         {
             get
             {
-                if ((ControlStyleCreated == false) || !(ControlStyle is TableStyle))
+                if (!ControlStyleCreated || !(ControlStyle is TableStyle))
                     return -1;
-                return ((TableStyle)(ControlStyle)).CellSpacing;
+                return ((TableStyle)ControlStyle).CellSpacing;
             }
             set
             {
                 if (ControlStyle is TableStyle)
-                    ((TableStyle)(ControlStyle)).CellSpacing = value;
+                    ((TableStyle)ControlStyle).CellSpacing = value;
             }
         }
 
@@ -248,7 +237,7 @@ namespace JalveTix.VisualEvolutionLibrary
         {
             get
             {
-                if ((Labels == default(IEnumerable<CustomerData_LabelGroupElement>)))
+                if (Labels == null)
                     return 0;
                 return Labels.Count;
             }
@@ -262,7 +251,7 @@ namespace JalveTix.VisualEvolutionLibrary
         {
             get
             {
-                return this._style;
+                return this._labelStyle;
             }
         }
 
@@ -274,7 +263,7 @@ namespace JalveTix.VisualEvolutionLibrary
         {
             get
             {
-                return this._style2;
+                return this._valueStyle;
             }
         }
 
@@ -296,19 +285,19 @@ namespace JalveTix.VisualEvolutionLibrary
         protected override void Render(HtmlTextWriter writer)
         {
             base.Render(writer);
-            if ((Labels.Count > 0))
+            if (Labels.Count > 0)
             {
-                RepeatInfo ri = new RepeatInfo();
+                RepeatInfo repeatInfo = new RepeatInfo();
                 // If no style was ever created, null is passed so RepeatInfo adds no table
                 // attributes of its own.
-                Style cStyle = ((ControlStyleCreated == true) ? ControlStyle : null);
-                ri.RepeatColumns = RepeatColumns;
-                ri.RepeatDirection = RepeatDirection;
-                ri.RepeatLayout = RepeatLayout;
-                ri.RenderRepeater(writer, this, cStyle, this);
+                Style style = ControlStyleCreated ? ControlStyle : null;
+                repeatInfo.RepeatColumns = RepeatColumns;
+                repeatInfo.RepeatDirection = RepeatDirection;
+                repeatInfo.RepeatLayout = RepeatLayout;
+                repeatInfo.RenderRepeater(writer, this, style, this);
                 // Event validation is registered only when the control sits on a page, which is
                 // not the case in some design-time rendering.
-                if ((Page != default(Page)))
+                if (Page != null)
                     Page.ClientScript.RegisterForEventValidation(UniqueID);
             }
         }
@@ -329,17 +318,16 @@ namespace JalveTix.VisualEvolutionLibrary
         public void RenderItem(ListItemType itemType, int repeatIndex, RepeatInfo repeatInfo, HtmlTextWriter writer)
         {
             var template = this._template;
-            int i = repeatIndex;
-            var dataItem = Labels[i];
+            var dataItem = Labels[repeatIndex];
             // A reused template has its attributes cleared so values left from the previous item
             // do not carry over.
-            if ((template != default(CustomerData_Label)))
+            if (template != null)
                 template.Attributes.Clear();
             else
                 template = new CustomerData_Label();
             template.CustomerColumn = dataItem.CustomerColumn.EnglishTranslation();
             // Each item gets a distinct ID from its index, for example _item0, _item1.
-            template.ID = @"_item" + i.ToString();
+            template.ID = @"_item" + repeatIndex.ToString();
             template.Width = new Unit(100.0, UnitType.Percentage);
             // The group's label and value styles are merged into the item's own styles.
             template.LabelStyle.MergeWith(this.LabelStyle);
@@ -364,7 +352,7 @@ namespace JalveTix.VisualEvolutionLibrary
         public CustomerData_LabelGroup_Actions(CustomerData_LabelGroup_Designer controlDesigner)
             : base(controlDesigner.Component)
         {
-            this._owner = ((CustomerData_LabelGroup)(controlDesigner.Component));
+            this._owner = (CustomerData_LabelGroup)controlDesigner.Component;
             this._owner.CssClass = @"clsLinkTable160";
             this._owner.ValueStyle.CssClass = @"clsValores";
             this._owner.LabelStyle.CssClass = @"clsTextoFicha";
@@ -401,7 +389,7 @@ namespace JalveTix.VisualEvolutionLibrary
             // Throws if the group exposes no property with the given name, instead of returning
             // null.
             PropertyDescriptor desc = TypeDescriptor.GetProperties(this._owner)[propertyName];
-            if ((desc != default(PropertyDescriptor)))
+            if (desc != null)
                 return desc;
             throw new ArgumentException("MissingItemType", propertyName);
         }
@@ -434,7 +422,7 @@ namespace JalveTix.VisualEvolutionLibrary
         {
             get
             {
-                if ((this._actionLists == default(DesignerActionListCollection)))
+                if (this._actionLists == null)
                 {
                     this._actionLists = new DesignerActionListCollection();
                     this._actionLists.AddRange(base.ActionLists);
@@ -471,7 +459,7 @@ namespace JalveTix.VisualEvolutionLibrary
         /// </summary>
         public override string ToString()
         {
-            return Convert.ToString(this.CustomerColumn.EnglishTranslation());
+            return this.CustomerColumn.EnglishTranslation();
         }
     }
 }
