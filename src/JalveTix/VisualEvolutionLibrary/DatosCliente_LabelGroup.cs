@@ -28,7 +28,7 @@ namespace JalveTix.VisualEvolutionLibrary
     {
         private List<DatosCliente_LabelGroupElement> _etiquetas;
 
-        private DatosCliente_Label DatosCliente_Label;
+        private DatosCliente_Label labelTemplate;
         private Style labelStyle = new Style();
         private Style valueStyle = new Style();
 
@@ -230,10 +230,9 @@ namespace JalveTix.VisualEvolutionLibrary
             if (Etiquetas.Count <= 0)
                 return;
             var repeatInfo = new RepeatInfo();
-            var controlStyleCreated = ControlStyleCreated;
             // If the control style was never created, RepeatInfo gets a null style and writes no
             // table or style attributes of its own.
-            if (controlStyleCreated)
+            if (ControlStyleCreated)
                 style = ControlStyle;
             repeatInfo.RepeatColumns = RepeatColumns;
             repeatInfo.RepeatDirection = RepeatDirection;
@@ -254,7 +253,7 @@ namespace JalveTix.VisualEvolutionLibrary
         /// </summary>
         public void RenderItem(ListItemType itemType, int repeatIndex, RepeatInfo repeatInfo, HtmlTextWriter writer)
         {
-            var etiqueta = DatosCliente_Label;
+            var etiqueta = labelTemplate;
             var etiquetaInfo = Etiquetas[repeatIndex];
             if (etiqueta != null)
                 etiqueta.Attributes.Clear();
@@ -315,10 +314,10 @@ namespace JalveTix.VisualEvolutionLibrary
         /// </summary>
         private PropertyDescriptor GetProperty(string propertyName)
         {
-            var _prop = TypeDescriptor.GetProperties(control)[propertyName];
-            if (_prop == null)
+            var property = TypeDescriptor.GetProperties(control)[propertyName];
+            if (property == null)
                 throw new ArgumentException("Matching IDataViewBox property not found!", propertyName);
-            return _prop;
+            return property;
         }
 
         /// <summary>
