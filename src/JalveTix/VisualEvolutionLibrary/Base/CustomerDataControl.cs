@@ -65,7 +65,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base
                 if (bAdditionalData)
                     return this.Key;
 
-                return this.CustomerColumn.ToString();
+                return this.CustomerColumn;
             }
         }
 
@@ -142,7 +142,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base
             if (!this.bAdditionalData)
             {
                 Type classType = typeof(Cliente);
-                string sPropertyName = this.GetCustomerColumnByEnglishPropertyName(this.CustomerColumn.ToString());
+                string sPropertyName = this.GetCustomerColumnByEnglishPropertyName(this.CustomerColumn);
 
                 if (sPropertyName == null || classType.GetProperty(sPropertyName) == null)
                     throw new Exception("La columna de cliente " + CustomerColumn + " configurada en el control " + this.ID + " está mal escrita. Para evitar este error, escoja una columna del desplegable, o compruebe que ha escrito la de ingles (english)");
@@ -162,12 +162,12 @@ namespace JalveTix.VisualEvolutionLibrary.Base
                 .Where(e => e.MemberType == MemberTypes.Field)
                 .Select(e =>
                 {
-                    var dataMemberAttribute = e.GetCustomAttributes(typeof(EnglishTranslationAttribute), false)
+                    var translation = e.GetCustomAttributes(typeof(EnglishTranslationAttribute), false)
                         .Cast<EnglishTranslationAttribute>()
                         .SingleOrDefault();
 
-                    if (dataMemberAttribute != null)
-                        if (dataMemberAttribute.EnglishTranslation.ToLowerInvariant() == sColumnName.ToLowerInvariant())
+                    if (translation != null)
+                        if (translation.EnglishTranslation.ToLowerInvariant() == sColumnName.ToLowerInvariant())
                             return e;
 
                     return null;
@@ -200,7 +200,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base
             }
             else
             {
-                if (Gestion.Cliente == null || Gestion.Cliente[this.GetCustomerColumnByEnglishPropertyName(this.CustomerColumn.ToString())] == null)
+                if (Gestion.Cliente == null || Gestion.Cliente[this.GetCustomerColumnByEnglishPropertyName(this.CustomerColumn)] == null)
                 {
                     itemValueAndKey = this.CreateKeyValuePairFromKey(this.DefaultValue);
                 }
@@ -214,18 +214,18 @@ namespace JalveTix.VisualEvolutionLibrary.Base
             // served; on a postback it keeps the posted choice.
             if (this.wcValue is ListControl)
             {
-                ListItem ctlItemFound = ((ListControl)(object)this.wcValue).Items.FindByValue(itemValueAndKey.Value);
+                ListItem ctlItemFound = ((ListControl)this.wcValue).Items.FindByValue(itemValueAndKey.Value);
                 if (ctlItemFound != null && !this.Page.IsPostBack)
-                    ((ListControl)(object)this.wcValue).SelectedValue = ctlItemFound.Value;
+                    ((ListControl)this.wcValue).SelectedValue = ctlItemFound.Value;
             }
             else if (this.wcValue.GetType() == typeof(DropDownList))
             {
-                ListItem ctlItemFound = ((DropDownList)(object)this.wcValue).Items.FindByValue(itemValueAndKey.Value);
+                ListItem ctlItemFound = ((DropDownList)this.wcValue).Items.FindByValue(itemValueAndKey.Value);
                 if (ctlItemFound != null)
-                    ((DropDownList)(object)this.wcValue).SelectedValue = ctlItemFound.Value;
+                    ((DropDownList)this.wcValue).SelectedValue = ctlItemFound.Value;
             }
             else
-                ((ITextControl)(object)this.wcValue).Text = itemValueAndKey.Key;
+                ((ITextControl)this.wcValue).Text = itemValueAndKey.Key;
         }
 
         /// <summary>
@@ -240,14 +240,11 @@ namespace JalveTix.VisualEvolutionLibrary.Base
                 if (Gestion.Cliente[sCustomerColumn] == null)
                     return this.CreateKeyValuePairFromKey(Localizer.GetString("ctlCustomerDataControl_Empty_Value"));
 
-                string sValue = ((JalveTix.Types.TZ.TZShift)(JalveTix.Types.TZ.TZCustomShift)Gestion.Cliente[sCustomerColumn]).AuxLabelZoneName;
+                string sValue = ((JalveTix.Types.TZ.TZShift)Gestion.Cliente[sCustomerColumn]).AuxLabelZoneName;
                 if (sValue == null)
                     sValue = string.Empty;
                
-                long lId = ((JalveTix.Types.TZ.TZShift)(JalveTix.Types.TZ.TZCustomShift)Gestion.Cliente[sCustomerColumn]).Id.Value();
-                // A long always converts to a non-null string, so the fallback never applies.
-                string sId = lId.ToString() ?? string.Empty;
-                return new KeyValuePair<string, string>(sValue, sId);
+                return new KeyValuePair<string, string>(sValue, ((JalveTix.Types.TZ.TZShift)Gestion.Cliente[sCustomerColumn]).Id.Value().ToString());
             }
             else if (Gestion.Cliente[sCustomerColumn].GetType() == typeof(JalveTix.Types.TZ.TZShift))
             {
@@ -258,9 +255,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base
                 if (value == null)
                     value = string.Empty;
 
-                long lId = ((JalveTix.Types.TZ.TZShift)Gestion.Cliente[sCustomerColumn]).Id.Value();
-                string sId = lId.ToString() ?? string.Empty;
-                return new KeyValuePair<string, string>(value, sId);
+                return new KeyValuePair<string, string>(value, ((JalveTix.Types.TZ.TZShift)Gestion.Cliente[sCustomerColumn]).Id.Value().ToString());
             }
             else
             {
