@@ -186,7 +186,7 @@ namespace JalveTix.VisualEvolutionLibrary
       // At design time the key is shown as the control's text, so an empty list is still visible
       // on the surface.
       if (DesignMode)
-        ctlInner.Text = Key.ToString();
+        ctlInner.Text = Key;
     }
 
     /// <summary>

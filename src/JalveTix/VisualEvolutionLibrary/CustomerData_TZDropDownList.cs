@@ -77,7 +77,7 @@ namespace JalveTix.VisualEvolutionLibrary
         {
             base.CreateChildControls();
             // At design time the drop-down only shows the Key as its text.
-            if (this.DesignMode) this._wcValue.Text = this.Key.ToString();
+            if (this.DesignMode) this._wcValue.Text = this.Key;
             // Items are built only on the first request. On postback they come back from view
             // state, and adding them again would duplicate them.
             if (!this.DesignMode && !this.Page.IsPostBack)

@@ -154,7 +154,7 @@ namespace JalveTix.VisualEvolutionLibrary
             if (DesignMode)
             {
                 // In the page editor the list shows the key so each field can be told apart.
-                ctlDrpDwnLst.Text = this.Clave.ToString();
+                ctlDrpDwnLst.Text = this.Clave;
             }
         }
 

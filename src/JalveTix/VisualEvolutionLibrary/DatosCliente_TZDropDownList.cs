@@ -102,7 +102,7 @@ namespace JalveTix.VisualEvolutionLibrary
             {
                 // In design mode no customer data is available, so the key is shown as placeholder
                 // text.
-                ddlValue.Text = Clave.ToString();
+                ddlValue.Text = Clave;
             }
             else if (!Page.IsPostBack)
             {
@@ -130,7 +130,7 @@ namespace JalveTix.VisualEvolutionLibrary
                             Int64.TryParse(Gestion.Cliente.DatosCliente[Clave].ToString(), out idTZ);
                         }
                     }
-                    else if (Gestion.Cliente != null && Gestion.Cliente[AtributoCliente.ToString()] != null)
+                    else if (Gestion.Cliente != null && Gestion.Cliente[AtributoCliente] != null)
                     {
                         // Assumes IdTimeZoneShift has a value whenever the attribute is present;
                         // Value throws otherwise.
@@ -169,7 +169,7 @@ namespace JalveTix.VisualEvolutionLibrary
                     setValorDefecto = true;
                 }
             }
-            else if ((Gestion.Cliente == null) || (Gestion.Cliente[AtributoCliente.ToString()] == null))
+            else if ((Gestion.Cliente == null) || (Gestion.Cliente[AtributoCliente] == null))
             {
                 setValorDefecto = true;
             }

@@ -90,7 +90,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base
 				}
 				else
 				{
-					return AtributoCliente.ToString();
+					return AtributoCliente;
 				}				
 			}
 		}
@@ -186,7 +186,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base
 			if( bDatoAdicional ) return;
 
 			//no es dato adicional; comprobamos que existe la propiedad
-			if( typeof( Cliente ).GetProperty( AtributoCliente.ToString() ) == null )
+			if( typeof( Cliente ).GetProperty( AtributoCliente ) == null )
 			{
 				throw new Exception( "Los datos y atributos del cliente establecidos están mal: " + AtributoCliente +
 					" en control: " + this.ID + "." );
@@ -217,7 +217,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base
 			}
 			else
 			{
-				if ((Cliente == null) || (Cliente[AtributoCliente.ToString()] == null))
+				if ((Cliente == null) || (Cliente[AtributoCliente] == null))
 				{
 					kvpValor = CreateKeyValuePairFromKey(ValorDefecto);
 				}

@@ -63,7 +63,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base
             }
             else
             {
-                PropertyInfo pi = typeof(Cliente).GetProperty(AtributoCliente.ToString());
+                PropertyInfo pi = typeof(Cliente).GetProperty(AtributoCliente);
                 if (pi == null)
                 {
                     throw new Exception("Los datos y atributos del cliente establecidos están mal: " + AtributoCliente
@@ -428,8 +428,8 @@ if( (!(control.id.toLowerCase().indexOf('maskededitextender')>-1)) && (oSrc.id.t
 			{
 				// The check compares against the property's current string form, so the parse
 				// below runs only for real changes.
-				if (sValor == Convert.ToString(Cliente[AtributoCliente.ToString()])) return;
-				Cliente[ this.AtributoCliente.ToString() ] = ParseAtributoCliente( this.AtributoCliente.ToString(), sValor );
+				if (sValor == Convert.ToString(Cliente[AtributoCliente])) return;
+				Cliente[ this.AtributoCliente ] = ParseAtributoCliente( this.AtributoCliente, sValor );
 			}
 			
 		}

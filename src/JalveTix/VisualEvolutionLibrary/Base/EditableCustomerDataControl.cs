@@ -44,14 +44,14 @@ namespace JalveTix.VisualEvolutionLibrary.Base
             // Extra customer data is always treated as text of at most 250 characters.
             // Attribute-bound fields take their type and max length from the matching Cliente
             // property.
-            if(bAdditionalData==true)
+            if(bAdditionalData)
             {
                 t = typeof(string);
                 MaxLen = 250;
             }
             else
             { 
-                PropertyInfo p = typeof(Cliente).GetProperty(GetAtributoCliente(CustomerColumn.ToString()));
+                PropertyInfo p = typeof(Cliente).GetProperty(GetAtributoCliente(CustomerColumn));
                 // A column whose English name maps to no Cliente property cannot be validated, so
                 // child creation fails with the control ID in the message.
                 if(p == null)
@@ -154,12 +154,12 @@ namespace JalveTix.VisualEvolutionLibrary.Base
             {
                 // Compared as text because the control holds text. For example, stored 5 becomes
                 // "5", equal to an unedited box.
-                string sValue = Convert.ToString(EvolutionLibrary.Gestion.Cliente[GetAtributoCliente(CustomerColumn.ToString())]);
+                string sValue = Convert.ToString(EvolutionLibrary.Gestion.Cliente[GetAtributoCliente(CustomerColumn)]);
 
                 if (controlText == sValue)
                     return;
                 else
-                    EvolutionLibrary.Gestion.Cliente[GetAtributoCliente(CustomerColumn.ToString())] = ParseAtributoCliente(GetAtributoCliente(CustomerColumn.ToString()), controlText);
+                    EvolutionLibrary.Gestion.Cliente[GetAtributoCliente(CustomerColumn)] = ParseAtributoCliente(GetAtributoCliente(CustomerColumn), controlText);
             }
         }
 
