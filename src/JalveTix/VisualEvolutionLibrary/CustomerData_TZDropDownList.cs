@@ -60,7 +60,7 @@ namespace JalveTix.VisualEvolutionLibrary
         public virtual string TimeZonesList
         {
             // Kept in ViewState so it survives postbacks. Reading it never returns null.
-            get { return ((string)(ViewState["TimeZonesList"])) ?? string.Empty; }
+            get { return (string)ViewState["TimeZonesList"] ?? string.Empty; }
             set { ViewState["TimeZonesList"] = value; }
         }
 
@@ -84,8 +84,7 @@ namespace JalveTix.VisualEvolutionLibrary
             {
                 // The first item has an empty value. OnPreRender falls back to it when
                 // DefaultValue matches nothing.
-                ListItem litem = new ListItem(Localizer.GetString("CustomerData_TZDropDownList_DefaultValue"), string.Empty);
-                this._wcValue.Items.Add(litem);
+                this._wcValue.Items.Add(new ListItem(Localizer.GetString("CustomerData_TZDropDownList_DefaultValue"), string.Empty));
                 if (string.IsNullOrEmpty(this.TimeZonesList))
                 {
                     // An empty list name is replaced with a fixed name. The replacement is also
@@ -114,8 +113,7 @@ namespace JalveTix.VisualEvolutionLibrary
                     TZ_Factory.GetCustomTZShiftList(this.TimeZonesList, idZone)
                         .ForEach(e =>
                         {
-                            litem = new ListItem(e.AuxLabelZoneName, e.Id.Value().ToString() ?? string.Empty);
-                            this._wcValue.Items.Add(litem);
+                            this._wcValue.Items.Add(new ListItem(e.AuxLabelZoneName, e.Id.Value().ToString()));
                         });
                 }
                 else
@@ -123,8 +121,7 @@ namespace JalveTix.VisualEvolutionLibrary
                     TZ_Factory.GetTzShiftList()
                         .ForEach(e =>
                         {
-                            litem = new ListItem(e.AuxLabelZoneName, e.Id.Value().ToString() ?? string.Empty);
-                            this._wcValue.Items.Add(litem);
+                            this._wcValue.Items.Add(new ListItem(e.AuxLabelZoneName, e.Id.Value().ToString()));
                         });
                 }
             }

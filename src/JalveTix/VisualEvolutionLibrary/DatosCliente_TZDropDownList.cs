@@ -108,8 +108,7 @@ namespace JalveTix.VisualEvolutionLibrary
             {
                 // The placeholder item with value "-1" means "no value"; OnPreRender falls back to
                 // it when no default matches.
-                ListItem liNuevoRegistro = new ListItem(I18n.Localizer.GetString("ctlControlDatosCliente_Vacio"), "-1");
-                ddlValue.Items.Add(liNuevoRegistro);
+                ddlValue.Items.Add(new ListItem(I18n.Localizer.GetString("ctlControlDatosCliente_Vacio"), "-1"));
 
                 // An empty catalog is replaced by the standard one, so the following check always
                 // passes and the GetTzShiftList branch is never taken.
@@ -141,13 +140,13 @@ namespace JalveTix.VisualEvolutionLibrary
                     // be included in the list.
                     TZ_Factory.GetCustomTZShiftList(CatalogoTimeZones, idTZ).ForEach(tz =>
                     {
-                        ddlValue.Items.Add(new ListItem(tz.AuxLabelZoneName, tz.Id.Value().ToString() ?? String.Empty));
+                        ddlValue.Items.Add(new ListItem(tz.AuxLabelZoneName, tz.Id.Value().ToString()));
                     });
                 }
                 else
                     TZ_Factory.GetTzShiftList().ForEach(tz =>
                     {
-                        ddlValue.Items.Add(new ListItem(tz.AuxLabelZoneName, tz.Id.Value().ToString() ?? String.Empty));
+                        ddlValue.Items.Add(new ListItem(tz.AuxLabelZoneName, tz.Id.Value().ToString()));
                     });
             }
         }
