@@ -64,7 +64,7 @@ namespace JalveTix.VisualEvolutionLibrary.Converter
                 items = typeof(AtributosCliente).GetMembers().Where(
                             mi => mi.MemberType == MemberTypes.Field).Select(mi => mi.GetCustomAttributes(
                                 typeof(EnglishTranslationAttribute), false).Cast<EnglishTranslationAttribute>().SingleOrDefault()).
-                                Where(enumA => enumA != null).Select(enumA => enumA.EnglishTranslation).ToList<string>();
+                                Where(translation => translation != null).Select(translation => translation.EnglishTranslation).ToList<string>();
 
                 //CustomFieldData
                 items.Remove(AtributosCliente.Custom.EnglishTranslation());
@@ -89,7 +89,7 @@ namespace JalveTix.VisualEvolutionLibrary.Converter
             {
                 // Any other control type gets every translated field, including Custom and
                 // TimeZone.
-                items = typeof(AtributosCliente).GetMembers().Where(mi => mi.MemberType == MemberTypes.Field).Select(mi => mi.GetCustomAttributes(typeof(EnglishTranslationAttribute), false).Cast<EnglishTranslationAttribute>().SingleOrDefault()).Where(enumA => enumA != null).Select(enumA => enumA.EnglishTranslation).ToList<string>();
+                items = typeof(AtributosCliente).GetMembers().Where(mi => mi.MemberType == MemberTypes.Field).Select(mi => mi.GetCustomAttributes(typeof(EnglishTranslationAttribute), false).Cast<EnglishTranslationAttribute>().SingleOrDefault()).Where(translation => translation != null).Select(translation => translation.EnglishTranslation).ToList<string>();
             }
 
             // The localized extra-data entry always comes first, ahead of the field names; choosing
