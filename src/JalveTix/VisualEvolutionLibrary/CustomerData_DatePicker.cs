@@ -392,19 +392,19 @@ namespace JalveTix.VisualEvolutionLibrary
     /// <summary>
     /// The control that will be configured using the context menu.
     /// </summary>
-    CustomerData_DatePicker c;
+    CustomerData_DatePicker control;
 
     /// <summary>
     /// Main constructor.
     /// </summary>
-    /// <param name="ctlInner">
+    /// <param name="component">
     /// The control that will be configured using the context menu.
     /// </param>
-    public CustomerData_DatePickerActions(CustomerData_DatePicker ctlInner)
-      : base(ctlInner)
+    public CustomerData_DatePickerActions(CustomerData_DatePicker component)
+      : base(component)
     {
       // The component is kept so GetProperty can resolve its properties by name.
-      c = ctlInner;
+      control = component;
     }
 
     /// <summary>
@@ -432,7 +432,7 @@ namespace JalveTix.VisualEvolutionLibrary
     {
       // The lookup is case-sensitive by name and throws ArgumentException when the property does
       // not exist.
-      PropertyDescriptor prop = TypeDescriptor.GetProperties(c)[specificProp];
+      PropertyDescriptor prop = TypeDescriptor.GetProperties(control)[specificProp];
       if (prop != null)
         return prop;
       else
@@ -464,11 +464,11 @@ namespace JalveTix.VisualEvolutionLibrary
           actionLists.AddRange(base.ActionLists);
 
           // Cast the hosted component to the appropriate type.
-          CustomerData_DatePicker c = (CustomerData_DatePicker)this.Component;
+          CustomerData_DatePicker control = (CustomerData_DatePicker)this.Component;
 
           // Create Action Items List by passing the
           // reference of current Designer and it's associated component.
-          actionLists.Add(new CustomerData_DatePickerActions(c));
+          actionLists.Add(new CustomerData_DatePickerActions(control));
         }
         return actionLists;
       }

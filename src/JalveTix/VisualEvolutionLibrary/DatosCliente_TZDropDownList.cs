@@ -102,14 +102,13 @@ namespace JalveTix.VisualEvolutionLibrary
             {
                 // In design mode no customer data is available, so the key is shown as placeholder
                 // text.
-                ddlValue.Text = Clave.ToString();
+                ddlValue.Text = Clave;
             }
             else if (!Page.IsPostBack)
             {
                 // The placeholder item with value "-1" means "no value"; OnPreRender falls back to
                 // it when no default matches.
-                ListItem liNuevoRegistro = new ListItem(I18n.Localizer.GetString("ctlControlDatosCliente_Vacio"), "-1");
-                ddlValue.Items.Add(liNuevoRegistro);
+                ddlValue.Items.Add(new ListItem(I18n.Localizer.GetString("ctlControlDatosCliente_Vacio"), "-1"));
 
                 // An empty catalog is replaced by the standard one, so the following check always
                 // passes and the GetTzShiftList branch is never taken.
@@ -130,7 +129,7 @@ namespace JalveTix.VisualEvolutionLibrary
                             Int64.TryParse(Gestion.Cliente.DatosCliente[Clave].ToString(), out idTZ);
                         }
                     }
-                    else if (Gestion.Cliente != null && Gestion.Cliente[AtributoCliente.ToString()] != null)
+                    else if (Gestion.Cliente != null && Gestion.Cliente[AtributoCliente] != null)
                     {
                         // Assumes IdTimeZoneShift has a value whenever the attribute is present;
                         // Value throws otherwise.
@@ -141,13 +140,13 @@ namespace JalveTix.VisualEvolutionLibrary
                     // be included in the list.
                     TZ_Factory.GetCustomTZShiftList(CatalogoTimeZones, idTZ).ForEach(tz =>
                     {
-                        ddlValue.Items.Add(new ListItem(tz.AuxLabelZoneName, tz.Id.Value().ToString() ?? String.Empty));
+                        ddlValue.Items.Add(new ListItem(tz.AuxLabelZoneName, tz.Id.Value().ToString()));
                     });
                 }
                 else
                     TZ_Factory.GetTzShiftList().ForEach(tz =>
                     {
-                        ddlValue.Items.Add(new ListItem(tz.AuxLabelZoneName, tz.Id.Value().ToString() ?? String.Empty));
+                        ddlValue.Items.Add(new ListItem(tz.AuxLabelZoneName, tz.Id.Value().ToString()));
                     });
             }
         }
@@ -169,7 +168,7 @@ namespace JalveTix.VisualEvolutionLibrary
                     setValorDefecto = true;
                 }
             }
-            else if ((Gestion.Cliente == null) || (Gestion.Cliente[AtributoCliente.ToString()] == null))
+            else if ((Gestion.Cliente == null) || (Gestion.Cliente[AtributoCliente] == null))
             {
                 setValorDefecto = true;
             }
