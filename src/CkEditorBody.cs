@@ -1,13 +1,10 @@
 using System;
 using System.Collections.Specialized;
-using System.ComponentModel;
 using System.Drawing;
 using System.Threading;
 using System.Web.UI;
-using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using JalveTix.VisualEvolutionLibrary;
-using JalveTix.VisualEvolutionLibrary.I18n;
 
 using CKEditor.NET;
 
@@ -154,112 +151,6 @@ internal sealed class CkEditorBody : IBodyEditor
     {
         return this._textBox.Text;
     }
-
-    #endregion
-}
-
-/// <summary>
-/// Generic html control that renders only its opening tag
-/// </summary>
-internal sealed class PlainHtmlControl : HtmlGenericControl
-{
-    /// <summary>
-    /// Takes the tag as markup, such as "&lt;br /&gt;", and keeps its name ("br").
-    /// </summary>
-    public PlainHtmlControl(string tag) : base(tag.Trim('<', '/', '>', ' '))
-    {
-    }
-
-    #region Get/Set methods
-
-    /// <summary>
-    /// return empty result this add the placeholder tags so that it doesnt overwrite them
-    /// </summary>
-    public override string InnerHtml { get { return string.Empty; } set { throw new Exception("Embed Object Controls do not support text, use openTag and closeTag property of the CKEditor"); } }
-
-    /// <summary>
-    /// return empty result this add the placeholder tags so that it doesnt overwrite them
-    /// </summary>
-    public override string InnerText { get { return string.Empty; } set { throw new Exception("Embed Object Controls do not support text, use openTag and closeTag property of the CKEditor"); } }
-
-    #endregion
-
-    #region Overload methods
-
-    /// <summary>
-    /// Overload the render method to write only the opening tag with its attributes
-    /// </summary>
-    /// <param name="_textWriter"></param>
-    protected override void Render(HtmlTextWriter _textWriter)
-    {
-        // Only the opening tag with its attributes is written; no children and no closing tag are
-        // emitted, so the caller must write the matching end tag.
-        _textWriter.Write("<" + this.TagName);
-        // Attributes render with a leading space each, so the tag name and attributes need no
-        // extra separator.
-        this.Attributes.Render(_textWriter);
-        _textWriter.Write(">");
-    }
-
-    #endregion
-}
-
-/// <summary>
-/// Custom UrlEditor class
-/// </summary>
-internal sealed class FilterUrlEditor : System.Web.UI.Design.UrlEditor
-{
-    #region Get/Set methods
-
-    /// <summary>
-    /// filter for image search
-    /// </summary>
-    protected override string Filter { get { return "Image Files(*.GIF; *.JPG; *.JPEG; *.BMP; *.PNG)|*.gif;*.jpg;*.jpeg;*.bmp;*.png|All files (*.*)|*.*"; } }
-
-    /// <summary>
-    /// caption of the dialogue
-    /// </summary>
-    protected override string Caption { get { return "Open Image"; } }
-
-    #endregion
-}
-
-/// <summary>
-/// Default value attribute whose value is localized.
-/// </summary>
-#region Attributes
-
-#region System attributes
-[
-AttributeUsage(AttributeTargets.All, AllowMultiple = false)
-]
-#endregion
-
-#endregion
-internal sealed class LocalizedDefaultAttribute : DefaultValueAttribute
-{
-    #region Constructor
-
-    /// <summary>
-    /// creates the attribute with the key of the localized value
-    /// </summary>
-    public LocalizedDefaultAttribute(string value) : base(value)
-    {
-    }
-
-    #endregion
-
-    #region Get/Set methods
-
-    /// <summary>
-    /// Localizes the default value
-    /// </summary>
-    public override object Value { get { return Localizer.GetString(Convert.ToString(base.Value)); } }
-
-    /// <summary>
-    /// identifies the attribute type
-    /// </summary>
-    public override object TypeId { get { return typeof(LocalizedDefaultAttribute); } }
 
     #endregion
 }
