@@ -5,15 +5,7 @@ using JalveTix.VisualEvolutionLibrary.I18n;
 /// <summary>
 /// Default value attribute whose value is localized.
 /// </summary>
-#region Attributes
-
-#region System attributes
-[
-AttributeUsage(AttributeTargets.All, AllowMultiple = false)
-]
-#endregion
-
-#endregion
+[AttributeUsage(AttributeTargets.All, AllowMultiple = false)]
 internal sealed class LocalizedDefaultAttribute : DefaultValueAttribute
 {
     #region Constructor
