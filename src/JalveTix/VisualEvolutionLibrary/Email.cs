@@ -184,10 +184,10 @@ namespace JalveTix.VisualEvolutionLibrary
 
 				/****fix style components*/
 				Viewer.OpenButton.buttonControl.Style["display"] = "none";
-				Viewer.OpenButton.buttonControl.CssClass = C.c_button;
+				Viewer.OpenButton.buttonControl.CssClass = EmailViewerCss.Button;
 				ButtonPanel.Controls.Add(Viewer.OpenButton.buttonControl);
 				Viewer.TreatedButton.VisibilityOverride = Viewer.IdDocument;
-				Viewer.TreatedButton.buttonControl.CssClass = C.c_button;
+				Viewer.TreatedButton.buttonControl.CssClass = EmailViewerCss.Button;
 				if (Viewer.IdDocument == -1)
 				{
 					Viewer.TreatedButton.buttonControl.Style["display"] = "none";
@@ -202,14 +202,14 @@ namespace JalveTix.VisualEvolutionLibrary
 				if (Viewer.SendEnabled)
 				{
 					ReplyButton.Style["display"] = "none";
-					ReplyButton.CssClass = C.c_button;
+					ReplyButton.CssClass = EmailViewerCss.Button;
 					ButtonPanel.Controls.Add(ReplyButton);
 
-					ReplyAllButton.CssClass = C.c_button;
+					ReplyAllButton.CssClass = EmailViewerCss.Button;
 					ReplyAllButton.Style["display"] = "none";
 					ButtonPanel.Controls.Add(ReplyAllButton);
 
-					ForwardButton.CssClass = C.c_button;
+					ForwardButton.CssClass = EmailViewerCss.Button;
 					ForwardButton.Style["display"] = "none";
 					ButtonPanel.Controls.Add(ForwardButton);
 				}

@@ -3,11 +3,11 @@ namespace JalveTix.VisualEvolutionLibrary
     /// <summary>
     /// CSS classes of the email viewer.
     /// </summary>
-    internal static class C
+    internal static class EmailViewerCss
     {
         /// <summary>
         /// Class of the viewer's buttons (open, treated, reply, reply to all, forward).
         /// </summary>
-        public const string c_button = "btn";
+        public const string Button = "btn";
     }
 }
