@@ -11,8 +11,7 @@ sealed class CustomerColumnEditor : UITypeEditor
 	/// </summary>
 	public override UITypeEditorEditStyle GetEditStyle(ITypeDescriptorContext context)
 	{
-		return
-		 UITypeEditorEditStyle.None;
+		return UITypeEditorEditStyle.None;
 	}
 
 	public override bool GetPaintValueSupported(ITypeDescriptorContext context)
@@ -22,31 +21,24 @@ sealed class CustomerColumnEditor : UITypeEditor
 
 	public override void PaintValue(PaintValueEventArgs e)
 	{
-		Stream stream = default;
-		Type propertyType = default;
+		Stream stream = null;
 		try
 		{
 			// The localized special entry gets its own icon; any other value is read as a property
 			// name of Cliente.
 			if (e.Value.ToString() == JalveTix.VisualEvolutionLibrary.I18n.Localizer.GetString(ResourceDecoder.DecodeString(-507868229)))
 			{
-				Stream noneStream = GetType().Assembly.GetManifestResourceStream(ResourceDecoder.DecodeString(-507843154));
-				stream = noneStream;
+				stream = GetType().Assembly.GetManifestResourceStream(ResourceDecoder.DecodeString(-507843154));
 			}
 			else
 			{
 				// An unknown name gives a null property, and the exception reaches the catch
 				// below.
-				Type foundType = typeof
-				(JalveTix.EvolutionLibrary.Models.Cliente).GetProperty(Convert.ToString(e.Value)).PropertyType;
-				propertyType = foundType;
+				Type propertyType = typeof(JalveTix.EvolutionLibrary.Models.Cliente).GetProperty(Convert.ToString(e.Value)).PropertyType;
 				// Nullable and plain int or long share one numeric icon.
-				if (propertyType == typeof(int) || propertyType == typeof
-				(Nullable<int>) || propertyType == typeof
-				(long) || propertyType == typeof(Nullable<long>))
+				if (propertyType == typeof(int) || propertyType == typeof(Nullable<int>) || propertyType == typeof(long) || propertyType == typeof(Nullable<long>))
 				{
-					Stream numberStream = GetType().Assembly.GetManifestResourceStream(ResourceDecoder.DecodeString(-507843578));
-					stream = numberStream;
+					stream = GetType().Assembly.GetManifestResourceStream(ResourceDecoder.DecodeString(-507843578));
 				}
 				else
 				{
@@ -54,8 +46,7 @@ sealed class CustomerColumnEditor : UITypeEditor
 					{
 						stream = GetType().Assembly.GetManifestResourceStream(ResourceDecoder.DecodeString(-507843381));
 					}
-					else if (propertyType == typeof(DateTime) || propertyType == typeof
-						(Nullable<DateTime>))
+					else if (propertyType == typeof(DateTime) || propertyType == typeof(Nullable<DateTime>))
 					{
 						stream = GetType().Assembly.GetManifestResourceStream(ResourceDecoder.DecodeString(-507843394));
 					}
@@ -69,11 +60,10 @@ sealed class CustomerColumnEditor : UITypeEditor
 			// A missing resource leaves the stream null and the Bitmap constructor throws, which
 			// is also caught.
 			Bitmap bitmap = new Bitmap(stream);
-			Rectangle bounds = e.Bounds;
-			e.Graphics.DrawImage(bitmap, bounds);
+			e.Graphics.DrawImage(bitmap, e.Bounds);
 		}
-		catch 
-{
+		catch
+		{
 			// Any failure, including a null value, falls back to the default painting.
 			base.PaintValue(e);
 		}
