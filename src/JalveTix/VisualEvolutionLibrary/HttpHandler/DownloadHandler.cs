@@ -65,19 +65,19 @@ namespace JalveTix.VisualEvolutionLibrary.HttpHandler
             else if (context.Request["resource"] == "attachment" && !string.IsNullOrWhiteSpace(context.Request["contentId"]))
             {
                 Traces.Trace("Attchament ContentId: " + context.Request["contentId"] + " of DisplayFormDocument:DocView:grdAttachments");
-                FileAttchament(idDocumento, context.Request["contentId"], AttachmentLookup.ContentId);
+                FileAttachment(idDocumento, context.Request["contentId"], AttachmentLookup.ContentId);
                 return;
             }
             else if (context.Request["resource"] == "attachment" && !string.IsNullOrWhiteSpace(context.Request["FileName"]))
             {
                 Traces.Trace("Attchament ContentId: " + context.Request["FileName"] + " of DisplayFormDocument:DocView:grdAttachments");
-                FileAttchament(idDocumento, context.Request["FileName"], AttachmentLookup.FileName);
+                FileAttachment(idDocumento, context.Request["FileName"], AttachmentLookup.FileName);
                 return;
             }
             else if (context.Request["resource"] == "attachment" && !string.IsNullOrWhiteSpace(context.Request["Position"]))
             {
                 Traces.Trace("Attchament ContentId: " + context.Request["Position"] + " of DisplayFormDocument:DocView:grdAttachments");
-                FileAttchament(idDocumento, context.Request["Position"], AttachmentLookup.Position);
+                FileAttachment(idDocumento, context.Request["Position"], AttachmentLookup.Position);
                 return;
             }
             else if (context.Request["resource"] == "html")
@@ -101,7 +101,6 @@ namespace JalveTix.VisualEvolutionLibrary.HttpHandler
         private void FileInline(long idDocumento)
         {
             string fileName = null;
-            long id = -1;
             Document document = GetDocumentReference(idDocumento);
             if (document == null) return;
 
@@ -110,21 +109,19 @@ namespace JalveTix.VisualEvolutionLibrary.HttpHandler
                 fileName = document.Properties["FileName"];
                 if (string.IsNullOrWhiteSpace(fileName))
                 {
-                    id = document.IdDocument;
-                    fileName = id.ToString();
+                    fileName = document.IdDocument.ToString();
                 }
             }
             catch
             {
-                id = document.IdDocument;
-                fileName = id.ToString();
+                fileName = document.IdDocument.ToString();
             }
 
             // Write document
             SendFileToClient(document.Content, document.ContentLen, fileName, document.MimeType);
         }
 
-        private void FileAttchament(long idDocumento, string identifier, AttachmentLookup type)
+        private void FileAttachment(long idDocumento, string identifier, AttachmentLookup type)
         {
             Document document = GetDocumentReference(idDocumento);
             if (document == null) return;
@@ -407,20 +404,19 @@ namespace JalveTix.VisualEvolutionLibrary.HttpHandler
             }
             #endregion
 
-            InputNormalizer so = InputNormalizer.Create(html);
+            InputNormalizer normalizer = InputNormalizer.Create(html);
 
             System.Web.HttpContext.Current.Response.ContentEncoding = bodyEncoding;
 
             Traces.Debug(string.Format("Mail Worker: Encoding sets as '{0}'", System.Web.HttpContext.Current.Response.ContentEncoding));
 
-            System.Web.HttpContext.Current.Response.Write(so.Normalize());
+            System.Web.HttpContext.Current.Response.Write(normalizer.Normalize());
 
             System.Web.HttpContext.Current.Response.Flush();
         }
 
         private void SendFileToClient(byte[] buffer, long bufferSize, string fileName, string contentType)
         {
-            string header;
             var resp = System.Web.HttpContext.Current.Response;
             resp.Clear();
             resp.ClearHeaders();
@@ -428,13 +424,11 @@ namespace JalveTix.VisualEvolutionLibrary.HttpHandler
             resp.ContentType = contentType;
 
             string downloadFileName = System.Web.HttpContext.Current.Request.Browser.Browser == "IE" ? System.Web.HttpUtility.UrlPathEncode(fileName) : fileName;
-            header = "attachment; filename*=UTF-8''" + downloadFileName;
 
-            resp.AppendHeader("Content-Disposition", header);
+            resp.AppendHeader("Content-Disposition", "attachment; filename*=UTF-8''" + downloadFileName);
             resp.AppendHeader("Content-Length", bufferSize.ToString());
             resp.BinaryWrite(buffer);
             resp.Flush();
-            return;
         }
 
 
