@@ -215,21 +215,17 @@ namespace JalveTix.VisualEvolutionLibrary.Base
          this.ID = id;
          
          // Create label
-         var l = new Label()
+         this.TitleLabel = new Label()
                     {
                        ID = "lbl_" + id,
                        Text = labelText
                     };
 
          // Create text box
-         var t = new TextBox()
+         this.InputBox = new TextBox()
                     {
                        ID = "txt_" + id
                     };
-
-         // Keep the label and the text box
-         this.TitleLabel = l;
-         this.InputBox = t;
 
          // The bag is created here untracked, and values set before TrackViewState are not marked
          // dirty.
@@ -237,7 +233,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base
          
          // Handle text box changes
          this.InputBox.TextChanged +=
-            (e, o) => 
+            (sender, args) => 
             { 
               // Text the user types is copied into view state so that it survives the postback.
               // The handler writes to the bag directly and does not use the Text setter.
@@ -262,13 +258,10 @@ namespace JalveTix.VisualEvolutionLibrary.Base
       /// </summary>
       internal void MarkViewStateDirty()
       {
-         string viewStateItem = default(string);
-
          // Every stored key is marked dirty, so all values are saved even if they were set before
          // tracking began.
-         foreach (string viewStateItem_loopVariable in this.ViewState.Keys)
+         foreach (string viewStateItem in this.ViewState.Keys)
          {
-            viewStateItem = viewStateItem_loopVariable;
             this.ViewState.SetItemDirty(viewStateItem, true);
          }
       }
