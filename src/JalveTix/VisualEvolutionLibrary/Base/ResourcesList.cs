@@ -51,11 +51,11 @@ namespace JalveTix.VisualEvolutionLibrary.Base
 
             // Subscribers are added through SelectedIndexChanged after construction, so the
             // handler is read at raise time rather than captured here.
-            this.resourceDropDown.SelectedIndexChanged += (e, o) =>
+            this.resourceDropDown.SelectedIndexChanged += (sender, args) =>
             {
                 EventHandler handler = this.SelectedIndexChanged_InternalEvent;
                 if (handler != null)
-                    handler(e, o);
+                    handler(sender, args);
             };
             // Before Load runs, the list shows only this default entry. If no default text was
             // given, the localized fallback is used instead.
