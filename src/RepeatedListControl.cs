@@ -214,18 +214,15 @@ internal sealed class RepeatedListControl : CompositeControl, IRepeatInfoUser
     /// <param name="writer"></param>
     public void RenderItem(ListItemType itemType, int repeatIndex, RepeatInfo repeatInfo, HtmlTextWriter writer)
     {
-        KeyValueRow item = _repeaterField;
-        int index = repeatIndex;
-
         // repeatIndex comes from RepeatInfo and ranges from 0 to RepeatedItemCount minus 1, so it
         // is a valid index into Items.
-        System.Collections.Generic.KeyValuePair<string, string> current_pair = Items[index];
+        System.Collections.Generic.KeyValuePair<string, string> pair = Items[repeatIndex];
         // A new row is built for every item; the stored template row is not rendered.
-        item = new KeyValueRow();
-        item.SetKey(current_pair.Key);
-        item.SetValue(current_pair.Value);
+        KeyValueRow item = new KeyValueRow();
+        item.SetKey(pair.Key);
+        item.SetValue(pair.Value);
         // The index makes each row ID unique, e.g. "label_0", "label_1".
-        item.ID = "label_" + index.ToString();
+        item.ID = "label_" + repeatIndex.ToString();
         item.Width = new Unit(100, UnitType.Percentage);
         // MergeWith only fills properties not already set on the row's style.
         item.LabelStyle.MergeWith(GetLabelStyle());
