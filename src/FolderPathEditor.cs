@@ -38,16 +38,16 @@ internal sealed class FolderPathEditor : UITypeEditor
 
         // Only the first project of the solution is browsed; with no projects the value comes back
         // unchanged.
-        Project p = ((DTE)provider.GetService(typeof(DTE))).Solution.Projects.Cast<Project>().FirstOrDefault();
-        if (p != null)
+        Project project = ((DTE)provider.GetService(typeof(DTE))).Solution.Projects.Cast<Project>().FirstOrDefault();
+        if (project != null)
         {
-            FolderProjectDialog ess = new FolderProjectDialog(p, (string)value);
+            FolderProjectDialog dialog = new FolderProjectDialog(project, (string)value);
             // A cancelled dialog keeps the previous value.
-            if (ess.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+            if (dialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
-                value = ess.RelativeUrlFolderName;
+                value = dialog.RelativeUrlFolderName;
             }
-            ess.Dispose();
+            dialog.Dispose();
         }
         return value;
     }
