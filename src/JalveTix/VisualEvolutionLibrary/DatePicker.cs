@@ -160,8 +160,8 @@ namespace JalveTix.VisualEvolutionLibrary
                 if (_ActionLists == null)
                 {
                     _ActionLists = new DesignerActionListCollection();
-                    DatePicker CtlControndor = (DatePicker)Component;
-                    _ActionLists.Add(new DatePickerActions(CtlControndor));
+                    DatePicker datePicker = (DatePicker)Component;
+                    _ActionLists.Add(new DatePickerActions(datePicker));
                 }
                 return _ActionLists;
             }
