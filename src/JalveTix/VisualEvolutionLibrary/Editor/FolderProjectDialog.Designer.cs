@@ -7,7 +7,7 @@ namespace JalveTix.VisualEvolutionLibrary.Editor
 
     public partial class FolderProjectDialog : Form
     {
-        private readonly string fileItem;
+        private readonly string folderKind;
 
         private EnvDTE.Project project;
 
@@ -118,7 +118,7 @@ namespace JalveTix.VisualEvolutionLibrary.Editor
         {
             foreach (EnvDTE.ProjectItem item in items)
             {
-                if (!item.Kind.Equals(this.fileItem, StringComparison.OrdinalIgnoreCase))
+                if (!item.Kind.Equals(this.folderKind, StringComparison.OrdinalIgnoreCase))
                 {
                     continue;
                 }

@@ -13,7 +13,7 @@ namespace JalveTix.VisualEvolutionLibrary.Editor
             this.InitializeComponent();
 
             this.project = project;
-            this.fileItem = EnvDTE.Constants.vsProjectItemKindPhysicalFolder;
+            this.folderKind = EnvDTE.Constants.vsProjectItemKindPhysicalFolder;
 
             this.LoadProjectNodes();
 
