@@ -3,14 +3,14 @@ using System.Text.RegularExpressions;
 sealed class InputNormalizer
 {
 	string input;
-	InputNormalizer(ref string text)
+	InputNormalizer(string text)
 	{
 		input = text;
 	}
 
 	public static InputNormalizer Create(string text)
 	{
-		return new InputNormalizer(ref text);
+		return new InputNormalizer(text);
 	}
 
 	public string Normalize()
@@ -18,15 +18,13 @@ sealed class InputNormalizer
 		string prefix = string.Empty;
 		string suffix = string.Empty;
 		// A match on the first pattern returns the input unchanged.
-		if (!Regex.Match(input,
-		 ResourceDecoder.DecodeString(-507900238), RegexOptions.IgnoreCase).Success)
+		if (!Regex.Match(input, ResourceDecoder.DecodeString(-507900238), RegexOptions.IgnoreCase).Success)
 		{
 			prefix += ResourceDecoder.DecodeString(-507900244);
 			suffix = ResourceDecoder.DecodeString(-507900591) + suffix;
 			// The inner pair nests inside the outer one: outer prefix, inner prefix, input, inner
 			// suffix, outer suffix.
-			if (!Regex.Match(input,
-			 ResourceDecoder.DecodeString(-507900601), RegexOptions.IgnoreCase).Success)
+			if (!Regex.Match(input, ResourceDecoder.DecodeString(-507900601), RegexOptions.IgnoreCase).Success)
 			{
 				prefix += ResourceDecoder.DecodeString(-507900559);
 				suffix = ResourceDecoder.DecodeString(-507900570) + suffix;
