@@ -15,63 +15,63 @@ using System.Linq.Expressions;
 /// </summary>
 internal sealed class CustomerAttributeConverter : System.ComponentModel.StringConverter
 {
-	public override bool GetStandardValuesSupported(ITypeDescriptorContext e)
+	public override bool GetStandardValuesSupported(ITypeDescriptorContext context)
     {
         return true;
     }
 
-    public override bool GetStandardValuesExclusive(ITypeDescriptorContext e)
+    public override bool GetStandardValuesExclusive(ITypeDescriptorContext context)
     {
         return true;
     }
 
-    public override TypeConverter.StandardValuesCollection GetStandardValues(ITypeDescriptorContext e)
+    public override TypeConverter.StandardValuesCollection GetStandardValues(ITypeDescriptorContext context)
     {
-        if (e == null || e.Instance == null)
+        if (context == null || context.Instance == null)
         {
             return new TypeConverter.StandardValuesCollection(new List<string>());
         }
-        List<string> l;
-        Type t = e.Instance.GetType();
+        List<string> names;
+        Type type = context.Instance.GetType();
         // For an actions object the list depends on the control that owns it, so the owner's type
         // is used instead.
-        if (t == typeof(ControlDatosClienteActions))
+        if (type == typeof(ControlDatosClienteActions))
         {
-            t = ((ControlDatosClienteActions)e.Instance).Owner.GetType();
+            type = ((ControlDatosClienteActions)context.Instance).Owner.GetType();
         }
 
         // Text and drop-down controls get every attribute except Default and the time zone, which
         // has its own control.
-        if (t == typeof(DatosCliente_DropDownList) || t == typeof(DatosCliente_TextBox))
+        if (type == typeof(DatosCliente_DropDownList) || type == typeof(DatosCliente_TextBox))
         {
-            l = new List<string>(typeof(AtributosCliente).GetEnumNames());
-            l.Remove(AtributosCliente.Default.ToString());
+            names = new List<string>(typeof(AtributosCliente).GetEnumNames());
+            names.Remove(AtributosCliente.Default.ToString());
             //De momento ZONA_TIEMPO tendría que estar en un TZDropDownList
-            l.Remove(AtributosCliente.ZONA_TIEMPO.ToString());
+            names.Remove(AtributosCliente.ZONA_TIEMPO.ToString());
         }
-        else if (t == typeof(DatosCliente_SelectorFecha) || t == typeof(DatosCliente_DatePicker))
+        else if (type == typeof(DatosCliente_SelectorFecha) || type == typeof(DatosCliente_DatePicker))
         {
-            l = new List<string>();
-            l.Add(AtributosCliente.FECHA_NACIMIENTO.ToString());
-            l.Add(AtributosCliente.FECHA_DE_ALTA.ToString());
+            names = new List<string>();
+            names.Add(AtributosCliente.FECHA_NACIMIENTO.ToString());
+            names.Add(AtributosCliente.FECHA_DE_ALTA.ToString());
         }
-        else if (t == typeof(DatosCliente_TZDropDownList))
+        else if (type == typeof(DatosCliente_TZDropDownList))
         {
-            l = new List<string>();
-            l.Add(AtributosCliente.ZONA_TIEMPO.ToString());
+            names = new List<string>();
+            names.Add(AtributosCliente.ZONA_TIEMPO.ToString());
         }
         else
         {
             // Any other control type gets every attribute name, including Default and the time
             // zone.
-            l = new List<string>(typeof(AtributosCliente).GetEnumNames());
+            names = new List<string>(typeof(AtributosCliente).GetEnumNames());
         }
 
         // The localized extra-data entry always comes first, so even a filtered list offers it;
         // choosing it puts the control in extra-data mode.
-        l.Insert(0, Localizer.GetString("ctlControlDatosCliente_AtributoCliente_Value"));
+        names.Insert(0, Localizer.GetString("ctlControlDatosCliente_AtributoCliente_Value"));
 
-        return new TypeConverter.StandardValuesCollection(l);
+        return new TypeConverter.StandardValuesCollection(names);
     }
 
 }
