@@ -2,10 +2,8 @@ using System.Collections.Generic;
 
 sealed class KeyValueRow : JalveTix.VisualEvolutionLibrary.Base.LabeledControl
 {
-	string keyText,
-	 valueText;
-	System.Web.UI.WebControls.Label valueLabel = new System.Web.UI.WebControls.Label
-	{ID = ResourceDecoder.DecodeString(-507869690)};
+	string keyText, valueText;
+	System.Web.UI.WebControls.Label valueLabel = new System.Web.UI.WebControls.Label {ID = ResourceDecoder.DecodeString(-507869690)};
 	/// <summary>
 	/// Key and value start as empty strings rather than null.
 	/// </summary>

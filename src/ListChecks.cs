@@ -12,7 +12,6 @@ static class ListChecks
 		{
 			throw new ArgumentNullException();
 		}
-		return
-		 list.Count > 0;
+		return list.Count > 0;
 	}
 }
