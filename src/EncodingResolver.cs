@@ -18,14 +18,12 @@ internal sealed class EncodingResolver
     /// </summary>
     internal static Encoding DetectEncoding(string encoding)
     {
-        Encoding encod = null;
         try
         {
             if (!String.IsNullOrEmpty(encoding))
             {
                 // Quotes are stripped because charset values may arrive quoted.
-                encod = Encoding.GetEncoding(encoding.Replace("\"", string.Empty));
-                return encod;
+                return Encoding.GetEncoding(encoding.Replace("\"", string.Empty));
             }
         }
         catch (Exception)
@@ -40,8 +38,7 @@ internal sealed class EncodingResolver
             {
                 // Unknown CP names are retried with the CP866 prefix and the text after the third
                 // character.
-                encod = Encoding.GetEncoding("CP866" + encoding.Substring(3));
-                return encod;
+                return Encoding.GetEncoding("CP866" + encoding.Substring(3));
             }
         }
         catch (Exception)
