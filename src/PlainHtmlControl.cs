@@ -33,16 +33,16 @@ internal sealed class PlainHtmlControl : HtmlGenericControl
     /// <summary>
     /// Overload the render method to write only the opening tag with its attributes
     /// </summary>
-    /// <param name="_textWriter"></param>
-    protected override void Render(HtmlTextWriter _textWriter)
+    /// <param name="writer"></param>
+    protected override void Render(HtmlTextWriter writer)
     {
         // Only the opening tag with its attributes is written; no children and no closing tag are
         // emitted, so the caller must write the matching end tag.
-        _textWriter.Write("<" + this.TagName);
+        writer.Write("<" + this.TagName);
         // Attributes render with a leading space each, so the tag name and attributes need no
         // extra separator.
-        this.Attributes.Render(_textWriter);
-        _textWriter.Write(">");
+        this.Attributes.Render(writer);
+        writer.Write(">");
     }
 
     #endregion
