@@ -12,17 +12,17 @@ using JalveTix.VisualEvolutionLibrary;
 /// Wraps a FreeTextBox so the host can set its text, size, colour and toolbars without depending on
 /// the control directly.
 /// </summary>
-internal sealed class PlainTextBody : IBodyEditor
+internal sealed class FreeTextBoxBody : IBodyEditor
 {
-    FreeTextBox _fck;
+    FreeTextBox _freeTextBox;
 
-    internal PlainTextBody()
+    internal FreeTextBoxBody()
     {
         // Font menu entries come from an optional fontFaces configuration section; each key is
         // used as both the font list and the shown name.
         NameValueCollection fontFaces = (NameValueCollection)ConfigurationManager.GetSection("fontFaces");
 
-        _fck = new FreeTextBoxControls.FreeTextBox()
+        _freeTextBox = new FreeTextBoxControls.FreeTextBox()
         {
             ID = "fck",
             EnableHtmlMode = false,
@@ -38,40 +38,40 @@ internal sealed class PlainTextBody : IBodyEditor
 
         if (fontFaces != null)
         {
-            _fck.FontFacesMenuList = fontFaces.AllKeys;
-            _fck.FontFacesMenuNames = fontFaces.AllKeys;
+            _freeTextBox.FontFacesMenuList = fontFaces.AllKeys;
+            _freeTextBox.FontFacesMenuNames = fontFaces.AllKeys;
         }
     }
 
     public string GetCaption()
     {
-        return _fck.Text;
+        return _freeTextBox.Text;
     }
 
     public void SetCaption(string value)
     {
-        _fck.Text = value;
+        _freeTextBox.Text = value;
     }
 
     public Unit GetWidth()
     {
         // Returns the editor height, not its width.
-        return _fck.Height;
+        return _freeTextBox.Height;
     }
 
     public void SetWidth(Unit value)
     {
-        _fck.Height = value;
+        _freeTextBox.Height = value;
     }
 
     public Color GetBackColor()
     {
-        return _fck.BackColor;
+        return _freeTextBox.BackColor;
     }
 
     public void SetBackColor(Color value)
     {
-        _fck.BackColor = value;
+        _freeTextBox.BackColor = value;
     }
 
     /// <summary>
@@ -84,37 +84,37 @@ internal sealed class PlainTextBody : IBodyEditor
         {
             // None hides the toolbars but leaves the last layout string in place.
             case ToolbarLayouts.None:
-                _fck.EnableToolbars = false;
+                _freeTextBox.EnableToolbars = false;
                 break;
             case ToolbarLayouts.Minimal:
-                _fck.EnableToolbars = true;
-                _fck.ToolbarLayout = "Bold,Italic,Underline,StrikeThrough,|,ExpandAll,CollapseAll,|,Cleanup,Preview";
+                _freeTextBox.EnableToolbars = true;
+                _freeTextBox.ToolbarLayout = "Bold,Italic,Underline,StrikeThrough,|,ExpandAll,CollapseAll,|,Cleanup,Preview";
                 break;
             case ToolbarLayouts.Default:
-                _fck.EnableToolbars = true;
-                _fck.ToolbarLayout = "clsQuestionText;Cut,Copy,Paste,PasteWord,Bold,Italic,Underline,Strikethrough,SpellCheck,Undo,Redo,Print,Preview,EditImage,AbsolutePosition;Styles,FontName,FontSize,CreateLink,RemoveLink,BulletedList,Bookmark;Symbols,ExpandAll,CollapseAll,ForeColor,BackColor,JustifyLeft,JustifyCenter,JustifyRight,JustifyFull,TableWizard,XHTMLSource,CharacterPicker,HTMLSource,InsertImage,Upload,BackgroundImage;clsAnswerText;Cleanup,Navigate;DeleteTable";
+                _freeTextBox.EnableToolbars = true;
+                _freeTextBox.ToolbarLayout = "clsQuestionText;Cut,Copy,Paste,PasteWord,Bold,Italic,Underline,Strikethrough,SpellCheck,Undo,Redo,Print,Preview,EditImage,AbsolutePosition;Styles,FontName,FontSize,CreateLink,RemoveLink,BulletedList,Bookmark;Symbols,ExpandAll,CollapseAll,ForeColor,BackColor,JustifyLeft,JustifyCenter,JustifyRight,JustifyFull,TableWizard,XHTMLSource,CharacterPicker,HTMLSource,InsertImage,Upload,BackgroundImage;clsAnswerText;Cleanup,Navigate;DeleteTable";
                 break;
             case ToolbarLayouts.Full:
-                _fck.EnableToolbars = true;
+                _freeTextBox.EnableToolbars = true;
                 // The full layout adds the two custom question and answer toolbars after all
                 // built-in ones.
-                _fck.ToolbarLayout = "all;clsQuestionText;clsAnswerText";
+                _freeTextBox.ToolbarLayout = "all;clsQuestionText;clsAnswerText";
                 break;
             case ToolbarLayouts.Email:
-                _fck.EnableToolbars = true;
-                _fck.ToolbarLayout = "Bold,Italic,Underline,Strikethrough,|,FontName,FontSize,ForeColor,BackColor;JustifyLeft,JustifyCenter,JustifyRight,JustifyFull,|,BulletedList,|,CreateLink,RemoveLink,InsertImage;Cut,Copy,Paste,Undo,Redo,SpellCheck,Print";
+                _freeTextBox.EnableToolbars = true;
+                _freeTextBox.ToolbarLayout = "Bold,Italic,Underline,Strikethrough,|,FontName,FontSize,ForeColor,BackColor;JustifyLeft,JustifyCenter,JustifyRight,JustifyFull,|,BulletedList,|,CreateLink,RemoveLink,InsertImage;Cut,Copy,Paste,Undo,Redo,SpellCheck,Print";
                 break;
         }
     }
 
     public Control GetHostControl()
     {
-        return _fck;
+        return _freeTextBox;
     }
 
     public string GetHtmlContent()
     {
-        return _fck.Xhtml;
+        return _freeTextBox.Xhtml;
     }
 }
 

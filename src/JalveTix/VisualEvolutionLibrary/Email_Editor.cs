@@ -125,7 +125,7 @@ namespace JalveTix.VisualEvolutionLibrary
         public Email_Editor()
             : base()
         {
-            bodyEditor = plainTextBody;
+            bodyEditor = freeTextBoxBody;
 
             // CREAMOS LAS PROPIEDADES
             AttachPanelStyle = new Style();
@@ -544,7 +544,7 @@ namespace JalveTix.VisualEvolutionLibrary
         private HtmlGenericControl CancelPanel = new HtmlGenericControl("div") { ID = "pnlCANCEL" };
 
         private TextBox DesignBodyTextBox = new TextBox { Width = Unit.Percentage(100), TextMode = TextBoxMode.MultiLine, AutoPostBack = false };
-        private PlainTextBody plainTextBody = new PlainTextBody();
+        private FreeTextBoxBody freeTextBoxBody = new FreeTextBoxBody();
         private CkEditorBody ckEditorBody = new CkEditorBody();
 
         #endregion
