@@ -31,7 +31,6 @@ using JalveTix.VisualEvolutionLibrary.I18n;
 using MailKit;
 using MailKit.Net.Smtp;
 using MimeKit;
-using IMT = JalveTix.EvolutionLibrary.Traces;
 
 
 namespace JalveTix.VisualEvolutionLibrary
@@ -112,7 +111,7 @@ namespace JalveTix.VisualEvolutionLibrary
         /// </summary>
         protected override void SendButton_Click(object sender, EventArgs e)
         {
-            var b = this.Send();
+            this.Send();
         }
 
         #endregion
@@ -168,9 +167,9 @@ namespace JalveTix.VisualEvolutionLibrary
         /// </summary>
         internal long GetStoredDocumentId()
         {
-            var editorHora = ViewState["editorHora"];
+            var storedId = ViewState["editorHora"];
 
-            return editorHora == null ? -1 : (long)editorHora;
+            return storedId == null ? -1 : (long)storedId;
         }
 
         internal void SetStoredDocumentId(long value)
@@ -567,11 +566,11 @@ namespace JalveTix.VisualEvolutionLibrary
 
             if (this.DesignMode)
             {
-                Create_ChildControls_Design();
+                ApplyStyles();
             }
             else
             {
-                Create_ChildControls_NoDesign();
+                RegisterEvents();
             }
 
             Controls.Add(ErrorLabel);
@@ -726,7 +725,7 @@ namespace JalveTix.VisualEvolutionLibrary
         /// </summary>
         protected override void OnPreRender(EventArgs e)
         {
-            Create_ChildControls_Design();
+            ApplyStyles();
             RegisterScripts();
 
             if (SentOk)
@@ -771,7 +770,7 @@ namespace JalveTix.VisualEvolutionLibrary
         /// <summary>
         /// Método que registra los distintos eventos
         /// </summary>
-        private void Create_ChildControls_NoDesign()
+        private void RegisterEvents()
         {
             SendButton.buttonControl.Click += this.SendButton_Click;
             Templates.SelectedIndexChanged += this.TemplatesList_SelectedIndexChanged;
@@ -782,7 +781,7 @@ namespace JalveTix.VisualEvolutionLibrary
         /// <summary>
         /// Método que aplica los distintos estilos al control
         /// </summary>
-        private void Create_ChildControls_Design()
+        private void ApplyStyles()
         {
             // FORZAR SETVALUES PARA ACTUALIZAR LAS COSAS QUE DEBAN SER ACTUALIZADAS
             SetValues();
@@ -1033,8 +1032,8 @@ namespace JalveTix.VisualEvolutionLibrary
         /// <returns>Retorna true caso o formato da url seja correto, false em caso contrário.</returns>
         private bool IsWellFormedUri(string url)
         {
-            Uri teste;
-            return Uri.TryCreate(url, UriKind.Absolute, out teste);
+            Uri uri;
+            return Uri.TryCreate(url, UriKind.Absolute, out uri);
         }
 
         /// <summary>
@@ -1074,7 +1073,7 @@ namespace JalveTix.VisualEvolutionLibrary
                 }
                 catch (Exception)
                 {
-                    IMT.Debug(Localizer.GetString("CONTROL_CANNOT_PROC_IMAGE") + ": " + allSrcAttribute + ". " + Localizer.GetString("CONTROL_WILL_USE_IMAGE"));
+                    Traces.Debug(Localizer.GetString("CONTROL_CANNOT_PROC_IMAGE") + ": " + allSrcAttribute + ". " + Localizer.GetString("CONTROL_WILL_USE_IMAGE"));
                 }
 
                 if (embeddedDoc)
@@ -1186,14 +1185,12 @@ namespace JalveTix.VisualEvolutionLibrary
                 this.SendMail.From = new MailAddress(this.Headers.From.Text);
 
                 SendMail.To.Clear();
-                string address;
                 foreach (var toAddress in this.Headers.To.Text.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
                 {
-                    address = toAddress;
                     //IDN MODIFICADO, CAMBIO DE MailAddress POR String
-                    if (!string.IsNullOrWhiteSpace(address))
+                    if (!string.IsNullOrWhiteSpace(toAddress))
                     {
-                        this.SendMail.To.Add(address.Trim());
+                        this.SendMail.To.Add(toAddress.Trim());
                     }
                 }
 
@@ -1203,10 +1200,9 @@ namespace JalveTix.VisualEvolutionLibrary
                     foreach (var ccAddress in Headers.CC.Text.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
                     {
                         //IDN MODIFICADO, CAMBIO DE MailAddress POR String
-                        address = ccAddress;
-                        if (!string.IsNullOrWhiteSpace(address))
+                        if (!string.IsNullOrWhiteSpace(ccAddress))
                         {
-                            SendMail.CC.Add(address.Trim());
+                            SendMail.CC.Add(ccAddress.Trim());
                         }
                     }
                 }
@@ -1214,13 +1210,12 @@ namespace JalveTix.VisualEvolutionLibrary
                 SendMail.Bcc.Clear();
                 if (!string.IsNullOrWhiteSpace(Headers.Bcc.Text))
                 {
-                    foreach (var toAddress in Headers.Bcc.Text.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
+                    foreach (var bccAddress in Headers.Bcc.Text.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
                     {
                         //IDN MODIFICADO, CAMBIO DE MailAddress POR String
-                        address = toAddress;
-                        if (!string.IsNullOrWhiteSpace(address))
+                        if (!string.IsNullOrWhiteSpace(bccAddress))
                         {
-                            SendMail.Bcc.Add(address.Trim());
+                            SendMail.Bcc.Add(bccAddress.Trim());
                         }
                     }
                 }
@@ -1237,10 +1232,10 @@ namespace JalveTix.VisualEvolutionLibrary
                 SendMail.AlternateViews.Clear();
                 if (SendMail.IsBodyHtml)
                 {
-                    var time = this.GetStoredDocumentId() == -1 ? Gestion.Transaccion.ContactoInicial.Document.IdDocument : this.GetStoredDocumentId();
+                    var documentId = this.GetStoredDocumentId() == -1 ? Gestion.Transaccion.ContactoInicial.Document.IdDocument : this.GetStoredDocumentId();
 
                     var assignedVirtualPath = VirtualPathUtility.ToAbsolute("~/Resource.aspx");
-                    var bodyWithResources = this.bodyEditor.GetHtmlContent().Replace(assignedVirtualPath + "?id=" + HttpUtility.UrlEncode(time.ToString()) + "&amp;index=", "cid:");
+                    var bodyWithResources = this.bodyEditor.GetHtmlContent().Replace(assignedVirtualPath + "?id=" + HttpUtility.UrlEncode(documentId.ToString()) + "&amp;index=", "cid:");
                     var bodyWithResourcesClean = bodyWithResources.ToHtmlDecode();
 
                     string fixedHtml;
@@ -1292,7 +1287,7 @@ namespace JalveTix.VisualEvolutionLibrary
                     {
                         client.Connect(SmtpServer.Host, SmtpServer.Port, MailKit.Security.SecureSocketOptions.StartTls);
                     }
-                    else if (SmtpServer.Port == 25 && !SmtpServer.EnableSsl)
+                    else if (SmtpServer.Port == SmtpServer.DefaultSmtpPort && !SmtpServer.EnableSsl)
                     {
                         client.Connect(SmtpServer.Host, SmtpServer.Port, MailKit.Security.SecureSocketOptions.None);
                     }
