@@ -315,7 +315,7 @@ namespace JalveTix.VisualEvolutionLibrary
 				{
 					try
 					{
-						OpenPop.Mime.Message msg = new OpenPop.Mime.Message(document.Content);
+						new OpenPop.Mime.Message(document.Content);
 					}
 					catch (Exception ex)
 					{
@@ -337,10 +337,10 @@ namespace JalveTix.VisualEvolutionLibrary
 				if (Viewer.DocumentHeadersVisible || Viewer.DocumentPropertiesVisible)
 					base.SetHeaderValues(Viewer.DocumentHeadersVisible, Viewer.DocumentPropertiesVisible, document);
 
-				long newId = Viewer.IdDocument;
+				long documentId = Viewer.IdDocument;
 
 				if (Viewer.IdDocument == -1)
-					newId = ContactoInicial.Document.IdDocument;
+					documentId = ContactoInicial.Document.IdDocument;
 
 				//create link attachments
 				try
@@ -374,7 +374,7 @@ namespace JalveTix.VisualEvolutionLibrary
 								string attachLinkAux = "Resources/Images/adjunto.gif?cid=" + i.ToString();
 
 								//symbol attachment
-								this.AttachmentLinks.InnerHtml += ResourceDecoder.DecodeString(-507845119) + attachmentLink + ResourceDecoder.DecodeString(-507845109) + VisualEvolutionLibraryPath + ResourceDecoder.DecodeString(-507845063) + attachLinkAux + "&idd=" + HttpUtility.UrlEncode(newId.ToString()) + ResourceDecoder.DecodeString(-507844916);
+								this.AttachmentLinks.InnerHtml += ResourceDecoder.DecodeString(-507845119) + attachmentLink + ResourceDecoder.DecodeString(-507845109) + VisualEvolutionLibraryPath + ResourceDecoder.DecodeString(-507845063) + attachLinkAux + "&idd=" + HttpUtility.UrlEncode(documentId.ToString()) + ResourceDecoder.DecodeString(-507844916);
 
 								Traces.Trace("Navegador:"+ HttpContext.Current.Request.Browser.Browser);
 								Traces.Trace("Navegador:" + HttpContext.Current.Request.UserAgent);
@@ -400,14 +400,14 @@ namespace JalveTix.VisualEvolutionLibrary
 						}
 					}
 				}
-				catch(Exception exem)
+				catch(Exception ex)
 				{
 					this.ErrorLabel.Visible = true;
-					this.ErrorLabel.Text = I18n.Localizer.GetString(PursuitTexts.MessageError_Text) + exem.Message;
+					this.ErrorLabel.Text = I18n.Localizer.GetString(PursuitTexts.MessageError_Text) + ex.Message;
 					MessageBody.InnerHtml = I18n.Localizer.GetString(PursuitTexts.ErrorDecodingMessage);
 				}
 
-				MessageBody.Attributes.Add(ResourceDecoder.DecodeString(-507864684), VisualEvolutionLibraryPath + "Resources/DecryptViewer.aspx?idd=" + HttpUtility.UrlEncode(newId.ToString()));
+				MessageBody.Attributes.Add(ResourceDecoder.DecodeString(-507864684), VisualEvolutionLibraryPath + "Resources/DecryptViewer.aspx?idd=" + HttpUtility.UrlEncode(documentId.ToString()));
 			}
 			base.OnPreRender(e);
 		}
@@ -505,8 +505,8 @@ namespace JalveTix.VisualEvolutionLibrary
 		{
 			if (this.Viewer.LoadMailMessage() != null)
 			{
-				this.Editor.Headers.To.Text = this.Viewer.EmailHeaders.From + this.Viewer.LoadMailMessage().To.Aggregate("; ", (id, o) => id + (o.Address.Equals(Editor.Headers.From.Text, StringComparison.OrdinalIgnoreCase) ? string.Empty : o.ToString() + "; "));
-				this.Editor.Headers.CC.Text = this.Viewer.LoadMailMessage().CC.Aggregate(string.Empty, (id, o) => id + (o.Address.Equals(Editor.Headers.From.Text, StringComparison.OrdinalIgnoreCase) ? string.Empty : o.ToString() + "; "));
+				this.Editor.Headers.To.Text = this.Viewer.EmailHeaders.From + this.Viewer.LoadMailMessage().To.Aggregate("; ", (list, address) => list + (address.Address.Equals(Editor.Headers.From.Text, StringComparison.OrdinalIgnoreCase) ? string.Empty : address.ToString() + "; "));
+				this.Editor.Headers.CC.Text = this.Viewer.LoadMailMessage().CC.Aggregate(string.Empty, (list, address) => list + (address.Address.Equals(Editor.Headers.From.Text, StringComparison.OrdinalIgnoreCase) ? string.Empty : address.ToString() + "; "));
 				this.Editor.Headers.Subject.Text = "RE: " + Viewer.EmailHeaders.Subject;
 				PrepareReply(true);
 			}
@@ -528,16 +528,16 @@ namespace JalveTix.VisualEvolutionLibrary
 				this.Editor.Headers.Subject.Text = ResourceDecoder.DecodeString(-507845348) + Viewer.EmailHeaders.Subject;
 				this.Editor.Attachments.List.Clear();
 				//attachments.
-				this.Viewer.Attachments.ToList().ForEach(id =>
+				this.Viewer.Attachments.ToList().ForEach(attachment =>
 				{
-					if (id != null && this.Editor.Attachments.List.All(o => o.ContentId != id.ContentId))
+					if (attachment != null && this.Editor.Attachments.List.All(o => o.ContentId != attachment.ContentId))
 					{
-						this.Editor.Attachments.List.Add(id);
-						Traces.Debug("Nombre de cid encontrado: " + id.ContentId);
+						this.Editor.Attachments.List.Add(attachment);
+						Traces.Debug("Nombre de cid encontrado: " + attachment.ContentId);
 						return;
 					}
 
-					string newContentId = id.ContentId;
+					string newContentId = attachment.ContentId;
 
 					Traces.Trace("ContentId que se va a copiar a Editor_Attachments_List:" + newContentId);
 
@@ -545,10 +545,10 @@ namespace JalveTix.VisualEvolutionLibrary
 					{
 						string test_id = newContentId + "." + i.ToString();
 
-						if (id != null && this.Editor.Attachments.List.All(o => o.ContentId != test_id))
+						if (attachment != null && this.Editor.Attachments.List.All(o => o.ContentId != test_id))
 						{
-							id.ContentId = test_id;
-							this.Editor.Attachments.List.Add(id);
+							attachment.ContentId = test_id;
+							this.Editor.Attachments.List.Add(attachment);
 
 							Traces.Trace("Attachment con ContentId igual encontrado, renombrado a: " + newContentId + " to " + test_id);
 
@@ -566,7 +566,7 @@ namespace JalveTix.VisualEvolutionLibrary
 		/// </summary>
 		protected void PrepareReply(bool reply)
 		{
-			String decode = 
+			String replyBody = 
 				"<div>"+
 				"<h1><strong></strong></h1>"+
 				"<p>" +
@@ -584,26 +584,26 @@ namespace JalveTix.VisualEvolutionLibrary
 			
 			if (Viewer.IsTextHtml)
 			{
-				decode += this.Viewer.Text;
+				replyBody += this.Viewer.Text;
 
-				long newId = Viewer.IdDocument;
+				long documentId = Viewer.IdDocument;
 
 				if (Viewer.IdDocument == -1)
-					newId = ContactoInicial.Document.IdDocument;
+					documentId = ContactoInicial.Document.IdDocument;
 
-				foreach (Match cid in Regex.Matches(decode, @"<\s*img\s+((?:[^>]*))"))
+				foreach (Match img in Regex.Matches(replyBody, @"<\s*img\s+((?:[^>]*))"))
 				{
-					Match src = Regex.Match(cid.Groups[1].Value, "src=\"cid:(.*?)\"", RegexOptions.Singleline);
+					Match src = Regex.Match(img.Groups[1].Value, "src=\"cid:(.*?)\"", RegexOptions.Singleline);
 					if (src.Success)
 					{
 						string attach_cid = "cid:" + src.Groups[1].Value;
 						string VisualEvolutionLibraryPath = VirtualPathUtility.ToAbsolute(Base_Viewer.relative);
-						decode = decode.Replace(attach_cid, VisualEvolutionLibraryPath + ResourceDecoder.DecodeString(-507845130) + HttpUtility.UrlEncode(newId.ToString()) + ResourceDecoder.DecodeString(-507845151) + src.Groups[1].Value);
+						replyBody = replyBody.Replace(attach_cid, VisualEvolutionLibraryPath + ResourceDecoder.DecodeString(-507845130) + HttpUtility.UrlEncode(documentId.ToString()) + ResourceDecoder.DecodeString(-507845151) + src.Groups[1].Value);
 
 						//add attach
 						if (reply)
 						{
-							Attachment attachment = Viewer.Attachments.FirstOrDefault(id => id.ContentId == src.Groups[1].Value);
+							Attachment attachment = Viewer.Attachments.FirstOrDefault(a => a.ContentId == src.Groups[1].Value);
 							if (attachment != null && this.Editor.Attachments.List.All(o => o.ContentId != attachment.ContentId))
 								this.Editor.Attachments.List.Add(attachment);
 						}
@@ -612,14 +612,14 @@ namespace JalveTix.VisualEvolutionLibrary
 			}
 			else
 			{
-				decode += ZALTEVAN.Comun.StringExtensionMethods.ToHtml(this.Viewer.Text);
+				replyBody += ZALTEVAN.Comun.StringExtensionMethods.ToHtml(this.Viewer.Text);
 			}
 
 			//Use the current document and replace decoded message
 			this.Editor.editor.SetStoredDocumentId(Viewer.IdDocument);
 			this.Editor.Text = string.Empty;
 			this.Editor.SignatureFileLoad();
-            this.Editor.Text += decode;
+            this.Editor.Text += replyBody;
 		}
 
 		/// <summary>
@@ -629,9 +629,7 @@ namespace JalveTix.VisualEvolutionLibrary
 		/// <param name="valor"></param>
 		private void AddHeaderValue(string texto, Object valor)
 		{
-			string VALOR = valor == null ? string.Empty : valor.ToString();
-
-			this.headerPanel.Items.Add(new KeyValuePair<string, string>(texto, VALOR));
+			this.headerPanel.Items.Add(new KeyValuePair<string, string>(texto, valor == null ? string.Empty : valor.ToString()));
 		}
 		/// <summary>
 		/// Allow interact ninterno document container and Editor.
