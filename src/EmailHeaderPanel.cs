@@ -144,14 +144,12 @@ sealed class EmailHeaderPanel : System.Web.UI.WebControls.CompositeControl,
 
 	protected override void Render(System.Web.UI.HtmlTextWriter writer)
 	{
-		System.Web.UI.WebControls.Style controlStyle = default;
 		// An empty or null list renders nothing, not even the outer element.
 		if (RepeatedItemCount > 0)
 		{
 			System.Web.UI.WebControls.RepeatInfo repeatInfo = new System.Web.UI.WebControls.RepeatInfo();
 			// Reading ControlStyle would create an empty style, so it is passed only once created.
-			System.Web.UI.WebControls.Style createdStyle = ControlStyleCreated ? ControlStyle : null;
-			controlStyle = createdStyle;
+			System.Web.UI.WebControls.Style controlStyle = ControlStyleCreated ? ControlStyle : null;
 			repeatInfo.RepeatColumns = GetRepeatColumns();
 			repeatInfo.RepeatDirection = GetRepeatDirection();
 			repeatInfo.RepeatLayout = GetRepeatLayout();
@@ -175,11 +173,10 @@ sealed class EmailHeaderPanel : System.Web.UI.WebControls.CompositeControl,
 	 System.Web.UI.WebControls.RepeatInfo repeatInfo,
 	 System.Web.UI.HtmlTextWriter writer)
 	{
-		int index = repeatIndex;
-		var item = Items[index];
+		var item = Items[repeatIndex];
 		KeyValueLabelControl control = new KeyValueLabelControl
 		{
-		 ID = ResourceDecoder.DecodeString(-507863453) + index.ToString(), Width = new System.Web.UI.WebControls.Unit(100,
+		 ID = ResourceDecoder.DecodeString(-507863453) + repeatIndex.ToString(), Width = new System.Web.UI.WebControls.Unit(100,
 		  System.Web.UI.WebControls.UnitType.Percentage)
 		};
 		control.SetKey(item.Key);

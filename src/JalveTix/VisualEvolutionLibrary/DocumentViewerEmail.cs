@@ -52,8 +52,7 @@ namespace JalveTix.VisualEvolutionLibrary
                         d.Load(true);
                     }
 
-                    Int64 id = IdDocument;
-                    Traces.Debug(String.Concat("DocumentViewerEmail.GetMail IdDocument: ", id.ToString(), ", d.MimeType: ", d.MimeType, "."));
+                    Traces.Debug(String.Concat("DocumentViewerEmail.GetMail IdDocument: ", IdDocument.ToString(), ", d.MimeType: ", d.MimeType, "."));
                     // RFC 822 documents are read through SerializableMailMessage; any other MIME
                     // type is parsed as raw MIME with OpenPop.
                     if (d.MimeType == ZALTEVAN.Comun.Constantes.MIMETYPE_MESSAGE_RFC822)
@@ -176,17 +175,12 @@ namespace JalveTix.VisualEvolutionLibrary
         /// <returns>Codificación de caracteres</returns>
         String GetCharSet(String content)
         {
-            String output = null;
-
             // Only the first match counts: the value runs from "charset=" and an opening quote, if
             // any, up to the first quote, space, CR, LF or end of text, so for
             // "charset=iso-8859-1\">" and "charset=\"iso-8859-1\">" it yields "iso-8859-1".
             foreach (Match match in Regex.Matches(content, @"charset=[\x27\x22]?(.*?)(\x27|\x22|\x20|\x0D|\x0A|$)", RegexOptions.IgnoreCase))
             {
-                String some = match.Groups[1].Value;
-
-                output = some;
-                return output;
+                return match.Groups[1].Value;
             }
 
             return null;

@@ -370,7 +370,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base
                             // Here the channel is passed as an object and rendered with ToString,
                             // while the other branches use CanalString; a null value becomes an
                             // empty string.
-                            AddHeader(Localizer.GetString("ctlBase_Viewer_AddHeader_ChannelLabel"), (object)c.Canal);
+                            AddHeader(Localizer.GetString("ctlBase_Viewer_AddHeader_ChannelLabel"), c.Canal);
                             AddHeader(Localizer.GetString("ctlBase_Viewer_AddHeader_CreatedOn"), document.CreatedOn.ToString());
                         }
 
