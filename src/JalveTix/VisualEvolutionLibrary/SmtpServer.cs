@@ -134,10 +134,10 @@ namespace JalveTix.VisualEvolutionLibrary
 			get
 			{
 				// An unset SSL entry reads as false.
-				object ssl_TLSObj = _bag["SSL"];
-				if (ssl_TLSObj == null)
-					ssl_TLSObj = false;
-				return (bool)ssl_TLSObj;
+				object sslObj = _bag["SSL"];
+				if (sslObj == null)
+					sslObj = false;
+				return (bool)sslObj;
 			}
 			set
 			{

@@ -178,10 +178,10 @@ namespace JalveTix.VisualEvolutionLibrary.Base{
         void IStateManager.LoadViewState(object state){
             if (state != null) {
                 // Any other object shape would fail this cast.
-                var thiState = (object[])state;
-                if (thiState[0] != null) {
+                var states = (object[])state;
+                if (states[0] != null) {
                     if (editor != null)
-                        ((IStateManager)editor).LoadViewState(thiState[0]);
+                        ((IStateManager)editor).LoadViewState(states[0]);
                 }
             }
         }
