@@ -278,12 +278,8 @@ namespace JalveTix.VisualEvolutionLibrary
         /// step, or swapping the order, would leave the control's property equal to what it was
         /// before.
         /// </summary>
-        void SetDirtyControl(string propertyName, object isDirtyProperty)
+        void SetDirtyControl(string propertyName, object value)
         {
-            // The object is kept in a local before the null write. The caller passes
-            // _Control.Editor or _Control.Viewer, and the second write must put back that same
-            // instance even after the property has been cleared in between.
-            var value = isDirtyProperty;
             this.GetProperty(propertyName).SetValue(_Control, null);
             this.GetProperty(propertyName).SetValue(_Control, value);
         }

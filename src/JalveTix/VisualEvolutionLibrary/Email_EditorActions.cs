@@ -389,14 +389,11 @@ namespace JalveTix.VisualEvolutionLibrary
         /// </summary>
         private void SetDirtyControl(String propName, Object val)
         {
-            // The reference is held before the property is cleared, so the value restored below is
-            // the same instance the caller just modified.
-            Object obj = val;
             // Clearing first is the step that makes the next assignment a real change; without it,
             // setting the same object back could be treated as no change and the edit might not be
             // persisted to the page markup.
             this.GetProperty(propName).SetValue(this.email, null);
-            this.GetProperty(propName).SetValue(this.email, obj);
+            this.GetProperty(propName).SetValue(this.email, val);
         }
 
 
