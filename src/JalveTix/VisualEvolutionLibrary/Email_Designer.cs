@@ -22,7 +22,7 @@ namespace JalveTix.VisualEvolutionLibrary
         /// <summary>
         /// Helper action list for designer editor.
         /// </summary>
-        private DesignerActionListCollection wp;
+        private DesignerActionListCollection actionLists;
         #endregion
 
         #region public override DesignerActionListCollection ActionLists
@@ -34,16 +34,16 @@ namespace JalveTix.VisualEvolutionLibrary
         {
             get
             {
-                if (this.wp == null)
+                if (this.actionLists == null)
                 {
                     // Create the list of action items if it does not exist.
                     // Use the base Designer action lists plus the email viewer actions.
-                    this.wp = new DesignerActionListCollection();
-                    this.wp.AddRange(base.ActionLists);
-                    this.wp.Add(new Email_ViewerActions(this));
+                    this.actionLists = new DesignerActionListCollection();
+                    this.actionLists.AddRange(base.ActionLists);
+                    this.actionLists.Add(new Email_ViewerActions(this));
                 }
 
-                return this.wp;
+                return this.actionLists;
             }
         }
         #endregion
@@ -58,7 +58,7 @@ namespace JalveTix.VisualEvolutionLibrary
             DownloadHandler.RegisterHttpHandler((IWebApplication)GetService(typeof(IWebApplication)));
 
             //request validation
-            UpdateDownloadHandlerWebConfig((IWebApplication)GetService(typeof(IWebApplication)));
+            SetRequestValidationMode((IWebApplication)GetService(typeof(IWebApplication)));
 
             return base.GetDesignTimeHtml();
         }
@@ -68,7 +68,7 @@ namespace JalveTix.VisualEvolutionLibrary
         /// page holding the control can turn request validation off for itself; the site keeps it on.
         /// </summary>
         /// <param name="app">the parent web application</param>
-        private void UpdateDownloadHandlerWebConfig(IWebApplication app)
+        private void SetRequestValidationMode(IWebApplication app)
         {
             if (app != null)
             {

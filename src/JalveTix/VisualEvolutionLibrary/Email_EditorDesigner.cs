@@ -37,11 +37,11 @@ namespace JalveTix.VisualEvolutionLibrary
         public override string GetDesignTimeHtml(DesignerRegionCollection regions)
         {
             IWebApplication webapp = (IWebApplication)GetService(typeof(IWebApplication));
-            AddAllowUpdateBinUiConfigSetting(webapp);
+            SetRequestValidationMode(webapp);
             return base.GetDesignTimeHtml();
         }
 
-        private void AddAllowUpdateBinUiConfigSetting(IWebApplication webapp)
+        private void SetRequestValidationMode(IWebApplication webapp)
         {
             if (webapp != null)
             {
