@@ -193,12 +193,12 @@ namespace JalveTix.VisualEvolutionLibrary
             #endregion
 
             #region ParametersPanel
-            RootContainer.Attributes[EvolutionLibrary.Traces.StringZipper.Zip("K3D6zLmS506-F5JS34imyA")] = Page.ClientScript.GetWebResourceUrl(GetType(), EvolutionLibrary.Traces.StringZipper.Zip("Sf_RowftXUuYGhq3D5Aibg"));
-            RootContainer.Attributes[EvolutionLibrary.Traces.StringZipper.Zip("MXXLoKTWPkaM4sQA4pays_6LKS4aB9mMOBRQQQcCR0k")] = EvolutionLibrary.Traces.StringZipper.Zip("1Mf1ADAfQ0KvZIS072M3wQ");
+            LogoPanel.Attributes[EvolutionLibrary.Traces.StringZipper.Zip("K3D6zLmS506-F5JS34imyA")] = Page.ClientScript.GetWebResourceUrl(GetType(), EvolutionLibrary.Traces.StringZipper.Zip("Sf_RowftXUuYGhq3D5Aibg"));
+            LogoPanel.Attributes[EvolutionLibrary.Traces.StringZipper.Zip("MXXLoKTWPkaM4sQA4pays_6LKS4aB9mMOBRQQQcCR0k")] = EvolutionLibrary.Traces.StringZipper.Zip("1Mf1ADAfQ0KvZIS072M3wQ");
 
-            RootContainer.Style[EvolutionLibrary.Traces.StringZipper.Zip("SLUSqAY3xkCaoetCDxNrlw")] = EvolutionLibrary.Traces.StringZipper.Zip("9UMKxRjk-ESHEpFZU3gmWw");
-            RootContainer.Style[EvolutionLibrary.Traces.StringZipper.Zip("T8GbzAleOUmI_gJ8E8mFdg")] = EvolutionLibrary.Traces.StringZipper.Zip("yrGEgOS9o0y8-bIzZ_fREg");
-            ParametersPanel.Controls.Add(RootContainer);
+            LogoPanel.Style[EvolutionLibrary.Traces.StringZipper.Zip("SLUSqAY3xkCaoetCDxNrlw")] = EvolutionLibrary.Traces.StringZipper.Zip("9UMKxRjk-ESHEpFZU3gmWw");
+            LogoPanel.Style[EvolutionLibrary.Traces.StringZipper.Zip("T8GbzAleOUmI_gJ8E8mFdg")] = EvolutionLibrary.Traces.StringZipper.Zip("yrGEgOS9o0y8-bIzZ_fREg");
+            ParametersPanel.Controls.Add(LogoPanel);
 
             // Headers and Headers.From are used without a null check, so they must be set before
             // child controls are created.

@@ -117,7 +117,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base
         /// <summary>
         /// The logo panel
         /// </summary>
-        internal HtmlGenericControl RootContainer = new HtmlGenericControl("div") { ID = "LogoPanel", EnableViewState = false };
+        internal HtmlGenericControl LogoPanel = new HtmlGenericControl("div") { ID = "LogoPanel", EnableViewState = false };
 
         /// <summary>
         /// The body textbox
@@ -151,7 +151,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base
             this.ParametersPanelStyle = new Style { Height = new Unit("32") };
 
             // To control the chars number in the chat control
-            this.BodyTextBox.TextChanged += (e, o) =>
+            this.BodyTextBox.TextChanged += (sender, args) =>
             {
                 // The typed body is copied into view state so that Text returns what the user
                 // entered after a postback. The TextChanged handler runs only when the posted text
