@@ -368,26 +368,26 @@ namespace JalveTix.VisualEvolutionLibrary {
             // skipped.
             if(this.DesignMode) {
                 this.SetValues();
-                this.RootContainer.Attributes[ResourceDecoder.DecodeString(-507864684)] = this.Page.ClientScript.GetWebResourceUrl(this.GetType(), ResourceDecoder.DecodeString(-507864674));
+                this.LogoPanel.Attributes[ResourceDecoder.DecodeString(-507864684)] = this.Page.ClientScript.GetWebResourceUrl(this.GetType(), ResourceDecoder.DecodeString(-507864674));
             }
             else {
                 this.ConfigureTemplates();
                 this.RegisterEvents();
-                // The channel of the originating contact chooses which embedded resource the root
-                // container points to; any other channel uses the same resource as design mode.
+                // The channel of the originating contact chooses which embedded resource the logo
+                // panel points to; any other channel uses the same resource as design mode.
                 if(EvolutionLibrary.EvoAPI.Transaction.OriginatingContact.Channel == 7) {
-                    this.RootContainer.Attributes[ResourceDecoder.DecodeString(-507864684)] = this.Page.ClientScript.GetWebResourceUrl(this.GetType(), ResourceDecoder.DecodeString(-507865024));
+                    this.LogoPanel.Attributes[ResourceDecoder.DecodeString(-507864684)] = this.Page.ClientScript.GetWebResourceUrl(this.GetType(), ResourceDecoder.DecodeString(-507865024));
                 }
                 else if(EvolutionLibrary.EvoAPI.Transaction.OriginatingContact.Channel == 8) {
-                    this.RootContainer.Attributes[ResourceDecoder.DecodeString(-507864684)] = this.Page.ClientScript.GetWebResourceUrl(this.GetType(), ResourceDecoder.DecodeString(-507865025));
+                    this.LogoPanel.Attributes[ResourceDecoder.DecodeString(-507864684)] = this.Page.ClientScript.GetWebResourceUrl(this.GetType(), ResourceDecoder.DecodeString(-507865025));
                 } else if (EvolutionLibrary.EvoAPI.Transaction.OriginatingContact.Channel == 9) {
-                    this.RootContainer.Attributes[ResourceDecoder.DecodeString(-507864684)] = this.Page.ClientScript.GetWebResourceUrl(this.GetType(), ResourceDecoder.DecodeString(-507864851));
+                    this.LogoPanel.Attributes[ResourceDecoder.DecodeString(-507864684)] = this.Page.ClientScript.GetWebResourceUrl(this.GetType(), ResourceDecoder.DecodeString(-507864851));
                 }
 		        else if (EvolutionLibrary.EvoAPI.Transaction.OriginatingContact.Channel == 10) {
-			        this.RootContainer.Attributes[ResourceDecoder.DecodeString(-507864684)] = this.Page.ClientScript.GetWebResourceUrl(this.GetType(), ResourceDecoder.DecodeString(-507865261));
+			        this.LogoPanel.Attributes[ResourceDecoder.DecodeString(-507864684)] = this.Page.ClientScript.GetWebResourceUrl(this.GetType(), ResourceDecoder.DecodeString(-507865261));
 		        }
 		        else {
-                    this.RootContainer.Attributes[ResourceDecoder.DecodeString(-507864684)] = this.Page.ClientScript.GetWebResourceUrl(this.GetType(), ResourceDecoder.DecodeString(-507864674));                
+                    this.LogoPanel.Attributes[ResourceDecoder.DecodeString(-507864684)] = this.Page.ClientScript.GetWebResourceUrl(this.GetType(), ResourceDecoder.DecodeString(-507864674));                
 		        }
             }
 
@@ -405,11 +405,11 @@ namespace JalveTix.VisualEvolutionLibrary {
 
             #region Toolbar
 
-            this.RootContainer.Attributes[ResourceDecoder.DecodeString(-507865132)] = ResourceDecoder.DecodeString(-507865128);
-            this.RootContainer.Style[ResourceDecoder.DecodeString(-507865149)] = ResourceDecoder.DecodeString(-507865097);
-            this.RootContainer.Style[ResourceDecoder.DecodeString(-507865093)] = ResourceDecoder.DecodeString(-507865194);
-            this.RootContainer.Style[ResourceDecoder.DecodeString(-507865192)] = ResourceDecoder.DecodeString(-507865194);
-            this.ParametersPanel.Controls.Add(this.RootContainer);
+            this.LogoPanel.Attributes[ResourceDecoder.DecodeString(-507865132)] = ResourceDecoder.DecodeString(-507865128);
+            this.LogoPanel.Style[ResourceDecoder.DecodeString(-507865149)] = ResourceDecoder.DecodeString(-507865097);
+            this.LogoPanel.Style[ResourceDecoder.DecodeString(-507865093)] = ResourceDecoder.DecodeString(-507865194);
+            this.LogoPanel.Style[ResourceDecoder.DecodeString(-507865192)] = ResourceDecoder.DecodeString(-507865194);
+            this.ParametersPanel.Controls.Add(this.LogoPanel);
             #region Templates
 
             // The non-short-circuit & evaluates both tests, so the comparison with String.Empty

@@ -356,12 +356,12 @@ namespace JalveTix.VisualEvolutionLibrary
             Style[HtmlTextWriterStyle.Width] = "99%";
 
 			Controls.Add(this.ErrorLabel);
-			this.RootContainer.Attributes["src"] = this.Page.ClientScript.GetWebResourceUrl(this.GetType(), "JalveTix.Resources.Chat.png");
-            this.RootContainer.Attributes["title"] = "Evolution";
-			this.RootContainer.Style["float"] = "left";
-			this.RootContainer.Style["display"] = "inline-block";
-			this.RootContainer.Style["margin"] = "10px 10px 0 0";
-			this.ParametersPanel.Controls.Add(this.RootContainer);
+			this.LogoPanel.Attributes["src"] = this.Page.ClientScript.GetWebResourceUrl(this.GetType(), "JalveTix.Resources.Chat.png");
+            this.LogoPanel.Attributes["title"] = "Evolution";
+			this.LogoPanel.Style["float"] = "left";
+			this.LogoPanel.Style["display"] = "inline-block";
+			this.LogoPanel.Style["margin"] = "10px 10px 0 0";
+			this.ParametersPanel.Controls.Add(this.LogoPanel);
 			this.ParametersPanel.Style["text-align"] = "left";
 
 			Controls.Add(this.ParametersPanel);
@@ -421,19 +421,19 @@ namespace JalveTix.VisualEvolutionLibrary
             switch (Channel)
             {
                 case 7:
-                    this.RootContainer.Attributes["src"] = this.Page.ClientScript.GetWebResourceUrl(this.GetType(), ResourceDecoder.DecodeString(-507865024));
+                    this.LogoPanel.Attributes["src"] = this.Page.ClientScript.GetWebResourceUrl(this.GetType(), ResourceDecoder.DecodeString(-507865024));
                     break;
 
                 case 8:
-                    this.RootContainer.Attributes["src"] = this.Page.ClientScript.GetWebResourceUrl(this.GetType(), ResourceDecoder.DecodeString(-507865025));
+                    this.LogoPanel.Attributes["src"] = this.Page.ClientScript.GetWebResourceUrl(this.GetType(), ResourceDecoder.DecodeString(-507865025));
                     break;
 
                 case 9:
-                    this.RootContainer.Attributes["src"] = this.Page.ClientScript.GetWebResourceUrl(this.GetType(), ResourceDecoder.DecodeString(-507864851));
+                    this.LogoPanel.Attributes["src"] = this.Page.ClientScript.GetWebResourceUrl(this.GetType(), ResourceDecoder.DecodeString(-507864851));
                     break;
 
                 case 10:
-                    this.RootContainer.Attributes["src"] = this.Page.ClientScript.GetWebResourceUrl(this.GetType(), ResourceDecoder.DecodeString(-507865261));
+                    this.LogoPanel.Attributes["src"] = this.Page.ClientScript.GetWebResourceUrl(this.GetType(), ResourceDecoder.DecodeString(-507865261));
                     break;
             }
 

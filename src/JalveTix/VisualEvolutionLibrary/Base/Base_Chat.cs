@@ -59,7 +59,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base
         /// <summary>
         /// The logo panel
         /// </summary>
-        internal HtmlGenericControl RootContainer = new HtmlGenericControl("div") { ID = "LogoPanel", EnableViewState = false };
+        internal HtmlGenericControl LogoPanel = new HtmlGenericControl("div") { ID = "LogoPanel", EnableViewState = false };
 
         /// <summary>
         /// The logo panel separator
