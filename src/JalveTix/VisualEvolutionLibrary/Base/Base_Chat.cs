@@ -220,7 +220,6 @@ namespace JalveTix.VisualEvolutionLibrary.Base
             // fallback subject; with no contact, or a contact with no document, it is null and
             // the try block fails into the catch block.
             Document doc = ct?.Document;
-            DateTime dateTime;
             try
             {
                 // A null argument, or one with the same id as the contact's own document, is
@@ -254,10 +253,9 @@ namespace JalveTix.VisualEvolutionLibrary.Base
                         this.AddHeader(Settings.Default.WC_ORIG, ct.Destino);
                         this.AddHeader(Settings.Default.WC_SUBJECT, doc.Subject);
                         this.AddHeader(Localizer.GetString("ctrlBaseChat_HeaderCanalText"), ct.CanalString);
-                        dateTime = doc.CreatedOn;
                         // The live date uses DateTime.ToString() with the current culture, not the
                         // WC_DATE format used for the placeholder date.
-                        this.AddHeader(Localizer.GetString("ctrlBaseChat_HeaderDateText"), dateTime.ToString());
+                        this.AddHeader(Localizer.GetString("ctrlBaseChat_HeaderDateText"), doc.CreatedOn.ToString());
                     }
                     #endregion
 
@@ -297,8 +295,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base
                         // ct.CanalString. AddHeader(string, object) turns a null into an empty
                         // string.
                         this.AddHeader(Localizer.GetString("ctrlBaseChat_HeaderCanalText"), ct.Canal);
-                        dateTime = document.CreatedOn;
-                        this.AddHeader(Localizer.GetString("ctrlBaseChat_HeaderDateText"), dateTime.ToString());
+                        this.AddHeader(Localizer.GetString("ctrlBaseChat_HeaderDateText"), document.CreatedOn.ToString());
                     }
                     #endregion
 
