@@ -507,9 +507,8 @@ namespace JalveTix.VisualEvolutionLibrary {
         /// OnPreRender
         /// </summary>
         protected override void OnPreRender(EventArgs e) {
-            Exception excepcionTemp = null;
-            var esTemp = false;
-            var mensajeTemp = string.Empty;
+            var showError = false;
+            var errorMessage = string.Empty;
             // Control values are merged here before the document loads, so labels and panel styles
             // are correct even when loading the document fails below.
             SetValues();
@@ -520,9 +519,7 @@ namespace JalveTix.VisualEvolutionLibrary {
                 doc.Load(false);
             }
             catch(Exception ex) {
-                excepcionTemp = ex;
-                esTemp = false;
-                mensajeTemp = I18n.Localizer.GetString(ResourceDecoder.DecodeString(-507865953)) + excepcionTemp.Message;
+                errorMessage = I18n.Localizer.GetString(ResourceDecoder.DecodeString(-507865953)) + ex.Message;
             }
 
             /*Importacion de Scripts Necesarios*/
@@ -625,10 +622,10 @@ namespace JalveTix.VisualEvolutionLibrary {
 			                HttpUtility.HtmlAttributeEncode(urlAgente));
 
                 }else {
-                    esTemp = true;
+                    showError = true;
                     // The values are HTML-encoded because the message is later added to the
                     // frame's inner HTML. A null alias or base address formats as empty text.
-                    mensajeTemp = string.Format(I18n.Localizer.GetString(ResourceDecoder.DecodeString(-507866671)) + ResourceDecoder.DecodeString(-507866651),
+                    errorMessage = string.Format(I18n.Localizer.GetString(ResourceDecoder.DecodeString(-507866671)) + ResourceDecoder.DecodeString(-507866651),
                         HttpUtility.HtmlEncode(visualizationName),
                         HttpUtility.HtmlEncode(aliasName),
                         HttpUtility.HtmlEncode(chatBaseUrl));
@@ -660,8 +657,8 @@ namespace JalveTix.VisualEvolutionLibrary {
 
                 // The load or configuration error text is shown only here, when the chat is
                 // disconnected.
-                if(esTemp) {
-                    this.chatFrame.InnerHtml += ResourceDecoder.DecodeString(-507867096) + mensajeTemp + ResourceDecoder.DecodeString(-507866882);
+                if(showError) {
+                    this.chatFrame.InnerHtml += ResourceDecoder.DecodeString(-507867096) + errorMessage + ResourceDecoder.DecodeString(-507866882);
 
                 }
                 this.chatFrame.InnerHtml += ResourceDecoder.DecodeString(-507866902)+ I18n.Localizer.GetString(ResourceDecoder.DecodeString(-507866977)) + ResourceDecoder.DecodeString(-507866946);
