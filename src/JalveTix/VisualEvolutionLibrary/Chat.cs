@@ -263,8 +263,7 @@ namespace JalveTix.VisualEvolutionLibrary {
                 return 0;
             }
             set {
-                int num = value;
-                if(num < 0) {
+                if(value < 0) {
                     throw new ArgumentOutOfRangeException(ResourceDecoder.DecodeString(-507868340));
                 }
                 this.ViewState[ResourceDecoder.DecodeString(-507864320)] = value;
@@ -272,7 +271,7 @@ namespace JalveTix.VisualEvolutionLibrary {
         }
 
         [Category("Layout")]
-        [DefaultValue((object) 1)]
+        [DefaultValue(1)]
         [Description("Item_RepeatDirection")]
         public virtual RepeatDirection RepeatDirection {
             get {
@@ -283,10 +282,9 @@ namespace JalveTix.VisualEvolutionLibrary {
                 return RepeatDirection.Vertical;
             }
             set {
-                RepeatDirection repeatDirection = value;
-                // Only the values 0 and 1 are accepted.
-                if((int)repeatDirection < 0 ||
-                    (int)repeatDirection > 1)
+                // Only Horizontal and Vertical are accepted.
+                if(value < RepeatDirection.Horizontal ||
+                    value > RepeatDirection.Vertical)
                 {
                     throw new ArgumentOutOfRangeException(ResourceDecoder.DecodeString(-507868340));
                 }
@@ -296,7 +294,7 @@ namespace JalveTix.VisualEvolutionLibrary {
 
         [Category("Layout")]
         [Description("Item_RepeatDirection")]
-        [DefaultValue((object) 0)]
+        [DefaultValue(0)]
         public virtual RepeatLayout RepeatLayout {
             get {
                 object obj = this.ViewState[ResourceDecoder.DecodeString(-507864583)];
@@ -306,10 +304,9 @@ namespace JalveTix.VisualEvolutionLibrary {
                 return RepeatLayout.Table;
             }
             set {
-                RepeatLayout repeatLayout = value;
-                // Only the values 0 to 3 are accepted.
-                if((int)repeatLayout < 0 ||
-                    (int)repeatLayout > 3)
+                // Only Table to OrderedList are accepted.
+                if(value < RepeatLayout.Table ||
+                    value > RepeatLayout.OrderedList)
                 {
                     throw new ArgumentOutOfRangeException(ResourceDecoder.DecodeString(-507868340));
                 }

@@ -242,7 +242,7 @@ namespace JalveTix.VisualEvolutionLibrary
 			}
 			set
 			{
-				if (((int)value) < 0 || ((int)value) > 1)
+				if (value < RepeatDirection.Horizontal || value > RepeatDirection.Vertical)
 					throw new ArgumentOutOfRangeException(BaseStrings.RepeatDirection_PropertyValue);
 
 				this.ViewState["RepeatDirection"] = value;
@@ -273,7 +273,7 @@ namespace JalveTix.VisualEvolutionLibrary
 			}
 			set
 			{
-				if (((int)value) < 0 || ((int)value) > 3)
+				if (value < RepeatLayout.Table || value > RepeatLayout.OrderedList)
 					throw new ArgumentOutOfRangeException(BaseStrings.RepeatLayout_PropertyValue);
 
 				this.ViewState["RepeatLayout"] = value;
