@@ -716,14 +716,14 @@ namespace JalveTix.VisualEvolutionLibrary {
             // GetConversation, SaveConversation, Disconnect and SendMessage share the same
             // pattern: load the document, read the alias and base address, and return early when
             // the alias is empty.
-            string strAlias = string.Empty; ;
-            string strUrl = string.Empty; ;
+            string alias = string.Empty;
+            string url = string.Empty;
 
             Document doc = Transaccion.ContactoInicial.Document;
             try {
                 doc.Load(false);
-                strAlias = doc.Properties[ResourceDecoder.DecodeString(-507866169)];
-                strUrl = doc.Properties[ResourceDecoder.DecodeString(-507866124)];
+                alias = doc.Properties[ResourceDecoder.DecodeString(-507866169)];
+                url = doc.Properties[ResourceDecoder.DecodeString(-507866124)];
             }
             catch(Exception ex) {
                 this.ErrorLabel.Visible = true;
@@ -732,7 +732,7 @@ namespace JalveTix.VisualEvolutionLibrary {
 
             // A failed load leaves the alias empty, so no request is sent and an empty string is
             // returned. The error is still shown in ErrorLabel.
-            if(string.IsNullOrEmpty(strAlias)) {
+            if(string.IsNullOrEmpty(alias)) {
                 return string.Empty;
             }
 
@@ -741,13 +741,13 @@ namespace JalveTix.VisualEvolutionLibrary {
             try {
                 // A base address that is not a URL ends the call with its failure result, as an
                 // unreachable server does.
-                client = new RestClient(string.Format(ResourceDecoder.DecodeString(-507859119), strUrl.TrimEnd('/')));
+                client = new RestClient(string.Format(ResourceDecoder.DecodeString(-507859119), url.TrimEnd('/')));
             }
             catch(UriFormatException ex) {
                 return ex.Message;
             }
             RestRequest request = new RestRequest(ResourceDecoder.DecodeString(-507859126), Method.POST);
-            request.AddParameter(ResourceDecoder.DecodeString(-507859104), ResourceDecoder.DecodeString(-507859169) + strAlias + ResourceDecoder.DecodeString(-507859147), ParameterType.RequestBody);
+            request.AddParameter(ResourceDecoder.DecodeString(-507859104), ResourceDecoder.DecodeString(-507859169) + alias + ResourceDecoder.DecodeString(-507859147), ParameterType.RequestBody);
             request.RootElement = ResourceDecoder.DecodeString(-507859138);
             IRestResponse<StringResult> result = client.Execute<StringResult>(request);
 
