@@ -883,11 +883,11 @@ namespace JalveTix.VisualEvolutionLibrary {
         protected void ListaRecursos_SelectedIndexChanged(object sender, EventArgs e) {
             // The same selected template text is used twice: once as an immediate script for the
             // init block, and once as a value for the chat link.
-            StringBuilder loc_MessageArea = new StringBuilder();
-	        loc_MessageArea.AppendFormat(ResourceDecoder.DecodeString(-507859036),
+            StringBuilder script = new StringBuilder();
+	        script.AppendFormat(ResourceDecoder.DecodeString(-507859036),
 		        this.Templates.GetSelectedResourceString().Replace(ResourceDecoder.DecodeString(-507859418), ResourceDecoder.DecodeString(-507859409)));
 
-            this.templateScript = loc_MessageArea.ToString();
+            this.templateScript = script.ToString();
             // The template is stored in the link format and is consumed and cleared in
             // OnPreRender.
             templateContent = string.Format(ResourceDecoder.DecodeString(-507859248), this.Templates.GetSelectedResourceString().Replace(ResourceDecoder.DecodeString(-507859418), ResourceDecoder.DecodeString(-507859409)));
@@ -907,8 +907,8 @@ namespace JalveTix.VisualEvolutionLibrary {
         /// </summary>
         /// <param name="scriptName"></param>
         private void RegisterScript(string scriptName) {
-            string edeURL = this.Page.ClientScript.GetWebResourceUrl(this.GetType(), scriptName);
-            this.Page.ClientScript.RegisterClientScriptInclude(scriptName, edeURL);
+            string scriptUrl = this.Page.ClientScript.GetWebResourceUrl(this.GetType(), scriptName);
+            this.Page.ClientScript.RegisterClientScriptInclude(scriptName, scriptUrl);
         }
 
         /// <summary>
@@ -936,7 +936,7 @@ namespace JalveTix.VisualEvolutionLibrary {
 
         #region Render
 
-        #region IStatMaananger
+        #region IStateManager
 
         /// <summary>
         /// LoadViewState
