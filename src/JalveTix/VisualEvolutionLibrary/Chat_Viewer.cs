@@ -67,7 +67,7 @@ namespace JalveTix.VisualEvolutionLibrary
 				{
 					return (long)(ViewState[BaseStrings.Channel] ?? ZALTEVAN.Comun.Enumerator.ECanal.Ninguno);
 				}
-				catch (System.Exception ex)
+				catch (System.Exception)
 				{
 					return (long)ZALTEVAN.Comun.Enumerator.ECanal.Ninguno;
 				}
@@ -93,11 +93,11 @@ namespace JalveTix.VisualEvolutionLibrary
 			{
 				try
 				{
-					return (string)(ViewState[BaseStrings.WebChatPrivateURL] ?? (string)string.Empty);
+					return (string)(ViewState[BaseStrings.WebChatPrivateURL] ?? string.Empty);
 				}
-				catch (System.Exception ex)
+				catch (System.Exception)
 				{
-					return (string)string.Empty;
+					return string.Empty;
 				}
 			}
 			set
@@ -179,7 +179,7 @@ namespace JalveTix.VisualEvolutionLibrary
 			}
 			set
 			{
-				ShowProperties = (bool)value;
+				ShowProperties = value;
 			}
 		}
 
