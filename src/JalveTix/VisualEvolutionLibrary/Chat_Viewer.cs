@@ -408,10 +408,10 @@ namespace JalveTix.VisualEvolutionLibrary
             Document myDocument;
 			if (this.IdDocument == -1)
 			{
-				Contact _Contact = Transaction.OriginatingContact;
-				myDocument = _Contact.Document;
-				IdDocument = _Contact.Document.IdDocument;
-                this.Channel = _Contact.Channel;
+				Contact contact = Transaction.OriginatingContact;
+				myDocument = contact.Document;
+				IdDocument = contact.Document.IdDocument;
+                this.Channel = contact.Channel;
 			}
             else
             {
@@ -505,15 +505,14 @@ namespace JalveTix.VisualEvolutionLibrary
 				bool isCommand = IsCommandMessage(textMessage);
 				ExpandCommandMessage(textMessage);
 
-				MessageToAddDTO messageData = message;
 				string senderLabel;
 				string messageKind;
-				if (messageData.User == ResourceDecoder.DecodeString(-507860452))
+				if (message.User == ResourceDecoder.DecodeString(-507860452))
 				{
 					senderLabel = ResourceDecoder.DecodeString(-507860480);
 					messageKind = ResourceDecoder.DecodeString(-507860229);
 				}
-				else if (!messageData.User.Contains(ResourceDecoder.DecodeString(-507860452)))
+				else if (!message.User.Contains(ResourceDecoder.DecodeString(-507860452)))
 				{
 					senderLabel = ResourceDecoder.DecodeString(-507860248);
 					messageKind = ResourceDecoder.DecodeString(-507860636);
@@ -543,7 +542,7 @@ namespace JalveTix.VisualEvolutionLibrary
 								if (category.StartsWith(ResourceDecoder.DecodeString(-507860929)))
 								{
 									attachmentsHtml += string.Format(ResourceDecoder.DecodeString(-507860957), HtmlText(payload), HtmlText(attachment.Type), HtmlText(attachment.FileName));
-									attachmentsHtml += BuildEmbeddedMedia(mediaScript, attachment.Content, messageData.DialogId, attachment.Type, attachment.FileName);
+									attachmentsHtml += BuildEmbeddedMedia(mediaScript, attachment.Content, message.DialogId, attachment.Type, attachment.FileName);
 									continue;
 								}
 								if (category.StartsWith(ResourceDecoder.DecodeString(-507860833)))
@@ -565,7 +564,7 @@ namespace JalveTix.VisualEvolutionLibrary
 								}
 								if (category.StartsWith(ResourceDecoder.DecodeString(-507860929)))
 								{
-									attachmentsHtml += BuildMediaLink(mediaScript, attachment.Content, messageData.DialogId);
+									attachmentsHtml += BuildMediaLink(mediaScript, attachment.Content, message.DialogId);
 									continue;
 								}
 								if (category.StartsWith(ResourceDecoder.DecodeString(-507860833)))
