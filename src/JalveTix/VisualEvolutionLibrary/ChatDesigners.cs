@@ -229,9 +229,8 @@ namespace JalveTix.VisualEvolutionLibrary
         /// </summary>
         private void SetDirtyControl(string propertyName, object value)
         {
-            object defaultValue = (object)value;
-            this.GetProperty(propertyName).SetValue(this._control, (object)null);
-            this.GetProperty(propertyName).SetValue(this._control, defaultValue);
+            this.GetProperty(propertyName).SetValue(this._control, null);
+            this.GetProperty(propertyName).SetValue(this._control, value);
         }
 
         /// <summary>
@@ -239,7 +238,7 @@ namespace JalveTix.VisualEvolutionLibrary
         /// </summary>
         public void EditItems()
         {
-            object editor = this._designer.GetType().InvokeMember("Editor_DoEditItems", System.Reflection.BindingFlags.InvokeMethod | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance, null, this._designer, new object[] { this._control });
+            this._designer.GetType().InvokeMember("Editor_DoEditItems", System.Reflection.BindingFlags.InvokeMethod | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance, null, this._designer, new object[] { this._control });
         }
     }
 

@@ -323,8 +323,7 @@ namespace JalveTix.VisualEvolutionLibrary
 		/// </summary>
 		private void SetDirtyEditor()
 		{
-			string name = ResourceDecoder.DecodeString(-507842532);
-			SetDirtyControl(name, twitter.Editor);
+			SetDirtyControl(ResourceDecoder.DecodeString(-507842532), twitter.Editor);
 		}
 
 		/// <summary>
@@ -332,30 +331,27 @@ namespace JalveTix.VisualEvolutionLibrary
 		/// </summary>
 		private void SetDirtyViewer()
 		{
-			string name = ResourceDecoder.DecodeString(-507842559);
-			SetDirtyControl(name, twitter.Viewer);
+			SetDirtyControl(ResourceDecoder.DecodeString(-507842559), twitter.Viewer);
 		}
 
 		/// <summary>
 		/// Setting the property to null and then back to the same object makes the descriptor
 		/// report a real change each time. Assigning the unchanged reference alone could look like
 		/// no change, so the designer would not mark the page as modified and edits made through
-		/// the panel could be lost. The reference is taken before the null is set so that it can be
-		/// restored.
+		/// the panel could be lost.
 		/// </summary>
 		private void SetDirtyControl(string name, object control)
 		{
-			object oldControl = control;
 			// Both calls go through the descriptor rather than the property itself, so the change
 			// is raised the way a property-grid edit would raise it.
 			GetProperty(name).SetValue(twitter, null);
-			GetProperty(name).SetValue(twitter, oldControl);
+			GetProperty(name).SetValue(twitter, control);
 		}
 
 		public void EditItems()
 		{
 			TwitterActions actions = this;
-			object itemService = DesignerHelper.EditValue(actions.designer, actions.twitter, ResourceDecoder.DecodeString(-507856766));
+			DesignerHelper.EditValue(actions.designer, actions.twitter, ResourceDecoder.DecodeString(-507856766));
 		}
 	}
 

@@ -133,18 +133,16 @@ namespace JalveTix.VisualEvolutionLibrary
 
 		private void SetDirtyControl(string propName, object value) 
 		{
-			object cachedValue = value;
-		
 			// Clear first, to mark it dirty
 			GetProperty(propName).SetValue(mParent, null);
 
 			// Set it back now
-			GetProperty(propName).SetValue(mParent, cachedValue);
+			GetProperty(propName).SetValue(mParent, value);
 		}
 		
 		public void EditItems()
 		{ 
-		    object newControl = DesignerHelper.InvokeExtendedDesigner(mDesigner, mParent, "EditComponentDesignerActionList"); 
+		    DesignerHelper.InvokeExtendedDesigner(mDesigner, mParent, "EditComponentDesignerActionList"); 
 		} 
 	}
 
