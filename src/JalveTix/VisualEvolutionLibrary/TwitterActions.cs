@@ -75,14 +75,12 @@ namespace JalveTix.VisualEvolutionLibrary
 		{
 			get
 			{
-				TwitterActions actions = this;
-				return actions.twitter.Editor.Editor.TwitterTokens.ConsumerKey;
+				return twitter.Editor.Editor.TwitterTokens.ConsumerKey;
 			}
 			set
 			{
-				TwitterActions actions = this;
-				actions.twitter.Editor.Editor.TwitterTokens.ConsumerKey = value;
-				actions.SetDirtyEditor();
+				twitter.Editor.Editor.TwitterTokens.ConsumerKey = value;
+				SetDirtyEditor();
 			}
 		}
 
@@ -90,14 +88,12 @@ namespace JalveTix.VisualEvolutionLibrary
 		{
 			get
 			{
-				TwitterActions actions = this;
-				return actions.twitter.Editor.Editor.TwitterTokens.ConsumerSecret;
+				return twitter.Editor.Editor.TwitterTokens.ConsumerSecret;
 			}
 			set
 			{
-				TwitterActions actions = this;
-				actions.twitter.Editor.Editor.TwitterTokens.ConsumerSecret = value;
-				actions.SetDirtyEditor();
+				twitter.Editor.Editor.TwitterTokens.ConsumerSecret = value;
+				SetDirtyEditor();
 			}
 		}
 
@@ -105,14 +101,12 @@ namespace JalveTix.VisualEvolutionLibrary
 		{
 			get
 			{
-				TwitterActions actions = this;
-				return actions.twitter.Editor.Editor.TwitterTokens.AccessToken;
+				return twitter.Editor.Editor.TwitterTokens.AccessToken;
 			}
 			set
 			{
-				TwitterActions actions = this;
-				actions.twitter.Editor.Editor.TwitterTokens.AccessToken = value;
-				actions.SetDirtyEditor();
+				twitter.Editor.Editor.TwitterTokens.AccessToken = value;
+				SetDirtyEditor();
 			}
 		}
 
@@ -120,14 +114,12 @@ namespace JalveTix.VisualEvolutionLibrary
 		{
 			get
 			{
-				TwitterActions actions = this;
-				return actions.twitter.Editor.Editor.TwitterTokens.AccessTokenSecret;
+				return twitter.Editor.Editor.TwitterTokens.AccessTokenSecret;
 			}
 			set
 			{
-				TwitterActions actions = this;
-				actions.twitter.Editor.Editor.TwitterTokens.AccessTokenSecret = value;
-				actions.SetDirtyEditor();
+				twitter.Editor.Editor.TwitterTokens.AccessTokenSecret = value;
+				SetDirtyEditor();
 			}
 		}
 
@@ -138,14 +130,12 @@ namespace JalveTix.VisualEvolutionLibrary
 		{
 			get
 			{
-				TwitterActions actions = this;
-				return actions.twitter.Viewer.TreatedButton.Visible;
+				return twitter.Viewer.TreatedButton.Visible;
 			}
 			set
 			{
-				TwitterActions actions = this;
-				actions.twitter.Viewer.TreatedButton.Visible = value;
-				actions.SetDirtyViewer();
+				twitter.Viewer.TreatedButton.Visible = value;
+				SetDirtyViewer();
 			}
 		}
 
@@ -156,14 +146,12 @@ namespace JalveTix.VisualEvolutionLibrary
 		{
 			get
 			{
-				TwitterActions actions = this;
-				return actions.twitter.Viewer.SendEnabled;
+				return twitter.Viewer.SendEnabled;
 			}
 			set
 			{
-				TwitterActions actions = this;
-				actions.twitter.Viewer.SendEnabled = value;
-				actions.SetDirtyViewer();
+				twitter.Viewer.SendEnabled = value;
+				SetDirtyViewer();
 			}
 		}
 
@@ -171,14 +159,12 @@ namespace JalveTix.VisualEvolutionLibrary
 		{
 			get
 			{
-				TwitterActions actions = this;
-				return actions.twitter.Viewer.IdDocument;
+				return twitter.Viewer.IdDocument;
 			}
 			set
 			{
-				TwitterActions actions = this;
-				actions.twitter.Viewer.IdDocument = value;
-				actions.SetDirtyViewer();
+				twitter.Viewer.IdDocument = value;
+				SetDirtyViewer();
 			}
 		}
 
@@ -186,14 +172,12 @@ namespace JalveTix.VisualEvolutionLibrary
 		{
 			get
 			{
-				TwitterActions actions = this;
-				return actions.twitter.Editor.Templates.Visible;
+				return twitter.Editor.Templates.Visible;
 			}
 			set
 			{
-				TwitterActions actions = this;
-				actions.twitter.Editor.Templates.Visible = value;
-				actions.SetDirtyEditor();
+				twitter.Editor.Templates.Visible = value;
+				SetDirtyEditor();
 			}
 		}
 
@@ -205,14 +189,12 @@ namespace JalveTix.VisualEvolutionLibrary
 		{
 			get
 			{
-				TwitterActions actions = this;
-				return actions.twitter.Editor.Templates.ResourcesUrl;
+				return twitter.Editor.Templates.ResourcesUrl;
 			}
 			set
 			{
-				TwitterActions actions = this;
-				actions.twitter.Editor.Templates.ResourcesUrl = value;
-				actions.SetDirtyEditor();
+				twitter.Editor.Templates.ResourcesUrl = value;
+				SetDirtyEditor();
 			}
 		}
 
@@ -220,14 +202,12 @@ namespace JalveTix.VisualEvolutionLibrary
 		{
 			get
 			{
-				TwitterActions actions = this;
-				return actions.twitter.Editor.Templates.SearchSubFolders;
+				return twitter.Editor.Templates.SearchSubFolders;
 			}
 			set
 			{
-				TwitterActions actions = this;
-				actions.twitter.Editor.Templates.SearchSubFolders = value;
-				actions.SetDirtyEditor();
+				twitter.Editor.Templates.SearchSubFolders = value;
+				SetDirtyEditor();
 			}
 		}
 
@@ -235,14 +215,12 @@ namespace JalveTix.VisualEvolutionLibrary
 		{
 			get
 			{
-				TwitterActions actions = this;
-				return actions.twitter.Editor.Templates.Extensions;
+				return twitter.Editor.Templates.Extensions;
 			}
 			set
 			{
-				TwitterActions actions = this;
-				actions.twitter.Editor.Templates.Extensions = value;
-				actions.SetDirtyEditor();
+				twitter.Editor.Templates.Extensions = value;
+				SetDirtyEditor();
 			}
 		}
 
@@ -250,28 +228,24 @@ namespace JalveTix.VisualEvolutionLibrary
 		{
 			get
 			{
-				TwitterActions actions = this;
-				return actions.twitter.Viewer.DocumentHeadersVisible;
+				return twitter.Viewer.DocumentHeadersVisible;
 			}
 			set
 			{
-				TwitterActions actions = this;
-				actions.twitter.Viewer.DocumentHeadersVisible = value;
-				actions.SetDirtyViewer();
+				twitter.Viewer.DocumentHeadersVisible = value;
+				SetDirtyViewer();
 			}
 		}
 		public bool DocumentPropertiesVisible
 		{
 			get
 			{
-				TwitterActions actions = this;
-				return actions.twitter.Viewer.DocumentPropertiesVisible;
+				return twitter.Viewer.DocumentPropertiesVisible;
 			}
 			set
 			{
-				TwitterActions actions = this;
-				actions.twitter.Viewer.DocumentPropertiesVisible = value;
-				actions.SetDirtyViewer();
+				twitter.Viewer.DocumentPropertiesVisible = value;
+				SetDirtyViewer();
 			}
 		}
 
@@ -279,14 +253,12 @@ namespace JalveTix.VisualEvolutionLibrary
 		{
 			get
 			{
-				TwitterActions actions = this;
-				return actions.twitter.Viewer.TreatedButton.SetAsTreatedText;
+				return twitter.Viewer.TreatedButton.SetAsTreatedText;
 			}
 			set
 			{
-				TwitterActions actions = this;
-				actions.twitter.Viewer.TreatedButton.SetAsTreatedText = value;
-				actions.SetDirtyViewer();
+				twitter.Viewer.TreatedButton.SetAsTreatedText = value;
+				SetDirtyViewer();
 			}
 		}
 
@@ -294,14 +266,12 @@ namespace JalveTix.VisualEvolutionLibrary
 		{
 			get
 			{
-				TwitterActions actions = this;
-				return actions.twitter.Viewer.TreatedButton.SetAsNotTreatedText;
+				return twitter.Viewer.TreatedButton.SetAsNotTreatedText;
 			}
 			set
 			{
-				TwitterActions actions = this;
-				actions.twitter.Viewer.TreatedButton.SetAsNotTreatedText = value;
-				actions.SetDirtyViewer();
+				twitter.Viewer.TreatedButton.SetAsNotTreatedText = value;
+				SetDirtyViewer();
 			}
 		}
 
@@ -350,8 +320,7 @@ namespace JalveTix.VisualEvolutionLibrary
 
 		public void EditItems()
 		{
-			TwitterActions actions = this;
-			DesignerHelper.EditValue(actions.designer, actions.twitter, ResourceDecoder.DecodeString(-507856766));
+			DesignerHelper.EditValue(designer, twitter, ResourceDecoder.DecodeString(-507856766));
 		}
 	}
 
@@ -420,18 +389,16 @@ namespace JalveTix.VisualEvolutionLibrary
 		{
 			get
 			{
-				TwitterTokens tokens = this;
 				// A token that was never set reads as an empty string, which matches the declared
 				// default of "".
-				return tokens.stateBag[ResourceDecoder.DecodeString(-507885187)] == null ? string.Empty : (string)tokens.stateBag[ResourceDecoder.DecodeString(-507885187)];
+				return stateBag[ResourceDecoder.DecodeString(-507885187)] == null ? string.Empty : (string)stateBag[ResourceDecoder.DecodeString(-507885187)];
 			}
 			// Each setter writes both the field and the bag. SaveViewState rebuilds the bag from
 			// the fields, so the two have to agree.
 			set
 			{
-				TwitterTokens tokens = this;
-				tokens.consumerKey = value;
-				tokens.stateBag[ResourceDecoder.DecodeString(-507885187)] = value;
+				consumerKey = value;
+				stateBag[ResourceDecoder.DecodeString(-507885187)] = value;
 			}
 		}
 
@@ -443,14 +410,12 @@ namespace JalveTix.VisualEvolutionLibrary
 		{
 			get
 			{
-				TwitterTokens tokens = this;
-				return tokens.stateBag[ResourceDecoder.DecodeString(-507885201)] == null ? string.Empty : (string)tokens.stateBag[ResourceDecoder.DecodeString(-507885201)];
+				return stateBag[ResourceDecoder.DecodeString(-507885201)] == null ? string.Empty : (string)stateBag[ResourceDecoder.DecodeString(-507885201)];
 			}
 			set
 			{
-				TwitterTokens tokens = this;
-				tokens.consumerSecret = value;
-				tokens.stateBag[ResourceDecoder.DecodeString(-507885201)] = value;
+				consumerSecret = value;
+				stateBag[ResourceDecoder.DecodeString(-507885201)] = value;
 			}
 		}
 
@@ -462,14 +427,12 @@ namespace JalveTix.VisualEvolutionLibrary
 		{
 			get
 			{
-				TwitterTokens tokens = this;
-				return tokens.stateBag[ResourceDecoder.DecodeString(-507885308)] == null ? string.Empty : (string)tokens.stateBag[ResourceDecoder.DecodeString(-507885308)];
+				return stateBag[ResourceDecoder.DecodeString(-507885308)] == null ? string.Empty : (string)stateBag[ResourceDecoder.DecodeString(-507885308)];
 			}
 			set
 			{
-				TwitterTokens tokens = this;
-				tokens.accessToken = value;
-				tokens.stateBag[ResourceDecoder.DecodeString(-507885308)] = value;
+				accessToken = value;
+				stateBag[ResourceDecoder.DecodeString(-507885308)] = value;
 			}
 		}
 
@@ -481,14 +444,12 @@ namespace JalveTix.VisualEvolutionLibrary
 		{
 			get
 			{
-				TwitterTokens tokens = this;
-				return tokens.stateBag[ResourceDecoder.DecodeString(-507885258)] == null ? string.Empty : (string)tokens.stateBag[ResourceDecoder.DecodeString(-507885258)];
+				return stateBag[ResourceDecoder.DecodeString(-507885258)] == null ? string.Empty : (string)stateBag[ResourceDecoder.DecodeString(-507885258)];
 			}
 			set
 			{
-				TwitterTokens tokens = this;
-				tokens.accessTokenSecret = value;
-				tokens.stateBag[ResourceDecoder.DecodeString(-507885258)] = value;
+				accessTokenSecret = value;
+				stateBag[ResourceDecoder.DecodeString(-507885258)] = value;
 			}
 		}
 
@@ -513,11 +474,10 @@ namespace JalveTix.VisualEvolutionLibrary
 			// it keep their new values.
 			try
 			{
-				TwitterTokens tokens = this;
-				tokens.consumerKey = (string)stateBag[ResourceDecoder.DecodeString(-507885187)];
-				tokens.consumerSecret = (string)stateBag[ResourceDecoder.DecodeString(-507885201)];
-				tokens.accessToken = (string)stateBag[ResourceDecoder.DecodeString(-507885308)];
-				tokens.accessTokenSecret = (string)stateBag[ResourceDecoder.DecodeString(-507885258)];
+				consumerKey = (string)stateBag[ResourceDecoder.DecodeString(-507885187)];
+				consumerSecret = (string)stateBag[ResourceDecoder.DecodeString(-507885201)];
+				accessToken = (string)stateBag[ResourceDecoder.DecodeString(-507885308)];
+				accessTokenSecret = (string)stateBag[ResourceDecoder.DecodeString(-507885258)];
 			}
 			catch (System.Exception)
 			{
@@ -532,40 +492,37 @@ namespace JalveTix.VisualEvolutionLibrary
 		/// </summary>
 		object System.Web.UI.IStateManager.SaveViewState()
 		{
-			TwitterTokens tokens = this;
-			System.Collections.IDictionary entries = tokens.stateBag;
-			if (!entries.Contains(ResourceDecoder.DecodeString(-507885187)) || tokens.stateBag.IsItemDirty(ResourceDecoder.DecodeString(-507885187)) ||
-				!entries.Contains(ResourceDecoder.DecodeString(-507885201)) || tokens.stateBag.IsItemDirty(ResourceDecoder.DecodeString(-507885201)) ||
-				!entries.Contains(ResourceDecoder.DecodeString(-507885308)) || tokens.stateBag.IsItemDirty(ResourceDecoder.DecodeString(-507885308)) ||
-				!entries.Contains(ResourceDecoder.DecodeString(-507885258)) || tokens.stateBag.IsItemDirty(ResourceDecoder.DecodeString(-507885258)))
+			System.Collections.IDictionary entries = stateBag;
+			if (!entries.Contains(ResourceDecoder.DecodeString(-507885187)) || stateBag.IsItemDirty(ResourceDecoder.DecodeString(-507885187)) ||
+				!entries.Contains(ResourceDecoder.DecodeString(-507885201)) || stateBag.IsItemDirty(ResourceDecoder.DecodeString(-507885201)) ||
+				!entries.Contains(ResourceDecoder.DecodeString(-507885308)) || stateBag.IsItemDirty(ResourceDecoder.DecodeString(-507885308)) ||
+				!entries.Contains(ResourceDecoder.DecodeString(-507885258)) || stateBag.IsItemDirty(ResourceDecoder.DecodeString(-507885258)))
 			{
 				// Clearing first keeps the bag from holding anything other than the four token
 				// entries.
-				tokens.stateBag.Clear();
-				tokens.stateBag.Add(ResourceDecoder.DecodeString(-507885187), tokens.consumerKey);
-				tokens.stateBag.Add(ResourceDecoder.DecodeString(-507885201), tokens.consumerSecret);
-				tokens.stateBag.Add(ResourceDecoder.DecodeString(-507885308), tokens.accessToken);
-				tokens.stateBag.Add(ResourceDecoder.DecodeString(-507885258), tokens.accessTokenSecret);
+				stateBag.Clear();
+				stateBag.Add(ResourceDecoder.DecodeString(-507885187), consumerKey);
+				stateBag.Add(ResourceDecoder.DecodeString(-507885201), consumerSecret);
+				stateBag.Add(ResourceDecoder.DecodeString(-507885308), accessToken);
+				stateBag.Add(ResourceDecoder.DecodeString(-507885258), accessTokenSecret);
 			}
 			// The two secrets stay in the bag for this request but out of the saved state, which
 			// the browser receives; the page sets them again on every request.
-			tokens.stateBag.SetItemDirty(ResourceDecoder.DecodeString(-507885201), false);
-			tokens.stateBag.SetItemDirty(ResourceDecoder.DecodeString(-507885258), false);
-			return ((System.Web.UI.IStateManager)tokens.stateBag).SaveViewState();
+			stateBag.SetItemDirty(ResourceDecoder.DecodeString(-507885201), false);
+			stateBag.SetItemDirty(ResourceDecoder.DecodeString(-507885258), false);
+			return ((System.Web.UI.IStateManager)stateBag).SaveViewState();
 		}
 
 		void System.Web.UI.IStateManager.TrackViewState()
 		{
-			TwitterTokens tokens = this;
-			((System.Web.UI.IStateManager)tokens.stateBag).TrackViewState();
+			((System.Web.UI.IStateManager)stateBag).TrackViewState();
 		}
 
 		bool System.Web.UI.IStateManager.IsTrackingViewState
 		{
 			get
 			{
-				TwitterTokens tokens = this;
-				return ((System.Web.UI.IStateManager)tokens.stateBag).IsTrackingViewState;
+				return ((System.Web.UI.IStateManager)stateBag).IsTrackingViewState;
 			}
 		}
 	}
