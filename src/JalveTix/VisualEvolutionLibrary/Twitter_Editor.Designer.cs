@@ -13,12 +13,12 @@ namespace JalveTix.VisualEvolutionLibrary
 
 	public class Twitter_EditorActions : DesignerActionList
 	{ 
-		private Twitter_Editor mParent; 
+		private Twitter_Editor mControl; 
 		private Twitter_EditorDesigner mDesigner;
 		
 		public Twitter_EditorActions(Twitter_EditorDesigner controlDesigner) : base(controlDesigner.Component)
 		{
-			mParent = (Twitter_Editor)controlDesigner.Component;
+			mControl = (Twitter_Editor)controlDesigner.Component;
 			mDesigner = controlDesigner; 
 		}
 		
@@ -97,34 +97,34 @@ namespace JalveTix.VisualEvolutionLibrary
 			return items;
 		}
 
-		public string ConsumerKey { get { return mParent.TwitterTokens.ConsumerKey; } set { mParent.TwitterTokens.ConsumerKey = value; SetDirtyControl("TwitterTokens", mParent.TwitterTokens); } }
+		public string ConsumerKey { get { return mControl.TwitterTokens.ConsumerKey; } set { mControl.TwitterTokens.ConsumerKey = value; SetDirtyControl("TwitterTokens", mControl.TwitterTokens); } }
 
-		public string ConsumerSecret { get { return mParent.TwitterTokens.ConsumerSecret; } set { mParent.TwitterTokens.ConsumerSecret = value; SetDirtyControl("TwitterTokens", mParent.TwitterTokens); } }
+		public string ConsumerSecret { get { return mControl.TwitterTokens.ConsumerSecret; } set { mControl.TwitterTokens.ConsumerSecret = value; SetDirtyControl("TwitterTokens", mControl.TwitterTokens); } }
 
-		public string AccessToken { get { return mParent.TwitterTokens.AccessToken; } set { mParent.TwitterTokens.AccessToken = value; SetDirtyControl("TwitterTokens", mParent.TwitterTokens); } }
+		public string AccessToken { get { return mControl.TwitterTokens.AccessToken; } set { mControl.TwitterTokens.AccessToken = value; SetDirtyControl("TwitterTokens", mControl.TwitterTokens); } }
 
-		public string AccessTokenSecret { get { return mParent.TwitterTokens.AccessTokenSecret; } set { mParent.TwitterTokens.AccessTokenSecret = value; SetDirtyControl("TwitterTokens", mParent.TwitterTokens); } }
+		public string AccessTokenSecret { get { return mControl.TwitterTokens.AccessTokenSecret; } set { mControl.TwitterTokens.AccessTokenSecret = value; SetDirtyControl("TwitterTokens", mControl.TwitterTokens); } }
 
-		public bool TemplatesVisible { get { return mParent.Templates.Visible; } set { mParent.Templates.Visible = value; SetDirtyControl("Templates", mParent.Templates); } }
-
-		[
-		Editor(typeof(FolderPathEditor), typeof(System.Drawing.Design.UITypeEditor))
-		]
-		public string TemplatesLabelText { get { return mParent.Templates.Label; } set { mParent.Templates.Label = value; SetDirtyControl("Templates", mParent.Templates); } }
+		public bool TemplatesVisible { get { return mControl.Templates.Visible; } set { mControl.Templates.Visible = value; SetDirtyControl("Templates", mControl.Templates); } }
 
 		[
 		Editor(typeof(FolderPathEditor), typeof(System.Drawing.Design.UITypeEditor))
 		]
-		public string TemplatesResourcesUrl { get { return mParent.Templates.ResourcesUrl; } set { mParent.Templates.ResourcesUrl = value; SetDirtyControl("Templates", mParent.Templates); } }
+		public string TemplatesLabelText { get { return mControl.Templates.Label; } set { mControl.Templates.Label = value; SetDirtyControl("Templates", mControl.Templates); } }
 
-		public bool TemplatesSearchSubfolders { get { return mParent.Templates.SearchSubFolders; } set { mParent.Templates.SearchSubFolders = value; SetDirtyControl("Templates", mParent.Templates); } }
+		[
+		Editor(typeof(FolderPathEditor), typeof(System.Drawing.Design.UITypeEditor))
+		]
+		public string TemplatesResourcesUrl { get { return mControl.Templates.ResourcesUrl; } set { mControl.Templates.ResourcesUrl = value; SetDirtyControl("Templates", mControl.Templates); } }
 
-		public string TemplatesExtensions { get { return mParent.Templates.Extensions; } set { mParent.Templates.Extensions = value; SetDirtyControl("Templates", mParent.Templates); } }
+		public bool TemplatesSearchSubfolders { get { return mControl.Templates.SearchSubFolders; } set { mControl.Templates.SearchSubFolders = value; SetDirtyControl("Templates", mControl.Templates); } }
+
+		public string TemplatesExtensions { get { return mControl.Templates.Extensions; } set { mControl.Templates.Extensions = value; SetDirtyControl("Templates", mControl.Templates); } }
 
 		private PropertyDescriptor GetProperty(string propName) 
 		{ 
 			PropertyDescriptor prop;
-			prop = TypeDescriptor.GetProperties(mParent)[propName];
+			prop = TypeDescriptor.GetProperties(mControl)[propName];
 			if (null != prop) 
 				return prop;
 			else 
@@ -134,15 +134,15 @@ namespace JalveTix.VisualEvolutionLibrary
 		private void SetDirtyControl(string propName, object value) 
 		{
 			// Clear first, to mark it dirty
-			GetProperty(propName).SetValue(mParent, null);
+			GetProperty(propName).SetValue(mControl, null);
 
 			// Set it back now
-			GetProperty(propName).SetValue(mParent, value);
+			GetProperty(propName).SetValue(mControl, value);
 		}
 		
 		public void EditItems()
 		{ 
-		    DesignerHelper.InvokeExtendedDesigner(mDesigner, mParent, "EditComponentDesignerActionList"); 
+		    DesignerHelper.InvokeExtendedDesigner(mDesigner, mControl, "EditComponentDesignerActionList"); 
 		} 
 	}
 
