@@ -86,7 +86,7 @@ namespace JalveTix.VisualEvolutionLibrary
             ToolTip = Localizer.GetString("LC_TWITTER_BUTTON_RT_TOOL_TIP")
         };
 
-        private System.Web.UI.WebControls.Button _FvButton = new System.Web.UI.WebControls.Button
+        private System.Web.UI.WebControls.Button _fvButton = new System.Web.UI.WebControls.Button
         {
             ID = "fvButton",
             CssClass = "twitter-fv-last-child",
@@ -228,11 +228,11 @@ namespace JalveTix.VisualEvolutionLibrary
             _dmButton.Visible = _viewer.SendEnabled;
             ButtonPanel.Controls.Add(_rtButton);
             _rtButton.Visible = _viewer.SendEnabled;
-            ButtonPanel.Controls.Add(_FvButton);
-            _FvButton.Visible = _viewer.SendEnabled;
+            ButtonPanel.Controls.Add(_fvButton);
+            _fvButton.Visible = _viewer.SendEnabled;
             // The favourite button always starts with the text "Fv". OnPreRender switches it to
             // "UnFv" when the stored document is already a favourite.
-            _FvButton.Text = "Fv";
+            _fvButton.Text = "Fv";
 
             // The button panel is displayed inline with a 30px left indent.
             ButtonPanel.Style[HtmlTextWriterStyle.Display] = "inline";
@@ -363,24 +363,24 @@ namespace JalveTix.VisualEvolutionLibrary
 
             #region Se carga el documento de eListado
             //Variable que contendrá el documento de eListado que se visualizará
-            Document _doc;
+            Document doc;
             // As in CreateChildControls, -1 selects the initial contact document. Any other id
             // loads that stored document.
             if (_viewer.IdDocument == -1)
             {
-                _doc = ContactoInicial.Document;
+                doc = ContactoInicial.Document;
             }
             else
             {
 
-                _doc = new Document(_viewer.IdDocument, "finalProcessListSelected");
+                doc = new Document(_viewer.IdDocument, "finalProcessListSelected");
             }
 
             // If the load fails, the error and an incompatibility message are shown. Rendering
             // still continues with the document's own IdDocument value.
             try
             {
-                _doc.Load(false);
+                doc.Load(false);
             }
             catch (Exception ex)
             {
@@ -401,22 +401,22 @@ namespace JalveTix.VisualEvolutionLibrary
             #region Favoritos, mensajes directos y contenido del tweet
             // Tweet markup is built only for a real document. The early return skips the code
             // below, which disables every action button when there is no document.
-            if (_doc.IdDocument != -1)
+            if (doc.IdDocument != -1)
             {
 
 
                 // The favourite state is stored as the text "True" or "False". This check compares
                 // against "True" exactly, the same value SendLikeUnlikeMessage writes.
-                if (_doc.GetProperty("isFavorite") == "True")
+                if (doc.GetProperty("isFavorite") == "True")
                 {
-                    _FvButton.Text = "UnFv";
-                    _FvButton.Style["background-image"] = this.Page.ClientScript.GetWebResourceUrl(this.GetType(), "JalveTix.VisualEvolutionLibrary.Resources.Images.Fv.png");
+                    _fvButton.Text = "UnFv";
+                    _fvButton.Style["background-image"] = this.Page.ClientScript.GetWebResourceUrl(this.GetType(), "JalveTix.VisualEvolutionLibrary.Resources.Images.Fv.png");
                 }
 
                 // Only the exact lowercase text "true" marks a private message. In that case
                 // reply, retweet and favourite are disabled and greyed out, and only the
                 // private-message button stays usable.
-                if (_doc.GetProperty("isDM") == "true")
+                if (doc.GetProperty("isDM") == "true")
                 {
                     _replyButton.Enabled = false;
                     _replyButton.Style.Add("background-color", "#cccccc");
@@ -424,9 +424,9 @@ namespace JalveTix.VisualEvolutionLibrary
                     _rtButton.Enabled = false;
                     _rtButton.Style.Add("background-color", "#cccccc");
                     _rtButton.Style.Add("background-image", "none");
-                    _FvButton.Enabled = false;
-                    _FvButton.Style.Add("background-color", "#cccccc");
-                    _FvButton.Style.Add("background-image", "none");
+                    _fvButton.Enabled = false;
+                    _fvButton.Style.Add("background-color", "#cccccc");
+                    _fvButton.Style.Add("background-image", "none");
                 }
 
                 String content = string.Empty;
@@ -439,22 +439,22 @@ namespace JalveTix.VisualEvolutionLibrary
                     content += "	<div class=\"htmlgen-timeline-item-avatar\">";
                     // Every stored property is encoded before it goes into the HTML. Document
                     // fields can hold any user text from the tweet author.
-                    content += "		<img src=\"" + HttpUtility.HtmlAttributeEncode(_doc.GetProperty("imageUrl")) + "\" alt=\"" + HttpUtility.HtmlAttributeEncode(_doc.GetProperty("userName")) + "\" title=\"@" + HttpUtility.HtmlAttributeEncode(_doc.GetProperty("screenName")) + "\" data-user-id=\"" + HttpUtility.HtmlAttributeEncode(_doc.GetProperty("userId")) + "\" />";
+                    content += "		<img src=\"" + HttpUtility.HtmlAttributeEncode(doc.GetProperty("imageUrl")) + "\" alt=\"" + HttpUtility.HtmlAttributeEncode(doc.GetProperty("userName")) + "\" title=\"@" + HttpUtility.HtmlAttributeEncode(doc.GetProperty("screenName")) + "\" data-user-id=\"" + HttpUtility.HtmlAttributeEncode(doc.GetProperty("userId")) + "\" />";
                     content += "	</div>";
                     content += "	<div class=\"htmlgen-timeline-item\">";
                     content += "		<div class=\"htmlgen-timeline-item-section\">";
-                    content += "			<span class=\"htmlgen-timeline-item-dm\" style=\"display: none;\">" + HttpUtility.HtmlEncode(_doc.GetProperty("isDM")) + "</span>";
+                    content += "			<span class=\"htmlgen-timeline-item-dm\" style=\"display: none;\">" + HttpUtility.HtmlEncode(doc.GetProperty("isDM")) + "</span>";
                     content += "			<div class=\"htmlgen-timeline-item-user-info-names\">";
-                    content += "				<a target=\"_blank\" data-user-id=\"" + HttpUtility.HtmlAttributeEncode(_doc.GetProperty("userId")) + "\" href=\"https://twitter.com/" + HttpUtility.HtmlAttributeEncode(_doc.GetProperty("screenName")) + "\" title=\"" + HttpUtility.HtmlAttributeEncode(Localizer.GetString("LC_CTLTWITTER_VIEW_PROFILE") + _doc.GetProperty("screenName")) + "\"><h1 style=\"font-weight: bolder;\">" + HttpUtility.HtmlEncode(_doc.GetProperty("userName")) + "</h1><p>@" + HttpUtility.HtmlEncode(_doc.GetProperty("screenName")) + "</p></a>";
-                    content += "				<a target=\"_blank\" class=\"htmlgen-timeline-item-link\" href=\"https://twitter.com/" + HttpUtility.HtmlAttributeEncode(_doc.GetProperty("screenName")) + "/status/" + HttpUtility.HtmlAttributeEncode(_doc.GetProperty("id_tweet")) + "\">Twitter</a>";
-                    content += "				<span class=\"htmlgen-timeline-item-simpletext\" title=\"" + HttpUtility.HtmlAttributeEncode(_doc.GetProperty("dateSent")) + "\">" + HttpUtility.HtmlEncode(FormatPostDate(_doc.GetProperty("dateSent"))) + "</span>";
+                    content += "				<a target=\"_blank\" data-user-id=\"" + HttpUtility.HtmlAttributeEncode(doc.GetProperty("userId")) + "\" href=\"https://twitter.com/" + HttpUtility.HtmlAttributeEncode(doc.GetProperty("screenName")) + "\" title=\"" + HttpUtility.HtmlAttributeEncode(Localizer.GetString("LC_CTLTWITTER_VIEW_PROFILE") + doc.GetProperty("screenName")) + "\"><h1 style=\"font-weight: bolder;\">" + HttpUtility.HtmlEncode(doc.GetProperty("userName")) + "</h1><p>@" + HttpUtility.HtmlEncode(doc.GetProperty("screenName")) + "</p></a>";
+                    content += "				<a target=\"_blank\" class=\"htmlgen-timeline-item-link\" href=\"https://twitter.com/" + HttpUtility.HtmlAttributeEncode(doc.GetProperty("screenName")) + "/status/" + HttpUtility.HtmlAttributeEncode(doc.GetProperty("id_tweet")) + "\">Twitter</a>";
+                    content += "				<span class=\"htmlgen-timeline-item-simpletext\" title=\"" + HttpUtility.HtmlAttributeEncode(doc.GetProperty("dateSent")) + "\">" + HttpUtility.HtmlEncode(FormatPostDate(doc.GetProperty("dateSent"))) + "</span>";
                     content += "			</div>";
                     content += "		</div>";
                     content += "		<hr class=\"htmlgen-timeline-item-separator\" />";
                     content += "		<div class=\"htmlgen-timeline-item-section\">";
                     // formatTweet and formatMedia return HTML that is already encoded, so they are
                     // inserted here without further encoding.
-                    content += "			<div class=\"htmlgen-timeline-item-content\">" + formatTweet(_doc) + "</div><div class=\"htmlgen-timeline-item-media\">" + formatMedia(_doc) + "</div>";
+                    content += "			<div class=\"htmlgen-timeline-item-content\">" + formatTweet(doc) + "</div><div class=\"htmlgen-timeline-item-media\">" + formatMedia(doc) + "</div>";
                     content += "		</div>";
                     content += "	</div>";
                     content += "</div>";
@@ -474,7 +474,7 @@ namespace JalveTix.VisualEvolutionLibrary
             _replyButton.Enabled = false;
             _dmButton.Enabled = false;
             _rtButton.Enabled = false;
-            _FvButton.Enabled = false;
+            _fvButton.Enabled = false;
 
             #endregion
         }
@@ -495,7 +495,7 @@ namespace JalveTix.VisualEvolutionLibrary
             this._replyButton.Enabled = true;
             this._dmButton.Enabled = true;
             this._rtButton.Enabled = true;
-            this._FvButton.Enabled = true;
+            this._fvButton.Enabled = true;
 
             // MergeWith copies only the style values the body panel has not set itself. The inner
             // div then scrolls and takes its height from BodyPanelStyle, for example "100px".
@@ -519,7 +519,7 @@ namespace JalveTix.VisualEvolutionLibrary
             _replyButton.Click += ReplyButton_Click;
             _dmButton.Click += DMButton_Click;
             _rtButton.Click += RTButton_Click;
-            _FvButton.Click += FvButton_Click;
+            _fvButton.Click += FvButton_Click;
 
             // The viewer can trigger the same preparations as the buttons without opening the
             // editor.
@@ -565,43 +565,43 @@ namespace JalveTix.VisualEvolutionLibrary
 
         protected void PrepareReplyMessage(  Object sender, EventArgs e)  {
             // These preparations use the document that the viewer displays, as OnPreRender picks it.
-            Document _doc = _viewer.IdDocument == -1 ? ContactoInicial.Document : new Document(_viewer.IdDocument, "finalProcessListSelected");
+            Document doc = _viewer.IdDocument == -1 ? ContactoInicial.Document : new Document(_viewer.IdDocument, "finalProcessListSelected");
             // Decimal.Parse throws if id_tweet is missing or not numeric. Decimal is used because
             // tweet ids exceed the int range.
-            Editor.Editor.TwitterStatusId = Decimal.Parse(_doc.GetProperty("id_tweet"));
+            Editor.Editor.TwitterStatusId = Decimal.Parse(doc.GetProperty("id_tweet"));
             Editor.Editor.SendType = TwitterResponseType.ReplyTo;
 
         }
 
         protected void PrepareDMMessage(Object sender, EventArgs e)
         {
-            Document _doc = _viewer.IdDocument == -1 ? ContactoInicial.Document : new Document(_viewer.IdDocument, "finalProcessListSelected");
-            Editor.Editor.TwitterStatusId = Decimal.Parse(_doc.GetProperty("id_tweet"));
+            Document doc = _viewer.IdDocument == -1 ? ContactoInicial.Document : new Document(_viewer.IdDocument, "finalProcessListSelected");
+            Editor.Editor.TwitterStatusId = Decimal.Parse(doc.GetProperty("id_tweet"));
             // A private message also needs the author's numeric user id as the recipient.
-            Editor.Editor.SenderId = Decimal.Parse(_doc.GetProperty("userId"));
+            Editor.Editor.SenderId = Decimal.Parse(doc.GetProperty("userId"));
             Editor.Editor.SendType = TwitterResponseType.DM;
         }
 
         protected void PrepareRTMessage(Object sender, EventArgs e)
         {
-            Document _doc = _viewer.IdDocument == -1 ? ContactoInicial.Document : new Document(_viewer.IdDocument, "finalProcessListSelected");
-            Editor.Editor.TwitterStatusId = Decimal.Parse(_doc.GetProperty("id_tweet"));
+            Document doc = _viewer.IdDocument == -1 ? ContactoInicial.Document : new Document(_viewer.IdDocument, "finalProcessListSelected");
+            Editor.Editor.TwitterStatusId = Decimal.Parse(doc.GetProperty("id_tweet"));
             Editor.Editor.SendType = TwitterResponseType.RT;
             // The retweet link is built from the author's user id and the tweet id, for example
             // twitter.com/12345/status/67890.
-            Editor.Editor.SUrl = "https://twitter.com/" + _doc.GetProperty("userId") + "/status/" + _doc.GetProperty("id_tweet");
+            Editor.Editor.SUrl = "https://twitter.com/" + doc.GetProperty("userId") + "/status/" + doc.GetProperty("id_tweet");
         }
 
         protected void SendLikeUnlikeMessage(Object sender, EventArgs e)
         {
             
-                Document _doc = _viewer.IdDocument == -1 ? ContactoInicial.Document : new Document(_viewer.IdDocument, "finalProcessListSelected");
+                Document doc = _viewer.IdDocument == -1 ? ContactoInicial.Document : new Document(_viewer.IdDocument, "finalProcessListSelected");
                 // The stored document is reloaded by id through the ECMConnectionString
                 // connection, so the toggle works on its saved properties rather than on the
                 // rendered copy.
                 ZALTEVAN.Comun.DataBase.EvolutionDbDoc.Document document = new ZALTEVAN.Comun.DataBase.EvolutionDbDoc.Document(
                             ConfigurationManager.ConnectionStrings["ECMConnectionString"].ToString());
-                document.Load(_doc.IdDocument, true);
+                document.Load(doc.IdDocument, true);
 
                 Twitterizer.OAuthTokens tokens = new OAuthTokens
                 {
@@ -620,16 +620,16 @@ namespace JalveTix.VisualEvolutionLibrary
                     // The document is saved before the Twitter call. If TwitterFavorite throws,
                     // the stored state has already changed.
                     document.Update();
-                    _FvButton.Text = "UnFv";
-                    TwitterFavorite.Create(tokens, Convert.ToDecimal(_doc.GetProperty("id_tweet")));
+                    _fvButton.Text = "UnFv";
+                    TwitterFavorite.Create(tokens, Convert.ToDecimal(doc.GetProperty("id_tweet")));
                 }
                 else
                 {
                     document.Properties.Remove("isFavorite");
                     document.Properties.Add("isFavorite", "False");
                     document.Update();
-                    _FvButton.Text = "Fv";
-                    TwitterFavorite.Delete(tokens, Convert.ToDecimal(_doc.GetProperty("id_tweet")));
+                    _fvButton.Text = "Fv";
+                    TwitterFavorite.Delete(tokens, Convert.ToDecimal(doc.GetProperty("id_tweet")));
                 }
             
         }
