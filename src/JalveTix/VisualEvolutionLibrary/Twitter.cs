@@ -770,23 +770,18 @@ namespace JalveTix.VisualEvolutionLibrary
 
         private string hashtags(string content) {
             //Check formatting hashtag
-            Match htMatch = null;
-            StringBuilder newHt = null;
             try
             {
                 // The whole match is replaced by its leading whitespace and the tag words without
                 // "#", separated by spaces and followed by one space.
-                foreach (Match htMatch_tmp in Regex.Matches(content, @"(^|\s)((#[a-z\d-]+)|((^|\s)#[a-z\d]*[^\s.#^;?!:]))", RegexOptions.Singleline | RegexOptions.IgnoreCase))
+                foreach (Match htMatch in Regex.Matches(content, @"(^|\s)((#[a-z\d-]+)|((^|\s)#[a-z\d]*[^\s.#^;?!:]))", RegexOptions.Singleline | RegexOptions.IgnoreCase))
                 {
-                    htMatch = htMatch_tmp;
-
                     // Split the hashtag
-                    newHt = new StringBuilder();
+                    StringBuilder newHt = new StringBuilder();
                     MatchCollection cutter = Regex.Matches(htMatch.Groups[2].Value, @"#([a-zA-Z\d-]+)");
                     for (int i = 0; i < cutter.Count; i++)
                     {
-                        string paramName = String.Format("{0}", cutter[i].Groups[1].Value);
-                        newHt.AppendFormat((i == 0) ? "{0}" : " {0}", paramName);
+                        newHt.AppendFormat((i == 0) ? "{0}" : " {0}", cutter[i].Groups[1].Value);
                     }
                     newHt.Append(" ");
 
@@ -805,24 +800,20 @@ namespace JalveTix.VisualEvolutionLibrary
 
         private string reply(string content)
         {
-            Match htMatch = null; 
-            string paramName = null;
             try
             {
                 // A standalone "RT" token, at the start, at the end or between spaces, is wrapped
                 // in an anchor without href.
-                foreach (Match htMatch_tmp in Regex.Matches(content, @"(?:\A|\s)RT(?:\Z|\s)", RegexOptions.Singleline | RegexOptions.IgnoreCase))
+                foreach (Match match in Regex.Matches(content, @"(?:\A|\s)RT(?:\Z|\s)", RegexOptions.Singleline | RegexOptions.IgnoreCase))
                 {
-                    htMatch = htMatch_tmp;
-                    if (!htMatch.Success)
+                    if (!match.Success)
                         continue;
 
-                    string word = htMatch.Groups[0].Value;
-                    paramName = word;
+                    string word = match.Groups[0].Value;
 
                     // The matched text is used as a regex pattern, and the replacement wraps every
                     // place it occurs.
-                    content = Regex.Replace(content, paramName, String.Format("<a target=\"_blank\" title=\"Usuario: {0}\">{0}</a> ", paramName));
+                    content = Regex.Replace(content, word, String.Format("<a target=\"_blank\" title=\"Usuario: {0}\">{0}</a> ", word));
                 }
             }
             catch
@@ -835,24 +826,19 @@ namespace JalveTix.VisualEvolutionLibrary
         private string http(string content)
         {
            //Check formatting HTTP
-            Match htMatch = null;
-            string paramName = null;
             try
             {
-                foreach (Match htMatch_tmp in Regex.Matches(content, @"(\s|^)((http://|https://)([\w_]+\.)*([\w_]+)([./][\w_]+)*)(\s|$)", RegexOptions.Singleline | RegexOptions.IgnoreCase))
+                foreach (Match match in Regex.Matches(content, @"(\s|^)((http://|https://)([\w_]+\.)*([\w_]+)([./][\w_]+)*)(\s|$)", RegexOptions.Singleline | RegexOptions.IgnoreCase))
                 {
-                    htMatch = htMatch_tmp;
-                    if (!htMatch.Success)
+                    if (!match.Success)
                         continue;
 
-                    string value = htMatch.Groups[2].Value;
-                    
-                    paramName = value;
+                    string url = match.Groups[2].Value;
 
                     // The lookbehind restricts replacement to URLs at the start or after
                     // whitespace. The URL text is used as a pattern, so its dots match any
                     // character.
-                    content = Regex.Replace(content, @"(?<=\s|^)" + paramName, string.Format("<a target=\"_blank\" href=\"{0}\" style= \"color:#3b94d9;text-decoration: none;\">{0} </a> ", paramName));
+                    content = Regex.Replace(content, @"(?<=\s|^)" + url, string.Format("<a target=\"_blank\" href=\"{0}\" style= \"color:#3b94d9;text-decoration: none;\">{0} </a> ", url));
                 }
             }
             catch
