@@ -695,8 +695,7 @@ namespace JalveTix.VisualEvolutionLibrary
         {
             #region Obtencion del Mensaje formateado del tweet
 
-            JObject json =  new JObject();
-            string mime;
+            JObject json;
 
             string content = string.Empty;
 
@@ -706,12 +705,9 @@ namespace JalveTix.VisualEvolutionLibrary
                 // below, so the text is then whatever was set before the failure.
                 if (doc.Content != null)
                 {
-                    json = new JObject();
-                    mime = doc.MimeType;
-
                     // Only the exact "application/json; charset=utf-16" type is decoded as UTF-16.
                     // Any other type, with or without a charset, is decoded as ASCII.
-                    switch (mime)
+                    switch (doc.MimeType)
                     {
                         case "application/json":
                             json = JObject.Parse(Encoding.ASCII.GetString(doc.Content));
@@ -732,9 +728,9 @@ namespace JalveTix.VisualEvolutionLibrary
                     // Substring(0, 0) is empty, and only the retweeted text remains.
                     if (json["retweeted_status"] != null && json["retweeted_status"].ToString() != "")
                     {
-                        string _content = json["text"].ToString();
-                        _content = _content.Substring(0, _content.IndexOf("}") + 1);
-                        content = _content + json["retweeted_status"]["text"].ToString();
+                        string ownText = json["text"].ToString();
+                        ownText = ownText.Substring(0, ownText.IndexOf("}") + 1);
+                        content = ownText + json["retweeted_status"]["text"].ToString();
                     }
                     else if (json["text"] != null && json["text"].ToString() != "")
                     {
@@ -852,8 +848,7 @@ namespace JalveTix.VisualEvolutionLibrary
 
         private string formatMedia(Document doc)
         {
-            JObject json = new JObject();
-            string mime;
+            JObject json;
 
             string content = string.Empty;
 
@@ -861,10 +856,7 @@ namespace JalveTix.VisualEvolutionLibrary
             {
                 if (doc.Content != null)
                 {
-                    json = new JObject();
-                    mime = doc.MimeType;
-
-                    switch (mime)
+                    switch (doc.MimeType)
                     {
                         case "application/json":
                             json = JObject.Parse(Encoding.ASCII.GetString(doc.Content));
