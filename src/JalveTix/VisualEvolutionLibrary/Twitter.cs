@@ -656,10 +656,10 @@ namespace JalveTix.VisualEvolutionLibrary
   return window.twttr || (t = {{ _e: [], ready: function(f){{ t._e.push(f) }} }});
 }}(document, ""script"", ""twitter-wjs""));";
 
-            string jsAPI = this.Page.ClientScript.GetWebResourceUrl(this.GetType(), "JalveTix.VisualEvolutionLibrary.Resources.JavaScript.widgets.js");
+            string widgetsUrl = this.Page.ClientScript.GetWebResourceUrl(this.GetType(), "JalveTix.VisualEvolutionLibrary.Resources.JavaScript.widgets.js");
             // The "popup_scp" key together with the control type means the block is emitted once
             // per page, even with several Twitter controls.
-            this.Page.ClientScript.RegisterClientScriptBlock(this.GetType(), "popup_scp", string.Format(js, jsAPI), true);
+            this.Page.ClientScript.RegisterClientScriptBlock(this.GetType(), "popup_scp", string.Format(js, widgetsUrl), true);
 
             
 
@@ -671,17 +671,17 @@ namespace JalveTix.VisualEvolutionLibrary
             
             // DateTime.Parse throws on an empty or unreadable date. The try block in OnPreRender
             // catches this.
-            DateTime copyDate = DateTime.Parse(date);
+            DateTime postDate = DateTime.Parse(date);
             
-            var timeStr = copyDate.ToString("HH:mm");
-            var dateStr = copyDate.ToString("dd/MM/yyyy");
+            var timeStr = postDate.ToString("HH:mm");
+            var dateStr = postDate.ToString("dd/MM/yyyy");
             // Day, month and year are compared instead of subtracting times, so any hour of the
             // calendar day counts. AddDays(-1) handles month and year changes: on 1 March,
             // "yesterday" is 28 or 29 February.
-            if (copyDate.Day == DateTime.Today.Day && copyDate.Month == DateTime.Today.Month && copyDate.Year == DateTime.Today.Year)
+            if (postDate.Day == DateTime.Today.Day && postDate.Month == DateTime.Today.Month && postDate.Year == DateTime.Today.Year)
             {
                 dateStr = Localizer.GetString("LC_CTLTWITTER_01_HTMLGEN_TIMELINE_ITEM_SIMPLETEXT_TODAY");
-            } else if (copyDate.Day == DateTime.Today.AddDays(-1).Day && copyDate.Month == DateTime.Today.AddDays(-1).Month && copyDate.Year == DateTime.Today.AddDays(-1).Year)
+            } else if (postDate.Day == DateTime.Today.AddDays(-1).Day && postDate.Month == DateTime.Today.AddDays(-1).Month && postDate.Year == DateTime.Today.AddDays(-1).Year)
             {
                 dateStr = Localizer.GetString("LC_CTLTWITTER_02_HTMLGEN_TIMELINE_ITEM_SIMPLETEXT_YESTERDAY");
             }
