@@ -354,8 +354,6 @@ namespace JalveTix.VisualEvolutionLibrary
         /// </summary>
         public bool SendResponse()
         {
-            TwitterResponse<TwitterStatus> tempResult = new TwitterResponse<TwitterStatus>();
-            tempResult.Result = RequestResult.Unknown;
             TwitterResponse<TwitterStatus> result;
             StatusUpdateOptions options;
 
@@ -467,8 +465,6 @@ namespace JalveTix.VisualEvolutionLibrary
         public bool SendDM()
         {
 
-            TwitterResponse<TwitterDirectMessage> tempResult = new TwitterResponse<TwitterDirectMessage>();
-            tempResult.Result = RequestResult.Unknown;
             TwitterResponse<TwitterDirectMessage> result;
             OptionalProperties options;
             SetLastErrorMessage(string.Empty);
@@ -566,8 +562,6 @@ namespace JalveTix.VisualEvolutionLibrary
         /// </summary>
         public bool SendRT()
         {
-            TwitterResponse<TwitterStatus> tempResult = new TwitterResponse<TwitterStatus>();
-            tempResult.Result = RequestResult.Unknown;
             TwitterResponse<TwitterStatus> result;
             StatusUpdateOptions options;
             TwitterResponse<TwitterStatus> resultRT;
@@ -659,15 +653,15 @@ namespace JalveTix.VisualEvolutionLibrary
                 }
                 // Reached when either call failed; the message and rate-limit reset time come from
                 // the call that failed.
-                tempResult = result.Result == RequestResult.Success ? resultRT : result;
+                TwitterResponse<TwitterStatus> failedResult = result.Result == RequestResult.Success ? resultRT : result;
                 string message = string.Empty;
-                if (tempResult.Result == RequestResult.RateLimited)
+                if (failedResult.Result == RequestResult.RateLimited)
                 {
-                    message = tempResult.ErrorMessage + EvolutionLibrary.Traces.StringZipper.Zip("0yE4ySGXtUKY6qM9Cj3l4w") + tempResult.RateLimiting.ResetDate.ToLocalTime().ToString();
+                    message = failedResult.ErrorMessage + EvolutionLibrary.Traces.StringZipper.Zip("0yE4ySGXtUKY6qM9Cj3l4w") + failedResult.RateLimiting.ResetDate.ToLocalTime().ToString();
                 }
                 else
                 {
-                    message = tempResult.ErrorMessage;
+                    message = failedResult.ErrorMessage;
                 }
                 ErrorMessageSet(string.Format(Localizer.GetString("ctlTwitter_Editor.Error") + EvolutionLibrary.Traces.StringZipper.Zip("A-Z8CRb-5UqWs1u9sZ3c7g"), message ?? Localizer.GetString("Desconocido")));
             }
