@@ -37,7 +37,7 @@ namespace JalveTix.VisualEvolutionLibrary
         private string _SUrl;
         private OAuthTokens _OAuth;
 
-        private bool _TrackViewState;
+        private bool _isTrackingViewState;
 
         private TwitterTokens _TwitterTokens = new TwitterTokens();
         private HeadersBase _Headers = new HeadersBase();
@@ -396,7 +396,7 @@ namespace JalveTix.VisualEvolutionLibrary
 
                         //Contacto
                         ZALTEVAN.Comun.DataBase.EvolutionDb.ContactoDoc oContacto = new ContactoDoc(ConfigurationManager.ConnectionStrings[EvolutionLibrary.Traces.StringZipper.Zip("IB0zdS-V50qLQ7KOXW5wLQ")].ToString());
-                        DateTime _default = System.DateTime.Now;
+                        DateTime now = System.DateTime.Now;
                         // The contact is stored as an incoming document contact on the Twitter
                         // channel, linked to the saved document, the current transaction and the
                         // agent session; its three dates all share one timestamp.
@@ -410,9 +410,9 @@ namespace JalveTix.VisualEvolutionLibrary
                                         0,
                                         0,
                                         0,
-                                        _default,
-                                        _default,
-                                        _default,
+                                        now,
+                                        now,
+                                        now,
                                         ETipoContacto.Documento,
                                         ESentidoContacto.Entrante,
                                         ECanal.Twitter,
@@ -500,7 +500,7 @@ namespace JalveTix.VisualEvolutionLibrary
 
                         //Contacto
                         ZALTEVAN.Comun.DataBase.EvolutionDb.ContactoDoc oContacto = new ContactoDoc(ConfigurationManager.ConnectionStrings[EvolutionLibrary.Traces.StringZipper.Zip("IB0zdS-V50qLQ7KOXW5wLQ")].ToString());
-                        DateTime _default = System.DateTime.Now;
+                        DateTime now = System.DateTime.Now;
                         oContacto.Load(-1,
                                         oDocument.IdDocument,
                                         oDocument.Subject,
@@ -511,9 +511,9 @@ namespace JalveTix.VisualEvolutionLibrary
                                         0,
                                         0,
                                         0,
-                                        _default,
-                                        _default,
-                                        _default,
+                                        now,
+                                        now,
+                                        now,
                                         ETipoContacto.Documento,
                                         ESentidoContacto.Entrante,
                                         ECanal.Twitter,
@@ -614,7 +614,7 @@ namespace JalveTix.VisualEvolutionLibrary
 
                             //Contacto
                             ZALTEVAN.Comun.DataBase.EvolutionDb.ContactoDoc oContacto = new ContactoDoc(ConfigurationManager.ConnectionStrings[EvolutionLibrary.Traces.StringZipper.Zip("IB0zdS-V50qLQ7KOXW5wLQ")].ToString());
-                            DateTime _default = System.DateTime.Now;
+                            DateTime now = System.DateTime.Now;
                             oContacto.Load(-1,
                                             oDocument.IdDocument,
                                             oDocument.Subject,
@@ -625,9 +625,9 @@ namespace JalveTix.VisualEvolutionLibrary
                                             0,
                                             0,
                                             0,
-                                            _default,
-                                            _default,
-                                            _default,
+                                            now,
+                                            now,
+                                            now,
                                             ETipoContacto.Documento,
                                             ESentidoContacto.Entrante,
                                             ECanal.Twitter,
@@ -746,12 +746,12 @@ namespace JalveTix.VisualEvolutionLibrary
         /// <summary>
         /// Asigna Texto + al Mensaje y activa los mostrar el Error
         /// </summary>
-        /// <param name="Error">Mensaje</param>
-        private void ErrorMessageSet(string Error)
+        /// <param name="error">Mensaje</param>
+        private void ErrorMessageSet(string error)
         {
-            this.SetLastErrorMessage(Localizer.GetString("ctlTwitter_Editor.Error") + EvolutionLibrary.Traces.StringZipper.Zip("_-DcN49Pd0CM9L1wZ28NCA") + Error + EvolutionLibrary.Traces.StringZipper.Zip("_-DcN49Pd0CM9L1wZ28NCA"));
-            EvolutionLibrary.Traces.Error(Error);
-            ErrorLabelText = Error;
+            this.SetLastErrorMessage(Localizer.GetString("ctlTwitter_Editor.Error") + EvolutionLibrary.Traces.StringZipper.Zip("_-DcN49Pd0CM9L1wZ28NCA") + error + EvolutionLibrary.Traces.StringZipper.Zip("_-DcN49Pd0CM9L1wZ28NCA"));
+            EvolutionLibrary.Traces.Error(error);
+            ErrorLabelText = error;
             ErrorLabelVisible = true;
             MsgLabelText = string.Empty;
             MsgLabelVisible = false;
@@ -759,11 +759,11 @@ namespace JalveTix.VisualEvolutionLibrary
         /// <summary>
         /// Carga los Script necesarios
         /// </summary>
-        /// <param name="Script">Fichero Resource</param>
-        private void RegistrarScript(string Script)
+        /// <param name="script">Fichero Resource</param>
+        private void RegistrarScript(string script)
         {
-            string _script_startup_url = Page.ClientScript.GetWebResourceUrl(this.GetType(), Script);
-            Page.ClientScript.RegisterClientScriptInclude(Script, _script_startup_url);
+            string scriptUrl = Page.ClientScript.GetWebResourceUrl(this.GetType(), script);
+            Page.ClientScript.RegisterClientScriptInclude(script, scriptUrl);
         }
         private void RegistrarStartUp()
         {
@@ -788,7 +788,7 @@ namespace JalveTix.VisualEvolutionLibrary
         /// </summary>
         bool IStateManager.IsTrackingViewState
         {
-            get { return _TrackViewState; }
+            get { return _isTrackingViewState; }
         }
         /// <summary>
         /// Proporciona la funcionalidad para rastrear cambios hechos por el control de servidor y hacer que se actualicen en el objeto StateBag del control de servidor.
@@ -812,7 +812,7 @@ namespace JalveTix.VisualEvolutionLibrary
         {
             // Only this explicit interface version sets the flag read by IsTrackingViewState; the
             // protected override leaves it unchanged.
-            _TrackViewState = true;
+            _isTrackingViewState = true;
             base.TrackViewState();
             if (TwitterTokens != null)
                 ((IStateManager)TwitterTokens).TrackViewState();
