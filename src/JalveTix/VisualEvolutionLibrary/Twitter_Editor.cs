@@ -769,7 +769,7 @@ namespace JalveTix.VisualEvolutionLibrary
         {
             StringBuilder _startupScriptBuilder = new StringBuilder();
 
-            _startupScriptBuilder.AppendFormat(EvolutionLibrary.Traces.StringZipper.Zip("BIsf57K4Ck2GaL-t-TlgdQ"), new object[0]);
+            _startupScriptBuilder.AppendFormat(EvolutionLibrary.Traces.StringZipper.Zip("BIsf57K4Ck2GaL-t-TlgdQ"));
             // Registered under a fixed key, so this block is emitted only once per page however
             // many editors it holds.
             this.Page.ClientScript.RegisterClientScriptBlock(GetType(), EvolutionLibrary.Traces.StringZipper.Zip("zqqk_0Ma8kydAOFBknYr0w"), _startupScriptBuilder.ToString());
