@@ -20,7 +20,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base
       /// <summary>
       /// The bool indicating if this should keep track of state
       /// </summary>
-      private bool istracking;
+      private bool isTracking;
       #endregion
 
       #region Properties
@@ -200,12 +200,10 @@ namespace JalveTix.VisualEvolutionLibrary.Base
       {
          // An array is always returned, even when it holds only null, so LoadViewState sees the
          // same shape every time.
-         object[] stateObject = new object[]
+         return new object[]
                        {
                           (this.Editor != null) ? ((IStateManager)this.Editor).SaveViewState() : null
                        };
-
-          return stateObject;
       }
 
       /// <summary>
@@ -215,7 +213,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base
       {
          // The flag is set before the editor is told to track, so IsTrackingViewState is true even
          // when the editor is null.
-         this.istracking = true;
+         this.isTracking = true;
          if (this.Editor != null)
          {
             ((IStateManager)this.Editor).TrackViewState();
@@ -229,7 +227,7 @@ namespace JalveTix.VisualEvolutionLibrary.Base
       {
          get
          {
-            return this.istracking;
+            return this.isTracking;
          }
       }
       #endregion
