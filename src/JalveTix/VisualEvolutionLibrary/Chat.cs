@@ -263,8 +263,7 @@ namespace JalveTix.VisualEvolutionLibrary {
                 return 0;
             }
             set {
-                int num = value;
-                if(num < 0) {
+                if(value < 0) {
                     throw new ArgumentOutOfRangeException(ResourceDecoder.DecodeString(-507868340));
                 }
                 this.ViewState[ResourceDecoder.DecodeString(-507864320)] = value;
@@ -272,7 +271,7 @@ namespace JalveTix.VisualEvolutionLibrary {
         }
 
         [Category("Layout")]
-        [DefaultValue((object) 1)]
+        [DefaultValue(1)]
         [Description("Item_RepeatDirection")]
         public virtual RepeatDirection RepeatDirection {
             get {
@@ -283,10 +282,9 @@ namespace JalveTix.VisualEvolutionLibrary {
                 return RepeatDirection.Vertical;
             }
             set {
-                RepeatDirection repeatDirection = value;
-                // Only the values 0 and 1 are accepted.
-                if((int)repeatDirection < 0 ||
-                    (int)repeatDirection > 1)
+                // Only Horizontal and Vertical are accepted.
+                if(value < RepeatDirection.Horizontal ||
+                    value > RepeatDirection.Vertical)
                 {
                     throw new ArgumentOutOfRangeException(ResourceDecoder.DecodeString(-507868340));
                 }
@@ -296,7 +294,7 @@ namespace JalveTix.VisualEvolutionLibrary {
 
         [Category("Layout")]
         [Description("Item_RepeatDirection")]
-        [DefaultValue((object) 0)]
+        [DefaultValue(0)]
         public virtual RepeatLayout RepeatLayout {
             get {
                 object obj = this.ViewState[ResourceDecoder.DecodeString(-507864583)];
@@ -306,10 +304,9 @@ namespace JalveTix.VisualEvolutionLibrary {
                 return RepeatLayout.Table;
             }
             set {
-                RepeatLayout repeatLayout = value;
-                // Only the values 0 to 3 are accepted.
-                if((int)repeatLayout < 0 ||
-                    (int)repeatLayout > 3)
+                // Only Table to OrderedList are accepted.
+                if(value < RepeatLayout.Table ||
+                    value > RepeatLayout.OrderedList)
                 {
                     throw new ArgumentOutOfRangeException(ResourceDecoder.DecodeString(-507868340));
                 }
@@ -368,26 +365,26 @@ namespace JalveTix.VisualEvolutionLibrary {
             // skipped.
             if(this.DesignMode) {
                 this.SetValues();
-                this.RootContainer.Attributes[ResourceDecoder.DecodeString(-507864684)] = this.Page.ClientScript.GetWebResourceUrl(this.GetType(), ResourceDecoder.DecodeString(-507864674));
+                this.LogoPanel.Attributes[ResourceDecoder.DecodeString(-507864684)] = this.Page.ClientScript.GetWebResourceUrl(this.GetType(), ResourceDecoder.DecodeString(-507864674));
             }
             else {
                 this.ConfigureTemplates();
                 this.RegisterEvents();
-                // The channel of the originating contact chooses which embedded resource the root
-                // container points to; any other channel uses the same resource as design mode.
+                // The channel of the originating contact chooses which embedded resource the logo
+                // panel points to; any other channel uses the same resource as design mode.
                 if(EvolutionLibrary.EvoAPI.Transaction.OriginatingContact.Channel == 7) {
-                    this.RootContainer.Attributes[ResourceDecoder.DecodeString(-507864684)] = this.Page.ClientScript.GetWebResourceUrl(this.GetType(), ResourceDecoder.DecodeString(-507865024));
+                    this.LogoPanel.Attributes[ResourceDecoder.DecodeString(-507864684)] = this.Page.ClientScript.GetWebResourceUrl(this.GetType(), ResourceDecoder.DecodeString(-507865024));
                 }
                 else if(EvolutionLibrary.EvoAPI.Transaction.OriginatingContact.Channel == 8) {
-                    this.RootContainer.Attributes[ResourceDecoder.DecodeString(-507864684)] = this.Page.ClientScript.GetWebResourceUrl(this.GetType(), ResourceDecoder.DecodeString(-507865025));
+                    this.LogoPanel.Attributes[ResourceDecoder.DecodeString(-507864684)] = this.Page.ClientScript.GetWebResourceUrl(this.GetType(), ResourceDecoder.DecodeString(-507865025));
                 } else if (EvolutionLibrary.EvoAPI.Transaction.OriginatingContact.Channel == 9) {
-                    this.RootContainer.Attributes[ResourceDecoder.DecodeString(-507864684)] = this.Page.ClientScript.GetWebResourceUrl(this.GetType(), ResourceDecoder.DecodeString(-507864851));
+                    this.LogoPanel.Attributes[ResourceDecoder.DecodeString(-507864684)] = this.Page.ClientScript.GetWebResourceUrl(this.GetType(), ResourceDecoder.DecodeString(-507864851));
                 }
 		        else if (EvolutionLibrary.EvoAPI.Transaction.OriginatingContact.Channel == 10) {
-			        this.RootContainer.Attributes[ResourceDecoder.DecodeString(-507864684)] = this.Page.ClientScript.GetWebResourceUrl(this.GetType(), ResourceDecoder.DecodeString(-507865261));
+			        this.LogoPanel.Attributes[ResourceDecoder.DecodeString(-507864684)] = this.Page.ClientScript.GetWebResourceUrl(this.GetType(), ResourceDecoder.DecodeString(-507865261));
 		        }
 		        else {
-                    this.RootContainer.Attributes[ResourceDecoder.DecodeString(-507864684)] = this.Page.ClientScript.GetWebResourceUrl(this.GetType(), ResourceDecoder.DecodeString(-507864674));                
+                    this.LogoPanel.Attributes[ResourceDecoder.DecodeString(-507864684)] = this.Page.ClientScript.GetWebResourceUrl(this.GetType(), ResourceDecoder.DecodeString(-507864674));                
 		        }
             }
 
@@ -405,11 +402,11 @@ namespace JalveTix.VisualEvolutionLibrary {
 
             #region Toolbar
 
-            this.RootContainer.Attributes[ResourceDecoder.DecodeString(-507865132)] = ResourceDecoder.DecodeString(-507865128);
-            this.RootContainer.Style[ResourceDecoder.DecodeString(-507865149)] = ResourceDecoder.DecodeString(-507865097);
-            this.RootContainer.Style[ResourceDecoder.DecodeString(-507865093)] = ResourceDecoder.DecodeString(-507865194);
-            this.RootContainer.Style[ResourceDecoder.DecodeString(-507865192)] = ResourceDecoder.DecodeString(-507865194);
-            this.ParametersPanel.Controls.Add(this.RootContainer);
+            this.LogoPanel.Attributes[ResourceDecoder.DecodeString(-507865132)] = ResourceDecoder.DecodeString(-507865128);
+            this.LogoPanel.Style[ResourceDecoder.DecodeString(-507865149)] = ResourceDecoder.DecodeString(-507865097);
+            this.LogoPanel.Style[ResourceDecoder.DecodeString(-507865093)] = ResourceDecoder.DecodeString(-507865194);
+            this.LogoPanel.Style[ResourceDecoder.DecodeString(-507865192)] = ResourceDecoder.DecodeString(-507865194);
+            this.ParametersPanel.Controls.Add(this.LogoPanel);
             #region Templates
 
             // The non-short-circuit & evaluates both tests, so the comparison with String.Empty
@@ -507,9 +504,8 @@ namespace JalveTix.VisualEvolutionLibrary {
         /// OnPreRender
         /// </summary>
         protected override void OnPreRender(EventArgs e) {
-            Exception excepcionTemp = null;
-            var esTemp = false;
-            var mensajeTemp = string.Empty;
+            var showError = false;
+            var errorMessage = string.Empty;
             // Control values are merged here before the document loads, so labels and panel styles
             // are correct even when loading the document fails below.
             SetValues();
@@ -520,9 +516,7 @@ namespace JalveTix.VisualEvolutionLibrary {
                 doc.Load(false);
             }
             catch(Exception ex) {
-                excepcionTemp = ex;
-                esTemp = false;
-                mensajeTemp = I18n.Localizer.GetString(ResourceDecoder.DecodeString(-507865953)) + excepcionTemp.Message;
+                errorMessage = I18n.Localizer.GetString(ResourceDecoder.DecodeString(-507865953)) + ex.Message;
             }
 
             /*Importacion de Scripts Necesarios*/
@@ -625,10 +619,10 @@ namespace JalveTix.VisualEvolutionLibrary {
 			                HttpUtility.HtmlAttributeEncode(urlAgente));
 
                 }else {
-                    esTemp = true;
+                    showError = true;
                     // The values are HTML-encoded because the message is later added to the
                     // frame's inner HTML. A null alias or base address formats as empty text.
-                    mensajeTemp = string.Format(I18n.Localizer.GetString(ResourceDecoder.DecodeString(-507866671)) + ResourceDecoder.DecodeString(-507866651),
+                    errorMessage = string.Format(I18n.Localizer.GetString(ResourceDecoder.DecodeString(-507866671)) + ResourceDecoder.DecodeString(-507866651),
                         HttpUtility.HtmlEncode(visualizationName),
                         HttpUtility.HtmlEncode(aliasName),
                         HttpUtility.HtmlEncode(chatBaseUrl));
@@ -660,8 +654,8 @@ namespace JalveTix.VisualEvolutionLibrary {
 
                 // The load or configuration error text is shown only here, when the chat is
                 // disconnected.
-                if(esTemp) {
-                    this.chatFrame.InnerHtml += ResourceDecoder.DecodeString(-507867096) + mensajeTemp + ResourceDecoder.DecodeString(-507866882);
+                if(showError) {
+                    this.chatFrame.InnerHtml += ResourceDecoder.DecodeString(-507867096) + errorMessage + ResourceDecoder.DecodeString(-507866882);
 
                 }
                 this.chatFrame.InnerHtml += ResourceDecoder.DecodeString(-507866902)+ I18n.Localizer.GetString(ResourceDecoder.DecodeString(-507866977)) + ResourceDecoder.DecodeString(-507866946);
@@ -722,14 +716,14 @@ namespace JalveTix.VisualEvolutionLibrary {
             // GetConversation, SaveConversation, Disconnect and SendMessage share the same
             // pattern: load the document, read the alias and base address, and return early when
             // the alias is empty.
-            string strAlias = string.Empty; ;
-            string strUrl = string.Empty; ;
+            string alias = string.Empty;
+            string url = string.Empty;
 
             Document doc = Transaccion.ContactoInicial.Document;
             try {
                 doc.Load(false);
-                strAlias = doc.Properties[ResourceDecoder.DecodeString(-507866169)];
-                strUrl = doc.Properties[ResourceDecoder.DecodeString(-507866124)];
+                alias = doc.Properties[ResourceDecoder.DecodeString(-507866169)];
+                url = doc.Properties[ResourceDecoder.DecodeString(-507866124)];
             }
             catch(Exception ex) {
                 this.ErrorLabel.Visible = true;
@@ -738,7 +732,7 @@ namespace JalveTix.VisualEvolutionLibrary {
 
             // A failed load leaves the alias empty, so no request is sent and an empty string is
             // returned. The error is still shown in ErrorLabel.
-            if(string.IsNullOrEmpty(strAlias)) {
+            if(string.IsNullOrEmpty(alias)) {
                 return string.Empty;
             }
 
@@ -747,13 +741,13 @@ namespace JalveTix.VisualEvolutionLibrary {
             try {
                 // A base address that is not a URL ends the call with its failure result, as an
                 // unreachable server does.
-                client = new RestClient(string.Format(ResourceDecoder.DecodeString(-507859119), strUrl.TrimEnd('/')));
+                client = new RestClient(string.Format(ResourceDecoder.DecodeString(-507859119), url.TrimEnd('/')));
             }
             catch(UriFormatException ex) {
                 return ex.Message;
             }
             RestRequest request = new RestRequest(ResourceDecoder.DecodeString(-507859126), Method.POST);
-            request.AddParameter(ResourceDecoder.DecodeString(-507859104), ResourceDecoder.DecodeString(-507859169) + strAlias + ResourceDecoder.DecodeString(-507859147), ParameterType.RequestBody);
+            request.AddParameter(ResourceDecoder.DecodeString(-507859104), ResourceDecoder.DecodeString(-507859169) + alias + ResourceDecoder.DecodeString(-507859147), ParameterType.RequestBody);
             request.RootElement = ResourceDecoder.DecodeString(-507859138);
             IRestResponse<StringResult> result = client.Execute<StringResult>(request);
 
@@ -889,11 +883,11 @@ namespace JalveTix.VisualEvolutionLibrary {
         protected void ListaRecursos_SelectedIndexChanged(object sender, EventArgs e) {
             // The same selected template text is used twice: once as an immediate script for the
             // init block, and once as a value for the chat link.
-            StringBuilder loc_MessageArea = new StringBuilder();
-	        loc_MessageArea.AppendFormat(ResourceDecoder.DecodeString(-507859036),
+            StringBuilder script = new StringBuilder();
+	        script.AppendFormat(ResourceDecoder.DecodeString(-507859036),
 		        this.Templates.GetSelectedResourceString().Replace(ResourceDecoder.DecodeString(-507859418), ResourceDecoder.DecodeString(-507859409)));
 
-            this.templateScript = loc_MessageArea.ToString();
+            this.templateScript = script.ToString();
             // The template is stored in the link format and is consumed and cleared in
             // OnPreRender.
             templateContent = string.Format(ResourceDecoder.DecodeString(-507859248), this.Templates.GetSelectedResourceString().Replace(ResourceDecoder.DecodeString(-507859418), ResourceDecoder.DecodeString(-507859409)));
@@ -913,8 +907,8 @@ namespace JalveTix.VisualEvolutionLibrary {
         /// </summary>
         /// <param name="scriptName"></param>
         private void RegisterScript(string scriptName) {
-            string edeURL = this.Page.ClientScript.GetWebResourceUrl(this.GetType(), scriptName);
-            this.Page.ClientScript.RegisterClientScriptInclude(scriptName, edeURL);
+            string scriptUrl = this.Page.ClientScript.GetWebResourceUrl(this.GetType(), scriptName);
+            this.Page.ClientScript.RegisterClientScriptInclude(scriptName, scriptUrl);
         }
 
         /// <summary>
@@ -942,7 +936,7 @@ namespace JalveTix.VisualEvolutionLibrary {
 
         #region Render
 
-        #region IStatMaananger
+        #region IStateManager
 
         /// <summary>
         /// LoadViewState

@@ -67,7 +67,7 @@ namespace JalveTix.VisualEvolutionLibrary
 				{
 					return (long)(ViewState[BaseStrings.Channel] ?? ZALTEVAN.Comun.Enumerator.ECanal.Ninguno);
 				}
-				catch (System.Exception ex)
+				catch (System.Exception)
 				{
 					return (long)ZALTEVAN.Comun.Enumerator.ECanal.Ninguno;
 				}
@@ -93,11 +93,11 @@ namespace JalveTix.VisualEvolutionLibrary
 			{
 				try
 				{
-					return (string)(ViewState[BaseStrings.WebChatPrivateURL] ?? (string)string.Empty);
+					return (string)(ViewState[BaseStrings.WebChatPrivateURL] ?? string.Empty);
 				}
-				catch (System.Exception ex)
+				catch (System.Exception)
 				{
-					return (string)string.Empty;
+					return string.Empty;
 				}
 			}
 			set
@@ -179,7 +179,7 @@ namespace JalveTix.VisualEvolutionLibrary
 			}
 			set
 			{
-				ShowProperties = (bool)value;
+				ShowProperties = value;
 			}
 		}
 
@@ -242,7 +242,7 @@ namespace JalveTix.VisualEvolutionLibrary
 			}
 			set
 			{
-				if (((int)value) < 0 || ((int)value) > 1)
+				if (value < RepeatDirection.Horizontal || value > RepeatDirection.Vertical)
 					throw new ArgumentOutOfRangeException(BaseStrings.RepeatDirection_PropertyValue);
 
 				this.ViewState["RepeatDirection"] = value;
@@ -273,7 +273,7 @@ namespace JalveTix.VisualEvolutionLibrary
 			}
 			set
 			{
-				if (((int)value) < 0 || ((int)value) > 3)
+				if (value < RepeatLayout.Table || value > RepeatLayout.OrderedList)
 					throw new ArgumentOutOfRangeException(BaseStrings.RepeatLayout_PropertyValue);
 
 				this.ViewState["RepeatLayout"] = value;
@@ -356,12 +356,12 @@ namespace JalveTix.VisualEvolutionLibrary
             Style[HtmlTextWriterStyle.Width] = "99%";
 
 			Controls.Add(this.ErrorLabel);
-			this.RootContainer.Attributes["src"] = this.Page.ClientScript.GetWebResourceUrl(this.GetType(), "JalveTix.Resources.Chat.png");
-            this.RootContainer.Attributes["title"] = "Evolution";
-			this.RootContainer.Style["float"] = "left";
-			this.RootContainer.Style["display"] = "inline-block";
-			this.RootContainer.Style["margin"] = "10px 10px 0 0";
-			this.ParametersPanel.Controls.Add(this.RootContainer);
+			this.LogoPanel.Attributes["src"] = this.Page.ClientScript.GetWebResourceUrl(this.GetType(), "JalveTix.Resources.Chat.png");
+            this.LogoPanel.Attributes["title"] = "Evolution";
+			this.LogoPanel.Style["float"] = "left";
+			this.LogoPanel.Style["display"] = "inline-block";
+			this.LogoPanel.Style["margin"] = "10px 10px 0 0";
+			this.ParametersPanel.Controls.Add(this.LogoPanel);
 			this.ParametersPanel.Style["text-align"] = "left";
 
 			Controls.Add(this.ParametersPanel);
@@ -408,10 +408,10 @@ namespace JalveTix.VisualEvolutionLibrary
             Document myDocument;
 			if (this.IdDocument == -1)
 			{
-				Contact _Contact = Transaction.OriginatingContact;
-				myDocument = _Contact.Document;
-				IdDocument = _Contact.Document.IdDocument;
-                this.Channel = _Contact.Channel;
+				Contact contact = Transaction.OriginatingContact;
+				myDocument = contact.Document;
+				IdDocument = contact.Document.IdDocument;
+                this.Channel = contact.Channel;
 			}
             else
             {
@@ -421,19 +421,19 @@ namespace JalveTix.VisualEvolutionLibrary
             switch (Channel)
             {
                 case 7:
-                    this.RootContainer.Attributes["src"] = this.Page.ClientScript.GetWebResourceUrl(this.GetType(), ResourceDecoder.DecodeString(-507865024));
+                    this.LogoPanel.Attributes["src"] = this.Page.ClientScript.GetWebResourceUrl(this.GetType(), ResourceDecoder.DecodeString(-507865024));
                     break;
 
                 case 8:
-                    this.RootContainer.Attributes["src"] = this.Page.ClientScript.GetWebResourceUrl(this.GetType(), ResourceDecoder.DecodeString(-507865025));
+                    this.LogoPanel.Attributes["src"] = this.Page.ClientScript.GetWebResourceUrl(this.GetType(), ResourceDecoder.DecodeString(-507865025));
                     break;
 
                 case 9:
-                    this.RootContainer.Attributes["src"] = this.Page.ClientScript.GetWebResourceUrl(this.GetType(), ResourceDecoder.DecodeString(-507864851));
+                    this.LogoPanel.Attributes["src"] = this.Page.ClientScript.GetWebResourceUrl(this.GetType(), ResourceDecoder.DecodeString(-507864851));
                     break;
 
                 case 10:
-                    this.RootContainer.Attributes["src"] = this.Page.ClientScript.GetWebResourceUrl(this.GetType(), ResourceDecoder.DecodeString(-507865261));
+                    this.LogoPanel.Attributes["src"] = this.Page.ClientScript.GetWebResourceUrl(this.GetType(), ResourceDecoder.DecodeString(-507865261));
                     break;
             }
 
@@ -505,15 +505,14 @@ namespace JalveTix.VisualEvolutionLibrary
 				bool isCommand = IsCommandMessage(textMessage);
 				ExpandCommandMessage(textMessage);
 
-				MessageToAddDTO messageData = message;
 				string senderLabel;
 				string messageKind;
-				if (messageData.User == ResourceDecoder.DecodeString(-507860452))
+				if (message.User == ResourceDecoder.DecodeString(-507860452))
 				{
 					senderLabel = ResourceDecoder.DecodeString(-507860480);
 					messageKind = ResourceDecoder.DecodeString(-507860229);
 				}
-				else if (!messageData.User.Contains(ResourceDecoder.DecodeString(-507860452)))
+				else if (!message.User.Contains(ResourceDecoder.DecodeString(-507860452)))
 				{
 					senderLabel = ResourceDecoder.DecodeString(-507860248);
 					messageKind = ResourceDecoder.DecodeString(-507860636);
@@ -543,7 +542,7 @@ namespace JalveTix.VisualEvolutionLibrary
 								if (category.StartsWith(ResourceDecoder.DecodeString(-507860929)))
 								{
 									attachmentsHtml += string.Format(ResourceDecoder.DecodeString(-507860957), HtmlText(payload), HtmlText(attachment.Type), HtmlText(attachment.FileName));
-									attachmentsHtml += BuildEmbeddedMedia(mediaScript, attachment.Content, messageData.DialogId, attachment.Type, attachment.FileName);
+									attachmentsHtml += BuildEmbeddedMedia(mediaScript, attachment.Content, message.DialogId, attachment.Type, attachment.FileName);
 									continue;
 								}
 								if (category.StartsWith(ResourceDecoder.DecodeString(-507860833)))
@@ -565,7 +564,7 @@ namespace JalveTix.VisualEvolutionLibrary
 								}
 								if (category.StartsWith(ResourceDecoder.DecodeString(-507860929)))
 								{
-									attachmentsHtml += BuildMediaLink(mediaScript, attachment.Content, messageData.DialogId);
+									attachmentsHtml += BuildMediaLink(mediaScript, attachment.Content, message.DialogId);
 									continue;
 								}
 								if (category.StartsWith(ResourceDecoder.DecodeString(-507860833)))

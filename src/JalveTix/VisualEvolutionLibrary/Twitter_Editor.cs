@@ -37,7 +37,7 @@ namespace JalveTix.VisualEvolutionLibrary
         private string _SUrl;
         private OAuthTokens _OAuth;
 
-        private bool _TrackViewState;
+        private bool _isTrackingViewState;
 
         private TwitterTokens _TwitterTokens = new TwitterTokens();
         private HeadersBase _Headers = new HeadersBase();
@@ -354,8 +354,6 @@ namespace JalveTix.VisualEvolutionLibrary
         /// </summary>
         public bool SendResponse()
         {
-            TwitterResponse<TwitterStatus> tempResult = new TwitterResponse<TwitterStatus>();
-            tempResult.Result = RequestResult.Unknown;
             TwitterResponse<TwitterStatus> result;
             StatusUpdateOptions options;
 
@@ -398,7 +396,7 @@ namespace JalveTix.VisualEvolutionLibrary
 
                         //Contacto
                         ZALTEVAN.Comun.DataBase.EvolutionDb.ContactoDoc oContacto = new ContactoDoc(ConfigurationManager.ConnectionStrings[EvolutionLibrary.Traces.StringZipper.Zip("IB0zdS-V50qLQ7KOXW5wLQ")].ToString());
-                        DateTime _default = System.DateTime.Now;
+                        DateTime now = System.DateTime.Now;
                         // The contact is stored as an incoming document contact on the Twitter
                         // channel, linked to the saved document, the current transaction and the
                         // agent session; its three dates all share one timestamp.
@@ -412,9 +410,9 @@ namespace JalveTix.VisualEvolutionLibrary
                                         0,
                                         0,
                                         0,
-                                        _default,
-                                        _default,
-                                        _default,
+                                        now,
+                                        now,
+                                        now,
                                         ETipoContacto.Documento,
                                         ESentidoContacto.Entrante,
                                         ECanal.Twitter,
@@ -467,8 +465,6 @@ namespace JalveTix.VisualEvolutionLibrary
         public bool SendDM()
         {
 
-            TwitterResponse<TwitterDirectMessage> tempResult = new TwitterResponse<TwitterDirectMessage>();
-            tempResult.Result = RequestResult.Unknown;
             TwitterResponse<TwitterDirectMessage> result;
             OptionalProperties options;
             SetLastErrorMessage(string.Empty);
@@ -504,7 +500,7 @@ namespace JalveTix.VisualEvolutionLibrary
 
                         //Contacto
                         ZALTEVAN.Comun.DataBase.EvolutionDb.ContactoDoc oContacto = new ContactoDoc(ConfigurationManager.ConnectionStrings[EvolutionLibrary.Traces.StringZipper.Zip("IB0zdS-V50qLQ7KOXW5wLQ")].ToString());
-                        DateTime _default = System.DateTime.Now;
+                        DateTime now = System.DateTime.Now;
                         oContacto.Load(-1,
                                         oDocument.IdDocument,
                                         oDocument.Subject,
@@ -515,9 +511,9 @@ namespace JalveTix.VisualEvolutionLibrary
                                         0,
                                         0,
                                         0,
-                                        _default,
-                                        _default,
-                                        _default,
+                                        now,
+                                        now,
+                                        now,
                                         ETipoContacto.Documento,
                                         ESentidoContacto.Entrante,
                                         ECanal.Twitter,
@@ -566,8 +562,6 @@ namespace JalveTix.VisualEvolutionLibrary
         /// </summary>
         public bool SendRT()
         {
-            TwitterResponse<TwitterStatus> tempResult = new TwitterResponse<TwitterStatus>();
-            tempResult.Result = RequestResult.Unknown;
             TwitterResponse<TwitterStatus> result;
             StatusUpdateOptions options;
             TwitterResponse<TwitterStatus> resultRT;
@@ -620,7 +614,7 @@ namespace JalveTix.VisualEvolutionLibrary
 
                             //Contacto
                             ZALTEVAN.Comun.DataBase.EvolutionDb.ContactoDoc oContacto = new ContactoDoc(ConfigurationManager.ConnectionStrings[EvolutionLibrary.Traces.StringZipper.Zip("IB0zdS-V50qLQ7KOXW5wLQ")].ToString());
-                            DateTime _default = System.DateTime.Now;
+                            DateTime now = System.DateTime.Now;
                             oContacto.Load(-1,
                                             oDocument.IdDocument,
                                             oDocument.Subject,
@@ -631,9 +625,9 @@ namespace JalveTix.VisualEvolutionLibrary
                                             0,
                                             0,
                                             0,
-                                            _default,
-                                            _default,
-                                            _default,
+                                            now,
+                                            now,
+                                            now,
                                             ETipoContacto.Documento,
                                             ESentidoContacto.Entrante,
                                             ECanal.Twitter,
@@ -659,15 +653,15 @@ namespace JalveTix.VisualEvolutionLibrary
                 }
                 // Reached when either call failed; the message and rate-limit reset time come from
                 // the call that failed.
-                tempResult = result.Result == RequestResult.Success ? resultRT : result;
+                TwitterResponse<TwitterStatus> failedResult = result.Result == RequestResult.Success ? resultRT : result;
                 string message = string.Empty;
-                if (tempResult.Result == RequestResult.RateLimited)
+                if (failedResult.Result == RequestResult.RateLimited)
                 {
-                    message = tempResult.ErrorMessage + EvolutionLibrary.Traces.StringZipper.Zip("0yE4ySGXtUKY6qM9Cj3l4w") + tempResult.RateLimiting.ResetDate.ToLocalTime().ToString();
+                    message = failedResult.ErrorMessage + EvolutionLibrary.Traces.StringZipper.Zip("0yE4ySGXtUKY6qM9Cj3l4w") + failedResult.RateLimiting.ResetDate.ToLocalTime().ToString();
                 }
                 else
                 {
-                    message = tempResult.ErrorMessage;
+                    message = failedResult.ErrorMessage;
                 }
                 ErrorMessageSet(string.Format(Localizer.GetString("ctlTwitter_Editor.Error") + EvolutionLibrary.Traces.StringZipper.Zip("A-Z8CRb-5UqWs1u9sZ3c7g"), message ?? Localizer.GetString("Desconocido")));
             }
@@ -752,12 +746,12 @@ namespace JalveTix.VisualEvolutionLibrary
         /// <summary>
         /// Asigna Texto + al Mensaje y activa los mostrar el Error
         /// </summary>
-        /// <param name="Error">Mensaje</param>
-        private void ErrorMessageSet(string Error)
+        /// <param name="error">Mensaje</param>
+        private void ErrorMessageSet(string error)
         {
-            this.SetLastErrorMessage(Localizer.GetString("ctlTwitter_Editor.Error") + EvolutionLibrary.Traces.StringZipper.Zip("_-DcN49Pd0CM9L1wZ28NCA") + Error + EvolutionLibrary.Traces.StringZipper.Zip("_-DcN49Pd0CM9L1wZ28NCA"));
-            EvolutionLibrary.Traces.Error(Error);
-            ErrorLabelText = Error;
+            this.SetLastErrorMessage(Localizer.GetString("ctlTwitter_Editor.Error") + EvolutionLibrary.Traces.StringZipper.Zip("_-DcN49Pd0CM9L1wZ28NCA") + error + EvolutionLibrary.Traces.StringZipper.Zip("_-DcN49Pd0CM9L1wZ28NCA"));
+            EvolutionLibrary.Traces.Error(error);
+            ErrorLabelText = error;
             ErrorLabelVisible = true;
             MsgLabelText = string.Empty;
             MsgLabelVisible = false;
@@ -765,17 +759,17 @@ namespace JalveTix.VisualEvolutionLibrary
         /// <summary>
         /// Carga los Script necesarios
         /// </summary>
-        /// <param name="Script">Fichero Resource</param>
-        private void RegistrarScript(string Script)
+        /// <param name="script">Fichero Resource</param>
+        private void RegistrarScript(string script)
         {
-            string _script_startup_url = Page.ClientScript.GetWebResourceUrl(this.GetType(), Script);
-            Page.ClientScript.RegisterClientScriptInclude(Script, _script_startup_url);
+            string scriptUrl = Page.ClientScript.GetWebResourceUrl(this.GetType(), script);
+            Page.ClientScript.RegisterClientScriptInclude(script, scriptUrl);
         }
         private void RegistrarStartUp()
         {
             StringBuilder _startupScriptBuilder = new StringBuilder();
 
-            _startupScriptBuilder.AppendFormat(EvolutionLibrary.Traces.StringZipper.Zip("BIsf57K4Ck2GaL-t-TlgdQ"), new object[0]);
+            _startupScriptBuilder.AppendFormat(EvolutionLibrary.Traces.StringZipper.Zip("BIsf57K4Ck2GaL-t-TlgdQ"));
             // Registered under a fixed key, so this block is emitted only once per page however
             // many editors it holds.
             this.Page.ClientScript.RegisterClientScriptBlock(GetType(), EvolutionLibrary.Traces.StringZipper.Zip("zqqk_0Ma8kydAOFBknYr0w"), _startupScriptBuilder.ToString());
@@ -794,7 +788,7 @@ namespace JalveTix.VisualEvolutionLibrary
         /// </summary>
         bool IStateManager.IsTrackingViewState
         {
-            get { return _TrackViewState; }
+            get { return _isTrackingViewState; }
         }
         /// <summary>
         /// Proporciona la funcionalidad para rastrear cambios hechos por el control de servidor y hacer que se actualicen en el objeto StateBag del control de servidor.
@@ -818,7 +812,7 @@ namespace JalveTix.VisualEvolutionLibrary
         {
             // Only this explicit interface version sets the flag read by IsTrackingViewState; the
             // protected override leaves it unchanged.
-            _TrackViewState = true;
+            _isTrackingViewState = true;
             base.TrackViewState();
             if (TwitterTokens != null)
                 ((IStateManager)TwitterTokens).TrackViewState();
